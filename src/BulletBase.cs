@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class BulletBase : MonoBehaviour
+{
+	public float Damage { get; set; }
+
+	private void Awake()
+	{
+	}
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	protected void SetFriendDamage(int FriendIdx)
+	{
+		uint mercenaryLevel = GamePlay.Instance().GetMercenaryLevel(FriendIdx);
+		uint mercenaryGrade = GamePlay.Instance().GetMercenaryGrade(FriendIdx);
+		float attackPowerRate = GamePlay.Instance().GetAttackPowerRate(mercenaryGrade, mercenaryLevel);
+		this.Damage *= attackPowerRate;
+		if (GamePlay.Instance().UseSkillList[FriendIdx, 20])
+		{
+			float attackBuffDamage = SceneManager.GetSkillManagerScript().GetAttackBuffDamage(this.Damage);
+			this.Damage = attackBuffDamage;
+		}
+	}
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections;
+
+public class GUI_Banner : MonoBehaviour 
+{
+
+	public int Index;
+	public GameObject Banner;
+	UITexture Picture; 
+	string ImageURL;
+	bool   IsLoadImage;
+	 
+	void Start () 
+	{
+		Picture = Banner.GetComponent<UITexture>();
+	}
+
+	void Update () 
+	{  
+
+	}
+
+	public void SetSubCharItem(int index)
+	{
+		Index = index; 
+		// The image loads only once per banner. Later calls only update Index, which the click
+		// handler uses.
+		if( !IsLoadImage )
+		{ 
+			ImageURL = SingletonCShap<OptionData>.Instance.GetBannerURL(Index);
+
+			// Appends a random value from 0 to 9 as a query string, e.g. "?t=7".
+			string temp = "?t=" + UnityEngine.Random.Range(0,10);
+			ImageURL += temp;
+			StartCoroutine(LoadImage(ImageURL));
+			IsLoadImage = true;
+		}
+	} 
+	
+	 void OnClickBanner()
+	{  
+		GUIManager.Instance.OpenBanner(Index);
+	}
+
+	
+	IEnumerator LoadImage(string url)
+	{
+		WWW www = new WWW(url);
+        yield return www;
+
+
+		Shader s = Shader.Find("Unlit/Transparent Colored");
+		if(s != null)
+		{
+			 Material m = new Material(s);
+			 m.mainTexture = www.texture;
+			 Picture.material = m;
+			 Picture.color = Color.white;
+			 Picture.MakePixelPerfect();
+			 // Sets a fixed 544 by 134 scale, overriding the size MakePixelPerfect just applied.
+			 Picture.transform.localScale = new Vector3(544,134,1); 
+		}
+
+	}
+}

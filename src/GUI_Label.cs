@@ -1,0 +1,597 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives one NGUI UILabel from game state, chosen by LabelType; the text is rebuilt every frame,
+/// and any type with no case leaves the label empty.
+/// </summary>
+public class GUI_Label : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+		// The UILabel is looked up again every frame; without one on this object nothing is
+		// written.
+		this._label = base.gameObject.GetComponent<UILabel>();
+		if (this._label == null)
+		{
+			return;
+		}
+		string text = string.Empty;
+		// Despite its name, this is the focused shop list index, used both to pick a ShopData.Item
+		// entry and as a category code (0, 1, 2, 7, 12) in types 7, 8 and 42.
+		int label_SHOP_ITEM_MIN_INDEX = GamePlay.Instance().ShopListFocusIndex;
+		int shopItemFocusSlotIndex = GamePlay.Instance().ShopItemFocusSlotIndex;
+		// This runs for every LabelType before the switch, so StoreWeaponList must hold an entry
+		// at the focused slot even for labels that never use id; otherwise the lookup throws every
+		// frame.
+		uint id = GameNetwork.Instance().StoreWeaponList[shopItemFocusSlotIndex].Id;
+		switch (this.LabelType)
+		{
+		case 1:
+			text = "Lv. " + GameNetwork.Instance().Player.PlayerLevel;
+			break;
+		case 2:
+			text = "score: " + GameNetwork.Instance().Player.Score;
+			break;
+		case 3:
+			text = GameUsers.Instance().PlayerGameInfo.Crystal.ToString();
+			break;
+		case 4:
+			text = GameUsers.Instance().PlayerGameInfo.GameMoney.ToString();
+			break;
+		case 5:
+			text = ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].nameKor;
+			break;
+		case 6:
+			text = ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].desc;
+			break;
+		// Upgrade caption for the focused shop entry: 1 is the selected weapon, 7 the selected
+		// armor, 12 move speed; 0 and any other index give empty text.
+		case 7:
+		{
+			int num = 0;
+			if (label_SHOP_ITEM_MIN_INDEX == 0)
+			{
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 1)
+			{
+				if (ShopData.Instance.IsExistsNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId))
+				{
+					// Shows the level of the next upgrade item, not of the item currently held.
+					text = string.Format("UP.{0}", ItemData.Instance.GetItemLevel(ShopData.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId)));
+				}
+				else
+				{
+					text = "최대레벨";
+				}
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			{
+				if (ShopData.Instance.IsExistsNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId))
+				{
+					text = string.Format("UP.{0}", ItemData.Instance.GetItemLevel(ShopData.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId)));
+				}
+				else
+				{
+					text = "최대레벨";
+				}
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 12)
+			{
+				// Shows the level a purchase would reach: stored level 3 gives "Lv.4"; past 10 the
+				// max-level text is shown.
+				num = (int)GameNetwork.Instance().Player.MoveSpeedLevel;
+				num++;
+				if (num <= 10)
+				{
+					text = "Lv." + num;
+				}
+				else
+				{
+					text = "최대레벨";
+				}
+			}
+			else
+			{
+				text = string.Empty;
+			}
+			break;
+		}
+		// Price of the next upgrade. In this case the move-speed price sits under index 2, while
+		// type 7 reads move speed under index 12.
+		case 8:
+			if (label_SHOP_ITEM_MIN_INDEX == 0)
+			{
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 1)
+			{
+				int shopItemPrice = ShopData.Instance.GetShopItemPrice(ShopData.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId), ShopData.SALEMETHOD.Gold);
+				// A price of -1 means there is none, so the label goes blank rather than showing
+				// "-1".
+				text = ((shopItemPrice != -1) ? shopItemPrice.ToString() : string.Empty);
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			{
+				int shopItemPrice2 = ShopData.Instance.GetShopItemPrice(ShopData.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId), ShopData.SALEMETHOD.Gold);
+				text = ((shopItemPrice2 != -1) ? shopItemPrice2.ToString() : string.Empty);
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 2)
+			{
+				if (GameNetwork.Instance().Player.MoveSpeedLevel < GameNetwork.MAX_MOVE_SPEED_LEVEL)
+				{
+					// The gold table is indexed by level minus one, so level 1 reads entry 0.
+					// MoveSpeedLevel is unsigned, so a level of 0 would wrap around before the int
+					// cast.
+					text = GameNetwork.Instance().MoveSpeedUpgradeGold[(int)(GameNetwork.Instance().Player.MoveSpeedLevel - 1u)].ToString();
+				}
+				else
+				{
+					text = string.Empty;
+				}
+			}
+			else
+			{
+				// Every other entry prices its own shopID with SALEMETHOD.NotForSale, unlike the
+				// Gold lookups above.
+				text = ShopData.Instance.GetStringShopItemPrice(ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].shopID, ShopData.SALEMETHOD.NotForSale);
+			}
+			break;
+		case 9:
+			text = CharacterData.Instance().Character[(int)GamePlay.Instance().MainCharType].NameKor;
+			break;
+		case 10:
+			break;
+		case 11:
+			text = SingletonCShap<GameInven>.Instance.GetSkillMoaCount().ToString();
+			break;
+		case 12:
+			text = SingletonCShap<GameInven>.Instance.GetSkillAirAttackCount().ToString();
+			break;
+		case 13:
+			text = SingletonCShap<GameInven>.Instance.GetChangeCharItemCount().ToString();
+			break;
+		case 14:
+			text = "Lv." + GamePlay.Instance().GetSelectInvenSlotWeaponLevel();
+			break;
+		case 15:
+			text = SingletonCShap<GameInven>.Instance.GetVehicleItemCount().ToString();
+			break;
+		// Types 19 and 20 show the equipped weapon's current level, "MAX" once no further upgrade
+		// exists, and blank when the slot is empty.
+		case 19:
+			if (SingletonCShap<GameInven>.Instance.IsExistsEquipItem(GameInven.EquipPosition.MainWeapon))
+			{
+				if (SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.MainWeapon)))
+				{
+					text = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.MainWeapon).ToString();
+				}
+				else
+				{
+					text = "MAX";
+				}
+			}
+			else
+			{
+				text = string.Empty;
+			}
+			break;
+		case 20:
+			if (SingletonCShap<GameInven>.Instance.IsExistsEquipItem(GameInven.EquipPosition.SubWeapon))
+			{
+				if (SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.SubWeapon)))
+				{
+					text = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.SubWeapon).ToString();
+				}
+				else
+				{
+					text = "MAX";
+				}
+			}
+			else
+			{
+				text = string.Empty;
+			}
+			break;
+		case 21:
+			break;
+		case 22:
+		{
+			uint num5 = SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1);
+			uint num6 = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.Mercenary1);
+			uint exp = SingletonCShap<GameInven>.Instance.GetEquipItemExp(GameInven.EquipPosition.Mercenary1);
+			// The level derived from experience can run ahead of the stored level; the larger of
+			// the two is shown. For example, stored 3 with experience worth 5 shows "Lv.5".
+			uint level = SingletonCShap<ExpData>.Instance.GetLevel(exp);
+			if (level > num6)
+			{
+				num6 = level;
+			}
+			// An item ID of 0 means no companion is equipped in Mercenary1.
+			if (num5 > 0u)
+			{
+				text = "Lv." + num6;
+			}
+			else
+			{
+				text = string.Empty;
+			}
+			break;
+		}
+		case 23:
+			if (SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1) > 0u)
+			{
+				text = SingletonCShap<ItemData>.Instance.GetItemName(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1));
+			}
+			break;
+		case 24:
+			text = "Lv." + GamePlay.Instance().GetSelectInvenSlotWeaponLevel();
+			break;
+		case 25:
+			if (!ShopData.Instance.IsExistsNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId))
+			{
+				text = "MAX";
+			}
+			else
+			{
+				text = "UP." + SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponId);
+			}
+			break;
+		case 26:
+			text = SingletonCShap<GameInven>.Instance.GetHPPotionCount().ToString();
+			break;
+		case 27:
+			text = SingletonCShap<ItemData>.Instance.GetItemName(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Jewelry));
+			break;
+		case 28:
+			text = SingletonCShap<ItemData>.Instance.GetItemName(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Vehicle));
+			break;
+		case 29:
+			if (!ShopData.Instance.IsExistsNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId))
+			{
+				text = "MAX";
+			}
+			else
+			{
+				text = "UP." + SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
+			}
+			break;
+		case 30:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			// -1 means no companion slot is selected. The name, description and skill labels also
+			// wait for enabledNetwork; the status (31) and grade (32) labels do not.
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				text = CharacterData.Instance().Character[mercenaryCharIndex].NameKor;
+			}
+			break;
+		}
+		case 31:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1)
+			{
+				if (SingletonCShap<GameInven>.Instance.IsEquipItem(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex))
+				{
+					text = "사용중";
+				}
+				else
+				{
+					text = "보유중";
+				}
+			}
+			break;
+		}
+		case 32:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1)
+			{
+				text = SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex).ToString() + "성";
+			}
+			break;
+		}
+		case 33:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				text = CharacterData.Instance().Character[mercenaryCharIndex].Desc;
+			}
+			break;
+		}
+		case 34:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				int passiveSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].PassiveSkillIndex;
+				text = SkillData.Instance().Skill[passiveSkillIndex].Name;
+			}
+			break;
+		}
+		case 35:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				int passiveSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].PassiveSkillIndex;
+				int num7 = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				// The skill's Desc is a format string; {0} takes the percent value for this skill
+				// at the companion's grade.
+				string text2 = string.Format(SkillData.Instance().Skill[passiveSkillIndex].Desc, SkillData.Instance().GetLabelPercentByIndex(passiveSkillIndex, num7));
+				text = "- " + text2;
+			}
+			break;
+		}
+		case 36:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				int activeSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].ActiveSkillIndex;
+				text = SkillData.Instance().Skill[activeSkillIndex].Name;
+			}
+			break;
+		}
+		case 37:
+		{
+			int selectMercenarySlotIndex = GamePlay.Instance().SelectMercenarySlotIndex;
+			if (selectMercenarySlotIndex != -1 && SingletonEx<NetworkManager>.Instance.enabledNetwork)
+			{
+				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
+				int activeSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].ActiveSkillIndex;
+				int num8 = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				// Same as above, but {0} takes the cooldown value for the companion's grade.
+				string text3 = string.Format(SkillData.Instance().Skill[activeSkillIndex].Desc, SkillData.Instance().GetLabelCooltimeByIndex(activeSkillIndex, num8));
+				text = "- " + text3;
+			}
+			break;
+		}
+		case 41:
+		{
+			uint playerLevel = GamePlay.Instance().GetPlayerLevel();
+			text = "Lv." + playerLevel;
+			break;
+		}
+		case 42:
+			if (label_SHOP_ITEM_MIN_INDEX == 1)
+			{
+				text = SingletonCShap<ItemData>.Instance.GetItemName(GamePlay.Instance().SelectInvenWeaponId);
+			}
+			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			{
+				text = SingletonCShap<ItemData>.Instance.GetItemName(GamePlay.Instance().SelectInvenArmorId);
+			}
+			break;
+		case 43:
+			break;
+		case 44:
+			break;
+		case 47:
+			text = ShopData.Instance.GetItemStatus(GamePlay.Instance().SelectWeaponShopID);
+			break;
+		case 48:
+		// 48 and 49 both show the last purchase result message.
+		case 49:
+			text = GamePlay.Instance().strBuyResult;
+			break;
+		case 51:
+		{
+			ItemData.INVEN_TYPE inven_TYPE = ItemData.INVEN_TYPE.NONE;
+			int num9 = -1;
+			// Tab order is 0 weapon, 1 armor, 2 jewel, 3 vehicle; only weapon and armor produce
+			// text below.
+			switch (GamePlay.Instance().SelectInventoryTab)
+			{
+			case 0:
+				inven_TYPE = ItemData.INVEN_TYPE.WEAPON;
+				num9 = GamePlay.Instance().SelectInvenWeaponSlotIdx;
+				break;
+			case 1:
+				inven_TYPE = ItemData.INVEN_TYPE.ARMOR;
+				num9 = GamePlay.Instance().SelectInvenArmorSlotIdx;
+				break;
+			case 3:
+				inven_TYPE = ItemData.INVEN_TYPE.VEHICLE;
+				num9 = GamePlay.Instance().SelectInvenVehicleSlotIndex;
+				break;
+			case 2:
+				inven_TYPE = ItemData.INVEN_TYPE.JEWEL;
+				num9 = GamePlay.Instance().SelectInvenJewelSlotIndex;
+				break;
+			}
+			if (inven_TYPE == ItemData.INVEN_TYPE.WEAPON && num9 != -1)
+			{
+				if (ShopData.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetItemID(inven_TYPE, num9)))
+				{
+					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, num9));
+				}
+				else
+				{
+					text = "MAX";
+				}
+			}
+			else if (inven_TYPE == ItemData.INVEN_TYPE.ARMOR && num9 != -1)
+			{
+				if (ShopData.Instance.IsExistsNextUpgradeArmor(SingletonCShap<GameInven>.Instance.GetItemID(inven_TYPE, num9)))
+				{
+					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, num9));
+				}
+				else
+				{
+					text = "MAX";
+				}
+			}
+			else
+			{
+				text = string.Empty;
+			}
+			break;
+		}
+		case 52:
+			text = GamePlay.Instance().GetInvenItemNameByTable(GamePlay.Instance().SelectInventoryTab);
+			break;
+		case 53:
+		{
+			if (GamePlay.Instance().SelectInventoryTab == 0)
+			{
+				int itemLevel = (int)SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponSlotIdx);
+				// Shown attack is 20 plus the item level, so level 5 shows 25.
+				text = "공격력 : " + (20 + itemLevel);
+			}
+			else if (GamePlay.Instance().SelectInventoryTab == 1)
+			{
+				text = "방어력 : ";
+			}
+			break;
+		}
+		case 54:
+		{
+			if (GamePlay.Instance().SelectInventoryTab == 0)
+			{
+				int itemLevel2 = (int)SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponSlotIdx);
+				// Shown fire rate is 30 plus the item level, so level 5 shows 35.
+				int num10 = 30 + itemLevel2;
+				text = "연사력 : " + num10;
+			}
+			else if (GamePlay.Instance().SelectInventoryTab == 1)
+			{
+				text = string.Empty;
+			}
+			break;
+		}
+		case 55:
+			break;
+		case 56:
+			switch (GamePlay.Instance().SelectInventoryTab)
+			{
+			case 0:
+				text = WeaponData.Instance().GetDescription(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponSlotIdx));
+				break;
+			case 1:
+				text = InvenItemData.Instance().GetItemDesc(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
+				break;
+			case 2:
+				text = InvenItemData.Instance().GetItemDesc(ItemData.INVEN_TYPE.JEWEL, GamePlay.Instance().SelectInvenJewelIndex);
+				break;
+			case 3:
+				text = InvenItemData.Instance().GetItemDesc(ItemData.INVEN_TYPE.VEHICLE, GamePlay.Instance().SelectInvenVehicleIndex);
+				break;
+			}
+			break;
+		case 57:
+		{
+			int itemIndex = WeaponData.Instance().GetWeaponIndex(GamePlay.Instance().SelectInvenWeaponId);
+			uint itemLevel3 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, WeaponData.Instance().Weapon[itemIndex].ItemID);
+			float num11 = (float)WeaponData.Instance().Weapon[itemIndex].UIDamage;
+			// Damage is the base plus UpDamage per level above 1. For example, base 100, UpDamage
+			// 10 at level 4 gives 130. Level 0 would subtract one step.
+			int num12 = WeaponData.Instance().Weapon[itemIndex].UpDamage * ((int)itemLevel3 - 1);
+			uint num13 = (uint)num11 + (uint)num12;
+			text = num13.ToString();
+			break;
+		}
+		case 58:
+		{
+			uint num10 = 0U;
+			int itemIndex = InvenItemData.Instance().GetItemIndex(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
+			if (itemIndex != -1)
+			{
+				int num14 = InvenItemData.Armor[itemIndex].HP;
+				uint itemLevel4 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
+				// HP grows the same way: base plus UpHP times (level - 1). An unknown armor shows
+				// 0.
+				int num15 = InvenItemData.Armor[itemIndex].UpHP * ((int)itemLevel4 - 1);
+				num10 = (uint)(num14 + num15);
+			}
+			text = num10.ToString();
+			break;
+		}
+		case 59:
+		{
+			float num11 = 0f;
+			int itemIndex = InvenItemData.Instance().GetItemIndex(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
+			if (itemIndex != -1)
+			{
+				float moveSpeed = InvenItemData.Armor[itemIndex].MoveSpeed;
+				uint itemLevel5 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
+				// The level is unsigned, so level 0 would wrap on (level - 1) before the int cast.
+				float num16 = InvenItemData.Armor[itemIndex].UpSpeed * (int)(itemLevel5 - 1U);
+				num11 = moveSpeed + num16;
+			}
+			text = num11.ToString();
+			break;
+		}
+		case 60:
+		{
+			int missionTabItemIndex = GamePlay.Instance().MissionTabItemIndex;
+			if (missionTabItemIndex != -1)
+			{
+				uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
+				text = SingletonCShap<QuestData>.Instance.GetQuestTitle(iD);
+			}
+			break;
+		}
+		case 61:
+		{
+			int missionTabItemIndex = GamePlay.Instance().MissionTabItemIndex;
+			if (missionTabItemIndex != -1)
+			{
+				uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
+				string questTitle = SingletonCShap<QuestData>.Instance.GetQuestTitle(iD);
+			}
+			break;
+		}
+		case 70:
+			text = CharacterData.Instance().Character[GamePlay.Instance().SelectMainCharType].NameKor;
+			break;
+		case 71:
+			text = CharacterData.Instance().Character[GamePlay.Instance().SelectMainCharType].Desc;
+			break;
+		case 72:
+			text = CharacterData.Instance().Character[GamePlay.Instance().SelectMainCharType].MaxHP.ToString();
+			break;
+		case 73:
+			text = CharacterData.Instance().Character[GamePlay.Instance().SelectMainCharType].MoveSpeed.ToString();
+			break;
+		case 74:
+			text = CharacterData.Instance().Character[GamePlay.Instance().SelectMainCharType].Attack.ToString();
+			break;
+		case 75:
+			text = SceneManager.GetGUIManagerScript().GetOptionPlusHP();
+			break;
+		case 76:
+			text = SceneManager.GetGUIManagerScript().GetOptionPlusMoveSpeed();
+			break;
+		case 77:
+			text = SceneManager.GetGUIManagerScript().GetOptionPlusDamage();
+			break;
+		case 78:
+		{
+			uint inviteCnt = SingletonCShap<QuestData>.Instance.GetInviteCnt();
+			text = inviteCnt + " 명";
+			break;
+		}
+		}
+		this._label.text = text;
+	}
+
+	public int LabelType;
+
+	private UILabel _label;
+}
