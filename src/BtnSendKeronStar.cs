@@ -223,7 +223,7 @@ public class BtnSendKeronStar : MonoBehaviour
         // cases.
         if ((bool)Singleton<MissionManager>.Instance)
         {
-            Singleton<MissionManager>.Instance.IncCondValueCnt(100003u, 1u);
+            Singleton<MissionManager>.Instance.IncCondValueCnt(100003u, 1u, true);
         }
         return ResponseSendKeronStar;
     }

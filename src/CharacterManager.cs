@@ -375,7 +375,7 @@ public class CharacterManager : Singleton<CharacterManager>
         }
         else
         {
-            vPos = SceneManager.GetMapManagerScript().GetPlayerPos();
+            vPos = SceneManager.GetMapManagerScript().GetPlayerPos(0);
         }
 
 		// The spawn position vPos worked out above is not passed here; the player is created at

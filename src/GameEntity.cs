@@ -485,7 +485,7 @@ public class GameEntity : MonoBehaviour
 		// Town scenes have no bounds. ShapeType 0 is a circle of radius fMapRange about the
 		// origin; 1 is a square. Any other value always counts as out of range.
 		switch(Singleton<SceneManager>.Instance.SceneType){
-		case SceneManager.ESceneType.Town :
+		case SceneManager.SCENE.Town :
 			return true;
 		}
 		

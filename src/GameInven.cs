@@ -458,7 +458,7 @@ public class GameInven : SingletonCShap<GameInven>
 		if (IsEquipItem(invenType, invenPos) == false)
 		{
 			UInt64 itemIdx = GetItemIdx(invenType, invenPos);
-			if (itemCnt > 0 && itemList[itemIdx].Stack == ItemData.STACKABLE.UNSTACKABLE)
+			if (itemCnt > 0 && itemList[itemIdx].Stack == ItemData.STACKABLE.NONE)
 				return;
 			SingletonEx<NetworkManager>.Instance.SellItem(callback, error, itemIdx, itemList[itemIdx].ItemID, 
 				((itemCnt == 0) ? itemList[itemIdx].RemainCnt : itemCnt));

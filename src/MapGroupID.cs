@@ -97,6 +97,7 @@ public class MapGroupID : MonoBehaviour
 			}
 			break;
 		case UIType.ImageStageName:
+		{
 			UIEnableImage imgName = GetComponent<UIEnableImage>();
 			if (imgName != null) {
 				// Group ids start at 1 and run in threes: id 4 gives xPos 1, yPos 1, xIdx 2, so
@@ -108,6 +109,7 @@ public class MapGroupID : MonoBehaviour
 				imgName.disableSprite = string.Format("mapid_w_{0}_{1}", xIdx, yPos);
 			}
 			break;
+		}
 		}
 
 		this.groupID = gID;

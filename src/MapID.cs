@@ -88,7 +88,7 @@ public class MapID : MonoBehaviour
 		// is sent.
 		if(GameUsers.Instance().PlayerGameInfo.KeronStar == 0)
 		{
-			SingletonEx<NoticeManager>.Instance.ShowOkOrCancel(SingletonCShap<MessageData>.Instance.GetMessage(20006u), BuyKeronStar);
+			SingletonEx<NoticeManager>.Instance.ShowOkOrCancel(SingletonCShap<MessageData>.Instance.GetMessage(20006u), BuyKeronStar, null);
 			return false;
 		}
 

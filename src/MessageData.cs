@@ -24,6 +24,14 @@ public class MessageData : GameData<MessageData>
         OkOrCancel = 2,  // 선택창
     }
 
+    public enum TYPE : uint
+    {
+        BUY_ITEM = 20001,
+        BUY_SUCEESS = 20002,
+        BUY_CANCEL = 20003,
+        BUY_GOLD = 20004,
+    }
+
     public override void Load()
     {
         Record<Data>.Load("Tables/MKRP_MsgTable");

@@ -56,6 +56,7 @@ public class MissionManager : Singleton<MissionManager>
 		/// </summary>
 		NONE = -1,
 		PROGRESS = 0,
+		START = PROGRESS,
 		REWARD = 1,
 		COMPLETE = 2,
 	}
@@ -65,6 +66,12 @@ public class MissionManager : Singleton<MissionManager>
 		GOLD = 0,
 		CRISTAL,
 		ITEM
+	}
+
+	public enum CONDITION_TYPE : uint
+	{
+		PLAY_USE_SKILL = 100133,
+		PLAY_TRANSFOR_SKILL = 100134,
 	}
 
 	public enum VIEW_TYPE
@@ -588,7 +595,7 @@ public class MissionManager : Singleton<MissionManager>
              MissionID == 100019 ||
              MissionID == 100020)
         {
-            GameObject TabPanel = UIRoot2D.GetComponent<Lobby_Home>().TabPanelList[(int)Lobby_Home.TAB.MAIL];
+            GameObject TabPanel = UIRoot2D.GetComponent<Lobby_Home>().TabPanelList[(int)Lobby_Home.PANEL_TAB.POST];
             TabPanel.GetComponent<MailTab>().UpdateInviteCnt();
         }
 	}

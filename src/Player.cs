@@ -913,7 +913,7 @@ public class Player : Character
 		if (GamePlay.Instance().DefenceMode == false)
 		{
 			CheckMoveState(vMovePos);
-			if (eMoveState == MOVE_STATE.Normal)
+			if (eMoveState == MOVESTATE.MOVE_TO_PLAYER)
 			{
 				vMovePos = vPickPos;
 			}

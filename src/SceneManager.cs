@@ -13,6 +13,7 @@ public class SceneManager : Singleton<SceneManager>
         LOBBY_HOME,
         GAME,
 		TUTORIAL,
+		TITLE, MAIN_HOUSE, MENU, Town,
     }
 
     public SCENE SceneType = SCENE.NONE;

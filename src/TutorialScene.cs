@@ -24,7 +24,9 @@ public class TutorialScene : Singleton<TutorialScene> {
 		ROLL,
 		MOA,
 		SKILL,
-		FINISH
+		FINISH,
+		USE_SKILL = SKILL,
+		USE_MOVE_WHILE_FIRE
 	}
 
 	/// <summary>

@@ -4,7 +4,7 @@ using System;
 public static class Util {
 	private static int PreRnd = 100;
 
-	public static void WideBlowupAttack(Vector3 GenPos, string tag, float distance, float blowDist, int Num, float damage, bool PassProtect, bool force) {
+	public static void WideBlowupAttack(Vector3 GenPos, string tag, float distance, float blowDist, int Num, float damage, bool PassProtect = false, bool force = false) {
 		WideBlowupAttack(GenPos, tag, distance, blowDist, Num, damage, PassProtect, force, null);
 	}
 	public static void WideBlowupAttack(Vector3 GenPos, string tag, float distance, float blowDist, int Num, float damage, bool PassProtect, bool force, GameObject GenTaget) {
