@@ -1,0 +1,32 @@
+// Stands in for Unity's Color: an RGBA colour with float channels.
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
+        {
+        }
+
+        public static Color white { get { return new Color(1f, 1f, 1f); } }
+        public static Color blue { get { return new Color(0f, 0f, 1f); } }
+        public static Color green { get { return new Color(0f, 1f, 0f); } }
+        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
+        public static Color magenta { get { return new Color(1f, 0f, 1f); } }
+        public static Color yellow { get { return new Color(1f, 0.92f, 0.016f); } }
+
+        public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for Unity's SystemInfo and Handheld: the device kind (settable by the host) and vibration.
+namespace UnityEngine
+{
+    public static class SystemInfo
+    {
+        public static DeviceType deviceType { get; internal set; } = DeviceType.Handheld;
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate()
+        {
+            Debug.Log("[Handheld.Vibrate]");
+        }
+    }
+}
