@@ -38,7 +38,7 @@ public class GUI_Btn_InvenArmorSelect : MonoBehaviour {
 		if (GamePlay.Instance().SelectInventoryTab == 1)
 		{
 			GamePlay.Instance().SelectInvenArmorSlotIdx = Index;
-			GamePlay.Instance().SelectInvenArmorId = (int)SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.ARMOR, Index);
+			GamePlay.Instance().SelectInvenArmorId = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.ARMOR, Index);
 			// SEt ID
 		}
 		else if (GamePlay.Instance().SelectInventoryTab == 2)

@@ -43,9 +43,9 @@ public class GUI_Label_InGame : MonoBehaviour
 			break;
 		}
 		case 4:
-			// The timer only advances and formats while the result type is PREPARING. It also
+			// The timer only advances and formats while there is no result yet. It also
 			// writes the elapsed time back into GamePlay and stores the string as the result time.
-			if (GamePlay.Instance().eResultType == GamePlay.RESULTTYPE.PREPARING)
+			if (GamePlay.Instance().eResultType == GamePlay.RESULT_TYPE.NONE)
 			{
 				GamePlay.Instance().GameAccumTime = Time.time - GamePlay.Instance().GameStartTime;
 				// The time is split into minutes and seconds with two digits each: 125 seconds

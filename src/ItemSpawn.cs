@@ -21,7 +21,7 @@ public class ItemSpawn : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if( GamePlay.Instance().eResultType != E_ResultType.NONE )
+		if( GamePlay.Instance().eResultType != GamePlay.RESULT_TYPE.NONE )
 			return;
 
 		if(nextSpawnTime < Time.time )

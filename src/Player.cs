@@ -1175,7 +1175,7 @@ public class Player : Character
 			return;
 		}
 		
-		if (GamePlay.Instance().eResultType != GamePlay.EndResult.NONE)
+		if (GamePlay.Instance().eResultType != GamePlay.RESULT_TYPE.NONE)
 		{
 			return;
 		}

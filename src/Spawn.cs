@@ -110,7 +110,7 @@ public class Spawn : MonoBehaviour
 		if(EnableSpawn == false)
 			return;
 		
-		if(GamePlay.Instance().eResultType != GamePlay.GAME_RESULT.NONE)
+		if(GamePlay.Instance().eResultType != GamePlay.RESULT_TYPE.NONE)
 			return;
 			
 		for(int i=0; i<10; ++i)

@@ -86,6 +86,15 @@ namespace UnityEngine
             return t == null ? null : GetComponent(t);
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t)
+                    found.Add(t);
+            return found.ToArray();
+        }
+
         // This object and its active descendants.
         public T GetComponentInChildren<T>()
         {

@@ -1,0 +1,17 @@
+// Stand-in for the NGUI plug-in's TweenAlpha: tweens the alpha of the widget on its object.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    protected override void Sample(float factor)
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null)
+        {
+            widget.alpha = from + (to - from) * factor;
+        }
+    }
+}

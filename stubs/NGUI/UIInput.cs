@@ -1,0 +1,26 @@
+// Stand-in for the NGUI plug-in's UIInput: a text box. Typed text arrives as UICamera's OnInput(string) message;
+// Enter sends functionName(text) to eventReceiver (itself when unset).
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    public string text = "";
+    public GameObject eventReceiver;
+    public string functionName = "OnSubmit";
+
+    void OnInput(string input)
+    {
+        foreach (char c in input)
+        {
+            if (c == '\n' || c == '\r')
+            {
+                GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
+                receiver.SendMessage(functionName, text, SendMessageOptions.DontRequireReceiver);
+            }
+            else
+            {
+                text += c;
+            }
+        }
+    }
+}
