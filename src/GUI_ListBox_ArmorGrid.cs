@@ -1,52 +1,10 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
-/// The armor store list: one ShopID row per costume on sale. The selected costume (the first one
-/// when none of the list is selected) is pushed to the detail panels.
+/// The armor store list: one ShopID row per costume on sale, filled as the weapon list is.
 /// </summary>
-public class GUI_ListBox_ArmorGrid : MonoBehaviour
+public class GUI_ListBox_ArmorGrid : GUI_ListBox_WeaponGrid
 {
-	public GameObject ItemPrefab;			// row: ShopID
-	public List<ShopID> receiverList;		// detail panels that show the row tapped
-	public int offsetY;						// gap between rows
-
-	private List<ShopID> itemList = new List<ShopID>();
-
 	public void InitStoreArmorGrid()
 	{
-		List<uint> shopIDList = SingletonCShap<ShopData>.Instance.GetShopTypeList(ShopData.SHOPTYPE.Costume);
-		int count = (shopIDList != null) ? shopIDList.Count : 0;
-
-		for (int i = 0; i < count; i++)
-		{
-			ShopID item;
-			if (i < itemList.Count)
-			{
-				item = itemList[i];
-				item.gameObject.SetActive(true);
-			}
-			else
-			{
-				GameObject row = NGUITools.AddChild(gameObject, ItemPrefab);
-				Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
-				row.transform.localPosition = new Vector3(0, -i * (bound.size.y + offsetY));
-				item = row.GetComponent<ShopID>();
-				item.receiverList = receiverList;
-				itemList.Add(item);
-			}
-			item.SetShopID(shopIDList[i]);
-		}
-
-		for (int i = count; i < itemList.Count; i++)
-		{
-			itemList[i].gameObject.SetActive(false);
-		}
-
-		if (count > 0)
-		{
-			int focus = shopIDList.IndexOf(GamePlay.Instance().SelectArmorShopID);
-			itemList[(focus != -1) ? focus : 0].OnClickShowDetail();
-		}
+		InitStoreGrid(ShopData.SHOPTYPE.Costume, GamePlay.Instance().SelectArmorShopID);
 	}
 }

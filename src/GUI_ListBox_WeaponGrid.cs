@@ -15,7 +15,12 @@ public class GUI_ListBox_WeaponGrid : MonoBehaviour
 
 	public void InitStoreWeaponGrid()
 	{
-		List<uint> shopIDList = SingletonCShap<ShopData>.Instance.GetShopTypeList(ShopData.SHOPTYPE.Weapon);
+		InitStoreGrid(ShopData.SHOPTYPE.Weapon, GamePlay.Instance().SelectWeaponShopID);
+	}
+
+	protected void InitStoreGrid(ShopData.SHOPTYPE shopType, uint selectedShopID)
+	{
+		List<uint> shopIDList = SingletonCShap<ShopData>.Instance.GetShopTypeList(shopType);
 		int count = (shopIDList != null) ? shopIDList.Count : 0;
 
 		for (int i = 0; i < count; i++)
@@ -45,7 +50,7 @@ public class GUI_ListBox_WeaponGrid : MonoBehaviour
 
 		if (count > 0)
 		{
-			int focus = shopIDList.IndexOf(GamePlay.Instance().SelectWeaponShopID);
+			int focus = shopIDList.IndexOf(selectedShopID);
 			itemList[(focus != -1) ? focus : 0].OnClickShowDetail();
 		}
 	}
