@@ -58,7 +58,15 @@ public class GameUsers
 
 	public string PlayerName = string.Empty;
 	public ulong PlayerGameID;
-	public ulong PlayerKakaoID;
+	/// <summary>The Kakao ID of the signed-in user once the SDK has answered LocalUser; 0 for a guest.</summary>
+	public ulong PlayerKakaoID
+	{
+		get
+		{
+			KakaoNativeExtension.KakaoUser user = KakaoNativeExtension.Instance.LocalUserInfo;
+			return (GuestLogin || user == null) ? 0 : (ulong)user.userId;
+		}
+	}
 	public bool GuestLogin;
 	public AppUserInfo KakaoUserInfo = new AppUserInfo();
 	public GameInfo PlayerGameInfo = new GameInfo();
@@ -83,15 +91,21 @@ public class GameUsers
 
 	/// <summary>
 	/// Takes the local user and the app friends from the Kakao SDK after its LocalUser and Friends calls.
+	/// A guest has neither: Kakao ID 0 stands for the guest account.
 	/// </summary>
 	internal void LoadKakaoUsers()
 	{
+		KakaoFriends.Clear();
+		if (GuestLogin)
+		{
+			PlayerName = "게스트";
+			KakaoUserInfo = new AppUserInfo { NickName = PlayerName, ImageUrl = string.Empty };
+			return;
+		}
 		KakaoNativeExtension.KakaoUser user = KakaoNativeExtension.Instance.LocalUserInfo;
-		PlayerKakaoID = (ulong)user.userId;
 		PlayerName = user.nickName;
 		KakaoUserInfo = new AppUserInfo { NickName = user.nickName, ImageUrl = user.profileImageUrl, MessageBlocked = user.messageBlocked };
 
-		KakaoFriends.Clear();
 		foreach (KakaoNativeExtension.KakaoUser friend in KakaoNativeExtension.Instance.FriendsInfo)
 			KakaoFriends[(ulong)friend.userId] = new AppUserInfo { NickName = friend.nickName, ImageUrl = friend.profileImageUrl, MessageBlocked = friend.messageBlocked };
 	}

@@ -49,6 +49,8 @@ public class Lobby_Login : MonoBehaviour {
 	public void PlayGuest() {
 		btnKakaoLogin.collider.enabled = false;
 		btnGuestLogin.collider.enabled = false;
+		GameUsers.Instance().GuestLogin = true;
+		onFriendsComplete();
 	}
 	
 	public void OnSubmit()
@@ -203,9 +205,8 @@ public class Lobby_Login : MonoBehaviour {
 			List<ulong> friends = GameUsers.Instance().NewGameFriends;
 			int from = (sendPage - 1) * 50;
 			
-			// The last page takes only the remainder. When the count is an exact multiple of 50,
-			// rest is 0 and the last page is empty.
-			List<ulong> sendFriends = friends.GetRange(from, (sendPage == total) ? rest : 50);
+			// The last page takes only the remainder, or a full 50 when the count is a multiple of 50.
+			List<ulong> sendFriends = friends.GetRange(from, (sendPage == total && rest > 0) ? rest : 50);
 			SingletonEx<NetworkManager>.Instance.AddBuddies(ResponseAddBuddies, null, new object[] { (ushort)sendPage, total, rest, (ushort)GameUsers.Instance().NewGameFriends.Count, sendFriends });
 		}
 	}

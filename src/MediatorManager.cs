@@ -261,7 +261,7 @@ public class MediatorManager : SingletonEx2<MediatorManager>
 		form.AddField("os", "aos");
 		form.AddField("idx", GameUsers.Instance().PlayerKakaoID.ToString());
 		form.AddField("token", deviceToken);
-		WWW www = new WWW("http://203.0.113.10:11891/", form);
+		WWW www = new WWW(SingletonCShap<OptionData>.Instance.GetValue(OptionData.OPTION.PUSH_TOKEN_URL), form);
 		StartCoroutine(WaitForRequestRegister(www));
     }
 

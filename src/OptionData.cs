@@ -23,6 +23,7 @@ public class OptionData : GameData<OptionData>
 
 		AIR_ATTACK_DAMAGE	= 10024,		// 공중 어택 데미지
 		AIR_ATTACK_RANGE  	= 10025, 		// 공중 어택 범위
+		PUSH_TOKEN_URL		= 10026,		// 푸시 토큰 등록 주소
 	}
 	#endregion
 

@@ -13,4 +13,13 @@ public class LoginJobTests
         Assert.Contains("btnOk does not take taps now", output);
         Assert.Contains("=== LobbyScene", output);
     }
+
+    [Fact]
+    public void GuestIsToldWhatGuestsLackThenLogsIn()
+    {
+        string output = HostRun.Run("wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnGuestLogin;screen;tap OK;wait 2;screen");
+
+        Assert.Contains("Message: 게스트로 로그인합니다.", output);
+        Assert.Contains("=== LobbyScene", output);
+    }
 }

@@ -29,6 +29,10 @@ namespace UnityEngine
         {
             switch (methodName)
             {
+                case "InitalizePlugin":
+                    // The device's push registration answers with its token.
+                    UnitySendMessage("RegisterDeviceToken", "device-token-" + System.Environment.MachineName);
+                    break;
                 case "InitializeBilling":
                     InitializeBilling((string)args[0]);
                     break;

@@ -26,6 +26,7 @@ static class Program
     {
         Console.OutputEncoding = Encoding.UTF8;
         Engine.SceneLoader = Scenes.Load;
+        PushTokenServer.Start();
         Engine.LoadScene(args.Length > 0 ? args[0] : "LogoTitleScene");
         Engine.RunFrame(Frame);
 

@@ -1,5 +1,6 @@
-// Stands in for Unity's WWW and WWWForm: a file: URL is read at once (text, and a blank texture);
-// any other URL fails at once with error set. Either way it is done when yielded.
+// Stands in for Unity's WWW and WWWForm: a file: URL is read at once (text, and a blank texture), a
+// form posted to a stand-in server of this machine is answered by it; any other URL fails at once with
+// error set. Either way it is done when yielded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,8 +24,22 @@ namespace UnityEngine
                 error = "Couldn't resolve host (this stand-in serves file: URLs only): " + url;
         }
 
-        public WWW(string url, WWWForm form) : this(url)
+        // A form posted to a URL that a stand-in server on this machine serves is answered by it.
+        public WWW(string url, WWWForm form)
         {
+            Func<Dictionary<string, string>, string> server;
+            if (servers.TryGetValue(url, out server))
+                text = server(form.fields);
+            else
+                error = "Couldn't connect to " + url;
+        }
+
+        private static readonly Dictionary<string, Func<Dictionary<string, string>, string>> servers = new Dictionary<string, Func<Dictionary<string, string>, string>>();
+
+        // Lets a stand-in server on this machine answer the forms posted to url.
+        public static void Serve(string url, Func<Dictionary<string, string>, string> server)
+        {
+            servers[url] = server;
         }
 
         public string error { get; private set; }
@@ -44,7 +59,7 @@ namespace UnityEngine
 
     public sealed class WWWForm
     {
-        private readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+        internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
 
         public void AddField(string fieldName, string value)
         {
