@@ -99,7 +99,7 @@ public class GameMail : SingletonCShap<GameMail>
         {
             // Refetch when never fetched or stale. If the stamp is 1000, a call at server time
             // 1301 refetches while one at 1300 reuses the cache.
-            if (UpdateTimeMailList == 0 || UpdateTimeMailList + 300 < SingletonEx<NetworkManager>.Instance.ServerTime)
+            if (UpdateTimeLetterList == 0 || UpdateTimeLetterList + 300 < SingletonEx<NetworkManager>.Instance.ServerTime)
                 SingletonEx<NetworkManager>.Instance.LetterList(ResponseLetterList, null);
             else
                 UpdateLetterList();
@@ -258,8 +258,8 @@ public class GameMail : SingletonCShap<GameMail>
     }
 
     /// <summary>
-    /// Pages arrive one at a time. Until the current page equals the last one, the next request
-    /// reuses the current page number and null is returned. Only the last page stamps the refresh
+    /// Pages arrive one at a time. Until the current page equals the last one, the next page is
+    /// requested and null is returned. Only the last page stamps the refresh
     /// time and notifies subscribers.
     /// </summary>
     NetCallback ResponseMailList(params object[] args)
@@ -277,7 +277,7 @@ public class GameMail : SingletonCShap<GameMail>
                 return ResponseMailList;
             }
             else
-                SingletonEx<NetworkManager>.Instance.PostList(ResponseMailList, null, (uint)curPage, UpdateTimeMailList);
+                SingletonEx<NetworkManager>.Instance.PostList(ResponseMailList, null, (uint)curPage + 1, UpdateTimeMailList);
         }
 
         return null;
