@@ -33,7 +33,6 @@ public class GUI_Banner : MonoBehaviour
 			string temp = "?t=" + UnityEngine.Random.Range(0,10);
 			ImageURL += temp;
 			StartCoroutine(LoadImage(ImageURL));
-			IsLoadImage = true;
 		}
 	} 
 	
@@ -47,6 +46,7 @@ public class GUI_Banner : MonoBehaviour
 	{
 		WWW www = new WWW(url);
         yield return www;
+		IsLoadImage = true;
 
 
 		Shader s = Shader.Find("Unlit/Transparent Colored");

@@ -17,6 +17,7 @@ public class GUI_Grid_Banner : MonoBehaviour
 		for (int i = bannerList.Count; i < count; i++)
 		{
 			GameObject banner = NGUITools.AddChild(gameObject, BannerPrefab);
+			banner.name = "Banner" + i;
 			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(banner.transform);
 			banner.transform.localPosition = new Vector3(i * (bound.size.x + offsetX), 0);
 			bannerList.Add(banner.GetComponent<GUI_Banner>());

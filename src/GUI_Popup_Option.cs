@@ -82,6 +82,7 @@ public class GUI_Popup_Option : MonoBehaviour
 	
 	void	OnClickCoupon()
 	{
+		UIRoot2D.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.COUPON);
 	}
 	
 	void	OnClickLeave()	// 앱 탈퇴 하기 메시지창

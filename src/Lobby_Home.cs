@@ -763,6 +763,9 @@ public class Lobby_Home : MonoBehaviour
 		case Lobby_Home.POPUP.COUPON:
 			this.GetPopup(Lobby_Home.POPUP.COUPON).SetActive(true);
 			break;
+		case Lobby_Home.POPUP.RANDOMBOX:
+			this.GetPopup(Lobby_Home.POPUP.RANDOMBOX).SetActive(true);
+			break;
 		}
 		// Set even for NONE and for a MERCENARY_DESC redirected while composing, whose early
 		// return skips this line.
@@ -833,6 +836,7 @@ public class Lobby_Home : MonoBehaviour
 			SceneManager.GetCharacterManagerScript().ShowLobbySubCharacter(true);
 			break;
 		case Lobby_Home.POPUP.STORE_WEAPON:
+		case Lobby_Home.POPUP.STORE_ARMOR:
 			this.ChangeTabPanel(Lobby_Home.PANEL_TAB.STORE);
 			break;
 		case Lobby_Home.POPUP.STORE_MERCENARY:

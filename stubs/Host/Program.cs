@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -168,7 +169,7 @@ static class Program
         return parent == null ? go.name : Path(parent.gameObject) + "/" + go.name;
     }
 
-    // The active labels with their paths, the active panels and popups, and what OnGUI drew.
+    // The active labels with their paths, checkboxes, pictures, buttons, panels and popups, and what OnGUI drew.
     static void PrintScreen()
     {
         Console.WriteLine("=== " + Application.loadedLevelName + " (" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s)");
@@ -176,13 +177,16 @@ static class Program
         {
             UILabel label = go.GetComponent<UILabel>();
             UICheckbox box = go.GetComponent<UICheckbox>();
+            UITexture picture = go.GetComponent<UITexture>();
             Collider collider = go.GetComponent<Collider>();
             bool top = go.transform.parent != null && go.transform.parent.parent == null && go.transform.parent.GetComponent<UIRoot>() != null;
             if (label != null && label.text.Length > 0)
                 Console.WriteLine("  " + Path(go) + ": " + label.text.Replace("\n", " / "));
             else if (box != null)
                 Console.WriteLine("  " + Path(go) + (box.isChecked ? " [x]" : " [ ]"));
-            else if (collider != null && go.GetComponent<UIButtonMessage>() != null)
+            else if (picture != null && picture.material != null && picture.material.mainTexture != null)
+                Console.WriteLine("  " + Path(go) + " [image " + picture.material.mainTexture.name + "]");
+            else if (collider != null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
                 Console.WriteLine("  " + Path(go) + (collider.enabled ? " (button)" : " (button, disabled)"));
             else if (top || go.name.IndexOf("panel", StringComparison.OrdinalIgnoreCase) >= 0 || go.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0)
                 Console.WriteLine("  [" + Path(go) + "]");

@@ -13,6 +13,7 @@ static partial class Scenes
     static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
     {
         { "LogoTitleScene", LogoTitleScene },
+        { "LobbyScene", LobbyScene },
     };
 
     public static void Load(string name)

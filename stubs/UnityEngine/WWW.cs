@@ -1,5 +1,6 @@
-// Stands in for Unity's WWW and WWWForm: a file: URL is read at once (text, and a blank texture);
-// any other URL fails at once with error set. Either way it is done when yielded.
+// Stands in for Unity's WWW and WWWForm: a file: URL is read at once (text, and a blank texture named
+// after the file); a relative one (file:Web/a.png) is read from the Resources folder, without its query.
+// Any other URL fails at once with error set. Either way it is done when yielded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,12 +13,16 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && uri.IsFile)
+            if (url.StartsWith("file:") && !url.StartsWith("file:/"))
+                path = Path.Combine(Resources.Root, url.Substring(5).Split('?')[0]);
+            else if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && uri.IsFile)
+                path = uri.LocalPath;
+            if (path != null)
             {
-                if (File.Exists(uri.LocalPath))
-                    text = Encoding.UTF8.GetString(File.ReadAllBytes(uri.LocalPath));
+                if (File.Exists(path))
+                    text = Encoding.UTF8.GetString(File.ReadAllBytes(path));
                 else
-                    error = "Couldn't open file " + uri.LocalPath;
+                    error = "Couldn't open file " + path;
             }
             else
                 error = "Couldn't resolve host (this stand-in serves file: URLs only): " + url;
@@ -27,9 +32,11 @@ namespace UnityEngine
         {
         }
 
+        private readonly string path;
+
         public string error { get; private set; }
         public string text { get; private set; } = "";
-        public Texture2D texture { get { return new Texture2D(2, 2, TextureFormat.RGB24, false); } }
+        public Texture2D texture { get { return new Texture2D(2, 2, TextureFormat.RGB24, false) { name = error == null ? Path.GetFileName(path) : "" }; } }
         internal bool isDone { get { return true; } }
 
         public void Dispose()

@@ -1,0 +1,335 @@
+// Stand-in for the lobby scene (see Scenes.cs): the SceneManager with its manager prefabs and tables, and
+// the lobby's UI root with its tab panels, popups, grids, row prefabs and buttons. Blank placeholders, no
+// art, no layout.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static partial class Scenes
+{
+    // GameObject fields that the code looks a component up on: "Class.field,field:Component,Component";
+    // "field[n]" makes an array of n.
+    static readonly string[] lobbyLookups =
+    {
+        "GUI_ProgressBarExp.PercentLabel:UILabel",
+        "GUI_Panel_Store.ArmorUpgrade:UIButton",
+        "GUI_Panel_Store_Item.LabelLevel:UILabel",
+        "GUI_PopupMercenary.LabelBtnText,LabelLevel:UILabel",
+        "GUI_PopupMercenary.DisableLevelUpButton:BoxCollider",
+        "GUI_PopupMercenary.MercExpBar:UISlider,GUI_ProgressBarExp",
+        "GUI_Popup_Attendance.LabelText:UILabel",
+        "GUI_Popup_Compose.Label_Price:UILabel",
+        "GUI_Popup_Compose.Label_Info[2]",
+        "GUI_Popup_Compose.Grid_Merc[2]:GUI_Grid_ComposeMerc",
+        "GUI_Popup_Compose.SpriteGrade[2]:GroupEnableImage",
+        "GUI_Popup_Compose.UILabelLevel[2],UILabelName[2]:UILabel",
+        "GUI_Popup_FriendMercenary.GradeMyMerc,GradeFriendMerc:GroupEnableImage",
+        "GUI_Popup_FriendMercenary.LabelMercName[2]:UILabel",
+        "GUI_Popup_FriendMercenary.LabelNone[2]",
+        "GUI_Popup_InvenArmorDesc.LabelHP,LabelUpHP,LabelSpeed,LabelUpSpeed:UILabel",
+        "GUI_Popup_InvenWeaponDesc.LabelDamage,LabelDamagePlus,LabelDelay,LabelDelayPlus:UILabel",
+        "GUI_Popup_Notice.CheckBox:BoxCollider,UICheckbox",
+        "GUI_Popup_Notice.ImageTexture:UITexture",
+        "GUI_Popup_Attendance.RewardSet[7]:GUI_Panel_AttendanceItem",
+        "ShopID.LabelBuyGold1,LabelBuyGold5,LabelBuyGold10:UILabel",
+        "MailTab.TabPanels[3]",
+    };
+
+    static void LobbyScene()
+    {
+        LobbySceneManager(SceneManager.SCENE.LOBBY_HOME);
+
+        GameObject root = Root("UI Root (2D)", typeof(UIRoot), typeof(AudioSource));
+        Lobby_Home home = root.AddComponent<Lobby_Home>();
+
+        // Tab panels by PANEL_TAB, with the components the code looks up on them; only HOME, the shared
+        // frame, is up before the lobby picks its tab.
+        Type[][] tabs =
+        {
+            new[] { typeof(GUI_Panel_Tab_Home) }, new Type[0], new[] { typeof(GUI_Panel_Store) }, new Type[0],
+            new[] { typeof(GUI_Panel_Inventory) }, new[] { typeof(GUI_Panel_Tab_MercenaryInven) }, new[] { typeof(MailTab) },
+            new[] { typeof(GUI_Panel_Tab_Mission) },
+        };
+        home.TabPanelList = tabs.Select((t, i) => Child(root, "Tab_" + (Lobby_Home.PANEL_TAB)i, t)).ToArray();
+        foreach (GameObject tab in home.TabPanelList.Skip(1))
+            tab.SetActive(false);
+
+        // Popups by POPUP.
+        Type[][] popups =
+        {
+            new[] { typeof(GUI_Popup_Option) }, new[] { typeof(GUI_Popup_InvenWeaponDesc), typeof(InvenItem) },
+            new[] { typeof(GUI_Popup_InvenArmorDesc), typeof(InvenItem) }, new Type[0], new Type[0],
+            new[] { typeof(GUI_Panel_Store_Item), typeof(ShopID) }, new[] { typeof(ShopID), typeof(ShopType) },
+            new[] { typeof(ShopID), typeof(ShopType) }, new[] { typeof(GUI_Popup_Mission_Reward) },
+            new[] { typeof(GUI_Popup_FriendMercenary) }, new[] { typeof(GUI_PopupMercenary), typeof(InvenItem) },
+            new[] { typeof(GUI_Popup_Compose) }, new[] { typeof(GetItems), typeof(GUI_Popup_Mercenary_Result) }, new Type[0],
+            new[] { typeof(GetItems) }, new[] { typeof(GUI_Popup_Attendance) }, new Type[0], new Type[0], new Type[0],
+            new[] { typeof(GUI_Panel_Mode_Select) }, new[] { typeof(GUI_Panel_Mode_Story) }, new[] { typeof(GUI_Popup_Notice) },
+            new[] { typeof(GetItems) }, new[] { typeof(GUI_Popup_Coupon) },
+        };
+        home.PopupPanelList = popups.Select((t, i) => Inactive(Child(root, "Popup_" + (Lobby_Home.POPUP)i, t))).ToArray();
+        home.PopupPanelList[6].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeWeapon;
+        home.PopupPanelList[7].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeArmor;
+
+        // Grids by GRID, on the tabs and popups that show them, with their row prefabs.
+        home.GridList = new[]
+        {
+            Child(home.TabPanelList[1], "Grid_BANNER", typeof(GUI_Grid_Banner)),
+            Child(home.PopupPanelList[3], "Grid_SHOP_WEAPON", typeof(GUI_ListBox_WeaponGrid)),
+            Child(home.PopupPanelList[4], "Grid_SHOP_ARMOR", typeof(GUI_ListBox_ArmorGrid)),
+            Child(home.TabPanelList[5], "Grid_MERC", typeof(GUI_Grid_LobbyMercenary)),
+            Child(home.TabPanelList[4], "Grid_INVEN_WEAPON"),
+            Child(home.TabPanelList[4], "Grid_INVEN_ARMOR"),
+            Child(Child(home.TabPanelList[7], "Panel_Grid"), "Grid_MISSION", typeof(GUI_Mission_Item_Grid)),
+        };
+        GameObject banner = Prefab("Banner", typeof(BoxCollider), typeof(GUI_Banner));
+        banner.GetComponent<GUI_Banner>().Banner = Child(banner, "Picture", typeof(UITexture));
+        Button(banner, banner, "OnClickBanner");
+        home.GridList[0].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
+        home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
+        home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
+        GameObject merc = InvenRow("Mercenary", "labelGradeWithName", "labelLevel");
+        merc.AddComponent<GUI_Btn_MercenarySelect>();
+        home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
+        GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
+        mission.GetComponent<GUI_Mission_Item>().BtnReward = Button(Child(mission, "BtnReward"), mission, "OnBtnReward");
+        home.GridList[6].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
+        MissionLabels(home.PopupPanelList[8], "Title:0", "Reward:3");
+
+        home.NewTagList = Enumerable.Range(0, 6).Select(i => Child(home.TabPanelList[0], "New_" + (Lobby_Home.NEW_TAG)i)).ToArray();
+        home.goPanel_InvenTab = Child(home.TabPanelList[4], "goPanel_InvenTab", typeof(GUI_Panel_Item_Tab));
+        home.goPanel_InvenTab.GetComponent<GUI_Panel_Item_Tab>().ItemPrefab = InvenRow("Item", "labelName", "labelLevel");
+        home.TabPanelList[4].GetComponent<GUI_Panel_Inventory>().goItemTab = home.goPanel_InvenTab;
+        home.MyLevelProgressbar = Child(home.TabPanelList[0], "MyLevelProgressbar", typeof(UISlider), typeof(GUI_ProgressBarExp));
+
+        // What other objects reach on the tabs and popups.
+        GUI_Panel_Store store = home.TabPanelList[2].GetComponent<GUI_Panel_Store>();
+        store.EventReciver = root;
+        store.PopupCash = home.PopupPanelList[16];
+        store.PopupGold = home.PopupPanelList[17];
+        store.PopupKeronStar = home.PopupPanelList[18];
+        home.TabPanelList[5].GetComponent<GUI_Panel_Tab_MercenaryInven>().Popup_Compose = home.PopupPanelList[11];
+        MailTab mail = home.TabPanelList[6].GetComponent<MailTab>();
+        mail.MailItemPrefab = Prefab("Mail", typeof(BoxCollider), typeof(UIButtonMessage), typeof(GetItems));
+        GetItems mailItem = mail.MailItemPrefab.GetComponent<GetItems>();
+        mailItem.itemName = Child(mail.MailItemPrefab, "itemName", typeof(UILabel)).GetComponent<UILabel>();
+        mailItem.labelCount = Child(mail.MailItemPrefab, "labelCount", typeof(UILabel)).GetComponent<UILabel>();
+        mailItem.imageGrade = Child(mail.MailItemPrefab, "imageGrade", typeof(GroupEnableImage)).GetComponent<GroupEnableImage>();
+        mail.LetterItemPrefab = Prefab("Letter", typeof(UILabel));
+        GUI_Panel_Tab_Mission missions = home.TabPanelList[7].GetComponent<GUI_Panel_Tab_Mission>();
+        missions.Panel_Grid = home.GridList[6].transform.parent.gameObject;
+        missions.Panel_Reward = Inactive(Child(missions.gameObject, "Panel_Reward"));
+        missions.Panel_Reward_All = Inactive(Child(missions.gameObject, "Panel_Reward_All"));
+        // The mission list's tabs and view filters by GUI_Btn_Mission index.
+        string[] missionButtons = { "ALL:0", "EVENT:1", "WEEK:2", "DAY:3", "REPEAT:4", "ACHIEV:5", "COMPLETE:6", "PROGRESS:7" };
+        foreach (string[] b in missionButtons.Select(b => b.Split(':')))
+        {
+            GUI_Btn_Mission button = Child(missions.gameObject, b[0], typeof(BoxCollider), typeof(GUI_Btn_Mission)).GetComponent<GUI_Btn_Mission>();
+            button.Index = int.Parse(b[1]);
+            button.goEventReceiver = home.GridList[6];
+        }
+
+        // The player's name, level and wallet and the main character's name on the shared frame.
+        GameObject frame = home.TabPanelList[0];
+        GameObject name = Child(frame, "PlayerName", typeof(UILabel), typeof(GUI_Label_Name));
+        name.GetComponent<GUI_Label_Name>().label = name.GetComponent<UILabel>();
+        Labels(frame, "PlayerLevel:1", "Crystal:3", "Gold:4", "MainCharacter:9");
+        // The character tab: the character picked there.
+        Labels(home.TabPanelList[3], "CharName:70", "CharDesc:71", "CharHP:72", "CharSpeed:73", "CharAttack:74");
+
+        // The buttons that change tabs and open popups, named after what they open (those that Lobby_Home
+        // shows and hides each frame after its fields), and the sub-character frame.
+        string[][] buttons =
+        {
+            new[] { "READY:2", "STORE:5", "CHARACTER:6", "INVENTORY:7", "MERCENARY:8", "POST:9", "MISSION:10", "OPTION:11",
+                "BtnMainChar:19", "BtnChangeWeapon1:12", "BtnChangeWeapon2:13" },
+            new[] { "SELECT_GAMEMODE:3", "GAMEMODE_STORY:18", "InviteFriend:23" },
+            new[] { "STORE_WEAPON:24", "STORE_MERCENARY:25", "STORE_ARMOR:26", "ShopItem1:20", "ShopItem2:21", "ShopItem3:22" },
+            new string[0], new string[0], new[] { "MERCENARY_COMPOSE:27" },
+        };
+        for (int i = 0; i < buttons.Length; i++)
+            foreach (string[] b in buttons[i].Select(b => b.Split(':')))
+                Child(home.TabPanelList[i], b[0], typeof(BoxCollider), typeof(GUI_Btn_ChangeScene)).GetComponent<GUI_Btn_ChangeScene>().SceneType = int.Parse(b[1]);
+        home.BtnMainChar = frame.transform.FindChild("BtnMainChar").gameObject;
+        home.BtnChangeWeapon1 = frame.transform.FindChild("BtnChangeWeapon1").gameObject;
+        home.BtnChangeWeapon2 = frame.transform.FindChild("BtnChangeWeapon2").gameObject;
+        home.SubCharacterFrame = Child(frame, "SubCharacterFrame");
+        home.goAddFriendRight = Child(home.SubCharacterFrame, "goAddFriendRight", typeof(BoxCollider), typeof(GUI_Btn_AddSubCharacter));
+        home.goDelFriendRight = Child(home.SubCharacterFrame, "goDelFriendRight", typeof(BoxCollider), typeof(GUI_Btn_DelSubCharacter));
+        GameObject[] sub = Labels(home.SubCharacterFrame, "goLabel_SubChar1_Level:22", "goLabel_SubChar1_Name:23");
+        home.goLabel_SubChar1_Level = sub[0];
+        home.goLabel_SubChar1_Name = sub[1];
+        home.goLabel_SubChar1_None = Child(home.SubCharacterFrame, "goLabel_SubChar1_None");
+        Button(Child(home.PopupPanelList[0], "COUPON"), home.PopupPanelList[0], "OnClickCoupon");
+
+        // Each popup closes through the handler the code gives it, else through Lobby_Home.ClosePopup.
+        for (int i = 1; i < popups.Length; i++)
+        {
+            string handler = i == 15 || i == 21 ? "OnClickCloseBtn" : i == 23 ? "OnClickCancel" : i == 12 ? "OnClickBtnClose" : null;
+            Button(Child(home.PopupPanelList[i], "Close"), handler == null ? root : home.PopupPanelList[i], handler ?? "ClosePopup");
+        }
+        Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
+
+        Lookups(root, lobbyLookups);
+        GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
+        for (int i = 0; i < attendance.RewardSet.Length; i++)
+            attendance.RewardSet[i].GetComponent<GUI_Panel_AttendanceItem>().Day = i;
+        home.PopupPanelList[11].GetComponent<GUI_Popup_Compose>().Grid_Merc[1].GetComponent<GUI_Grid_ComposeMerc>().SlotIndex = 1;
+        GUI_Popup_Notice notice = home.PopupPanelList[21].GetComponent<GUI_Popup_Notice>();
+        notice.CheckBox.GetComponent<UICheckbox>().isChecked = true;
+        notice.CheckBox.GetComponent<UICheckbox>().eventReceiver = notice.gameObject;
+        FillBlanks(root);
+    }
+
+    // The GUI_Label labels "name:LabelType" on a panel.
+    static GameObject[] Labels(GameObject go, params string[] labels)
+    {
+        return labels.Select(l => l.Split(':')).Select(l =>
+        {
+            GameObject label = Child(go, l[0], typeof(UILabel), typeof(GUI_Label));
+            label.GetComponent<GUI_Label>().LabelType = int.Parse(l[1]);
+            return label;
+        }).ToArray();
+    }
+
+    // The GUI_Label_Mission labels "name:ItemType" that a mission row or the reward popup fills.
+    static GameObject MissionLabels(GameObject go, params string[] labels)
+    {
+        foreach (string[] l in labels.Select(l => l.Split(':')))
+            Child(go, l[0], typeof(UILabel), typeof(GUI_Label_Mission)).GetComponent<GUI_Label_Mission>().ItemType = int.Parse(l[1]);
+        return go;
+    }
+
+    // A row of the inventory lists: InvenItem with the labels it fills, tapped to select.
+    static GameObject InvenRow(string name, params string[] labelFields)
+    {
+        GameObject row = Prefab(name, typeof(InvenItem));
+        foreach (string f in labelFields)
+            Set(row.GetComponent<InvenItem>(), f, Child(row, f, typeof(UILabel)).GetComponent<UILabel>());
+        return Button(row, row, "OnClickSelectItem");
+    }
+
+    static GameObject StoreRow()
+    {
+        GameObject row = Prefab("ShopItem", typeof(BoxCollider), typeof(ShopID));
+        ShopID shop = row.GetComponent<ShopID>();
+        shop.shopItemName = Child(row, "shopItemName", typeof(UILabel)).GetComponent<UILabel>();
+        shop.price = Child(row, "price", typeof(UILabel)).GetComponent<UILabel>();
+        return Button(row, row, "OnClickShowDetail");
+    }
+
+    // Makes the looked-up GameObject fields of the scripts under go (see lobbyLookups) that are still empty.
+    static void Lookups(GameObject go, string[] table)
+    {
+        for (int i = 0; i < go.transform.childCount; i++)
+            Lookups(go.transform.GetChild(i).gameObject, table);
+        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            foreach (string entry in table.Where(e => e.StartsWith(script.GetType().Name + ".")))
+            {
+                string[] p = entry.Substring(script.GetType().Name.Length + 1).Split(':');
+                Type[] components = p.Length > 1 ? p[1].Split(',').Select(c => typeof(SceneManager).Assembly.GetType(c) ?? typeof(UILabel).Assembly.GetType(c) ?? typeof(Collider).Assembly.GetType("UnityEngine." + c)).ToArray() : new Type[0];
+                foreach (string field in p[0].Split(','))
+                {
+                    int bracket = field.IndexOf('[');
+                    string fieldName = bracket < 0 ? field : field.Substring(0, bracket);
+                    FieldInfo f = script.GetType().GetField(fieldName);
+                    if (f.GetValue(script) != null && (bracket < 0 || ((Array)f.GetValue(script)).Length > 0))
+                        continue;
+                    if (bracket < 0)
+                        f.SetValue(script, Child(script.gameObject, fieldName, components));
+                    else
+                        f.SetValue(script, Enumerable.Range(0, int.Parse(field.Substring(bracket + 1).TrimEnd(']')))
+                            .Select(i => Child(script.gameObject, fieldName + i, components)).ToArray());
+                }
+            }
+    }
+
+    // The SceneManager of a scene of that type, with the manager prefabs it instantiates and the tables
+    // (Resources CSV/<Name>) the managers parse.
+    static void LobbySceneManager(SceneManager.SCENE type)
+    {
+        SceneManager sm = Root("SceneManager").AddComponent<SceneManager>();
+        sm.SceneType = type;
+        sm.csvCharacter = Csv("Character");
+        sm.csvMonster = Csv("Monster");
+        sm.csvRoundStory = new[] { Csv("RoundStory1001") };
+        sm.csvRoundInfinity = Csv("RoundInfinity");
+        sm.csvShop = Csv("Shop");
+        sm.csvTrigger = Csv("Trigger");
+        sm.csvWeapon = Csv("Weapon");
+        sm.csvArmor = Csv("Armor");
+        sm.csvJewel = Csv("Jewel");
+        sm.csvVehicle = Csv("Vehicle");
+        sm.csvSkill = Csv("Skill");
+
+        sm.PrefabEffectManager = Prefab("EffectManager", typeof(EffectManager));
+        sm.PrefabWeaponManager = Prefab("WeaponManager", typeof(WeaponManager));
+        sm.PrefabSoundManager = Prefab("SoundManager", typeof(AudioSource), typeof(SoundManager));
+        sm.PrefabItemManager = Prefab("ItemManager", typeof(ItemManager));
+        sm.PrefabSkillManager = Prefab("SkillManager", typeof(SkillManager));
+        sm.PrefabCharacterManager = Prefab("CharacterManager", typeof(CharacterManager));
+        sm.PrefabMissionManager = Prefab("MissionManager", typeof(MissionManager));
+        sm.PrefabGUIManager = Prefab("GUIManager", typeof(GUIManager));
+        sm.PrefabMapManager = Prefab("MapManager", typeof(MapManager));
+
+        // Weapons by weapon index.
+        sm.PrefabWeaponManager.GetComponent<WeaponManager>().WeaponArray = Enumerable.Range(0, 38).Select(i => Prefab("Weapon" + i, typeof(WeaponScript))).ToArray();
+        foreach (GameObject weapon in sm.PrefabWeaponManager.GetComponent<WeaponManager>().WeaponArray)
+            Child(weapon, "Item_ef");
+
+        // Characters by type: the five player characters, then the mercenaries, each with the clips the
+        // character table names and the hand bones that hold a weapon.
+        CharacterManager characters = sm.PrefabCharacterManager.GetComponent<CharacterManager>();
+        string[] rows = sm.csvCharacter.text.Split('\n').Where(r => r.Trim().Length > 0).ToArray();
+        int[] clipColumns = Enumerable.Range(0, rows[0].Split(',').Length).Where(i => rows[0].Split(',')[i].StartsWith("_")).ToArray();
+        Type[] keron = { typeof(Keroro), typeof(Giroro), typeof(Tamama), typeof(Kururu), typeof(Dororo) };
+        characters.Characters = new GameObject[21];
+        for (int i = 0; i < characters.Characters.Length; i++)
+        {
+            GameObject c = Prefab("Character" + i, typeof(Animation), typeof(SphereCollider), i < 5 ? keron[i] : typeof(Mercenary));
+            if (i >= 5)
+                c.GetComponent<Mercenary>().CharType = (CharacterData.CHAR_TYPE)i;
+            foreach (int column in clipColumns)
+                c.GetComponent<Animation>().AddClip(new AnimationClip(rows[i + 1].Split(',')[column].Trim(), 1f), rows[i + 1].Split(',')[column].Trim());
+            foreach (string side in new[] { "R", "L" })
+                Bones(c, "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 " + side + " Clavicle/Bip01 " + side + " UpperArm/Bip01 "
+                    + side + " Forearm/Bip01 " + side + " Hand/" + (side == "R" ? "Bip01 Prop1" : "Bip01 Prop2"));
+            Bones(c, "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/RH_EF");
+            characters.Characters[i] = c;
+        }
+        characters.AnimationClipList = Enumerable.Range(0, 6).Select(i => new AnimationClip("common" + i, 1f)).ToArray();
+
+        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[21];
+
+        // The attendance days: the login-event quests in day order.
+        sm.PrefabMissionManager.GetComponent<MissionManager>().LoginEventID = new[] { 100041, 100042, 100043, 100044, 100045, 100046, 100047 };
+
+        foreach (GameObject prefab in new[] { sm.PrefabEffectManager, sm.PrefabWeaponManager, sm.PrefabSoundManager, sm.PrefabItemManager,
+            sm.PrefabSkillManager, sm.PrefabCharacterManager, sm.PrefabMissionManager, sm.PrefabGUIManager, sm.PrefabMapManager })
+            FillBlanks(prefab);
+    }
+
+    // The chain of bones down the path, sharing the ones that are there.
+    static void Bones(GameObject go, string path)
+    {
+        foreach (string bone in path.Split('/'))
+        {
+            Transform t = go.transform.FindChild(bone);
+            go = t != null ? t.gameObject : Child(go, bone);
+        }
+    }
+
+    static TextAsset Csv(string name)
+    {
+        return (TextAsset)Resources.Load("CSV/" + name, typeof(TextAsset));
+    }
+
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        GameObject go = Engine.CreatePrefab(name);
+        foreach (Type t in components)
+            go.AddComponent(t);
+        return go;
+    }
+}
