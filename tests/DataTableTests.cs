@@ -3,6 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The game's tables read from the data files under src/Resources.
+[Collection("Game state")]
 public class DataTableTests
 {
     [Fact]

@@ -2,6 +2,7 @@
 // the lobby's UI root with its tab panels, popups, grids, row prefabs and buttons. Blank placeholders, no
 // art, no layout.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -130,6 +131,38 @@ static partial class Scenes
             button.goEventReceiver = home.GridList[6];
         }
 
+        // The game mode popup: the infinity ranking and its start button. The story popup: the map groups,
+        // the level buttons the selected group fills, which pass their map to the start button.
+        GUI_Panel_Mode_Select select = home.PopupPanelList[19].GetComponent<GUI_Panel_Mode_Select>();
+        RankingList ranking = Child(select.gameObject, "RankingList", typeof(RankingList)).GetComponent<RankingList>();
+        ranking.maxShowRanking = 3;
+        ranking.rankObject = Prefab("Rank", typeof(Rank));
+        ranking.rankObject.GetComponent<Rank>().rank = Child(ranking.rankObject, "rank", typeof(UILabel)).GetComponent<UILabel>();
+        ranking.rankObject.GetComponent<Rank>().score = Child(ranking.rankObject, "score", typeof(UILabel)).GetComponent<UILabel>();
+        select.goRankingList = ranking.gameObject;
+        select.btnGameStart = StartButton(select.gameObject, store);
+        MapList maps = Child(home.PopupPanelList[20], "MapList", typeof(MapList)).GetComponent<MapList>();
+        home.PopupPanelList[20].GetComponent<GUI_Panel_Mode_Story>().mapList = maps;
+        maps.minRow = 1;
+        maps.minColumn = 3;
+        maps.objectUnit = Prefab("MapUnit", typeof(BoxCollider), typeof(MapGroupID), typeof(UIButtonMessage));
+        maps.objectUnit.GetComponent<MapGroupID>().receiverList = new List<MapGroupID>();
+        maps.objectUnit.GetComponent<UIButtonMessage>().functionName = "OnClickGroupID";
+        Child(maps.objectUnit, "Arrow", typeof(UIEnableImage));
+        maps.levelBtns = Child(home.PopupPanelList[20], "levelBtns", typeof(MapGroupID)).GetComponent<MapGroupID>();
+        maps.levelBtns.uiType = MapGroupID.UIType.LevelButtons;
+        maps.mapPicture = Child(home.PopupPanelList[20], "mapPicture", typeof(MapGroupID)).GetComponent<MapGroupID>();
+        maps.mapPicture.uiType = MapGroupID.UIType.MapSprite;
+        MapID storyStart = StartButton(home.PopupPanelList[20], store);
+        for (int i = 1; i < (int)MapData.DIFFICULT.Count; i++)
+        {
+            GameObject level = Child(maps.levelBtns.gameObject, ((MapData.DIFFICULT)i).ToString(), typeof(BoxCollider), typeof(LevelOfDifficulty), typeof(MapID));
+            level.GetComponent<LevelOfDifficulty>().levelValue = (MapData.DIFFICULT)i;
+            level.GetComponent<MapID>().receiverList.Add(storyStart);
+            level.GetComponent<MapID>().panelStore = store;
+            Button(level, level, "OnClickLevel");
+        }
+
         // The player's name, level and wallet and the main character's name on the shared frame.
         GameObject frame = home.TabPanelList[0];
         GameObject name = Child(frame, "PlayerName", typeof(UILabel), typeof(GUI_Label_Name));
@@ -180,6 +213,18 @@ static partial class Scenes
         notice.CheckBox.GetComponent<UICheckbox>().isChecked = true;
         notice.CheckBox.GetComponent<UICheckbox>().eventReceiver = notice.gameObject;
         FillBlanks(root);
+        // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
+        home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
+        home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+    }
+
+    // A start button of the mode popups: the map it was given starts a game.
+    static MapID StartButton(GameObject popup, GUI_Panel_Store store)
+    {
+        GameObject go = Button(Child(popup, "btnGameStart", typeof(MapID)), null, "OnClickGameStart");
+        go.GetComponent<MapID>().uiType = MapID.UIType.GameStartButton;
+        go.GetComponent<MapID>().panelStore = store;
+        return go.GetComponent<MapID>();
     }
 
     // The GUI_Label labels "name:LabelType" on a panel.

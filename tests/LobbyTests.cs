@@ -1,0 +1,124 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby's daily notices and its tab and popup bookkeeping, on the lobby scene run in this process
+// (offline: no login).
+[Collection("Game state")]
+public class LobbyTests
+{
+    const float Frame = 1f / 30f;
+
+    // A new session on the lobby, the notice last seen that many seconds ago (the clock is two days on).
+    static Lobby_Home OpenLobby(uint? noticeSeenAgo = null)
+    {
+        PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "PlayerPrefs.txt");
+        Engine.RunFrame(2 * 86400f);
+        if (noticeSeenAgo != null)
+        {
+            PlayerPrefs.SetInt("Notice0", 1);
+            PlayerPrefs.SetString("Notice0Time", (Now - noticeSeenAgo.Value).ToString());
+        }
+        SingletonCShap<MessageData>.Instance.Load();
+        GamePlay.Instance().IsShowNoticePopup = false;
+        GamePlay.Instance().LobbyPanelTabIdx = Lobby_Home.PANEL_TAB.READY;
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadScene("LobbyScene");
+        Engine.RunFrame(Frame);
+        return GameObject.Find("UI Root (2D)").GetComponent<Lobby_Home>();
+    }
+
+    static uint Now
+    {
+        get { return SingletonEx<NetworkManager>.Instance.ServerTime; }
+    }
+
+    static void Tap(GameObject go)
+    {
+        go.SendMessage("OnClick");
+        Engine.RunFrame(Frame);
+    }
+
+    [Fact]
+    public void NoticeShowsOnceADayWhileItsBoxIsTicked()
+    {
+        // Never seen: shown; closing it with the box ticked records it with the server time.
+        Lobby_Home home = OpenLobby();
+        GameObject notice = home.GetPopup(Lobby_Home.POPUP.NOTICE_POPUP);
+        Assert.Equal(Lobby_Home.POPUP.NOTICE_POPUP, home.CurrentPopup);
+        Assert.True(notice.activeSelf);
+        Tap(notice.transform.FindChild("Close").gameObject);
+        Assert.Equal(1, PlayerPrefs.GetInt("Notice0"));
+        Assert.Equal(Now, uint.Parse(PlayerPrefs.GetString("Notice0Time")), 1u);
+        Assert.False(notice.activeSelf);
+        Assert.Equal(Lobby_Home.PANEL_TAB.READY, home.CurrentTabPanel);
+
+        // Seen less than a day ago: not shown.
+        home = OpenLobby(100);
+        Assert.Equal(Lobby_Home.POPUP.NONE, home.CurrentPopup);
+        Assert.True(home.GetTab(Lobby_Home.PANEL_TAB.READY).activeSelf);
+
+        // Seen more than a day ago: shown again and restamped; unticking the box leaves it unrecorded.
+        home = OpenLobby(90000);
+        notice = home.GetPopup(Lobby_Home.POPUP.NOTICE_POPUP);
+        Assert.True(notice.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Notice0"));
+        Assert.Equal(Now, uint.Parse(PlayerPrefs.GetString("Notice0Time")), 1u);
+        Tap(notice.transform.FindChild("CheckBox").gameObject);
+        Tap(notice.transform.FindChild("Close").gameObject);
+        Assert.Equal(0, PlayerPrefs.GetInt("Notice0"));
+    }
+
+    [Fact]
+    public void TabsAndPopupsKeepTheirBookkeeping()
+    {
+        Lobby_Home home = OpenLobby(0);
+        GameObject[] tabs = home.TabPanelList;
+
+        // A tab shows with the home frame only, and remembers the one it replaced.
+        home.ChangeTabPanel(Lobby_Home.PANEL_TAB.MISSION);
+        Assert.Equal(new[] { 0, 7 }, Enumerable.Range(0, 8).Where(i => tabs[i].activeSelf));
+        Assert.Equal(Lobby_Home.PANEL_TAB.READY, home.PreTabPanel);
+        Assert.Equal(Lobby_Home.PANEL_TAB.MISSION, GamePlay.Instance().LobbyPanelTabIdx);
+
+        // The options overlay the screen without becoming the current popup; the coupon opens from them.
+        home.ShowPopup(Lobby_Home.POPUP.OPTION);
+        Engine.RunFrame(Frame);
+        Assert.Equal(Lobby_Home.POPUP.NONE, home.CurrentPopup);
+        Tap(home.GetPopup(Lobby_Home.POPUP.OPTION).transform.FindChild("COUPON").gameObject);
+        Assert.Equal(Lobby_Home.POPUP.COUPON, home.CurrentPopup);
+        home.ClosePopup();
+        home.ClosePopup(Lobby_Home.POPUP.OPTION);
+        Assert.DoesNotContain(home.PopupPanelList, p => p.activeSelf);
+
+        // A full-screen popup hides every tab; closing it brings back the tab it belongs to.
+        home.ShowPopup(Lobby_Home.POPUP.STORE_KERONSTAR);
+        Assert.DoesNotContain(tabs, t => t.activeSelf);
+        home.ClosePopup();
+        Assert.Equal(Lobby_Home.PANEL_TAB.MISSION, home.CurrentTabPanel);
+        home.ShowPopup(Lobby_Home.POPUP.STORE_ARMOR);
+        home.ClosePopup();
+        Assert.True(tabs[(int)Lobby_Home.PANEL_TAB.STORE].activeSelf);
+        Assert.Equal(Lobby_Home.POPUP.NONE, home.CurrentPopup);
+
+        home.ShowPopup(Lobby_Home.POPUP.RANDOMBOX);
+        Assert.True(home.GetPopup(Lobby_Home.POPUP.RANDOMBOX).activeSelf);
+
+        // A guest is refused the mail tab with an alert, and nothing else changes.
+        GameUsers.Instance().GuestLogin = true;
+        try
+        {
+            home.ChangeTabPanel(Lobby_Home.PANEL_TAB.POST);
+        }
+        finally
+        {
+            GameUsers.Instance().GuestLogin = false;
+        }
+        Engine.RunFrame(Frame);
+        Assert.Equal(Lobby_Home.PANEL_TAB.STORE, home.CurrentTabPanel);
+        Assert.Equal(Lobby_Home.POPUP.RANDOMBOX, home.CurrentPopup);
+        Assert.Contains(Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(),
+            l => l.text == SingletonCShap<MessageData>.Instance.GetMessage(90037u) && l.text.Length > 0);
+    }
+}
