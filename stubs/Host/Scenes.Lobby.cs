@@ -324,7 +324,7 @@ static partial class Scenes
             Child(weapon, "Item_ef");
 
         // Characters by type: the five player characters, then the mercenaries, each with the clips the
-        // character table names and the hand bones that hold a weapon.
+        // character table names and the hand bones that hold a weapon and the skill effect.
         CharacterManager characters = sm.PrefabCharacterManager.GetComponent<CharacterManager>();
         string[] rows = sm.csvCharacter.text.Split('\n').Where(r => r.Trim().Length > 0).ToArray();
         int[] clipColumns = Enumerable.Range(0, rows[0].Split(',').Length).Where(i => rows[0].Split(',')[i].StartsWith("_")).ToArray();
@@ -335,17 +335,16 @@ static partial class Scenes
             GameObject c = Prefab("Character" + i, typeof(Animation), typeof(SphereCollider), i < 5 ? keron[i] : typeof(Mercenary));
             if (i >= 5)
                 c.GetComponent<Mercenary>().CharType = (CharacterData.CHAR_TYPE)i;
-            foreach (int column in clipColumns)
-                c.GetComponent<Animation>().AddClip(new AnimationClip(rows[i + 1].Split(',')[column].Trim(), 1f), rows[i + 1].Split(',')[column].Trim());
-            foreach (string side in new[] { "R", "L" })
-                Bones(c, "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 " + side + " Clavicle/Bip01 " + side + " UpperArm/Bip01 "
-                    + side + " Forearm/Bip01 " + side + " Hand/" + (side == "R" ? "Bip01 Prop1" : "Bip01 Prop2"));
-            Bones(c, "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/RH_EF");
+            foreach (string clip in clipColumns.Select(column => rows[i + 1].Split(',')[column].Trim()))
+                c.GetComponent<Animation>().AddClip(new AnimationClip(clip, 1f), clip);
+            string arm = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 {0} Clavicle/Bip01 {0} UpperArm/Bip01 {0} Forearm/Bip01 {0} Hand/";
+            foreach (string bone in new[] { string.Format(arm, "R") + "Bip01 Prop1", string.Format(arm, "R") + "RH_EF", string.Format(arm, "L") + "Bip01 Prop2" })
+                Bones(c, bone);
             characters.Characters[i] = c;
         }
         characters.AnimationClipList = Enumerable.Range(0, 6).Select(i => new AnimationClip("common" + i, 1f)).ToArray();
 
-        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[21];
+        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[5];
 
         // The attendance days: the login-event quests in day order.
         sm.PrefabMissionManager.GetComponent<MissionManager>().LoginEventID = new[] { 100041, 100042, 100043, 100044, 100045, 100046, 100047 };
