@@ -22,6 +22,7 @@ public class LoginPagingTests
 
         GameUsers users = GameUsers.Instance();
         users.GuestLogin = true;
+        users.Friends.Clear();
         SingletonEx<NetworkManager>.Instance.LoginGDMS(args => null);
         for (ulong kakaoID = 900001; kakaoID <= 900050; kakaoID++)
             users.NewGameFriends.Add(kakaoID);
@@ -31,7 +32,7 @@ public class LoginPagingTests
         Assert.Equal(50, users.Friends.Count);
         Assert.True(login.PanelLoading.activeSelf);
 
-        // 50 buddies come back in three pages; the later pages reach the same handler.
+        // The buddies come back in pages of 20; the later pages reach the same handler.
         users.Friends.Clear();
         SingletonEx<NetworkManager>.Instance.BuddyList(login.ResponseBuddyList, null, 1u);
         Assert.Equal(50, users.Friends.Count);

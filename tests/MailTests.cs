@@ -10,16 +10,15 @@ public class MailTests
         NetworkManager network = SingletonEx<NetworkManager>.Instance;
         GameUsers users = GameUsers.Instance();
         users.GuestLogin = true;
+        users.Friends.Clear();
         network.LoginGDMS(args => null);
         List<ulong> kakaoIDs = new List<ulong>();
         for (ulong id = 910001; id <= 910025; id++)
             kakaoIDs.Add(id);
-        List<ulong> before = new List<ulong>(users.Friends);
         network.AddBuddies(args => null, null, (ushort)1, (ushort)1, (ushort)25, (ushort)25, kakaoIDs);
         // 25 buddies send a star each: with the welcome mails, more than one page of mail.
         foreach (ulong buddy in users.Friends)
-            if (!before.Contains(buddy))
-                Server.GameServer.Instance.SendKeronStar(buddy, users.PlayerGameID);
+            Server.GameServer.Instance.SendKeronStar(buddy, users.PlayerGameID);
         network.enabledNetwork = true;
 
         GameMail mail = SingletonCShap<GameMail>.Instance;
