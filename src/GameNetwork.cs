@@ -83,12 +83,13 @@ public class GameNetwork
     private bool bInit = false;
 
     /// <summary>
-    /// Runs at every scene start; only the first call builds the record. Offline every player
-    /// weapon is owned at level 1; the store shelf follows the weapon table.
+    /// Runs at every scene start; the first call in a scene with a SceneManager builds the record
+    /// (the store shelf follows the scene's weapon table; the dev start screen has none). Offline
+    /// every player weapon is owned at level 1.
     /// </summary>
     public void InitNetwork()
     {
-        if (bInit)
+        if (bInit || Singleton<SceneManager>.Instance == null)
             return;
         bInit = true;
 

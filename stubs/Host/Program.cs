@@ -5,6 +5,7 @@
 //   tap PATH            NGUI's OnPress(true), OnClick, OnPress(false) on the object, as UICamera sends them
 //   type PATH TEXT      types TEXT into the UIInput on the object
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
+//   touch X Y           a finger on the screen at pixel X, Y for one frame
 //   button CAPTION      clicks the OnGUI button with that caption
 //   toggle CAPTION on|off, slider N VALUE   set an OnGUI toggle or the N-th OnGUI slider
 //   wait SECONDS        lets game time pass
@@ -82,6 +83,12 @@ static class Program
             case "release":
                 Engine.ReleaseKey(Key(rest));
                 break;
+            case "touch":
+            {
+                string[] p = rest.Split(' ');
+                Engine.AddTouch(TouchPhase.Began, float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
+                break;
+            }
             case "button":
                 Engine.ClickGuiButton(rest);
                 break;

@@ -13,6 +13,9 @@ static partial class Scenes
     static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
     {
         { "LogoTitleScene", LogoTitleScene },
+        { "DevScene", DevScene },
+        { "LoadScene", LoadScene },
+        { "GameScene", GameScene },
     };
 
     public static void Load(string name)

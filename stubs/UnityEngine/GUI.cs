@@ -66,12 +66,14 @@ namespace UnityEngine
             return value;
         }
 
-        // Sliders have no caption: they are numbered in drawing order ("#0", "#1"...).
+        // Sliders have no caption: they are numbered in drawing order ("#0", "#1"...). Like Unity's, a
+        // slider returns its value clamped to its range, enabled or not.
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
             int index = sliderCount++;
             if (enabled && sliders.Remove(index, out float set))
-                value = System.Math.Clamp(set, System.Math.Min(leftValue, rightValue), System.Math.Max(leftValue, rightValue));
+                value = set;
+            value = System.Math.Clamp(value, System.Math.Min(leftValue, rightValue), System.Math.Max(leftValue, rightValue));
             Record("Slider", position, "#" + index, value.ToString());
             return value;
         }
