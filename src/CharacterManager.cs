@@ -459,9 +459,7 @@ public class CharacterManager : Singleton<CharacterManager>
 		param.UserID = userID;
 		param.HelpTime = helpTime;
 		
-		// Dictionary.Add throws if this user ID is already a key, so each helper ID can be
-		// recorded only once.
-		GamePlay.Instance().HelpTimeDic.Add(userID, param);
+		GamePlay.Instance().HelpTimeDic[userID] = param;
 		
 		return RespHelpBuddy;
 	}

@@ -375,12 +375,9 @@ public class GamePlay
         mobCount++;
     }
 
-    // A charmed mob is counted down twice (once when charmed, once when it dies), so the count
-    // stops at 0.
     public void DecMobCount()
     {
-        if (mobCount > 0)
-            mobCount--;
+        mobCount--;
     }
 
     public int GetMobCount()

@@ -1207,7 +1207,7 @@ public class MobScript : GameEntity
 		SetPlayAnimation(_deathClipName, false, 0.0f);
 		IsDying = true;
 		
-		GamePlay.Instance().DecMobCount();
+		if (!IsCharm) GamePlay.Instance().DecMobCount();
         ProcessDead();
 
         if (Singleton<SceneManager>.Instance.SceneType == SceneManager.SCENE.GAME && !GamePlay.InfinityMode)

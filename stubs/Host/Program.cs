@@ -6,7 +6,7 @@
 //   type PATH TEXT      types TEXT into the UIInput on the object
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
 //   touch X Y           a finger on the screen at pixel X, Y for one frame
-//   button CAPTION      clicks the OnGUI button with that caption
+//   button CAPTION [#N] clicks the OnGUI button with that caption (the N-th one drawn with it)
 //   toggle CAPTION on|off, slider N VALUE   set an OnGUI toggle or the N-th OnGUI slider
 //   wait SECONDS        lets game time pass
 //   screen              prints the screen
@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -90,8 +91,15 @@ static class Program
                 break;
             }
             case "button":
-                Engine.ClickGuiButton(rest);
+            {
+                int split = rest.LastIndexOf(" #");
+                int nth;
+                if (split > 0 && int.TryParse(rest.Substring(split + 2), out nth))
+                    Engine.ClickGuiButton(rest.Substring(0, split), nth);
+                else
+                    Engine.ClickGuiButton(rest);
                 break;
+            }
             case "toggle":
             {
                 int split = rest.LastIndexOf(' ');
@@ -175,7 +183,8 @@ static class Program
         return parent == null ? go.name : Path(parent.gameObject) + "/" + go.name;
     }
 
-    // The active labels with their paths, the active panels and popups, and what OnGUI drew.
+    // The active labels with their paths, the buttons (a collider and a script taking NGUI's OnClick),
+    // the active panels and popups, and what OnGUI drew.
     static void PrintScreen()
     {
         Console.WriteLine("=== " + Application.loadedLevelName + " (" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s)");
@@ -189,7 +198,7 @@ static class Program
                 Console.WriteLine("  " + Path(go) + ": " + label.text.Replace("\n", " / "));
             else if (box != null)
                 Console.WriteLine("  " + Path(go) + (box.isChecked ? " [x]" : " [ ]"));
-            else if (collider != null && go.GetComponent<UIButtonMessage>() != null)
+            else if (collider != null && go.GetComponents<MonoBehaviour>().Any(m => m is UIButtonMessage || m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.Name == "OnClick")))
                 Console.WriteLine("  " + Path(go) + (collider.enabled ? " (button)" : " (button, disabled)"));
             else if (top || go.name.IndexOf("panel", StringComparison.OrdinalIgnoreCase) >= 0 || go.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0)
                 Console.WriteLine("  [" + Path(go) + "]");

@@ -154,7 +154,8 @@ static partial class Scenes
         // Moa's blast comes from its clip's event.
         effects.Eff_Item_Moa = Effect("Eff_Item_Moa", 2f);
         effects.Eff_Item_Moa.AddComponent<MoaArmageddon>();
-        Clips(effects.Eff_Item_Moa, new[] { "Take 001" }, new Dictionary<string, string[]> { { "Take 001", new[] { "OnAttack" } } }).clip = effects.Eff_Item_Moa.animation["Take 001"].clip;
+        Animation moa = Clips(effects.Eff_Item_Moa, new[] { "Take 001" }, new Dictionary<string, string[]> { { "Take 001", new[] { "OnAttack" } } });
+        moa.clip = moa["Take 001"].clip;
         return go;
     }
 
@@ -297,8 +298,8 @@ static partial class Scenes
     {
         GameObject go = Prefab("MapManager", typeof(MapManager));
         MapManager map = go.GetComponent<MapManager>();
-        map.prefRoller = Prefab("Roller", typeof(RollerScript), typeof(SphereCollider), typeof(Rigidbody));
-        map.prefDrum = Prefab("Drum", typeof(RollerScript), typeof(SphereCollider), typeof(Rigidbody));
+        map.prefRoller = Roller("Roller", RollerScript.ROLLER_TYPE.LOG);
+        map.prefDrum = Roller("Drum", RollerScript.ROLLER_TYPE.DRUM);
         map.prefMeteoroid = Prefab("Meteoroid", typeof(MeteoroidScript));
         FillBlanks(go);
         SingletonCShap<MapData>.Instance.Load();
@@ -308,6 +309,14 @@ static partial class Scenes
             if (Resources.Load(path) == null)
                 Resources.Register(path, MapResource(path.Substring(path.LastIndexOf('/') + 1)));
         }
+        return go;
+    }
+
+    static GameObject Roller(string name, RollerScript.ROLLER_TYPE type)
+    {
+        GameObject go = Prefab(name, typeof(RollerScript), typeof(SphereCollider), typeof(Rigidbody));
+        go.GetComponent<RollerScript>().eType = type;
+        Clips(go, new[] { "Take 001" });
         return go;
     }
 
@@ -397,9 +406,13 @@ static partial class Scenes
         for (int type = 1; type < labels.Length; type++)
             Child(game, labels[type], typeof(UILabel), typeof(GUI_Label_InGame)).GetComponent<GUI_Label_InGame>().LabelType = type;
         ui.Progress_Fury = Child(game, "Progress_Fury", typeof(UISlider));
-        ui.Panel_Cheat = Inactive(Child(root, "Panel_Cheat", typeof(CheatPanel)));
-        ui.DeadCount = Child(root, "DeadCount", typeof(UILabel));
-        ui.ExpGuage = Child(root, "ExpGuage", typeof(GUI_ProgressBarExp));
+        // The panels that show on demand start hidden.
+        foreach (string panel in new[] { "Panel_Cheat", "Panel_Pause", "Panel_Info", "Panel_SkillActive", "Panel_BossGuage", "Panel_Dead", "Panel_Result_Story", "Panel_Finish", "Panel_Fail", "Panel_Reward_select" })
+            Set(ui, panel, Inactive(Child(root, panel)));
+        ui.Panel_Cheat.AddComponent<CheatPanel>();
+        ui.trInnerSprite = Child(ui.Panel_BossGuage, "trInnerSprite").transform;
+        ui.DeadCount = Child(ui.Panel_Dead, "DeadCount", typeof(UILabel));
+        ui.ExpGuage = Child(ui.Panel_Result_Story, "ExpGuage", typeof(GUI_ProgressBarExp));
 
         HelpPopup help = root.GetComponent<HelpPopup>();
         help.HelpAnchor = Child(root, "HelpAnchor");

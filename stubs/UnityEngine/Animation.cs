@@ -45,8 +45,11 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private List<AnimationState> states = new List<AnimationState>();
+        private bool started;
 
         public AnimationClip clip { get; set; }
+        // Plays the default clip from the first frame the object is live.
+        public bool playAutomatically = true;
 
         // null for a name that has no clip.
         public AnimationState this[string name]
@@ -122,6 +125,12 @@ namespace UnityEngine
 
         internal void Step(float deltaTime)
         {
+            if (!started)
+            {
+                started = true;
+                if (playAutomatically && clip != null)
+                    Play(clip.name);
+            }
             foreach (AnimationState s in states.ToArray())
             {
                 if (!s.playing)

@@ -147,8 +147,8 @@ namespace UnityEngine
 
         // What OnGUI drew in the last frame, in drawing order.
         public static IReadOnlyList<GuiItem> GuiItems { get { return GUI.drawn; } }
-        // The next GUI.Button (or GUILayout.Button) with this caption returns true once.
-        public static void ClickGuiButton(string caption) { GUI.clicks.Add(caption); }
+        // The nth GUI.Button (or GUILayout.Button) with this caption drawn in the next frame returns true once.
+        public static void ClickGuiButton(string caption, int nth = 1) { GUI.clicks.Add(caption); GUI.clickSkips[caption] = nth - 1; }
         // The next GUI.Toggle with this caption returns this value once.
         public static void SetGuiToggle(string caption, bool value) { GUI.toggles[caption] = value; }
         // The index-th GUI.HorizontalSlider drawn in the next frame (0-based, see GuiItems) returns this value once.

@@ -36,6 +36,7 @@ namespace UnityEngine
         internal static List<GuiItem> drawn = new List<GuiItem>();
         private static List<GuiItem> drawing = new List<GuiItem>();
         internal static readonly List<string> clicks = new List<string>();
+        internal static readonly Dictionary<string, int> clickSkips = new Dictionary<string, int>();
         internal static readonly Dictionary<string, bool> toggles = new Dictionary<string, bool>();
         internal static readonly Dictionary<int, float> sliders = new Dictionary<int, float>();
         internal static float? scroll;
@@ -45,6 +46,11 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             Record("Button", position, text, null);
+            if (clicks.Contains(text) && clickSkips.TryGetValue(text, out int skip) && skip > 0)
+            {
+                clickSkips[text] = skip - 1;
+                return false;
+            }
             return enabled && clicks.Remove(text);
         }
 
@@ -118,6 +124,7 @@ namespace UnityEngine
             foreach (string caption in clicks)
                 Debug.LogWarning("GUI: no enabled button \"" + caption + "\" was drawn; the click is dropped");
             clicks.Clear();
+            clickSkips.Clear();
             toggles.Clear();
             sliders.Clear();
             Event.current = null;
