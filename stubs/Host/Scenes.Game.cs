@@ -268,6 +268,13 @@ static partial class Scenes
         Clips(go, ClipNames<CharacterData.sCharacter>("Character"), new Dictionary<string, string[]> { { "skill", skill } });
         foreach (FieldInfo f in keron.GetFields().Where(f => f.Name.EndsWith("Bullet")))
             f.SetValue(go.GetComponent<KeronScript>(), Bullet(f.Name, "SkillBullet"));
+        Kururu kururu = go.GetComponent<Kururu>();
+        if (kururu != null)
+        {
+            kururu.Kururu_Skill_Satellite_Ani = Engine.CreatePrefab("Kururu_Skill_Satellite_Ani");
+            Bone(kururu.Kururu_Skill_Satellite_Ani, "satellite_Bone01/satellite_EF01");
+            Bone(kururu.Kururu_Skill_Satellite_Ani, "satellite_Bone01/satellite_Bone02/Control_Dummy");
+        }
         FillBlanks(go);
         return go;
     }

@@ -1,0 +1,121 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// A stage's rules through the game's own classes, on the game scene the host builds, run frame by frame in
+// this process: map 110001 as the dev start screen starts it, with nobody firing.
+public class GamePlayTests
+{
+    const float Frame = 1f / 30f;
+
+    static GamePlay Stage(int mercenary = -1)
+    {
+        GamePlay gp = GamePlay.Instance();
+        gp.InitGame();
+        gp.SubChar[0].CharType = mercenary;
+        gp.SubChar[0].Grade = 1;
+        gp.CurrentMapIndex = 110001;
+        GamePlay.HelpPopup = false;
+        GamePlay.IsAttackMode = false;
+        GameOption.AutoAttackFriend = false;
+        gp.InitStage();
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadScene("GameScene");
+        return gp;
+    }
+
+    static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += Frame)
+            Engine.RunFrame(Frame);
+    }
+
+    // The mobs on the field, shown and alive.
+    static MobScript[] Mobs()
+    {
+        return Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>().Where(m => !m.IsSpawn && !m.IsDying).ToArray();
+    }
+
+    [Fact]
+    public void ARoundClearsOnceEveryPointHasSpawnedAndTheFieldIsEmptyThenTheNextRoundsPointsStart()
+    {
+        GamePlay gp = Stage();
+        Run(1.5f);
+        foreach (MobScript mob in Mobs())
+            mob.OnDamage(1000f, true, false);
+        Run(0.5f);
+
+        // Round 1's point 2 spawns three mobs two seconds apart: the empty field alone doesn't clear it.
+        Assert.Equal(0, gp.GetMobCount());
+        Assert.Equal(1u, gp.CurrentRoundCount);
+        for (int i = 0; i < 10 && gp.CurrentRoundCount == 1; i++)
+        {
+            foreach (MobScript mob in Mobs())
+                mob.OnDamage(1000f, true, false);
+            Run(1f);
+        }
+
+        Assert.Equal(2u, gp.CurrentRoundCount);
+        Assert.True(gp.timeScore > 0);
+        Assert.Equal(new[] { 4, 8 }, Object.FindObjectsOfType(typeof(Spawn)).Cast<Spawn>().Where(s => s.Active).Select(s => s.Index).OrderBy(i => i));
+    }
+
+    [Fact]
+    public void StoryRoundsAreReadFromTheStoryTableAndInfinityRoundsFromTheirOwn()
+    {
+        Stage();
+        Run(Frame);
+        SpawnData.sRound story = SpawnData.Instance().Round[2];
+        GamePlay.InfinityMode = true;
+        SpawnData.sRound infinity = SpawnData.Instance().Round[2];
+        GamePlay.InfinityMode = false;
+
+        Assert.Equal(new[] { 4, 1 }, story.Spawn.Select(s => s.SpawnIndex));
+        Assert.Equal(4, story.Spawn[0].SpawnMob[0].MobType);
+        Assert.Equal(new[] { 6, 1 }, infinity.Spawn.Select(s => s.SpawnIndex));
+        Assert.Equal(new[] { 1, 2, 3 }, infinity.Spawn[1].SpawnMob.Select(m => m.MobType));
+        Assert.Equal(2.5f, infinity.Spawn[1].timeDelay);
+    }
+
+    [Fact]
+    public void AHitPastTheSpawnShieldTakesDamageLessDefenseAndTheKillScoresAndDropsTheMobsGold()
+    {
+        GamePlay gp = Stage();
+        Run(1.5f);
+        MobScript mob = Mobs().Single();
+        MobData.sMob data = MobData.Instance().MobArray[mob.MobIndex];
+
+        mob.OnDamage(10f, false, false);
+        Assert.Equal(data.MaxHP, mob.HP);
+        mob.OnDamage(10f, true, false);
+        Assert.Equal(data.MaxHP - (10f - data.Defense), mob.HP);
+        mob.OnDamage(1000f, true, false);
+        Assert.True(mob.IsDying);
+        Assert.Equal(0, gp.GetMobCount());
+        Assert.Equal((uint)data.Score, gp.Score);
+        Assert.Equal(gp.RageInc, gp.FuryEnergy);
+
+        Run(1.5f);
+        Assert.True(mob == null);
+        Assert.Equal(data.Gold, Object.FindObjectsOfType(typeof(MoneyScript)).Cast<MoneyScript>().Single().gold);
+    }
+
+    [Fact]
+    public void ACharmedMobLeavesTheCountOnceAndAFriendHelpingTwiceKeepsTheLatestTime()
+    {
+        GamePlay gp = Stage(10);
+        Run(3.5f);
+        Assert.Equal(2, gp.GetMobCount());
+
+        SceneManager.GetSkillManagerScript().OnActiveSkillStart(0, 25, 30f);
+        Assert.Equal(1, gp.GetMobCount());
+        SkillManager.Instance.goCharmMob.GetComponent<MobScript>().OnDamage(1000f, true, false);
+        Assert.Equal(1, gp.GetMobCount());
+
+        CharacterManager characters = SceneManager.GetCharacterManagerScript();
+        characters.RespHelpBuddy(7ul, 100u);
+        characters.RespHelpBuddy(7ul, 200u);
+        Assert.Equal(200u, gp.HelpTimeDic[7ul].HelpTime);
+    }
+}
