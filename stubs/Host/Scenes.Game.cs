@@ -125,10 +125,10 @@ static partial class Scenes
         return animation;
     }
 
-    // The values of a table's "...ClipName" columns.
-    static IEnumerable<string> ClipNames<T>(string table) where T : new()
+    // The values of a table's "...ClipName" columns (those starting with prefix).
+    static IEnumerable<string> ClipNames<T>(string table, string prefix = "") where T : new()
     {
-        FieldInfo[] columns = typeof(T).GetFields().Where(f => f.Name.EndsWith("ClipName")).ToArray();
+        FieldInfo[] columns = typeof(T).GetFields().Where(f => f.Name.StartsWith(prefix) && f.Name.EndsWith("ClipName")).ToArray();
         return CSVTable.Read<T>(Csv(table).text).SelectMany(row => columns.Select(f => (string)f.GetValue(row)));
     }
 
@@ -169,13 +169,12 @@ static partial class Scenes
         weapons.MachingunBulletArray = Many(MaxIndex, Bullet("MachingunBullet", "Bullet"));
         weapons.ShotgunBulletArray = Many(MaxIndex, Bullet("ShotgunBullet", "Bullet"));
         weapons.BazookaBulletArray = Many(MaxIndex, Bullet("BazookaBullet", "Bullet"));
-        weapons.RocketBulletArray = Many(MaxIndex, Bullet("RocketBullet", "Bullet"));
-        weapons.RocketBulletArray[0].AddComponent<MissileScript>();
+        weapons.RocketBulletArray = Many(MaxIndex, Tagged(Prefab("RocketBullet", typeof(Rigidbody), typeof(MissileScript)), "Bullet"));
         weapons.SniperBulletArray = Many(MaxIndex, Bullet("SniperBullet", "Bullet"));
         weapons.FiregunBulletArray = Many(MaxIndex, Bullet("FiregunBullet", "Bullet"));
         weapons.ElectricBulletArray = Many(MaxIndex, Bullet("ElectricBullet", "Bullet"));
-        weapons.GrenadeBulletArray = Many(MaxIndex, Bullet("GrenadeBullet", "Bullet"));
-        weapons.GrenadeBulletArray[0].AddComponent<BombScript>().eBombType = BombScript.BOMB_TYPE.GRENADE;
+        weapons.GrenadeBulletArray = Many(MaxIndex, Tagged(Prefab("GrenadeBullet", typeof(Rigidbody), typeof(SphereCollider), typeof(BombScript)), "Bullet"));
+        weapons.GrenadeBulletArray[0].GetComponent<BombScript>().eBombType = BombScript.BOMB_TYPE.GRENADE;
         weapons.MobBulletArray = Many(MaxIndex, Bullet("MobBullet", "MobBullet"));
         weapons.VehicleBulletArray = Many(3, Bullet("VehicleBullet", "Bullet"));
         weapons.FullupVehicleBulletArray = Many(3, Bullet("FullupVehicleBullet", "Bullet"));
@@ -198,6 +197,7 @@ static partial class Scenes
     {
         GameObject go = Prefab("SoundManager", typeof(SoundManager));
         SoundManager sounds = go.GetComponent<SoundManager>();
+        // A clip for every index the code plays; the sounds it places in the scene end by themselves.
         foreach (FieldInfo f in typeof(SoundManager).GetFields())
         {
             if (f.FieldType == typeof(AudioClip[]))
@@ -205,6 +205,8 @@ static partial class Scenes
             else if (f.FieldType == typeof(GameObject))
                 f.SetValue(sounds, Prefab(f.Name, typeof(AudioSource), typeof(Eff_Life)));
         }
+        // The one sound the manager keeps: InitSoundManager makes three of it for mob hits.
+        sounds.goMobDamageSound = Prefab("goMobDamageSound", typeof(AudioSource));
         return go;
     }
 
@@ -221,7 +223,9 @@ static partial class Scenes
         items.prefDropshipBomber = Effect("DropshipBomber", 6f);
         items.prefDinamite = Prefab("Dinamite", typeof(BombScript));
         items.prefDinamiteRadius = Effect("DinamiteRadius", 3f);
-        items.VehicleList = Enumerable.Range(0, 3).Select(i => Prefab("Vehicle" + i, typeof(WeaponScript))).ToArray();
+        items.VehicleList = Enumerable.Range(0, 3).Select(i => Weapon("Vehicle" + i)).ToArray();
+        foreach (GameObject vehicle in items.VehicleList)
+            vehicle.AddComponent<VehicleScript>();
         // A costume is a character model of its own: five characters per costume.
         items.Armor = Enumerable.Range(0, 15).Select(i => Character(i % 5)).ToArray();
         items.HPDrinkValue = 30;
@@ -251,7 +255,8 @@ static partial class Scenes
     const string Hand = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 {0} Clavicle/Bip01 {0} UpperArm/Bip01 {0} Forearm/Bip01 {0} Hand";
 
     // A character model: its KeronScript (the code adds Player or FriendScript), the bones the code
-    // finds, and the clips of the character table; the skill clip fires the skill's events.
+    // finds, and the clips of the character table; the skill clip fires the skill's events, the sword
+    // clips land their blows.
     static GameObject Character(int type)
     {
         GameObject go = Tagged(Prefab("Character" + type, type < Heroes.Length ? Heroes[type] : typeof(Mercenary), typeof(SphereCollider)), "Player", 8);
@@ -265,7 +270,10 @@ static partial class Scenes
         Type keron = go.GetComponent<KeronScript>().GetType();
         string[] skill = new[] { "OnSkill3Gather", "OnSkill3Shooting", "OnSkill3Control", "OnSkill3Finish" }
             .Where(f => keron.GetMethod(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null).ToArray();
-        Clips(go, ClipNames<CharacterData.sCharacter>("Character"), new Dictionary<string, string[]> { { "skill", skill } });
+        Dictionary<string, string[]> events = new Dictionary<string, string[]> { { "skill", skill } };
+        foreach (string melee in ClipNames<CharacterData.sCharacter>("Character", "_attackMelee"))
+            events[melee] = new[] { "OnAttack" };
+        Clips(go, ClipNames<CharacterData.sCharacter>("Character"), events);
         foreach (FieldInfo f in keron.GetFields().Where(f => f.Name.EndsWith("Bullet")))
             f.SetValue(go.GetComponent<KeronScript>(), Bullet(f.Name, "SkillBullet"));
         Kururu kururu = go.GetComponent<Kururu>();
@@ -384,7 +392,13 @@ static partial class Scenes
         Child(tps, "KururuCamera", typeof(Camera));
         FillBlanks(tps);
         cameras.TPSCamera = tps;
-        cameras.ScriptCamera = Prefab("ScriptCamera", typeof(ScriptCamera));
+        // The camera path: the dropship flies in carrying the camera and the point it looks at.
+        cameras.ScriptCamera = Prefab("ScriptCamera", typeof(ScriptCamera), typeof(Camera));
+        GameObject dropship = Prefab("Dropship");
+        Child(dropship, "Camera01");
+        Child(dropship, "Camera01.Target");
+        Clips(dropship, new[] { "Take 001" });
+        cameras.ScriptCamera.GetComponent<ScriptCamera>().DropshipPrefab = dropship;
         cameras.DefenceCamera = Prefab("DefenceCamera", typeof(Camera));
         return go;
     }
