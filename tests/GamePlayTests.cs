@@ -3,6 +3,9 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
+// The engine's scene and the game's tables are process-wide: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // A stage's rules through the game's own classes, on the game scene the host builds, run frame by frame in
 // this process: map 110001 as the dev start screen starts it, with nobody firing.
 public class GamePlayTests
