@@ -10,17 +10,20 @@ public class LobbyTests
 {
     const float Frame = 1f / 30f;
 
-    // A new session on the lobby, the notice last seen that many seconds ago (the clock is two days on).
+    // A new session on the lobby (the server clock from a login), the notice last seen that many seconds ago.
     static Lobby_Home OpenLobby(uint? noticeSeenAgo = null)
     {
         PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "PlayerPrefs.txt");
-        Engine.RunFrame(2 * 86400f);
+        GameUsers.Instance().GuestLogin = true;
+        SingletonEx<NetworkManager>.Instance.LoginGDMS(args => null);
+        GameUsers.Instance().GuestLogin = false;
         if (noticeSeenAgo != null)
         {
             PlayerPrefs.SetInt("Notice0", 1);
             PlayerPrefs.SetString("Notice0Time", (Now - noticeSeenAgo.Value).ToString());
         }
         SingletonCShap<MessageData>.Instance.Load();
+        SingletonCShap<OptionData>.Instance.Load();
         GamePlay.Instance().IsShowNoticePopup = false;
         GamePlay.Instance().LobbyPanelTabIdx = Lobby_Home.PANEL_TAB.READY;
         Engine.SceneLoader = Scenes.Load;

@@ -39,7 +39,7 @@ static partial class Scenes
 
     static void LobbyScene()
     {
-        LobbySceneManager(SceneManager.SCENE.LOBBY_HOME);
+        SceneManagerFor(SceneManager.SCENE.LOBBY_HOME);
 
         GameObject root = Root("UI Root (2D)", typeof(UIRoot), typeof(AudioSource));
         Lobby_Home home = root.AddComponent<Lobby_Home>();
@@ -288,92 +288,5 @@ static partial class Scenes
                             .Select(i => Child(script.gameObject, fieldName + i, components)).ToArray());
                 }
             }
-    }
-
-    // The SceneManager of a scene of that type, with the manager prefabs it instantiates and the tables
-    // (Resources CSV/<Name>) the managers parse.
-    static void LobbySceneManager(SceneManager.SCENE type)
-    {
-        SceneManager sm = Root("SceneManager").AddComponent<SceneManager>();
-        sm.SceneType = type;
-        sm.csvCharacter = Csv("Character");
-        sm.csvMonster = Csv("Monster");
-        sm.csvRoundStory = new[] { Csv("RoundStory1001") };
-        sm.csvRoundInfinity = Csv("RoundInfinity");
-        sm.csvShop = Csv("Shop");
-        sm.csvTrigger = Csv("Trigger");
-        sm.csvWeapon = Csv("Weapon");
-        sm.csvArmor = Csv("Armor");
-        sm.csvJewel = Csv("Jewel");
-        sm.csvVehicle = Csv("Vehicle");
-        sm.csvSkill = Csv("Skill");
-
-        sm.PrefabEffectManager = Prefab("EffectManager", typeof(EffectManager));
-        sm.PrefabWeaponManager = Prefab("WeaponManager", typeof(WeaponManager));
-        sm.PrefabSoundManager = Prefab("SoundManager", typeof(AudioSource), typeof(SoundManager));
-        sm.PrefabItemManager = Prefab("ItemManager", typeof(ItemManager));
-        sm.PrefabSkillManager = Prefab("SkillManager", typeof(SkillManager));
-        sm.PrefabCharacterManager = Prefab("CharacterManager", typeof(CharacterManager));
-        sm.PrefabMissionManager = Prefab("MissionManager", typeof(MissionManager));
-        sm.PrefabGUIManager = Prefab("GUIManager", typeof(GUIManager));
-        sm.PrefabMapManager = Prefab("MapManager", typeof(MapManager));
-
-        // Weapons by weapon index.
-        sm.PrefabWeaponManager.GetComponent<WeaponManager>().WeaponArray = Enumerable.Range(0, 38).Select(i => Prefab("Weapon" + i, typeof(WeaponScript))).ToArray();
-        foreach (GameObject weapon in sm.PrefabWeaponManager.GetComponent<WeaponManager>().WeaponArray)
-            Child(weapon, "Item_ef");
-
-        // Characters by type: the five player characters, then the mercenaries, each with the clips the
-        // character table names and the hand bones that hold a weapon and the skill effect.
-        CharacterManager characters = sm.PrefabCharacterManager.GetComponent<CharacterManager>();
-        string[] rows = sm.csvCharacter.text.Split('\n').Where(r => r.Trim().Length > 0).ToArray();
-        int[] clipColumns = Enumerable.Range(0, rows[0].Split(',').Length).Where(i => rows[0].Split(',')[i].StartsWith("_")).ToArray();
-        Type[] keron = { typeof(Keroro), typeof(Giroro), typeof(Tamama), typeof(Kururu), typeof(Dororo) };
-        characters.Characters = new GameObject[21];
-        for (int i = 0; i < characters.Characters.Length; i++)
-        {
-            GameObject c = Prefab("Character" + i, typeof(Animation), typeof(SphereCollider), i < 5 ? keron[i] : typeof(Mercenary));
-            if (i >= 5)
-                c.GetComponent<Mercenary>().CharType = (CharacterData.CHAR_TYPE)i;
-            foreach (string clip in clipColumns.Select(column => rows[i + 1].Split(',')[column].Trim()))
-                c.GetComponent<Animation>().AddClip(new AnimationClip(clip, 1f), clip);
-            string arm = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 {0} Clavicle/Bip01 {0} UpperArm/Bip01 {0} Forearm/Bip01 {0} Hand/";
-            foreach (string bone in new[] { string.Format(arm, "R") + "Bip01 Prop1", string.Format(arm, "R") + "RH_EF", string.Format(arm, "L") + "Bip01 Prop2" })
-                Bones(c, bone);
-            characters.Characters[i] = c;
-        }
-        characters.AnimationClipList = Enumerable.Range(0, 6).Select(i => new AnimationClip("common" + i, 1f)).ToArray();
-
-        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[5];
-
-        // The attendance days: the login-event quests in day order.
-        sm.PrefabMissionManager.GetComponent<MissionManager>().LoginEventID = new[] { 100041, 100042, 100043, 100044, 100045, 100046, 100047 };
-
-        foreach (GameObject prefab in new[] { sm.PrefabEffectManager, sm.PrefabWeaponManager, sm.PrefabSoundManager, sm.PrefabItemManager,
-            sm.PrefabSkillManager, sm.PrefabCharacterManager, sm.PrefabMissionManager, sm.PrefabGUIManager, sm.PrefabMapManager })
-            FillBlanks(prefab);
-    }
-
-    // The chain of bones down the path, sharing the ones that are there.
-    static void Bones(GameObject go, string path)
-    {
-        foreach (string bone in path.Split('/'))
-        {
-            Transform t = go.transform.FindChild(bone);
-            go = t != null ? t.gameObject : Child(go, bone);
-        }
-    }
-
-    static TextAsset Csv(string name)
-    {
-        return (TextAsset)Resources.Load("CSV/" + name, typeof(TextAsset));
-    }
-
-    static GameObject Prefab(string name, params Type[] components)
-    {
-        GameObject go = Engine.CreatePrefab(name);
-        foreach (Type t in components)
-            go.AddComponent(t);
-        return go;
     }
 }
