@@ -168,9 +168,10 @@ static class Program
                 yield return go;
     }
 
+    // NGUI draws nothing at scale zero, and its raycast misses it.
     static IEnumerable<GameObject> Walk(GameObject go)
     {
-        if (!go.activeSelf)
+        if (!go.activeSelf || go.transform.localScale == Vector3.zero)
             yield break;
         yield return go;
         for (int i = 0; i < go.transform.childCount; i++)

@@ -452,6 +452,7 @@ static partial class Scenes
         pad.GetComponent<GUI_TouchPad>().InStick = Child(pad, "InStick", typeof(GUITexture)).transform;
         pad.GetComponent<GUI_TouchPad>().OutCircle = Child(pad, "OutCircle", typeof(GUITexture)).transform;
         FillBlanks(root);
+        GameEndPanels(ui);
     }
 
     static GameObject HudButton(GameObject parent, string name, int type)
