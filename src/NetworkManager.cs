@@ -363,7 +363,10 @@ public class NetworkManager : SingletonEx<NetworkManager>
 		Send("GameEnd", ok, fail, server.GameEnd(Me, mapID, win, play.GetTotalScore(), play.Gold), body =>
 		{
 			if (win)
+			{
 				play.AddClearMap(mapID);
+				play.RewardGold = SingletonCShap<MapData>.Instance.GetRewardGold(mapID);
+			}
 			List<Reward.Data> boxes = new List<Reward.Data>();
 			foreach (Server.Account.Item box in (List<Server.Account.Item>)body[1])
 				boxes.Add(new Reward.Data { ItemID = box.ItemID, ItemGrade = box.Grade, ItemCnt = box.Count });

@@ -27,6 +27,11 @@ static partial class Scenes
     static void GameEndPanels(InGameUIControl ui)
     {
         GameObject root = ui.gameObject;
+        // The pause button and its panel's way back to the stage or to the lobby.
+        Button(ui.BtnPause, root, "TogglePausePanel");
+        HudButton(ui.Panel_Pause, "Continue", (int)GUI_Btn_InGame.BTN_INDEX.CONTINUE);
+        HudButton(ui.Panel_Pause, "Home", (int)GUI_Btn_InGame.BTN_INDEX.HOME);
+
         // Change takes a second owned character, rental is for those with one.
         DeadButton(ui, "BtnChange", GUI_Btn_InGame.BTN_INDEX.CHANGE, InGameButton.BUTTON_TYPE.CHANGE_CHARACTER);
         DeadButton(ui, "BtnRental", GUI_Btn_InGame.BTN_INDEX.RENTAL, InGameButton.BUTTON_TYPE.RENTAL_CHARACTER);
