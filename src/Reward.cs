@@ -105,7 +105,7 @@ public class Reward : MonoBehaviour {
                     ani.callWhenFinished = "OnFinishedPushItemAnimation";
 
                     // shuffle
-                    while (shufflecnt < 3)
+                    while (shufflecnt < dataList.Count)
                     {
                         int index = Random.Range(0, boxList.Length);
                         if (boxList[index].IsSet == false)
