@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The end of a stage through the game's own classes, on the game scene the host builds, run frame by frame
+// in this process after a guest login: deaths and the dead panel, its rental and change, the game end
+// booked with the server, and the reward boxes.
+public class StageEndTests
+{
+    const float Frame = 1f / 30f;
+
+    static InGameUIControl Stage(uint map = 110001)
+    {
+        PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "PlayerPrefs.txt");
+        GameUsers.Instance().GuestLogin = true;
+        SingletonEx<NetworkManager>.Instance.LoginGDMS(args => null);
+        GameUsers.Instance().GuestLogin = false;
+        SingletonCShap<MessageData>.Instance.Load();
+        SingletonCShap<ShopData>.Instance.Load();
+        GamePlay gp = GamePlay.Instance();
+        gp.InitGame();
+        gp.SubChar[0].CharType = 10;
+        gp.SubChar[0].Grade = 1;
+        gp.CurrentMapIndex = map;
+        GamePlay.HelpPopup = false;
+        GamePlay.IsAttackMode = false;
+        gp.InitStage();
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadScene("GameScene");
+        Run(2f);
+        return GameObject.Find("UI Root (2D)").GetComponent<InGameUIControl>();
+    }
+
+    static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += Frame)
+            Engine.RunFrame(Frame);
+    }
+
+    static void Tap(string path)
+    {
+        GameObject.Find("UI Root (2D)").transform.FindChild(path).gameObject.SendMessage("OnClick");
+        Run(Frame);
+    }
+
+    static void Kill(GameObject character)
+    {
+        character.GetComponent<Character>().OnDamage(1000f, true);
+        Run(0.5f);
+    }
+
+    static uint Gold
+    {
+        get { return GameUsers.Instance().PlayerGameInfo.GameMoney; }
+    }
+
+    [Theory]
+    [InlineData(110001u, GamePlay.RESULT_TYPE.LOSE)]
+    [InlineData(10000001u, GamePlay.RESULT_TYPE.VICTORY)]
+    public void OnlyThePlayersDeathOpensTheDeadPanelWhoseCountdownEndsTheStage(uint map, GamePlay.RESULT_TYPE end)
+    {
+        InGameUIControl ui = Stage(map);
+        GamePlay gp = GamePlay.Instance();
+        Kill(CharacterManager.Friend[0]);
+        Assert.False(gp.IsShowDeadPanel);
+
+        Kill(CharacterManager.Player);
+        Assert.True(ui.Panel_Dead.activeSelf);
+        Assert.Equal(GamePlay.RESULT_TYPE.NONE, gp.eResultType);
+        Run(10.5f);
+
+        Assert.Equal(end, gp.eResultType);
+        Assert.True(gp.ResultScene);
+        Assert.False(ui.Panel_Dead.activeSelf);
+        Assert.True(ui.Panel_Finish.activeSelf);
+        Assert.Equal(3, ui.Panel_Reward_select.GetComponentsInChildren<Box>().Count(b => b.IsSet));
+    }
+
+    [Fact]
+    public void RentalIsBoughtAndBringsAFreshCharacterAndTheNextDeathEndsTheStageAtOnce()
+    {
+        InGameUIControl ui = Stage();
+        Kill(CharacterManager.Player);
+        uint gold = Gold;
+        Tap("Panel_Dead/BtnRental");
+        Tap("Panel_popup_notice_2way(Clone)/OK");
+        Tap("Panel_popup_notice_1way(Clone)/OK");
+
+        Character rented = CharacterManager.Player.GetComponent<Character>();
+        Assert.Equal(gold - 200, Gold);
+        Assert.False(rented.IsDying);
+        Assert.Equal(rented.MaxHP, rented.HP);
+        Assert.False(ui.Panel_Dead.activeSelf);
+
+        // Past the change's protection.
+        Run(6.5f);
+        Kill(CharacterManager.Player);
+        Assert.Equal(GamePlay.RESULT_TYPE.LOSE, GamePlay.Instance().eResultType);
+        Assert.True(ui.Panel_Finish.activeSelf);
+    }
+
+    [Fact]
+    public void AChangeItemBoughtOnTheDeadPanelOffersTheOwnedCharactersOtherThanTheOneInPlay()
+    {
+        InGameUIControl ui = Stage();
+        GamePlay.Instance().HaveCharacter[1] = 1;
+        Kill(CharacterManager.Player);
+        Tap("Panel_Dead/BtnChange");
+        Tap("Panel_popup_notice_2way(Clone)/OK");
+        Tap("Panel_popup_notice_1way(Clone)/OK");
+
+        GUI_BtnChangeCharacter[] buttons = ui.Panel_CharacterChange.GetComponent<GUI_PanelChangeCharacter>().Buttons;
+        Assert.True(ui.Panel_CharacterChange.activeSelf);
+        Assert.Equal(new[] { false, true, false, false, false }, buttons.Select(b => b.GetComponent<BoxCollider>().enabled));
+        Tap("Panel_CharacterChange/Char1");
+        GamePlay.Instance().HaveCharacter[1] = 0;
+
+        Assert.Equal(1, CharacterManager.Player.GetComponent<Character>().CharacterType);
+        Assert.False(CharacterManager.Player.GetComponent<Character>().IsDying);
+        Assert.False(ui.Panel_CharacterChange.activeSelf);
+        Assert.Equal(GamePlay.RESULT_TYPE.NONE, GamePlay.Instance().eResultType);
+    }
+
+    [Theory]
+    [InlineData(GamePlay.RESULT_TYPE.VICTORY, 100u)]
+    [InlineData(GamePlay.RESULT_TYPE.LOSE, 0u)]
+    public void TheGameEndBooksTheCollectedGoldAndOnAWinTheMapsRewardGold(GamePlay.RESULT_TYPE end, uint rewardGold)
+    {
+        InGameUIControl ui = Stage();
+        GamePlay gp = GamePlay.Instance();
+        gp.IncGold(30);
+        uint gold = Gold;
+        gp.eResultType = end;
+        SceneManager.GetGUIManagerScript().LoadResult();
+        Run(Frame);
+
+        Assert.True(ui.Panel_Finish.activeSelf);
+        Assert.Equal(rewardGold, gp.RewardGold);
+        Assert.Equal(gold + 30 + rewardGold, Gold);
+    }
+
+    [Fact]
+    public void RewardsAreDealtOneABoxAndAnExtraPickNeedsTheCrystalPrice()
+    {
+        // Two rewards fill two of the three boxes; more rewards than boxes go straight to the result.
+        InGameUIControl ui = Stage();
+        Reward reward = ui.Panel_Reward_select.GetComponent<Reward>();
+        ui.Panel_Reward_select.SetActive(true);
+        List<Reward.Data> two = new List<Reward.Data> { new Reward.Data { ItemID = 40005, ItemCnt = 1 }, new Reward.Data { ItemID = 40001, ItemCnt = 1 } };
+        reward.ShowPanelReward(2u, two);
+        Assert.Equal(2, ui.Panel_Reward_select.GetComponentsInChildren<Box>().Count(b => b.IsSet));
+        reward.ShowPanelReward(4u, two.Concat(two).ToList());
+        Assert.False(ui.Panel_Reward_select.activeSelf);
+        Assert.True(ui.Panel_Result_Story.activeSelf);
+
+        // After the free pick, one more needs the crystal price of shop 60022 (5): short of it the
+        // crystal store is offered and the boxes stay shut.
+        ui = Stage();
+        GamePlay.Instance().eResultType = GamePlay.RESULT_TYPE.LOSE;
+        SceneManager.GetGUIManagerScript().LoadResult();
+        Run(2f);
+        Box[] boxes = ui.Panel_Reward_select.GetComponentsInChildren<Box>();
+        Tap("Panel_Reward_select/Box0");
+        Run(2f);
+        GameUsers.Instance().PlayerGameInfo.Crystal = 4;
+        Tap("Panel_Reward_select/BtnOneMore");
+        Assert.Equal("크리스탈이 부족합니다. 크리스탈을 구입하시겠습니까?",
+            GameObject.Find("UI Root (2D)").transform.FindChild("Panel_popup_notice_2way(Clone)/Message").GetComponent<UILabel>().text);
+        Assert.DoesNotContain(boxes, b => b.collider.enabled);
+        GameUsers.Instance().PlayerGameInfo.Crystal = 5;
+        Tap("Panel_Reward_select/BtnOneMore");
+        Assert.Equal(2, boxes.Count(b => b.collider.enabled));
+        Assert.False(reward.buttonOneMore.gameObject.activeSelf);
+    }
+}

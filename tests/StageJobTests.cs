@@ -1,0 +1,69 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// A stage started from the lobby and played to its end, through the host: the story start that costs a
+// star, the win with its reward picks and the loss given up on the dead panel.
+public class StageJobTests
+{
+    const string Login = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;tap Popup_NOTICE_POPUP/Close;wait 1;"
+        + "tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;";
+    // Map 110001 through the friend-mercenary popup, the help closed by a touch.
+    const string Start = "tap GAMEMODE_STORY;wait 1;tap btnGameStart;wait 1;tap BtnStart;wait 3;touch 640 360;wait 1;";
+
+    [Fact]
+    public void EachStoryStartTakesAStarAndWithNoneLeftTheStarStoreIsOffered()
+    {
+        string output = HostRun.Run(Login + string.Concat(Enumerable.Repeat(Start + "screen;tap BtnPause;tap Home;wait 4;", 5))
+            + "tap GAMEMODE_STORY;wait 1;screen;tap btnGameStart;wait 1;tap BtnStart;wait 3;screen;tap OK;wait 1;screen");
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+
+        Assert.Equal(5, screens.Count(s => s.StartsWith("GameScene") && s.Contains("Panel_Game/Round: 1")));
+        Assert.Contains("levelBtns/Easy (button)", screens[5]);
+        Assert.Contains("levelBtns/Normal (button, disabled)", screens[5]);
+        Assert.StartsWith("LobbyScene", screens[6]);
+        Assert.Contains("Message: 스타가 없습니다. 스타를 구입하시겠습니까?", screens[6]);
+        Assert.Contains("[UI Root (2D)/Popup_STORE_KERONSTAR]", screens[7]);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void AWonStageBooksTheRewardGoldAndTwoPicksOneOfThemPaidThenReturnsToTheLobby()
+    {
+        string output = HostRun.Run(Login + Start + "tap Fire;wait 25;" + string.Concat(Enumerable.Repeat("tap HPDrink;tap Skill;wait 3;", 6))
+            + "wait 20;screen;tap Box1;wait 2;tap BtnOneMore;wait 1;tap Box0;wait 2;tap BtnResult;wait 1;screen;tap GoLobby;wait 5;screen");
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+
+        Assert.Contains("[UI Root (2D)/Panel_Finish]", screens[0]);
+        Assert.Contains("Panel_Reward_select/Box1 (button)", screens[0]);
+        Assert.DoesNotContain("Box1/getItems", screens[0]);
+        Assert.Contains("Panel_Result_Story/item2_1/itemName", screens[1]);
+        Assert.Contains("Panel_Result_Story/item2_2/itemName", screens[1]);
+        Assert.Contains("Panel_Result_Story/RewardGold: 100", screens[1]);
+        Assert.Contains("Panel_Result_Story/GoLobby (button)", screens[1]);
+        Assert.StartsWith("LobbyScene", screens[2]);
+        Assert.Contains("Tab_HOME/Crystal: 5", screens[2]);
+        Assert.True(int.Parse(Regex.Match(screens[2], @"Tab_HOME/Gold: (\d+)").Groups[1].Value) >= 1100);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void AStageGivenUpOnTheDeadPanelIsLostAndItsResultLeadsToTheMercenaryStore()
+    {
+        string output = HostRun.Run(Login + Start + "wait 22;screen;tap BtnGiveUp;wait 3;screen;tap Box2;wait 2;tap BtnResult;wait 1;screen;"
+            + "tap GoMercenary;wait 5;screen");
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+
+        Assert.Contains("[UI Root (2D)/Panel_Dead]", screens[0]);
+        Assert.Matches(@"Panel_Dead/DeadCount: \d", screens[0]);
+        Assert.Contains("Panel_Dead/BtnChange (button, disabled)", screens[0]);
+        Assert.Contains("Panel_Dead/BtnRental (button)", screens[0]);
+        Assert.Contains("[UI Root (2D)/Panel_Finish]", screens[1]);
+        Assert.DoesNotContain("Panel_Game", screens[1]);
+        Assert.Contains("Panel_Result_Story/item1_1/itemName", screens[2]);
+        Assert.Contains("Panel_Result_Story/RewardGold: 0", screens[2]);
+        Assert.StartsWith("LobbyScene", screens[3]);
+        Assert.Contains("[UI Root (2D)/Popup_STORE_MERCENARY]", screens[3]);
+        Assert.DoesNotContain("Exception", output);
+    }
+}
