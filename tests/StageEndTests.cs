@@ -94,22 +94,24 @@ public class StageEndTests
         Assert.Equal(rented.MaxHP, rented.HP);
         Assert.False(ui.Panel_Dead.activeSelf);
 
-        // Past the change's protection.
-        Run(6.5f);
-        Kill(CharacterManager.Player);
+        // Past the change's protection; a rented Dororo comes back once by himself.
+        for (int i = 0; i < 2 && GamePlay.Instance().eResultType == GamePlay.RESULT_TYPE.NONE; i++)
+        {
+            Run(6.5f);
+            Kill(CharacterManager.Player);
+        }
         Assert.Equal(GamePlay.RESULT_TYPE.LOSE, GamePlay.Instance().eResultType);
         Assert.True(ui.Panel_Finish.activeSelf);
     }
 
     [Fact]
-    public void AChangeItemBoughtOnTheDeadPanelOffersTheOwnedCharactersOtherThanTheOneInPlay()
+    public void AChangeItemOnTheDeadPanelOffersTheOwnedCharactersOtherThanTheOneInPlay()
     {
         InGameUIControl ui = Stage();
+        SingletonEx<NetworkManager>.Instance.BuyItem(args => null, null, 40003u, 0u);
         GamePlay.Instance().HaveCharacter[1] = 1;
         Kill(CharacterManager.Player);
         Tap("Panel_Dead/BtnChange");
-        Tap("Panel_popup_notice_2way(Clone)/OK");
-        Tap("Panel_popup_notice_1way(Clone)/OK");
 
         GUI_BtnChangeCharacter[] buttons = ui.Panel_CharacterChange.GetComponent<GUI_PanelChangeCharacter>().Buttons;
         Assert.True(ui.Panel_CharacterChange.activeSelf);
