@@ -126,6 +126,7 @@ public class NetworkManager : SingletonEx<NetworkManager>
 		wallet.Crystal = reply.Crystal;
 		wallet.KeronStar = reply.KeronStar;
 		wallet.Exp = reply.Exp;
+		GameNetwork.Instance().Player.PlayerLevel = GamePlay.Instance().GetPlayerLevel();
 
 		NetworkLib.MakeResPkt packet = new NetworkLib.MakeResPkt { CMD = command, RESULT = reply.Result, Body = reply.Body };
 		if (packet.RESULT == 0)
