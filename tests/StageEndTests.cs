@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // The end of a stage through the game's own classes, on the game scene the host builds, run frame by frame
 // in this process after a guest login: deaths and the dead panel, its rental and change, the game end
@@ -175,5 +176,27 @@ public class StageEndTests
         Tap("Panel_Reward_select/BtnOneMore");
         Assert.Equal(2, boxes.Count(b => b.collider.enabled));
         Assert.False(reward.buttonOneMore.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheLastInfinityRoundClearedStartsTheStageAgainOneClearHigherWithStrongerMobs()
+    {
+        Stage(10000001);
+        GamePlay gp = GamePlay.Instance();
+        gp.FinalRoundCount = 1;
+        for (int i = 0; i < 30 && gp.ClearCount == 0; i++)
+        {
+            foreach (MobScript mob in Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>().Where(m => !m.IsSpawn && !m.IsDying))
+                mob.OnDamage(100000f, true, false);
+            Run(1f);
+        }
+        Run(3f);
+
+        Assert.Equal(1u, gp.ClearCount);
+        Assert.Equal(1u, gp.CurrentRoundCount);
+        Assert.Equal(100u, gp.FinalRoundCount);
+        // Level 1 adds a fifth to the table's HP, infinity three tenths on top.
+        MobScript spawned = Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>().First();
+        Assert.Equal(MobData.Instance().MobArray[spawned.MobIndex].MaxHP * 1.2f * 1.3f, spawned.MaxHP, 3);
     }
 }
