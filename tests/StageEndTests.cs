@@ -199,4 +199,18 @@ public class StageEndTests
         MobScript spawned = Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>().First();
         Assert.Equal(MobData.Instance().MobArray[spawned.MobIndex].MaxHP * 1.2f * 1.3f, spawned.MaxHP, 3);
     }
+
+    [Fact]
+    public void WithTimeOutOnARoundRunningPastItsTimeLosesTheStage()
+    {
+        InGameUIControl ui = Stage();
+        GameOption.ActiveTimeOut = GameOption.NoDeadMode = true;
+        Run(50f);
+        Assert.Equal(GamePlay.RESULT_TYPE.NONE, GamePlay.Instance().eResultType);
+        Run(20f);
+        GameOption.ActiveTimeOut = GameOption.NoDeadMode = false;
+
+        Assert.Equal(GamePlay.RESULT_TYPE.LOSE, GamePlay.Instance().eResultType);
+        Assert.True(ui.Panel_Finish.activeSelf);
+    }
 }
