@@ -1,6 +1,7 @@
 // Stand-in for the lobby and game scenes (see Scenes.Lobby.cs, Scenes.Game.cs), the parts that start and
-// end a stage: the friend-mercenary popup's start button and its effect, and the in-game dead, change,
-// finish, reward and result panels with their buttons. Blank placeholders, no art, no layout.
+// end a stage: the story popup's level buttons, the friend-mercenary popup's start button and its effect,
+// and the in-game pause, dead, change, finish, reward and result panels with their buttons. Blank
+// placeholders, no art, no layout.
 using System.Linq;
 using UnityEngine;
 

@@ -162,6 +162,7 @@ static partial class Scenes
             level.GetComponent<MapID>().panelStore = store;
             Button(level, level, "OnClickLevel");
         }
+        LobbyStageStart(home);
 
         // The player's name, level and wallet and the main character's name on the shared frame.
         GameObject frame = home.TabPanelList[0];
@@ -204,7 +205,6 @@ static partial class Scenes
         }
         Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
 
-        LobbyStageStart(home);
         Lookups(root, lobbyLookups);
         GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
         for (int i = 0; i < attendance.RewardSet.Length; i++)
