@@ -16,7 +16,7 @@ public class LobbyJobTests
         Assert.Contains("Popup_NOTICE_POPUP/ImageTexture [image notice_1.png]", screens[1]);
         Assert.Contains("Popup_LOGIN_EVENT/LabelText: 누적 출석 1일차 보상이 지급 되었습니다.", screens[2]);
         Assert.Contains("Popup_LOGIN_EVENT/RewardSet0/labelValue: 100", screens[2]);
-        foreach (string shown in new[] { "PlayerName: 민준", "PlayerLevel: Lv. 1", "Crystal: 10", "Gold: 1000", "MainCharacter: 리더",
+        foreach (string shown in new[] { "PlayerName: 민준", "PlayerLevel: Lv. 1", "Crystal: 10", "Gold: 1100", "MainCharacter: 리더",
             "Banner0/Picture [image banner_1.png]", "Banner1/Picture [image banner_3.png]" })
             Assert.Contains(shown, screens[3]);
         Assert.Contains("Grid_MISSION/Mission(Clone)/Title: 스타 보내기", screens[4]);

@@ -136,9 +136,7 @@ static partial class Scenes
         GUI_Panel_Mode_Select select = home.PopupPanelList[19].GetComponent<GUI_Panel_Mode_Select>();
         RankingList ranking = Child(select.gameObject, "RankingList", typeof(RankingList)).GetComponent<RankingList>();
         ranking.maxShowRanking = 3;
-        ranking.rankObject = Prefab("Rank", typeof(Rank));
-        ranking.rankObject.GetComponent<Rank>().rank = Child(ranking.rankObject, "rank", typeof(UILabel)).GetComponent<UILabel>();
-        ranking.rankObject.GetComponent<Rank>().score = Child(ranking.rankObject, "score", typeof(UILabel)).GetComponent<UILabel>();
+        ranking.rankObject = RankRow();
         select.goRankingList = ranking.gameObject;
         select.btnGameStart = StartButton(select.gameObject, store);
         MapList maps = Child(home.PopupPanelList[20], "MapList", typeof(MapList)).GetComponent<MapList>();
@@ -204,6 +202,7 @@ static partial class Scenes
         }
         Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
 
+        LobbySocial(root, home);
         Lookups(root, lobbyLookups);
         GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
         for (int i = 0; i < attendance.RewardSet.Length; i++)
@@ -216,6 +215,7 @@ static partial class Scenes
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
         home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
         home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+        LobbyCharacterSlots(home);
     }
 
     // A start button of the mode popups: the map it was given starts a game.
@@ -324,7 +324,7 @@ static partial class Scenes
             Child(weapon, "Item_ef");
 
         // Characters by type: the five player characters, then the mercenaries, each with the clips the
-        // character table names and the hand bones that hold a weapon and the skill effect.
+        // character table names and the hand bones that hold a weapon and the skill effect (Tamama's on its head).
         CharacterManager characters = sm.PrefabCharacterManager.GetComponent<CharacterManager>();
         string[] rows = sm.csvCharacter.text.Split('\n').Where(r => r.Trim().Length > 0).ToArray();
         int[] clipColumns = Enumerable.Range(0, rows[0].Split(',').Length).Where(i => rows[0].Split(',')[i].StartsWith("_")).ToArray();
@@ -340,6 +340,8 @@ static partial class Scenes
             string arm = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 {0} Clavicle/Bip01 {0} UpperArm/Bip01 {0} Forearm/Bip01 {0} Hand/";
             foreach (string bone in new[] { string.Format(arm, "R") + "Bip01 Prop1", string.Format(arm, "R") + "RH_EF", string.Format(arm, "L") + "Bip01 Prop2" })
                 Bones(c, bone);
+            if (i == 2)
+                Bones(c, "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 Head/TAMAMA_EF");
             characters.Characters[i] = c;
         }
         characters.AnimationClipList = Enumerable.Range(0, 6).Select(i => new AnimationClip("common" + i, 1f)).ToArray();

@@ -23,13 +23,14 @@ public class KakaoNativeExtension : MonoBehaviour
         }
     }
 
-    // The directory: the account that signs in, then its friends (all of them have the game).
-    private static readonly KakaoUser localUser = new KakaoUser(88000001, "민준", "", false);
+    // The directory: the account that signs in, then its friends (all of them have the game), with their
+    // profile pictures (served from the Web folder beside the game's resources).
+    private static readonly KakaoUser localUser = new KakaoUser(88000001, "민준", "file:Web/profile_88000001.png", false);
     private static readonly KakaoUser[] friends =
     {
-        new KakaoUser(88000002, "서연", "", false),
-        new KakaoUser(88000003, "지호", "", false),
-        new KakaoUser(88000004, "하은", "", true),
+        new KakaoUser(88000002, "서연", "file:Web/profile_88000002.png", false),
+        new KakaoUser(88000003, "지호", "file:Web/profile_88000003.png", false),
+        new KakaoUser(88000004, "하은", "file:Web/profile_88000004.png", true),
     };
 
     private const string NOT_SIGNED_IN = "-500";

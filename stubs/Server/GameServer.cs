@@ -459,23 +459,33 @@ namespace Server
                 q.CondValueCnt = change.CondValueCnt;
                 if (q.Status != Complete)
                     q.Status = (q.CondValueCnt >= Quests.Number(q.ID, "CondValueCnt")) ? RewardReady : Progress;
+                // An attendance day pays itself when it is reached; the answer still says reward, once.
+                if (q.Status == RewardReady && Quests.Text(q.ID, "CondType") == "LOGIN_EVENT")
+                {
+                    PayQuest(a, q);
+                    updated.Add(new Account.Quest { ID = q.ID, CondValue = q.CondValue, CondValueCnt = q.CondValueCnt, Status = RewardReady });
+                    continue;
+                }
                 updated.Add(q);
             }
             return Ok(a, updated);
         }
 
-        // Pays a finished quest's reward: RewardItem 0 is gold, 1 crystals, anything else an item ID.
+        // Pays a quest's reward and completes it: RewardItem 0 is gold, 1 crystals, anything else an item ID.
+        List<Account.Item> PayQuest(Account a, Account.Quest q)
+        {
+            q.Status = Complete;
+            uint reward = Quests.Number(q.ID, "RewardItem"), value = Quests.Number(q.ID, "ItemValue");
+            return Give(a, (reward == 0) ? MoneyItem(2) : (reward == 1) ? MoneyItem(1) : reward, value);
+        }
+
         public Reply CompleteQuest(ulong user, uint questID)
         {
             Account a = Player(user);
             Account.Quest q = a.Quests.Find(x => x.ID == questID);
             if (q == null || q.Status != RewardReady)
                 return Fail(a, BadRequest);
-            q.Status = Complete;
-
-            uint reward = Quests.Number(questID, "RewardItem"), value = Quests.Number(questID, "ItemValue");
-            List<Account.Item> changed = Give(a, (reward == 0) ? MoneyItem(2) : (reward == 1) ? MoneyItem(1) : reward, value);
-            return Ok(a, questID, changed);
+            return Ok(a, questID, PayQuest(a, q));
         }
 
         public Reply UseCoupon(ulong user, string code)
