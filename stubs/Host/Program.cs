@@ -2,9 +2,9 @@
 // typed commands in place of the touch screen and keyboard, and prints the screen as text.
 //
 // Commands, one per line ('#' starts a comment):
-//   tap PATH            NGUI's OnPress(true), OnClick, OnPress(false) on the object, as UICamera sends them
+//   tap PATH [#N]       NGUI's OnPress(true), OnClick, OnPress(false) on the object (the N-th one of that
+//                       path, as screen lists them), as UICamera sends them
 //   type PATH TEXT      types TEXT into the UIInput on the object
-//                       (PATH #N: the N-th active object of that path, for list rows of one name)
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
 //   button CAPTION      clicks the OnGUI button with that caption
 //   toggle CAPTION on|off, slider N VALUE   set an OnGUI toggle or the N-th OnGUI slider

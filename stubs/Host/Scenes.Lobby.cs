@@ -94,7 +94,10 @@ static partial class Scenes
         merc.AddComponent<GUI_Btn_MercenarySelect>();
         home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
         GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
-        mission.GetComponent<GUI_Mission_Item>().BtnReward = Button(Child(mission, "BtnReward"), mission, "OnBtnReward");
+        GUI_Btn_Mission reward = Child(mission, "BtnReward", typeof(BoxCollider), typeof(GUI_Btn_Mission)).GetComponent<GUI_Btn_Mission>();
+        reward.Index = 10;
+        reward.goEventReceiver = mission;
+        mission.GetComponent<GUI_Mission_Item>().BtnReward = reward.gameObject;
         home.GridList[6].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
         MissionLabels(home.PopupPanelList[8], "Title:0", "Reward:3");
 
@@ -212,10 +215,10 @@ static partial class Scenes
         notice.CheckBox.GetComponent<UICheckbox>().isChecked = true;
         notice.CheckBox.GetComponent<UICheckbox>().eventReceiver = notice.gameObject;
         FillBlanks(root);
+        LobbyCharacterSlots(home);
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
         home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
         home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
-        LobbyCharacterSlots(home);
     }
 
     // A start button of the mode popups: the map it was given starts a game.
