@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // The login's paging through Lobby_Login's handlers against the server stand-in, for a guest.
 public class LoginPagingTests
 {
@@ -37,5 +35,6 @@ public class LoginPagingTests
         SingletonEx<NetworkManager>.Instance.BuddyList(login.ResponseBuddyList, null, 1u);
         Assert.Equal(50, users.Friends.Count);
         Assert.Equal("퀘스트 정보 수신 중(1/1)", login.LableInfo.text);
+        Engine.RunFrame(0f);    // the lobby load the chain asked for
     }
 }

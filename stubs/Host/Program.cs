@@ -6,7 +6,8 @@
 //                       path, as screen lists them), as UICamera sends them
 //   type PATH TEXT      types TEXT into the UIInput on the object
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
-//   button CAPTION      clicks the OnGUI button with that caption
+//   touch X Y           a finger on the screen at pixel X, Y for one frame
+//   button CAPTION [#N] clicks the OnGUI button with that caption (the N-th one drawn with it)
 //   toggle CAPTION on|off, slider N VALUE   set an OnGUI toggle or the N-th OnGUI slider
 //   wait SECONDS        lets game time pass
 //   screen              prints the screen
@@ -85,9 +86,22 @@ static class Program
             case "release":
                 Engine.ReleaseKey(Key(rest));
                 break;
-            case "button":
-                Engine.ClickGuiButton(rest);
+            case "touch":
+            {
+                string[] p = rest.Split(' ');
+                Engine.AddTouch(TouchPhase.Began, float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
                 break;
+            }
+            case "button":
+            {
+                int split = rest.LastIndexOf(" #");
+                int nth;
+                if (split > 0 && int.TryParse(rest.Substring(split + 2), out nth))
+                    Engine.ClickGuiButton(rest.Substring(0, split), nth);
+                else
+                    Engine.ClickGuiButton(rest);
+                break;
+            }
             case "toggle":
             {
                 int split = rest.LastIndexOf(' ');
@@ -176,7 +190,8 @@ static class Program
         return parent == null ? go.name : Path(parent.gameObject) + "/" + go.name;
     }
 
-    // The active labels with their paths, checkboxes, pictures, buttons, panels and popups, and what OnGUI drew.
+    // The active labels with their paths, checkboxes, pictures, buttons (a collider and a script taking
+    // NGUI's OnClick), panels and popups, and what OnGUI drew.
     static void PrintScreen()
     {
         Console.WriteLine("=== " + Application.loadedLevelName + " (" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s)");
@@ -193,7 +208,7 @@ static class Program
                 Console.WriteLine("  " + Path(go) + (box.isChecked ? " [x]" : " [ ]"));
             else if (picture != null && picture.material != null && picture.material.mainTexture != null)
                 Console.WriteLine("  " + Path(go) + " [image " + picture.material.mainTexture.name + "]");
-            else if (collider != null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+            else if (collider != null && go.GetComponents<MonoBehaviour>().Any(m => m is UIButtonMessage || m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.Name == "OnClick")))
                 Console.WriteLine("  " + Path(go) + (collider.enabled ? " (button)" : " (button, disabled)"));
             else if (top || go.name.IndexOf("panel", StringComparison.OrdinalIgnoreCase) >= 0 || go.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0)
                 Console.WriteLine("  [" + Path(go) + "]");

@@ -14,6 +14,9 @@ static partial class Scenes
     {
         { "LogoTitleScene", LogoTitleScene },
         { "LobbyScene", LobbyScene },
+        { "DevScene", DevScene },
+        { "LoadScene", LoadScene },
+        { "GameScene", GameScene },
     };
 
     public static void Load(string name)

@@ -36,6 +36,7 @@ namespace UnityEngine
         internal static List<GuiItem> drawn = new List<GuiItem>();
         private static List<GuiItem> drawing = new List<GuiItem>();
         internal static readonly List<string> clicks = new List<string>();
+        internal static readonly Dictionary<string, int> clickSkips = new Dictionary<string, int>();
         internal static readonly Dictionary<string, bool> toggles = new Dictionary<string, bool>();
         internal static readonly Dictionary<int, float> sliders = new Dictionary<int, float>();
         internal static float? scroll;
@@ -45,6 +46,11 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             Record("Button", position, text, null);
+            if (clicks.Contains(text) && clickSkips.TryGetValue(text, out int skip) && skip > 0)
+            {
+                clickSkips[text] = skip - 1;
+                return false;
+            }
             return enabled && clicks.Remove(text);
         }
 
@@ -66,12 +72,14 @@ namespace UnityEngine
             return value;
         }
 
-        // Sliders have no caption: they are numbered in drawing order ("#0", "#1"...).
+        // Sliders have no caption: they are numbered in drawing order ("#0", "#1"...). Like Unity's, a
+        // slider returns its value clamped to its range, enabled or not.
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
             int index = sliderCount++;
             if (enabled && sliders.Remove(index, out float set))
-                value = System.Math.Clamp(set, System.Math.Min(leftValue, rightValue), System.Math.Max(leftValue, rightValue));
+                value = set;
+            value = System.Math.Clamp(value, System.Math.Min(leftValue, rightValue), System.Math.Max(leftValue, rightValue));
             Record("Slider", position, "#" + index, value.ToString());
             return value;
         }
@@ -116,6 +124,7 @@ namespace UnityEngine
             foreach (string caption in clicks)
                 Debug.LogWarning("GUI: no enabled button \"" + caption + "\" was drawn; the click is dropped");
             clicks.Clear();
+            clickSkips.Clear();
             toggles.Clear();
             sliders.Clear();
             Event.current = null;
