@@ -1,0 +1,115 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The rules under the lobby's missions and character select, through the game's own classes on the lobby
+// scene run in this process, signed in to the server stand-in as a new account.
+public class SocialRuleTests
+{
+    const float Frame = 1f / 30f;
+
+    // A new account's first lobby, with no notices: its login event runs on the first frame.
+    static Lobby_Home SignedInLobby()
+    {
+        NetworkManager network = SingletonEx<NetworkManager>.Instance;
+        GameUsers.Instance().GuestLogin = true;
+        network.LoginGDMS(args => null);
+        GameUsers.Instance().GuestLogin = false;
+        network.UserInfo(args => null);
+        network.CharList(args => null);
+        network.QuestList(args => null, null, (ushort)1);
+        network.enabledNetwork = true;
+        GamePlay.Instance().LoginCount = 0;
+        GamePlay.Instance().IsShowNoticePopup = true;
+        GamePlay.Instance().EnableLoginEventPopup = true;
+        GamePlay.Instance().LobbyPanelTabIdx = Lobby_Home.PANEL_TAB.READY;
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadScene("LobbyScene");
+        Engine.RunFrame(Frame);
+        Engine.RunFrame(Frame);
+        return GameObject.Find("UI Root (2D)").GetComponent<Lobby_Home>();
+    }
+
+    static QuestData.sQuest Quest(uint id)
+    {
+        return SingletonCShap<QuestData>.Instance.TotalQuestList.First(q => q.ID == id);
+    }
+
+    [Fact]
+    public void MissionsCountLoginsBuyingKillsAndGoldUpToTheirGoalAndStopOnceClaimed()
+    {
+        Lobby_Home home = SignedInLobby();
+        MissionManager missions = Singleton<MissionManager>.Instance;
+        GameUsers.GameInfo wallet = GameUsers.Instance().PlayerGameInfo;
+        try
+        {
+            // The first login counts every attendance day once: the first day is reached and paid.
+            Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100041).status);
+            Assert.Equal(MissionManager.QUEST_STATUS.PROGRESS, Quest(100042).status);
+            Assert.Equal(1, GamePlay.Instance().LoginCount);
+            Assert.Equal(1100u, wallet.GameMoney);
+            Assert.Equal(Lobby_Home.POPUP.LOGIN_EVENT, home.CurrentPopup);
+
+            // A pack of figures counts three for its item; a kill counts only for the quest's own mob.
+            missions.BuyCunsumeItemQuest(40014);
+            missions.IncCondValueCnt(100131, 1, true, 7001);
+            missions.IncCondValueCnt(100131, 1, true, 7002);
+            missions.IncCondValueCnt(100131, 1, true, 7001);
+            Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100009).status);
+            Assert.Equal(MissionManager.QUEST_STATUS.PROGRESS, Quest(100131).status);
+            Assert.Equal(2u, Quest(100131).CondValueCnt);
+
+            // A game's gold and score count as they stand; a claim pays the reward and the quest counts no more.
+            GamePlay.Instance().CombatGold = 1000;
+            GamePlay.Instance().CombatScore = 10;
+            missions.CombatGoldScoreQuest();
+            Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100101).status);
+            Assert.Equal(10u, Quest(100102).CondValueCnt);
+            home.GetTab(Lobby_Home.PANEL_TAB.MISSION).GetComponent<GUI_Panel_Tab_Mission>().OnClickReawrdBtn(100101);
+            Assert.Equal(MissionManager.QUEST_STATUS.COMPLETE, Quest(100101).status);
+            Assert.Equal(1600u, wallet.GameMoney);
+            Assert.Equal(Lobby_Home.POPUP.MISSION_REWARD, home.CurrentPopup);
+            missions.CombatGoldScoreQuest();
+            Assert.Equal(MissionManager.QUEST_STATUS.COMPLETE, Quest(100101).status);
+        }
+        finally
+        {
+            SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
+        }
+    }
+
+    [Fact]
+    public void AnOwnedCharacterBecomesTheLobbyCharacterAndAnotherIsOnlyShown()
+    {
+        Lobby_Home home = SignedInLobby();
+        NetworkManager network = SingletonEx<NetworkManager>.Instance;
+        GameCharacter characters = SingletonCShap<GameCharacter>.Instance;
+        try
+        {
+            // The starting crystals buy gold, the gold a second character.
+            network.BuyGameMoney(args => null, null, 51001u);
+            network.BuyCharactor(args => null, null, 11001u, 0u);
+            home.ChangeTabPanel(Lobby_Home.PANEL_TAB.CHARACTER);
+            GameObject tab = home.GetTab(Lobby_Home.PANEL_TAB.CHARACTER);
+
+            tab.transform.FindChild("Char2").gameObject.SendMessage("OnClick");
+            Engine.RunFrame(Frame);
+            Assert.Equal(2, GamePlay.Instance().SelectMainCharType);
+            Assert.Equal(11000u, characters.CurrentCharID);
+            Assert.Equal("루키", tab.transform.FindChild("CharName").GetComponent<UILabel>().text);
+
+            tab.transform.FindChild("Char1").gameObject.SendMessage("OnClick");
+            Engine.RunFrame(Frame);
+            Assert.Equal(1, GamePlay.Instance().MainCharType);
+            Assert.Equal("거너", home.GetTab(Lobby_Home.PANEL_TAB.HOME).transform.FindChild("MainCharacter").GetComponent<UILabel>().text);
+            // The server keeps the choice.
+            characters.CurrentCharID = 0;
+            network.UserInfo(args => null);
+            Assert.Equal(11001u, characters.CurrentCharID);
+        }
+        finally
+        {
+            network.enabledNetwork = false;
+        }
+    }
+}
