@@ -35,21 +35,55 @@ public class SocialRuleTests
         return SingletonCShap<QuestData>.Instance.TotalQuestList.First(q => q.ID == id);
     }
 
+    // The same account's next session, that many seconds later.
+    static void NextSession(float later)
+    {
+        Engine.RunFrame(later);
+        SingletonEx<NetworkManager>.Instance.QuestList(args => null, null, (ushort)1);
+        GamePlay.Instance().LoginCount = 0;
+        GamePlay.Instance().EnableLoginEventPopup = true;
+        Engine.LoadScene("LobbyScene");
+        Engine.RunFrame(Frame);
+        Engine.RunFrame(Frame);
+    }
+
     [Fact]
-    public void MissionsCountLoginsBuyingKillsAndGoldUpToTheirGoalAndStopOnceClaimed()
+    public void AttendanceCountsOnceADayAndPaysEachDayOnce()
     {
         Lobby_Home home = SignedInLobby();
-        MissionManager missions = Singleton<MissionManager>.Instance;
         GameUsers.GameInfo wallet = GameUsers.Instance().PlayerGameInfo;
         try
         {
-            // The first login counts every attendance day once: the first day is reached and paid.
+            // The first login counts every day once: the first day is reached, paid and shown.
             Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100041).status);
             Assert.Equal(MissionManager.QUEST_STATUS.PROGRESS, Quest(100042).status);
             Assert.Equal(1, GamePlay.Instance().LoginCount);
             Assert.Equal(1100u, wallet.GameMoney);
             Assert.Equal(Lobby_Home.POPUP.LOGIN_EVENT, home.CurrentPopup);
 
+            // Later the same day nothing counts; a day on, the second day is paid and the first not again.
+            NextSession(3600f);
+            Assert.Equal(1u, Quest(100042).CondValueCnt);
+            NextSession(86400f);
+            Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100042).status);
+            Assert.Equal(MissionManager.QUEST_STATUS.COMPLETE, Quest(100041).status);
+            Assert.Equal(2, GamePlay.Instance().LoginCount);
+            Assert.Equal(1300u, wallet.GameMoney);
+        }
+        finally
+        {
+            SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
+        }
+    }
+
+    [Fact]
+    public void MissionsCountBuyingKillsAndGoldUpToTheirGoalAndStopOnceClaimed()
+    {
+        Lobby_Home home = SignedInLobby();
+        MissionManager missions = Singleton<MissionManager>.Instance;
+        GameUsers.GameInfo wallet = GameUsers.Instance().PlayerGameInfo;
+        try
+        {
             // A pack of figures counts three for its item; a kill counts only for the quest's own mob.
             missions.BuyCunsumeItemQuest(40014);
             missions.IncCondValueCnt(100131, 1, true, 7001);
