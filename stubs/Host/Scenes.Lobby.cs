@@ -205,7 +205,7 @@ static partial class Scenes
         }
         Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
 
-        LobbySocial(root, home);
+        LobbySocial(home);
         Lookups(root, lobbyLookups);
         GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
         for (int i = 0; i < attendance.RewardSet.Length; i++)

@@ -1,13 +1,12 @@
 // Stand-in for the lobby scene (see Scenes.Lobby.cs), its social and settings parts: the post tab's pages,
 // the story popup's friend ranking with its star buttons, the option and coupon popups' controls, the
 // character tab's slots and the Kakao Story button. Blank placeholders, no art, no layout.
-using System;
 using System.Linq;
 using UnityEngine;
 
 static partial class Scenes
 {
-    static void LobbySocial(GameObject root, Lobby_Home home)
+    static void LobbySocial(Lobby_Home home)
     {
         // The post tab: a page per MailTabType, picked by the tab's buttons.
         MailTab mail = home.TabPanelList[6].GetComponent<MailTab>();
