@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // The lobby's social and settings jobs through the host, after a sign-in as Kakao user 민준 whose friends
-// are 서연, 지호 and 하은 (who takes no messages): missions, mail, stars, options and coupons.
+// are 서연, 지호 and 하은 (who takes no messages): missions, mail, stars, options, coupons and Kakao Story.
 public class SocialJobTests
 {
     const string SignIn = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;";
@@ -98,5 +98,14 @@ public class SocialJobTests
         Assert.Contains("Gold: 2100", screens[1]);
         Assert.Contains("Message: 이미 사용한 쿠폰입니다.", screens[2]);
         Assert.Contains("Gold: 2100", screens[2]);
+    }
+    [Fact]
+    public void AScreenshotIsPostedToKakaoStoryOnce()
+    {
+        string output = HostRun.Run(Lobby + "tap KakaoStory;wait 1;screen");
+
+        Assert.Matches(@"\[Kakao\] story post: .*/screenshot_\d+\.png", output);
+        Assert.Contains("Message: 스토리에 올렸습니다.", output);
+        Assert.Contains("KakaoStory (button, disabled)", output);
     }
 }
