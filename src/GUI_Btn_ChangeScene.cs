@@ -171,17 +171,16 @@ public class GUI_Btn_ChangeScene : MonoBehaviour
 			}
 			break;
 		case 14:		// Inventory Tab
-			// Cases 14 to 17 store their own SceneType as the inventory tab value.
-			GamePlay.Instance().SelectInventoryTab = SceneType;
+			GamePlay.Instance().SelectInventoryTab = SceneType - 14;
 			break;
 		case 15:		// Inventory Tab
-			GamePlay.Instance().SelectInventoryTab = SceneType;
+			GamePlay.Instance().SelectInventoryTab = SceneType - 14;
 			break;
 		case 16:		// Inventory Tab
-			GamePlay.Instance().SelectInventoryTab = SceneType;
+			GamePlay.Instance().SelectInventoryTab = SceneType - 14;
 			break;
 		case 17:		// Inventory Tab
-			GamePlay.Instance().SelectInventoryTab = SceneType;
+			GamePlay.Instance().SelectInventoryTab = SceneType - 14;
 			break;
 		case 18:
 			scLobbyHome.ShowPopup(Lobby_Home.POPUP.GAMEMODE_STORY);

@@ -134,9 +134,7 @@ public class GUI_Label : MonoBehaviour
 			}
 			else
 			{
-				// Every other entry prices its own shopID with SALEMETHOD.NotForSale, unlike the
-				// Gold lookups above.
-				text = ShopData.Instance.GetStringShopItemPrice(ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].shopID, ShopData.SALEMETHOD.NotForSale);
+				text = ShopData.Instance.GetStringShopItemPrice(ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].shopID, ShopData.SALEMETHOD.Gold);
 			}
 			break;
 		case 9:

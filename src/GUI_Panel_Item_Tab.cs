@@ -11,6 +11,17 @@ public class GUI_Panel_Item_Tab : MonoBehaviour
 	public int offsetY;					// gap between cells
 
 	private List<GameObject> itemList = new List<GameObject>();
+	private int selectedTab;
+	private ItemData.INVEN_TYPE selectedType = ItemData.INVEN_TYPE.NONE;
+
+	/// <summary>
+	/// A purchase or sale changes the tab's item count; the cells are then made again.
+	/// </summary>
+	void Update()
+	{
+		if (selectedType != ItemData.INVEN_TYPE.NONE && itemList.Count != SingletonCShap<GameInven>.Instance.GetInvenItemCount(selectedType))
+			SelectTab(selectedTab, selectedType);
+	}
 
 	public void OnClickInvenTab_Weapon()
 	{
@@ -39,6 +50,8 @@ public class GUI_Panel_Item_Tab : MonoBehaviour
 	void SelectTab(int tab, ItemData.INVEN_TYPE invenType)
 	{
 		GamePlay.Instance().SelectInventoryTab = tab;
+		selectedTab = tab;
+		selectedType = invenType;
 
 		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
 		GameObject grid = root.GetComponent<Lobby_Home>().GetGrid(Lobby_Home.GRID.INVEN_WEAPON);

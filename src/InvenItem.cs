@@ -53,13 +53,13 @@ public class InvenItem : MonoBehaviour
                     panelDesc = lobbyHome.GetPopup(Lobby_Home.POPUP.MERCENARY_DESC).GetComponent<InvenItem>();
                     break;
                 case ItemData.INVEN_TYPE.WEAPON:
-                case ItemData.INVEN_TYPE.VEHICLE:
-                case ItemData.INVEN_TYPE.JEWEL:
                     {
                         panelDesc = lobbyHome.GetPopup(Lobby_Home.POPUP.INVENTORY_WEAPON_DESC).GetComponent<InvenItem>();
                         break;
                     }
                 case ItemData.INVEN_TYPE.ARMOR:
+                case ItemData.INVEN_TYPE.VEHICLE:
+                case ItemData.INVEN_TYPE.JEWEL:
                     {
                         panelDesc = lobbyHome.GetPopup(Lobby_Home.POPUP.INVENTORY_ARMOR_DESC).GetComponent<InvenItem>();
                         break;
@@ -230,17 +230,16 @@ public class InvenItem : MonoBehaviour
                 break;
             case ItemData.INVEN_TYPE.JEWEL:
                 GamePlay.Instance().SelectInvenJewelSlotIndex = invenPos;
-                // Jewels and vehicles store the item type, not the id, and reuse the weapon
-                // description popup.
+                // Jewels and vehicles store the item type, not the id.
                 GamePlay.Instance().SelectInvenJewelIndex = InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.JEWEL, invenPos));
 
-                lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_WEAPON_DESC);
+                lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_ARMOR_DESC);
                 break;
             case ItemData.INVEN_TYPE.VEHICLE:
                 GamePlay.Instance().SelectInvenVehicleSlotIndex = invenPos;
                 GamePlay.Instance().SelectInvenVehicleIndex = InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.VEHICLE, invenPos));
 
-                lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_WEAPON_DESC);
+                lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_ARMOR_DESC);
                 break;
         }
 

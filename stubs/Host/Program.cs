@@ -2,7 +2,8 @@
 // typed commands in place of the touch screen and keyboard, and prints the screen as text.
 //
 // Commands, one per line ('#' starts a comment):
-//   tap PATH            NGUI's OnPress(true), OnClick, OnPress(false) on the object, as UICamera sends them
+//   tap PATH [#N]       NGUI's OnPress(true), OnClick, OnPress(false) on the object (the N-th one of that
+//                       path, as screen lists them), as UICamera sends them
 //   type PATH TEXT      types TEXT into the UIInput on the object
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
 //   button CAPTION      clicks the OnGUI button with that caption
@@ -140,7 +141,12 @@ static class Program
 
     static GameObject Find(string path)
     {
+        int split = path.LastIndexOf(" #"), nth = 0;
+        if (split > 0 && int.TryParse(path.Substring(split + 2), out nth))
+            path = path.Substring(0, split);
         List<GameObject> found = Active().Where(go => Path(go) == path || Path(go).EndsWith("/" + path)).ToList();
+        if (nth > 0 && nth <= found.Count)
+            return found[nth - 1];
         if (found.Count == 1)
             return found[0];
         throw new Exception(found.Count == 0 ? "no active object " + path

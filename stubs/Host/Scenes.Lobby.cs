@@ -216,6 +216,7 @@ static partial class Scenes
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
         home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
         home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+        LobbyStore(home);
     }
 
     // A start button of the mode popups: the map it was given starts a game.
