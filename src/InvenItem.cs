@@ -339,13 +339,12 @@ public class InvenItem : MonoBehaviour
                 {
                     case ItemData.INVEN_TYPE.MERCENARY:
                         {
-                            // Mercenary1 maps to sub slot 0; any other position maps to 1. The
-                            // fields below are still read from Mercenary1.
+                            // Mercenary1 maps to sub slot 0; any other position maps to 1.
                             int nSlotIndex = equipPosition == GameInven.EquipPosition.Mercenary1 ? 0 : 1;
-                            GamePlay.Instance().SubChar[nSlotIndex].CharType = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1));
-                            GamePlay.Instance().SubChar[nSlotIndex].Grade = SingletonCShap<GameInven>.Instance.GetEquipItemGrade(GameInven.EquipPosition.Mercenary1);
-                            GamePlay.Instance().SubChar[nSlotIndex].Level = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.Mercenary1);
-                            GamePlay.Instance().SubChar[nSlotIndex].Name = SingletonCShap<GameInven>.Instance.GetItemName(GameInven.EquipPosition.Mercenary1);
+                            GamePlay.Instance().SubChar[nSlotIndex].CharType = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetEquipItemID(equipPosition));
+                            GamePlay.Instance().SubChar[nSlotIndex].Grade = SingletonCShap<GameInven>.Instance.GetEquipItemGrade(equipPosition);
+                            GamePlay.Instance().SubChar[nSlotIndex].Level = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(equipPosition);
+                            GamePlay.Instance().SubChar[nSlotIndex].Name = SingletonCShap<GameInven>.Instance.GetItemName(equipPosition);
                             GamePlay.Instance().LastSelectedCharType = GamePlay.Instance().SubChar[nSlotIndex].CharType;
 
                             // Character rebuild only happens when a character manager exists in
@@ -420,6 +419,7 @@ public class InvenItem : MonoBehaviour
         switch (equipPosition)
         {
             case GameInven.EquipPosition.Mercenary1:
+            case GameInven.EquipPosition.Mercenary2:
                 {
                     int nChar = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
 
@@ -427,10 +427,10 @@ public class InvenItem : MonoBehaviour
 
                     if (SceneManager.CharacterManager)
                     {
-                        SceneManager.GetCharacterManagerScript().DestroyLobbySubChar(0);
+                        SceneManager.GetCharacterManagerScript().DestroyLobbySubChar(equipPosition == GameInven.EquipPosition.Mercenary1 ? 0 : 1);
                     }
 
-                    GamePlay.Instance().SubChar[0].CharType = -1;
+                    GamePlay.Instance().SubChar[equipPosition == GameInven.EquipPosition.Mercenary1 ? 0 : 1].CharType = -1;
 
                     if (spriteUsed != null)
                         spriteUsed.gameObject.SetActive(SingletonCShap<GameInven>.Instance.IsEquipItem(invenTab, invenPos));

@@ -844,9 +844,9 @@ public class Lobby_Home : MonoBehaviour
 			break;
 		case Lobby_Home.POPUP.STORE_MERCENARY_RESULT:
 			// Closing the result returns to the mercenary store, which then becomes the current
-			// popup. The NONE written below overrides that.
+			// popup.
 			this.ShowPopup(Lobby_Home.POPUP.STORE_MERCENARY);
-			break;
+			return;
 		case Lobby_Home.POPUP.STORE_CASH:
 			this.ChangeTabPanel(Lobby_Home.PANEL_TAB.STORE);
 			break;

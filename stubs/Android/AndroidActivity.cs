@@ -66,6 +66,7 @@ namespace UnityEngine
         {
             if (!PayNextPurchase)
             {
+                Debug.Log(string.Format("billing: {0} not paid (order {1})", productId, orderId));
                 UnitySendMessage("FailedPurchase", string.Format("{0},{1},unpaid", productId, orderId));
                 return;
             }

@@ -90,7 +90,7 @@ static partial class Scenes
         home.GridList[0].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
         home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
         home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
-        GameObject merc = InvenRow("Mercenary", "labelGradeWithName", "labelLevel");
+        GameObject merc = InvenRow("Mercenary", "labelGradeWithName");
         merc.AddComponent<GUI_Btn_MercenarySelect>();
         home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
         GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
@@ -345,7 +345,7 @@ static partial class Scenes
         }
         characters.AnimationClipList = Enumerable.Range(0, 6).Select(i => new AnimationClip("common" + i, 1f)).ToArray();
 
-        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[5];
+        sm.PrefabSoundManager.GetComponent<SoundManager>().LobbySelectChar = new AudioClip[characters.Characters.Length];
 
         // The attendance days: the login-event quests in day order.
         sm.PrefabMissionManager.GetComponent<MissionManager>().LoginEventID = new[] { 100041, 100042, 100043, 100044, 100045, 100046, 100047 };

@@ -30,6 +30,7 @@ static partial class Scenes
         ShopSlots(store, ShopData.SHOPTYPE.LuckyBox, 2, boxResult);
         ShopSlots(store, ShopData.SHOPTYPE.Jewelry, 3, null);
         ShopSlots(store, ShopData.SHOPTYPE.Vehicle, 3, null);
+        ShopSlots(store, ShopData.SHOPTYPE.Character, 5, null);
 
         // The weapon and armor lists show the row tapped in a detail slot that buys it.
         home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().receiverList = new List<ShopID> { ShopSlot(popups[3], "Detail", null) };
@@ -67,6 +68,8 @@ static partial class Scenes
         GameObject mercenary = popups[(int)Lobby_Home.POPUP.MERCENARY_DESC];
         GUI_PopupMercenary merc = mercenary.GetComponent<GUI_PopupMercenary>();
         mercenary.GetComponent<InvenItem>().equipPosition = GameInven.EquipPosition.Mercenary1;
+        mercenary.GetComponent<InvenItem>().labelLevel = null;
+        merc.MercExpBar.GetComponent<GUI_ProgressBarExp>().PercentLabel.AddComponent<UILabel>();
         Button(merc.goBtnUse, mercenary, "OnClickEquipItem");
         Button(merc.goBtnCancel, mercenary, "OnClickUnEquipItem");
         Button(merc.goBtnDelete, mercenary, "OnClickSellItem");
@@ -75,6 +78,7 @@ static partial class Scenes
             Button(Child(merc.PopupLevelUp, "LevelUp" + n), mercenary, "UpgradeItem" + n);
         GameObject row = home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab;
         row.GetComponent<InvenItem>().equipPosition = GameInven.EquipPosition.Mercenary2;
+        Child(row, "Level", typeof(UILabel), typeof(GUI_Lable_SubCharItem)).GetComponent<GUI_Lable_SubCharItem>().ItemType = 5;
         Button(Child(row, "Use2"), row, "OnClickEquipItem");
         Button(Child(row, "Release2"), row, "OnClickUnEquipItem");
 
