@@ -21,7 +21,7 @@ namespace Server
 
         const int PageSize = 20;
         const uint MaxKeronStar = 5, KeronStarRegen = 600, StarSendWait = 3600, MailLife = 30 * 86400;
-        const uint MaxMercenaryGrade = 5, MaxMercenaryLevel = 10;
+        const uint MaxComposeGrade = 5, MaxMercenaryLevel = 10;
         const uint ExtraRewardShopID = 60022;
 
         public class Buddy
@@ -618,13 +618,14 @@ namespace Server
             return Ok(a, new List<Account.Item> { item });
         }
 
-        // Two unequipped mercenaries of one grade become one of the next grade (either one's kind).
+        // Two unequipped mercenaries of one grade (up to MaxComposeGrade) become one of the next grade
+        // (either one's kind).
         public Reply ComposeItem(ulong user, uint shopID, ulong idx1, ulong idx2)
         {
             Account a = Player(user);
             Account.Item first = a.FindItem(idx1), second = a.FindItem(idx2);
             if (first == null || second == null || first == second || Items.Text(first.ItemID, "Type") != "MERCENARY" || Items.Text(second.ItemID, "Type") != "MERCENARY"
-                || first.Grade != second.Grade || first.Grade >= MaxMercenaryGrade || first.EquipPos != 0 || second.EquipPos != 0)
+                || first.Grade != second.Grade || first.Grade > MaxComposeGrade || first.EquipPos != 0 || second.EquipPos != 0)
                 return Fail(a, BadRequest);
             int result = Pay(a, shopID, Shops.Text(shopID, "SaleMethod"));
             if (result != 0)
