@@ -19,20 +19,23 @@ public class StoreJobTests
     [Fact]
     public void BuyingWithAndWithoutFundsAndAnUnpaidCrystalPurchase()
     {
-        string output = HostRun.Run(Lobby + "tap STORE_WEAPON;tap Detail/Buy;screen;tap OK;screen;tap OK;"
+        string output = HostRun.Run(Lobby + "tap ShopItem2;screen;tap Popup_STORE_DESC/Close;tap STORE_WEAPON;tap Detail/Buy;screen;tap OK;screen;tap OK;"
             + "tap ShopItem(Clone) #2;tap Detail/Buy;screen;tap OK;tap Gold/Slot0;tap OK;tap OK;tap Popup_STORE_GOLD/Close;"
             + "tap Jewelry/Slot1;screen;tap OK;tap Crystal/Slot0;tap OK;tap Popup_STORE_CASH/Close;screen");
         string[] screens = output.Split("=== LobbyScene");
 
-        Assert.Contains("Message: 기관총을(를) 구입하시겠습니까?", screens[1]);
-        Assert.Contains("Message: 기관총 구입이 완료되었습니다.", screens[2]);
-        Assert.Contains("Detail/shopItemName: 산탄총", screens[3]);
-        Assert.Contains("Message: 골드가 부족합니다. 골드를 구입하시겠습니까?", screens[3]);
-        Assert.Contains("Message: 크리스탈이 부족합니다. 크리스탈을 구입하시겠습니까?", screens[4]);
+        // The featured item's price, and its 1, 5 and 10 prices.
+        Assert.Contains("Popup_STORE_DESC/ItemPrice: 300", screens[1]);
+        Assert.Contains("Popup_STORE_DESC/LabelBuyGold10: 2700", screens[1]);
+        Assert.Contains("Message: 기관총을(를) 구입하시겠습니까?", screens[2]);
+        Assert.Contains("Message: 기관총 구입이 완료되었습니다.", screens[3]);
+        Assert.Contains("Detail/shopItemName: 산탄총", screens[4]);
+        Assert.Contains("Message: 골드가 부족합니다. 골드를 구입하시겠습니까?", screens[4]);
+        Assert.Contains("Message: 크리스탈이 부족합니다. 크리스탈을 구입하시겠습니까?", screens[5]);
         Assert.Matches(@"billing: 50001 not paid \(order ORDER-\d+-\d+\)", output);
-        Assert.Contains("Tab_HOME/Gold: 10000", screens[5]);
-        Assert.Contains("Tab_HOME/Crystal: 0", screens[5]);
-        Assert.DoesNotContain("notice", screens[5]);
+        Assert.Contains("Tab_HOME/Gold: 10000", screens[6]);
+        Assert.Contains("Tab_HOME/Crystal: 0", screens[6]);
+        Assert.DoesNotContain("notice", screens[6]);
         Assert.DoesNotContain("Exception", output);
     }
 
