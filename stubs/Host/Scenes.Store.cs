@@ -108,6 +108,12 @@ static partial class Scenes
         shop.price = Child(slot, "price", typeof(UILabel)).GetComponent<UILabel>();
         shop.resultScript = result;
         Button(name == "Detail" ? Child(slot, "Buy") : slot, slot, "OnClickBuyItem");
+        if (name == "Detail" || parent.name == "Character")
+        {
+            // The level the row asks for.
+            shop.condDesc = Child(slot, "condDesc", typeof(UILabel)).GetComponent<UILabel>();
+            shop.condLevel = Child(slot, "condLevel", typeof(UILabel)).GetComponent<UILabel>();
+        }
         return shop;
     }
 
