@@ -499,9 +499,13 @@ public class GamePlay
     /// <summary>
     /// Empties the friend's mercenary slot and forgets the friend picked for it.
     /// </summary>
+    /// <summary>
+    /// Sub slot 1 also holds the player's second mercenary: only a friend's mercenary is taken out of it.
+    /// </summary>
     public void ClearFriendMerc()
     {
-        SubChar[1] = new sSubChar();
+        if (SelectFriendMercUserID != 0)
+            SubChar[1] = new sSubChar();
         SelectFriendMercUserID = 0;
         UseFriendMercUserID = 0;
     }

@@ -90,7 +90,7 @@ static partial class Scenes
         home.GridList[0].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
         home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
         home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
-        GameObject merc = InvenRow("Mercenary", "labelGradeWithName", "labelLevel");
+        GameObject merc = InvenRow("Mercenary", "labelGradeWithName");
         merc.AddComponent<GUI_Btn_MercenarySelect>();
         home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
         GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
@@ -219,6 +219,7 @@ static partial class Scenes
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
         home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
         home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+        LobbyStore(home);
     }
 
     // A start button of the mode popups: the map it was given starts a game.
