@@ -1,7 +1,7 @@
 using Xunit;
 
-// The lobby's store, inventory and mercenaries, run from the host by a new user (1000 gold, 10
-// crystals, the first weapon), with the server stand-in computing each answer.
+// The lobby's store, inventory and mercenaries, run from the host by a new user (1000 gold and the first
+// attendance day's 100, 10 crystals, the first weapon), with the server stand-in computing each answer.
 public class StoreJobTests
 {
     const string Lobby = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;"
@@ -33,7 +33,7 @@ public class StoreJobTests
         Assert.Contains("Message: 골드가 부족합니다. 골드를 구입하시겠습니까?", screens[4]);
         Assert.Contains("Message: 크리스탈이 부족합니다. 크리스탈을 구입하시겠습니까?", screens[5]);
         Assert.Matches(@"billing: 50001 not paid \(order ORDER-\d+-\d+\)", output);
-        Assert.Contains("Tab_HOME/Gold: 10000", screens[6]);
+        Assert.Contains("Tab_HOME/Gold: 10100", screens[6]);
         Assert.Contains("Tab_HOME/Crystal: 0", screens[6]);
         Assert.DoesNotContain("notice", screens[6]);
         Assert.DoesNotContain("Exception", output);
@@ -56,7 +56,7 @@ public class StoreJobTests
         Assert.Contains("WEAPON_DESC/BtnDescRelease", screens[1]);
         Assert.Contains("WEAPON_DESC/BtnUse2", screens[2]);
         Assert.Contains("Message: 기본 소총을(를) 판매하여 100 골드를 받았습니다.", screens[3]);
-        Assert.Contains("Tab_HOME/Gold: 100", screens[3]);
+        Assert.Contains("Tab_HOME/Gold: 200", screens[3]);
         Assert.DoesNotContain("labelName: 기본 소총", screens[3]);
         string[] shown = { "labelName: 훈련복", "labelName: 훈련복", "labelName: 빨간 보석", "labelName: 빨간 보석", "labelName: 지프", "labelName: 지프" };
         for (int i = 0; i < shown.Length; i++)
@@ -86,7 +86,7 @@ public class StoreJobTests
         Assert.Contains("Message: 용병이 레벨 Lv.1에서 Lv.10(으)로 올랐습니다.", screens[6]);
         Assert.Contains("Message: 용병이 레벨 Lv.1에서 Lv.10(으)로 올랐습니다.", screens[7]);
         Assert.Contains("COMPOSE_RESULT/labelGradeWithName: [2성]", screens[8]);
-        Assert.Contains("Tab_HOME/Gold: 1000", screens[9]);
+        Assert.Contains("Tab_HOME/Gold: 1100", screens[9]);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(screens[9], @"Grid_MERC/Mercenary\(Clone\)/labelGradeWithName: \[2성\]"));
         Assert.DoesNotContain("[1성]", screens[9]);
     }
