@@ -5,7 +5,7 @@
 //   tap PATH            NGUI's OnPress(true), OnClick, OnPress(false) on the object, as UICamera sends them
 //   type PATH TEXT      types TEXT into the UIInput on the object
 //   key KEY             presses a key for one frame (KeyCode name); hold KEY / release KEY keep it down
-//   touch X Y           a finger on the screen at pixel X, Y for one frame
+//   touch X Y [SECONDS] a finger on the screen at pixel X, Y for one frame (or held there, moving, SECONDS long)
 //   button CAPTION [#N] clicks the OnGUI button with that caption (the N-th one drawn with it)
 //   toggle CAPTION on|off, slider N VALUE   set an OnGUI toggle or the N-th OnGUI slider
 //   wait SECONDS        lets game time pass
@@ -88,7 +88,14 @@ static class Program
             case "touch":
             {
                 string[] p = rest.Split(' ');
-                Engine.AddTouch(TouchPhase.Began, float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
+                float x = float.Parse(p[0], CultureInfo.InvariantCulture), y = float.Parse(p[1], CultureInfo.InvariantCulture);
+                Engine.AddTouch(TouchPhase.Began, x, y);
+                // With SECONDS the finger stays down there, moving, that long (the touch pad's drag).
+                for (float t = p.Length > 2 ? float.Parse(p[2], CultureInfo.InvariantCulture) : 0f; t > 0f; t -= Frame)
+                {
+                    Engine.RunFrame(Frame);
+                    Engine.AddTouch(TouchPhase.Moved, x, y);
+                }
                 break;
             }
             case "button":

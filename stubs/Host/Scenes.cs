@@ -17,6 +17,7 @@ static partial class Scenes
         { "DevScene", DevScene },
         { "LoadScene", LoadScene },
         { "GameScene", GameScene },
+        { "TutorialScene", TutorialScene },
     };
 
     public static void Load(string name)
