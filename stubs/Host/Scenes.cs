@@ -18,6 +18,9 @@ static partial class Scenes
         { "LoadScene", LoadScene },
         { "GameScene", GameScene },
         { "TutorialScene", TutorialScene },
+        { "CharacterScene", CharacterScene },
+        { "Lobby_GameTitleScene", Lobby_GameTitleScene },
+        { "Lobby_CharacterSelect", Lobby_CharacterSelect },
     };
 
     public static void Load(string name)
