@@ -1,16 +1,23 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// A stage from the development start screen: GAME with map 110001, the help popup closed by a touch, fire
-// on, the first round cleared.
+// The development start screen: Kururu on the hard map of the first group saved, the tutorial started from it
+// and left half way for the lobby; on the next start the saved choices come back and GAME plays that map, the
+// help popup closed by a touch, fire on, the first round cleared.
 public class GameJobTests
 {
     [Fact]
-    public void DevStartGamePlaysTheFirstRoundToItsClear()
+    public void DevStartSavesItsChoicesAndPlaysTheFirstRoundToItsClear()
     {
-        string output = HostRun.Run("button Kururu;screen;button GAME;wait 2;screen;touch 640 360;wait 8;screen;tap Fire;wait 8;screen", "DevScene");
+        string data = Directory.CreateTempSubdirectory().FullName;
+        string first = HostRun.Run("button Kururu;slider 1 2;button SAVE;button TUTORIAL;wait 1;screen;tap BtnExit;tap Home;wait 2;screen", "DevScene", data);
+        string output = HostRun.Run("screen;button GAME;wait 2;screen;touch 640 360;wait 8;screen;tap Fire;wait 8;screen", "DevScene", data);
 
+        Assert.Contains("LabelTitle: [훈련 시작]", first);
+        Assert.Contains("=== LobbyScene", first);
         Assert.Contains("gui Label \"Player : Kururu\"", output);
+        Assert.Contains("gui Label \"Map Level : 2\"", output);
         Assert.Contains("[UI Root (2D)/HelpAnchor]", output);
         Assert.Contains("Panel_Game/Round: 1", output);
         Assert.Contains("Anchor_Fire/Fire (button)", output);
@@ -18,6 +25,6 @@ public class GameJobTests
         Assert.Contains("Panel_Game/Round: 2", last);
         Assert.True(int.Parse(Regex.Match(last, @"Score: (\d+)").Groups[1].Value) > 0);
         Assert.True(int.Parse(Regex.Match(last, @"Gold: (\d+)").Groups[1].Value) > 0);
-        Assert.DoesNotContain("Exception", output);
+        Assert.DoesNotContain("Exception", first + output);
     }
 }
