@@ -25,7 +25,7 @@ static partial class Scenes
         InGameUIControl ui = root.GetComponent<InGameUIControl>();
         HudButton(ui.Panel_Pause, "Continue", (int)GUI_Btn_InGame.BTN_INDEX.CONTINUE);
         HudButton(ui.Panel_Pause, "Home", (int)GUI_Btn_InGame.BTN_INDEX.HOME);
-        tutorial.Eff_Tutorial_MoveTarget = Effect("Eff_Tutorial_MoveTarget", -1f);
+        tutorial.Eff_Tutorial_MoveTarget = Prefab("Eff_Tutorial_MoveTarget");
 
         // The controls by UITYPE (slot 0 unused): the touch pad, then the HUD buttons.
         GameObject[] targets =
@@ -38,9 +38,11 @@ static partial class Scenes
         {
             GUI_SelectEffect select = targets[i].AddComponent<GUI_SelectEffect>();
             select.Type = (TutorialScene.UITYPE)i;
-            select.BlinkObject = Child(targets[i], "BlinkObject", typeof(UISlicedSprite));
+            // A HUD button shows its guide while pointed at; the touch pad tints itself.
+            if (i > 1)
+                select.GuideObject = Inactive(Child(targets[i], "Guide"));
         }
         tutorial.TargetUIList = targets;
-        FillBlanks(root);
+        FillBlanks(panel);
     }
 }
