@@ -17,6 +17,10 @@ static partial class Scenes
         { "DevScene", DevScene },
         { "LoadScene", LoadScene },
         { "GameScene", GameScene },
+        { "TutorialScene", TutorialScene },
+        { "CharacterScene", CharacterScene },
+        { "Lobby_GameTitleScene", Lobby_GameTitleScene },
+        { "Lobby_CharacterSelect", Lobby_CharacterSelect },
     };
 
     public static void Load(string name)
