@@ -7,7 +7,7 @@ public class LobbyJobTests
     [Fact]
     public void LobbyOpensWithNoticeAttendanceAndWorkingTabs()
     {
-        string output = HostRun.Run("wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;screen;"
+        string output = HostRun.Run(HostRun.SignIn + "screen;"
             + "tap Popup_NOTICE_POPUP/Close;wait 1;screen;tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;screen;"
             + "tap MISSION;tap DAY;screen;tap OPTION;tap COUPON;screen;tap Popup_COUPON/Close;tap Popup_OPTION/Close;"
             + "tap STORE;tap STORE_ARMOR;screen;tap Popup_STORE_ARMOR/Close;screen");

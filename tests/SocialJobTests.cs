@@ -6,8 +6,7 @@ using Xunit;
 // are 서연, 지호 and 하은 (who takes no messages): missions, mail, stars, options, coupons and Kakao Story.
 public class SocialJobTests
 {
-    const string SignIn = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;";
-    const string Lobby = SignIn + "tap Popup_NOTICE_POPUP/Close;wait 1;tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;";
+    const string Lobby = HostRun.Lobby;
     // The story popup's first map ranks the player and the friends; the second row's button sends 서연 a star.
     const string StarToFriend = "tap READY;tap GAMEMODE_STORY;tap Easy;tap KeronStar #2;tap OK;";
 
@@ -74,7 +73,7 @@ public class SocialJobTests
     public void OptionsAreReadBackAfterALogoutAndLeavingQuits()
     {
         string output = HostRun.Run(Lobby + "tap OPTION;tap EffectOff;tap BGMOff;tap PadRight;tap MessageOff;tap Help;"
-            + "tap Logout;screen;tap OK;wait 3;screen;" + SignIn + "tap OPTION;screen;tap Leave;screen;tap OK");
+            + "tap Logout;screen;tap OK;wait 3;screen;" + HostRun.SignIn + "tap OPTION;screen;tap Leave;screen;tap OK");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 
         Assert.Contains("[Application.OpenURL] mailto:help@localhost?subject=", output);

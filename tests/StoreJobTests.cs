@@ -4,8 +4,7 @@ using Xunit;
 // attendance day's 100, 10 crystals, the first weapon), with the server stand-in computing each answer.
 public class StoreJobTests
 {
-    const string Lobby = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;"
-        + "tap Popup_NOTICE_POPUP/Close;wait 1;tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;tap STORE;";
+    const string Lobby = HostRun.Lobby + "tap STORE;";
     // Too little gold for the costume: the gold store sells 10000 gold for the 10 crystals.
     const string GoldPackage = "tap STORE_ARMOR;tap Detail/Buy;tap OK;tap Gold/Slot0;tap OK;tap OK;tap Popup_STORE_GOLD/Close;";
 

@@ -8,7 +8,7 @@ public class TutorialJobTests
     [Fact]
     public void TutorialWalksItsStepsAndCreditsTheMission()
     {
-        string output = HostRun.Run("wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;"
+        string output = HostRun.Run(HostRun.SignIn
             + "tap Popup_NOTICE_POPUP/Close;wait 1;tap Popup_LOGIN_EVENT/Close;wait 1;screen;tap OK;wait 2;screen;tap BtnNext;screen;"
             + "touch 140 180 1;screen;tap Fire;wait 5;screen;tap Weapon;screen;tap Roll;wait 5;tap Roll;screen;wait 5;screen;tap Moa;wait 5;screen;"
             + "tap Skill;wait 25;screen;tap BtnLobbyHome;wait 2;tap Popup_GAMEMODE_STORY/Close;tap MISSION;tap ACHIEV;screen");
