@@ -6,15 +6,13 @@ using Xunit;
 // star, the win with its reward picks and the loss given up on the dead panel.
 public class StageJobTests
 {
-    const string Login = "wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnKakaoLogin;wait 2;tap Popup_NOTICE_POPUP/Close;wait 1;"
-        + "tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;";
     // Map 110001 through the friend-mercenary popup, the help closed by a touch.
     const string Start = "tap GAMEMODE_STORY;wait 1;tap btnGameStart;wait 1;tap BtnStart;wait 3;touch 640 360;wait 1;";
 
     [Fact]
     public void EachStoryStartTakesAStarAndWithNoneLeftTheStarStoreIsOffered()
     {
-        string output = HostRun.Run(Login + string.Concat(Enumerable.Repeat(Start + "screen;tap BtnPause;tap Home;wait 4;", 5))
+        string output = HostRun.Run(HostRun.Lobby + string.Concat(Enumerable.Repeat(Start + "screen;tap BtnPause;tap Home;wait 4;", 5))
             + "tap GAMEMODE_STORY;wait 1;screen;tap btnGameStart;wait 1;tap BtnStart;wait 3;screen;tap OK;wait 1;screen");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 
@@ -30,7 +28,7 @@ public class StageJobTests
     [Fact]
     public void AWonStageBooksTheRewardGoldAndTwoPicksOneOfThemPaidThenReturnsToTheLobby()
     {
-        string output = HostRun.Run(Login + Start + "tap Fire;wait 25;" + string.Concat(Enumerable.Repeat("tap HPDrink;tap Skill;wait 3;", 6))
+        string output = HostRun.Run(HostRun.Lobby + Start + "tap Fire;wait 25;" + string.Concat(Enumerable.Repeat("tap HPDrink;tap Skill;wait 3;", 6))
             + "wait 20;screen;tap Box1;wait 2;tap BtnOneMore;wait 1;tap Box0;wait 2;tap BtnResult;wait 1;screen;tap GoLobby;wait 5;screen");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 
@@ -43,14 +41,14 @@ public class StageJobTests
         Assert.Contains("Panel_Result_Story/GoLobby (button)", screens[1]);
         Assert.StartsWith("LobbyScene", screens[2]);
         Assert.Contains("Tab_HOME/Crystal: 5", screens[2]);
-        Assert.True(int.Parse(Regex.Match(screens[2], @"Tab_HOME/Gold: (\d+)").Groups[1].Value) >= 1100);
+        Assert.True(int.Parse(Regex.Match(screens[2], @"Tab_HOME/Gold: (\d+)").Groups[1].Value) >= 1200);
         Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]
     public void AStageGivenUpOnTheDeadPanelIsLostAndItsResultLeadsToTheMercenaryStore()
     {
-        string output = HostRun.Run(Login + Start + "wait 22;screen;tap BtnGiveUp;wait 3;screen;tap Box2;wait 2;tap BtnResult;wait 1;screen;"
+        string output = HostRun.Run(HostRun.Lobby + Start + "wait 22;screen;tap BtnGiveUp;wait 3;screen;tap Box2;wait 2;tap BtnResult;wait 1;screen;"
             + "tap GoMercenary;wait 5;screen");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 

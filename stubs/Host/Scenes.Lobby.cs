@@ -90,11 +90,14 @@ static partial class Scenes
         home.GridList[0].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
         home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
         home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
-        GameObject merc = InvenRow("Mercenary", "labelGradeWithName", "labelLevel");
+        GameObject merc = InvenRow("Mercenary", "labelGradeWithName");
         merc.AddComponent<GUI_Btn_MercenarySelect>();
         home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
         GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
-        mission.GetComponent<GUI_Mission_Item>().BtnReward = Button(Child(mission, "BtnReward"), mission, "OnBtnReward");
+        GUI_Btn_Mission reward = Child(mission, "BtnReward", typeof(BoxCollider), typeof(GUI_Btn_Mission)).GetComponent<GUI_Btn_Mission>();
+        reward.Index = 10;
+        reward.goEventReceiver = mission;
+        mission.GetComponent<GUI_Mission_Item>().BtnReward = reward.gameObject;
         home.GridList[6].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
         MissionLabels(home.PopupPanelList[8], "Title:0", "Reward:3");
 
@@ -136,9 +139,7 @@ static partial class Scenes
         GUI_Panel_Mode_Select select = home.PopupPanelList[19].GetComponent<GUI_Panel_Mode_Select>();
         RankingList ranking = Child(select.gameObject, "RankingList", typeof(RankingList)).GetComponent<RankingList>();
         ranking.maxShowRanking = 3;
-        ranking.rankObject = Prefab("Rank", typeof(Rank));
-        ranking.rankObject.GetComponent<Rank>().rank = Child(ranking.rankObject, "rank", typeof(UILabel)).GetComponent<UILabel>();
-        ranking.rankObject.GetComponent<Rank>().score = Child(ranking.rankObject, "score", typeof(UILabel)).GetComponent<UILabel>();
+        ranking.rankObject = RankRow();
         select.goRankingList = ranking.gameObject;
         select.btnGameStart = StartButton(select.gameObject, store);
         MapList maps = Child(home.PopupPanelList[20], "MapList", typeof(MapList)).GetComponent<MapList>();
@@ -205,6 +206,7 @@ static partial class Scenes
         }
         Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
 
+        LobbySocial(home);
         Lookups(root, lobbyLookups);
         GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
         for (int i = 0; i < attendance.RewardSet.Length; i++)
@@ -214,9 +216,11 @@ static partial class Scenes
         notice.CheckBox.GetComponent<UICheckbox>().isChecked = true;
         notice.CheckBox.GetComponent<UICheckbox>().eventReceiver = notice.gameObject;
         FillBlanks(root);
+        LobbyCharacterSlots(home);
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
         home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
         home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+        LobbyStore(home);
     }
 
     // A start button of the mode popups: the map it was given starts a game.

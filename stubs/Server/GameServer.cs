@@ -21,7 +21,7 @@ namespace Server
 
         const int PageSize = 20;
         const uint MaxKeronStar = 5, KeronStarRegen = 600, StarSendWait = 3600, MailLife = 30 * 86400;
-        const uint MaxMercenaryGrade = 5, MaxMercenaryLevel = 10;
+        const uint MaxComposeGrade = 5, MaxMercenaryLevel = 10;
         const uint ExtraRewardShopID = 60022;
 
         public class Buddy
@@ -459,23 +459,33 @@ namespace Server
                 q.CondValueCnt = change.CondValueCnt;
                 if (q.Status != Complete)
                     q.Status = (q.CondValueCnt >= Quests.Number(q.ID, "CondValueCnt")) ? RewardReady : Progress;
+                // An attendance day pays itself when it is reached; the answer still says reward, once.
+                if (q.Status == RewardReady && Quests.Text(q.ID, "CondType") == "LOGIN_EVENT")
+                {
+                    PayQuest(a, q);
+                    updated.Add(new Account.Quest { ID = q.ID, CondValue = q.CondValue, CondValueCnt = q.CondValueCnt, Status = RewardReady });
+                    continue;
+                }
                 updated.Add(q);
             }
             return Ok(a, updated);
         }
 
-        // Pays a finished quest's reward: RewardItem 0 is gold, 1 crystals, anything else an item ID.
+        // Pays a quest's reward and completes it: RewardItem 0 is gold, 1 crystals, anything else an item ID.
+        List<Account.Item> PayQuest(Account a, Account.Quest q)
+        {
+            q.Status = Complete;
+            uint reward = Quests.Number(q.ID, "RewardItem"), value = Quests.Number(q.ID, "ItemValue");
+            return Give(a, (reward == 0) ? MoneyItem(2) : (reward == 1) ? MoneyItem(1) : reward, value);
+        }
+
         public Reply CompleteQuest(ulong user, uint questID)
         {
             Account a = Player(user);
             Account.Quest q = a.Quests.Find(x => x.ID == questID);
             if (q == null || q.Status != RewardReady)
                 return Fail(a, BadRequest);
-            q.Status = Complete;
-
-            uint reward = Quests.Number(questID, "RewardItem"), value = Quests.Number(questID, "ItemValue");
-            List<Account.Item> changed = Give(a, (reward == 0) ? MoneyItem(2) : (reward == 1) ? MoneyItem(1) : reward, value);
-            return Ok(a, questID, changed);
+            return Ok(a, questID, PayQuest(a, q));
         }
 
         public Reply UseCoupon(ulong user, string code)
@@ -618,13 +628,14 @@ namespace Server
             return Ok(a, new List<Account.Item> { item });
         }
 
-        // Two unequipped mercenaries of one grade become one of the next grade (either one's kind).
+        // Two unequipped mercenaries of one grade (up to MaxComposeGrade) become one of the next grade
+        // (either one's kind).
         public Reply ComposeItem(ulong user, uint shopID, ulong idx1, ulong idx2)
         {
             Account a = Player(user);
             Account.Item first = a.FindItem(idx1), second = a.FindItem(idx2);
             if (first == null || second == null || first == second || Items.Text(first.ItemID, "Type") != "MERCENARY" || Items.Text(second.ItemID, "Type") != "MERCENARY"
-                || first.Grade != second.Grade || first.Grade >= MaxMercenaryGrade || first.EquipPos != 0 || second.EquipPos != 0)
+                || first.Grade != second.Grade || first.Grade > MaxComposeGrade || first.EquipPos != 0 || second.EquipPos != 0)
                 return Fail(a, BadRequest);
             int result = Pay(a, shopID, Shops.Text(shopID, "SaleMethod"));
             if (result != 0)
