@@ -22,6 +22,7 @@ public class StageEndTests
         SingletonCShap<ShopData>.Instance.Load();
         GamePlay gp = GamePlay.Instance();
         gp.InitGame();
+        gp.MainCharType = 0;
         gp.SubChar[0].CharType = 10;
         gp.SubChar[0].Grade = 1;
         gp.CurrentMapIndex = map;
@@ -110,7 +111,8 @@ public class StageEndTests
     {
         InGameUIControl ui = Stage();
         SingletonEx<NetworkManager>.Instance.BuyItem(args => null, null, 40003u, 0u);
-        GamePlay.Instance().HaveCharacter[1] = 1;
+        int[] owned = GamePlay.Instance().HaveCharacter;
+        GamePlay.Instance().HaveCharacter = new[] { 1, 1, 0, 0, 0 };
         Kill(CharacterManager.Player);
         Tap("Panel_Dead/BtnChange");
 
@@ -118,7 +120,7 @@ public class StageEndTests
         Assert.True(ui.Panel_CharacterChange.activeSelf);
         Assert.Equal(new[] { false, true, false, false, false }, buttons.Select(b => b.GetComponent<BoxCollider>().enabled));
         Tap("Panel_CharacterChange/Char1");
-        GamePlay.Instance().HaveCharacter[1] = 0;
+        GamePlay.Instance().HaveCharacter = owned;
 
         Assert.Equal(1, CharacterManager.Player.GetComponent<Character>().CharacterType);
         Assert.False(CharacterManager.Player.GetComponent<Character>().IsDying);

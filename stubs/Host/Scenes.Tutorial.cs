@@ -19,12 +19,10 @@ static partial class Scenes
         tutorial.LabelTitle = Child(panel, "LabelTitle", typeof(UILabel)).GetComponent<UILabel>();
         tutorial.LabelText = Child(panel, "LabelText", typeof(UILabel)).GetComponent<UILabel>();
         tutorial.BtnNext = Button(Child(panel, "BtnNext"), panel, "OnClickPopup");
-        // Exit pauses (the pause panel's Home leads to the lobby); at the end Lobby goes to the lobby's story maps.
+        // Exit pauses (the pause panel's Home, made with the in-game UI, leads to the lobby); at the end Lobby goes to the lobby's story maps.
         tutorial.BtnExit = Button(Child(panel, "BtnExit"), root, "TogglePausePanel");
         tutorial.BtnLobbyHome = HudButton(panel, "BtnLobbyHome", (int)GUI_Btn_InGame.BTN_INDEX.SELECT_STORY);
         InGameUIControl ui = root.GetComponent<InGameUIControl>();
-        HudButton(ui.Panel_Pause, "Continue", (int)GUI_Btn_InGame.BTN_INDEX.CONTINUE);
-        HudButton(ui.Panel_Pause, "Home", (int)GUI_Btn_InGame.BTN_INDEX.HOME);
         tutorial.Eff_Tutorial_MoveTarget = Prefab("Eff_Tutorial_MoveTarget");
 
         // The controls by UITYPE (slot 0 unused): the touch pad, then the HUD buttons.
