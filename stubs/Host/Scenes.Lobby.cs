@@ -99,6 +99,9 @@ static partial class Scenes
         reward.goEventReceiver = mission;
         mission.GetComponent<GUI_Mission_Item>().BtnReward = reward.gameObject;
         home.GridList[6].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
+        GUI_Popup_FriendMercenary friendPopup = home.PopupPanelList[9].GetComponent<GUI_Popup_FriendMercenary>();
+        friendPopup.FriendMercGrid = Child(friendPopup.gameObject, "FriendMercGrid", typeof(GUI_Grid_FriendMerc));
+        friendPopup.FriendMercGrid.GetComponent<GUI_Grid_FriendMerc>().ItemPrefab = Prefab("Friend", typeof(UILabel), typeof(BoxCollider), typeof(UIButtonMessage));
         MissionLabels(home.PopupPanelList[8], "Title:0", "Reward:3");
 
         home.NewTagList = Enumerable.Range(0, 6).Select(i => Child(home.TabPanelList[0], "New_" + (Lobby_Home.NEW_TAG)i)).ToArray();

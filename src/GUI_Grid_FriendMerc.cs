@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The friend-mercenary popup's list: one row per buddy who lends a helper (a nonzero assist id).
+/// Tapping a row takes that buddy's helper along as the second sub character.
+/// </summary>
+public class GUI_Grid_FriendMerc : MonoBehaviour
+{
+	public GameObject ItemPrefab;			// row: UILabel, collider, UIButtonMessage
+	public int offsetY;						// gap between rows
+
+	private Dictionary<GameObject, ulong> rows = new Dictionary<GameObject, ulong>();
+
+	void Initialize()
+	{
+		foreach (GameObject row in rows.Keys)
+			Destroy(row);
+		rows.Clear();
+
+		foreach (ulong userID in GameUsers.Instance().Friends)
+		{
+			uint assistID = GameUsers.Instance().GetAssistID(userID);
+			if (assistID == 0)
+				continue;
+
+			GameObject row = NGUITools.AddChild(gameObject, ItemPrefab);
+			row.name = "Friend" + rows.Count;
+			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
+			row.transform.localPosition = new Vector3(0, -rows.Count * (bound.size.y + offsetY));
+			row.GetComponent<UILabel>().text = GameUsers.Instance().GetUserName(userID) + " : " + SingletonCShap<ItemData>.Instance.GetItemName(assistID);
+			UIButtonMessage message = row.GetComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "OnSelectFriend";
+			rows.Add(row, userID);
+		}
+	}
+
+	void OnSelectFriend(GameObject row)
+	{
+		ulong userID = rows[row];
+		uint assistID = GameUsers.Instance().GetAssistID(userID);
+		GamePlay.Instance().SelectFriendMercUserID = userID;
+		SceneManager.GetCharacterManagerScript().CreateFriendMerceChar(CharacterData.Instance().GetCharType(assistID),
+			SingletonCShap<ItemData>.Instance.GetItemName(assistID), 1, 1);
+	}
+}
