@@ -24,10 +24,8 @@ public class GUI_Grid_FriendMerc : MonoBehaviour
 			if (assistID == 0)
 				continue;
 
-			GameObject row = NGUITools.AddChild(gameObject, ItemPrefab);
+			GameObject row = NGUI_Util.AddRow(gameObject, ItemPrefab, rows.Count, offsetY);
 			row.name = "Friend" + rows.Count;
-			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
-			row.transform.localPosition = new Vector3(0, -rows.Count * (bound.size.y + offsetY));
 			row.GetComponent<UILabel>().text = GameUsers.Instance().GetUserName(userID) + " : " + SingletonCShap<ItemData>.Instance.GetItemName(assistID);
 			UIButtonMessage message = row.GetComponent<UIButtonMessage>();
 			message.target = gameObject;

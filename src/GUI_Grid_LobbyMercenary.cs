@@ -27,9 +27,7 @@ public class GUI_Grid_LobbyMercenary : MonoBehaviour
 			}
 			else
 			{
-				item = NGUITools.AddChild(gameObject, ItemPrefab);
-				Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(item.transform);
-				item.transform.localPosition = new Vector3(0, -i * (bound.size.y + offsetY));
+				item = NGUI_Util.AddRow(gameObject, ItemPrefab, i, offsetY);
 				itemList.Add(item);
 			}
 

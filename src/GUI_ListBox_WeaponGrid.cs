@@ -33,9 +33,7 @@ public class GUI_ListBox_WeaponGrid : MonoBehaviour
 			}
 			else
 			{
-				GameObject row = NGUITools.AddChild(gameObject, ItemPrefab);
-				Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
-				row.transform.localPosition = new Vector3(0, -i * (bound.size.y + offsetY));
+				GameObject row = NGUI_Util.AddRow(gameObject, ItemPrefab, i, offsetY);
 				item = row.GetComponent<ShopID>();
 				item.receiverList = receiverList;
 				itemList.Add(item);

@@ -74,9 +74,7 @@ public class GUI_Mission_Item_Grid : MonoBehaviour
 			return itemList[row];
 		}
 
-		GameObject item = NGUITools.AddChild(gameObject, ItemPrefab);
-		Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(item.transform);
-		item.transform.localPosition = new Vector3(0, -row * (bound.size.y + offsetY));
+		GameObject item = NGUI_Util.AddRow(gameObject, ItemPrefab, row, offsetY);
 		itemList.Add(item);
 		return item;
 	}

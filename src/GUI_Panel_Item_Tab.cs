@@ -66,9 +66,7 @@ public class GUI_Panel_Item_Tab : MonoBehaviour
 		int count = SingletonCShap<GameInven>.Instance.GetInvenItemCount(invenType);
 		for (int i = 0; i < count; i++)
 		{
-			GameObject item = NGUITools.AddChild(grid, ItemPrefab);
-			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(item.transform);
-			item.transform.localPosition = new Vector3(0, -i * (bound.size.y + offsetY));
+			GameObject item = NGUI_Util.AddRow(grid, ItemPrefab, i, offsetY);
 			item.GetComponent<InvenItem>().SetInvenPos(invenType, i);
 			itemList.Add(item);
 		}

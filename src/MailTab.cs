@@ -125,9 +125,7 @@ public class MailTab : MonoBehaviour
 			return itemList[idx];
 		}
 
-		GameObject item = NGUITools.AddChild(grid, prefab);
-		Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(item.transform);
-		item.transform.localPosition = new Vector3(0, -idx * (bound.size.y + offsetY));
+		GameObject item = NGUI_Util.AddRow(grid, prefab, idx, offsetY);
 		itemList.Add(item);
 		return item;
 	}

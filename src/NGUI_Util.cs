@@ -26,6 +26,17 @@ public static class NGUI_Util
     }
 
     /// <summary>
+    /// Adds a row of a list under grid and places it at its index, each row its own height plus gap below the last.
+    /// </summary>
+    public static GameObject AddRow(GameObject grid, GameObject prefab, int index, float gap)
+    {
+        GameObject row = NGUITools.AddChild(grid, prefab);
+        Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
+        row.transform.localPosition = new Vector3(0, -index * (bound.size.y + gap));
+        return row;
+    }
+
+    /// <summary>
     /// true puts a full-screen collider over the UI so taps reach nothing behind it; false takes it away. The blocker
     /// belongs to the scene's UI root and goes with the scene.
     /// </summary>

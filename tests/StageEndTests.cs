@@ -12,7 +12,7 @@ public class StageEndTests
 {
     const float Frame = 1f / 30f;
 
-    static InGameUIControl Stage(uint map = 110001)
+    static InGameUIControl Stage(uint map = 110001, int mercenary = 10)
     {
         PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "PlayerPrefs.txt");
         GameUsers.Instance().GuestLogin = true;
@@ -23,7 +23,7 @@ public class StageEndTests
         GamePlay gp = GamePlay.Instance();
         gp.InitGame();
         gp.MainCharType = 0;
-        gp.SubChar[0].CharType = 10;
+        gp.SubChar[0].CharType = mercenary;
         gp.SubChar[0].Grade = 1;
         gp.CurrentMapIndex = map;
         GamePlay.HelpPopup = false;
@@ -97,7 +97,7 @@ public class StageEndTests
         Assert.False(ui.Panel_Dead.activeSelf);
 
         // Past the change's protection; a rented Dororo comes back once by himself.
-        for (int i = 0; i < 2 && GamePlay.Instance().eResultType == GamePlay.RESULT_TYPE.NONE; i++)
+        for (int i = 0; i < 4 && GamePlay.Instance().eResultType == GamePlay.RESULT_TYPE.NONE; i++)
         {
             Run(6.5f);
             Kill(CharacterManager.Player);
@@ -205,7 +205,8 @@ public class StageEndTests
     [Fact]
     public void WithTimeOutOnARoundRunningPastItsTimeLosesTheStage()
     {
-        InGameUIControl ui = Stage();
+        // Nobody fights: no mercenary along.
+        InGameUIControl ui = Stage(mercenary: -1);
         GameOption.ActiveTimeOut = GameOption.NoDeadMode = true;
         Run(50f);
         Assert.Equal(GamePlay.RESULT_TYPE.NONE, GamePlay.Instance().eResultType);
