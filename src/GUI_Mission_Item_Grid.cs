@@ -35,7 +35,7 @@ public class GUI_Mission_Item_Grid : MonoBehaviour
 			if (!IsShowQuest(i))
 				continue;
 
-			GameObject item = GetItem(row++);
+			GameObject item = NGUI_Util.GetRow(itemList, gameObject, ItemPrefab, row++, offsetY);
 			item.BroadcastMessage("UpdateItem", i);
 		}
 
@@ -64,18 +64,5 @@ public class GUI_Mission_Item_Grid : MonoBehaviour
 			return quest.status != MissionManager.QUEST_STATUS.COMPLETE;
 		}
 		return true;
-	}
-
-	GameObject GetItem(int row)
-	{
-		if (row < itemList.Count)
-		{
-			itemList[row].SetActive(true);
-			return itemList[row];
-		}
-
-		GameObject item = NGUI_Util.AddRow(gameObject, ItemPrefab, row, offsetY);
-		itemList.Add(item);
-		return item;
 	}
 }

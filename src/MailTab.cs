@@ -94,7 +94,7 @@ public class MailTab : MonoBehaviour
 		mailIdxList = list;
 		for (int i = 0; i < list.Count; i++)
 		{
-			GameObject item = GetItem(mailItemList, MailGrid, MailItemPrefab, i);
+			GameObject item = NGUI_Util.GetRow(mailItemList, MailGrid, MailItemPrefab, i, offsetY);
 			UIButtonMessage msg = item.GetComponent<UIButtonMessage>();
 			msg.target = gameObject;
 			msg.functionName = "OnClickRecvPost";
@@ -111,23 +111,10 @@ public class MailTab : MonoBehaviour
 	{
 		for (int i = 0; i < list.Count; i++)
 		{
-			GameObject item = GetItem(letterItemList, LetterGrid, LetterItemPrefab, i);
+			GameObject item = NGUI_Util.GetRow(letterItemList, LetterGrid, LetterItemPrefab, i, offsetY);
 			item.GetComponent<UILabel>().text = SingletonCShap<GameMail>.Instance.GetLetter(list[i]).Message;
 		}
 		HideItems(letterItemList, list.Count);
-	}
-
-	GameObject GetItem(List<GameObject> itemList, GameObject grid, GameObject prefab, int idx)
-	{
-		if (idx < itemList.Count)
-		{
-			itemList[idx].SetActive(true);
-			return itemList[idx];
-		}
-
-		GameObject item = NGUI_Util.AddRow(grid, prefab, idx, offsetY);
-		itemList.Add(item);
-		return item;
 	}
 
 	void HideItems(List<GameObject> itemList, int count)

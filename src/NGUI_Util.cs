@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// NGUI helpers: prefabs added under the UI root, a full-screen input blocker, and the screen size in UI units.
@@ -34,6 +35,20 @@ public static class NGUI_Util
         Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
         row.transform.localPosition = new Vector3(0, -index * (bound.size.y + gap));
         return row;
+    }
+
+    /// <summary>
+    /// The list's row at index, shown again if the list has one, else added.
+    /// </summary>
+    public static GameObject GetRow(List<GameObject> rows, GameObject grid, GameObject prefab, int index, float gap)
+    {
+        if (index < rows.Count)
+        {
+            rows[index].SetActive(true);
+            return rows[index];
+        }
+        rows.Add(AddRow(grid, prefab, index, gap));
+        return rows[index];
     }
 
     /// <summary>
