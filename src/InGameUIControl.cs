@@ -677,6 +677,12 @@ public class InGameUIControl : MonoBehaviour
 		}
 	}
 	
+	// The close button of the in-game gold and crystal popups: closes the one that is open.
+	public void ClosePopup()
+	{
+		ClosePopup(Panel_Store.GetComponent<GUI_Panel_Store>().PopupCash.activeSelf ? Lobby_Home.POPUP.STORE_CASH : Lobby_Home.POPUP.STORE_GOLD);
+	}
+
 	public void ClosePopup(Lobby_Home.POPUP eType)
 	{
 		switch(eType)
@@ -690,11 +696,12 @@ public class InGameUIControl : MonoBehaviour
 			break;
 		}
 
-		// Closing a store popup while the player is dying or dead brings the dead panel back.
+		// Closing a store popup while the player is dying or dead brings the dead panel back,
+		// unless the stage has already ended (a lost stage's reward boxes).
 		bool dying = CharacterManager.Player.GetComponent<GameEntity>().IsDying;
 		bool dead = CharacterManager.Player.GetComponent<GameEntity>().IsDead;
 		
-		if(dying || dead)
+		if((dying || dead) && !GamePlay.Instance().ResultScene)
 		{
 			Singleton<GUIManager>.Instance.ShowDeadPanel();
 		}

@@ -508,7 +508,7 @@ public class Lobby_Home : MonoBehaviour
 		}
 		this.TabPanelList [(int)eType].SetActive(true);
 		// PreTabPanel records the outgoing tab. It can be NONE when a full-screen popup hid all
-		// tabs first; STORE_KERONSTAR saves it beforehand for that reason.
+		// tabs first; STORE_KERONSTAR saves its own beforehand for that reason.
 		this.PreTabPanel = this.CurrentTabPanel;
 		this.CurrentTabPanel = eType;
 		GamePlay.Instance().LobbyPanelTabIdx = eType;
@@ -696,8 +696,9 @@ public class Lobby_Home : MonoBehaviour
 			break;
 		case Lobby_Home.POPUP.STORE_KERONSTAR:
 			// Saved before HideAllTabPanel sets the current tab to NONE, so closing returns to the
-			// tab the user came from.
-			this.PreTabPanel = this.CurrentTabPanel;
+			// tab the user came from, or to READY (where the story popup closes to) when a
+			// full-screen popup had already hidden every tab.
+			this.PreTabPanel = (this.CurrentTabPanel != Lobby_Home.PANEL_TAB.NONE) ? this.CurrentTabPanel : Lobby_Home.PANEL_TAB.READY;
 			this.HideAllPopup();
 			this.HideAllTabPanel();
 			this.GetPopup(Lobby_Home.POPUP.STORE_KERONSTAR).SetActive(true);

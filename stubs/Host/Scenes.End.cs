@@ -48,6 +48,11 @@ static partial class Scenes
         store.PopupCash = Inactive(Child(store.gameObject, "Popup_STORE_CASH"));
         store.PopupGold = Inactive(Child(store.gameObject, "Popup_STORE_GOLD"));
         store.PopupKeronStar = Inactive(Child(store.gameObject, "Popup_STORE_KERONSTAR"));
+        // The gold and crystal popups hold the lobby's slots and close through the UI root.
+        ShopSlots(store.PopupCash, ShopData.SHOPTYPE.Crystal, 4, null);
+        ShopSlots(store.PopupGold, ShopData.SHOPTYPE.Gold, 3, null);
+        Button(Child(store.PopupCash, "Close"), root, "ClosePopup");
+        Button(Child(store.PopupGold, "Close"), root, "ClosePopup");
 
         // The finish and fail panels carry no clip: their finish event reports the end at once.
         ui.Panel_Finish.AddComponent<FinishAnimationsEvent>();
