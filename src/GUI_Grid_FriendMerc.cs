@@ -37,9 +37,9 @@ public class GUI_Grid_FriendMerc : MonoBehaviour
 	void OnSelectFriend(GameObject row)
 	{
 		ulong userID = rows[row];
-		uint assistID = GameUsers.Instance().GetAssistID(userID);
+		GameUsers.GameUserInfo helper = GameUsers.Instance().GetGameUserInfo(userID);
 		GamePlay.Instance().SelectFriendMercUserID = userID;
-		SceneManager.GetCharacterManagerScript().CreateFriendMerceChar(CharacterData.Instance().GetCharType(assistID),
-			SingletonCShap<ItemData>.Instance.GetItemName(assistID), 1, 1);
+		SceneManager.GetCharacterManagerScript().CreateFriendMerceChar(CharacterData.Instance().GetCharType(helper.AssistID),
+			SingletonCShap<ItemData>.Instance.GetItemName(helper.AssistID), helper.AssistGrade, helper.AssistLevel);
 	}
 }

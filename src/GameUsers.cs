@@ -35,6 +35,8 @@ public class GameUsers
 		public uint KeronStarRegenTime;
 		/// <summary>Item ID of the helper this user lends in a stage, 0 for none.</summary>
 		public uint AssistID;
+		public uint AssistGrade;
+		public uint AssistLevel;
 		public bool BlockedKeronStar;
 		public bool BlockedMessage;
 

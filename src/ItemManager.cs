@@ -106,6 +106,7 @@ public class ItemManager : Singleton<ItemManager>
 
         if (NetworkManager.Instance.enabledNetwork == true)
         { // 네트워크 접속상태이면 
+            GameNetwork.Instance().Item.HPDrink = (int)GameInven.Instance.GetHPPotionCount();
             if (GameInven.Instance.IsExistsEquipItem(GameInven.EquipPosition.Costume))
             {
                 GameNetwork.Instance().Player.EquipArmorIndex = GameInven.Instance.GetArmorType();

@@ -198,6 +198,7 @@ public class NetworkManager : SingletonEx<NetworkManager>
 		GameUsers.Instance().SetGameUser(buddy.GameID, new GameUsers.GameUserInfo
 		{
 			KakaoID = buddy.KakaoID, CharID = buddy.CharID, KeronStarRegenTime = buddy.KeronStarRegenTime, AssistID = buddy.AssistID,
+			AssistGrade = buddy.AssistGrade, AssistLevel = buddy.AssistLevel,
 			BlockedKeronStar = buddy.BlockedKeronStar, BlockedMessage = buddy.BlockedMessage,
 		});
 	}

@@ -9,7 +9,7 @@ public class SocialRuleTests
     const float Frame = 1f / 30f;
 
     // A new account's first lobby, with no notices: its login event runs on the first frame.
-    static Lobby_Home SignedInLobby()
+    internal static Lobby_Home SignedInLobby()
     {
         NetworkManager network = SingletonEx<NetworkManager>.Instance;
         GameUsers.Instance().GuestLogin = true;

@@ -18,6 +18,7 @@ public class StageEndTests
         GameUsers.Instance().GuestLogin = true;
         SingletonEx<NetworkManager>.Instance.LoginGDMS(args => null);
         GameUsers.Instance().GuestLogin = false;
+        SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
         SingletonCShap<MessageData>.Instance.Load();
         SingletonCShap<ShopData>.Instance.Load();
         GamePlay gp = GamePlay.Instance();
@@ -178,6 +179,40 @@ public class StageEndTests
         Tap("Panel_Reward_select/BtnOneMore");
         Assert.Equal(2, boxes.Count(b => b.collider.enabled));
         Assert.False(reward.buttonOneMore.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AStageFromTheLobbyTakesAtMostThreeOfTheAccountsHPDrinksAndAFriendsHelperAtItsGradeAndLevel()
+    {
+        Lobby_Home home = SocialRuleTests.SignedInLobby();
+        NetworkManager network = SingletonEx<NetworkManager>.Instance;
+        SingletonCShap<GameInven>.Instance.Clear();
+        network.BuyItem(args => null, null, 40025u, 0u);
+        // A buddy equips a mercenary composed to grade 2 and levelled to 10.
+        Server.GameServer server = Server.GameServer.Instance;
+        ulong friend = ((List<Server.GameServer.Buddy>)server.AddBuddies(GameUsers.Instance().PlayerGameID, 1, 1, new List<ulong> { 88000002 }).Body[2])[0].GameID;
+        server.BuyMoney(friend, 51001, 1);
+        ulong[] mercenaries = Enumerable.Range(0, 2).Select(i => ((List<Server.Account.Item>)server.BuyItem(friend, 60001, 0).Body[3])[0].Idx).ToArray();
+        Server.Account.Item helper = ((List<Server.Account.Item>)server.ComposeItem(friend, 60023, mercenaries[0], mercenaries[1]).Body[1])[0];
+        server.EquipItem(friend, helper.Idx, helper.ItemID, 4);
+        server.UpgradeItem(friend, 60030, helper.ItemID, helper.Idx);
+        network.BuddyList(args => null, null, (ushort)1);
+
+        Tap("Popup_LOGIN_EVENT/Close");
+        Tap("Panel_popup_notice_2way(Clone)/Cancel");
+        Tap("Tab_READY/GAMEMODE_STORY");
+        Run(1f);
+        Tap("Popup_GAMEMODE_STORY/btnGameStart");
+        Run(1f);
+        GameUsers users = GameUsers.Instance();
+        Tap("Popup_FRIEND_MERCENARY/FriendMercGrid/Friend" + users.Friends.Where(id => users.GetAssistID(id) != 0).ToList().IndexOf(friend));
+        Assert.Equal(2u, GamePlay.Instance().SubChar[1].Grade);
+        Assert.Equal(10u, GamePlay.Instance().SubChar[1].Level);
+        Tap("Popup_FRIEND_MERCENARY/BtnStart");
+        Run(4f);
+
+        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.Equal(3, GamePlay.Instance().CurrentEquipHPDrinkCnt);
     }
 
     [Fact]

@@ -19,6 +19,8 @@ public class StageJobTests
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 
         Assert.Equal(6, screens.Count(s => s.StartsWith("GameScene") && s.Contains("Panel_Game/Round: 1")));
+        // The account has no HP drink until its mail is taken.
+        Assert.Contains("Anchor_Left/HPDrink/Label: 0", screens[0]);
         Assert.Contains("levelBtns/Easy (button)", screens[5]);
         Assert.Contains("levelBtns/Normal (button, disabled)", screens[5]);
         Assert.StartsWith("LobbyScene", screens[6]);
@@ -37,20 +39,26 @@ public class StageJobTests
     [Fact]
     public void AWonStageBooksTheRewardGoldAndTwoPicksOneOfThemPaidThenReturnsToTheLobby()
     {
-        string output = HostRun.Run(HostRun.Lobby + Start + "tap Fire;wait 25;" + string.Concat(Enumerable.Repeat("tap HPDrink;tap Skill;wait 3;", 6))
+        // The HP drink mail first; the HUD shows the drinks, one drunk once hurt, the roll's cooldown and the boss's notice.
+        string output = HostRun.Run(HostRun.Lobby + "tap POST;tap Mail(Clone) #1;tap OK;tap READY;" + Start + "screen;tap Roll;wait 1;screen;wait 7;tap HPDrink;wait 1;screen;"
+            + "tap Fire;" + string.Concat(Enumerable.Repeat("wait 1;screen;", 30)) + string.Concat(Enumerable.Repeat("tap HPDrink;tap Skill;wait 3;", 5))
             + "wait 20;screen;tap Box1;wait 2;tap BtnOneMore;wait 1;tap Box0;wait 2;tap BtnResult;wait 1;screen;tap GoLobby;wait 5;screen");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 
-        Assert.Contains("[UI Root (2D)/Panel_Finish]", screens[0]);
-        Assert.Contains("Panel_Reward_select/Box1 (button)", screens[0]);
-        Assert.DoesNotContain("Box1/getItems", screens[0]);
-        Assert.Contains("Panel_Result_Story/item2_1/itemName", screens[1]);
-        Assert.Contains("Panel_Result_Story/item2_2/itemName", screens[1]);
-        Assert.Contains("Panel_Result_Story/RewardGold: 100", screens[1]);
-        Assert.Contains("Panel_Result_Story/GoLobby (button)", screens[1]);
-        Assert.StartsWith("LobbyScene", screens[2]);
-        Assert.Contains("Tab_HOME/Crystal: 5", screens[2]);
-        Assert.True(int.Parse(Regex.Match(screens[2], @"Tab_HOME/Gold: (\d+)").Groups[1].Value) >= 1200);
+        Assert.Contains("Anchor_Left/HPDrink/Label: 3", screens[0]);
+        Assert.Contains("Anchor_Roll/Roll/Label: 4", screens[1]);
+        Assert.Contains(screens, s => s.Contains("Panel_ItemActive/BOSS_SPAWN [image BOSS_SPAWN]"));
+        Assert.Contains("Anchor_Left/HPDrink/Label: 2", screens[2]);
+        Assert.Contains("[UI Root (2D)/Panel_Finish]", screens[^3]);
+        Assert.Contains("Panel_Reward_select/Box1 (button)", screens[^3]);
+        Assert.DoesNotContain("Box1/getItems", screens[^3]);
+        Assert.Contains("Panel_Result_Story/item2_1/itemName", screens[^2]);
+        Assert.Contains("Panel_Result_Story/item2_2/itemName", screens[^2]);
+        Assert.Contains("Panel_Result_Story/RewardGold: 100", screens[^2]);
+        Assert.Contains("Panel_Result_Story/GoLobby (button)", screens[^2]);
+        Assert.StartsWith("LobbyScene", screens[^1]);
+        Assert.Contains("Tab_HOME/Crystal: 5", screens[^1]);
+        Assert.True(int.Parse(Regex.Match(screens[^1], @"Tab_HOME/Gold: (\d+)").Groups[1].Value) >= 1200);
         Assert.DoesNotContain("Exception", output);
     }
 
@@ -60,7 +68,7 @@ public class StageJobTests
         // The machine gun leaves 100 gold, short of the rental's 200.
         string output = HostRun.Run(HostRun.Lobby + "tap STORE;tap STORE_WEAPON;tap Detail/Buy;tap OK;wait 1;tap OK;tap Close;tap READY;" + Start
             + "wait 22;screen;tap BtnRental;tap OK;wait 1;screen;tap Gold/Slot0;tap OK;wait 1;tap OK;tap Popup_STORE_GOLD/Close;wait 1;screen;"
-            + "tap BtnRental;tap OK;wait 1;tap OK;wait 2;screen;wait 45;screen;tap Box2;wait 2;tap BtnOneMore;wait 1;tap OK;wait 1;screen;"
+            + "tap BtnRental;tap OK;wait 1;tap OK;wait 2;screen;wait 60;screen;wait 2;tap Box2;wait 2;tap BtnOneMore;wait 1;tap OK;wait 1;screen;"
             + "tap Popup_STORE_CASH/Close;wait 1;screen;tap BtnResult;wait 1;screen;tap GoMercenary;wait 5;screen");
         string[] screens = output.Split("=== ").Skip(1).ToArray();
 

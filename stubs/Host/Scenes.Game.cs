@@ -423,13 +423,13 @@ static partial class Scenes
         ui.Panel_Game = game;
         foreach (string anchor in new[] { "Anchor_Moa", "Anchor_Fire", "Anchor_Roll", "Anchor_Skill", "Anchor_Weapon", "Anchor_Left", "Anchor_Right", "Anchor_Boss", "Anchor_Touch", "Anchor_Touch_R" })
             Set(ui, anchor, Child(game, anchor, typeof(UIAnchor)));
-        HudButton(ui.Anchor_Skill, "Skill", 0);
-        HudButton(ui.Anchor_Weapon, "Weapon", 1);
-        HudButton(ui.Anchor_Moa, "Moa", 2);
-        HudButton(ui.Anchor_Roll, "Roll", 17);
-        HudButton(ui.Anchor_Fire, "Fire", (int)GUI_Btn_InGame.BTN_INDEX.FIRE);
-        HudButton(ui.Anchor_Fire, "AutoFire", (int)GUI_Btn_InGame.BTN_INDEX.AUTO_FIRE);
-        HudButton(ui.Anchor_Left, "HPDrink", (int)GUI_Btn_InGame.BTN_INDEX.HPDRINK);
+        HudState(HudButton(ui.Anchor_Skill, "Skill", 0), InGameButton.BUTTON_TYPE.SKILL3);
+        HudState(HudButton(ui.Anchor_Weapon, "Weapon", 1), InGameButton.BUTTON_TYPE.CHANGE_WEAPON);
+        HudState(HudButton(ui.Anchor_Moa, "Moa", 2), InGameButton.BUTTON_TYPE.MOA);
+        HudState(HudButton(ui.Anchor_Roll, "Roll", 17), InGameButton.BUTTON_TYPE.ROLLING);
+        HudState(HudButton(ui.Anchor_Fire, "Fire", (int)GUI_Btn_InGame.BTN_INDEX.FIRE), InGameButton.BUTTON_TYPE.FIRE);
+        HudState(HudButton(ui.Anchor_Fire, "AutoFire", (int)GUI_Btn_InGame.BTN_INDEX.AUTO_FIRE), InGameButton.BUTTON_TYPE.AUTO_FIRE);
+        HudState(HudButton(ui.Anchor_Left, "HPDrink", (int)GUI_Btn_InGame.BTN_INDEX.HPDRINK), InGameButton.BUTTON_TYPE.HPDRINK);
         HudButton(ui.Anchor_Left, "CallFriend", (int)GUI_Btn_InGame.BTN_INDEX.CALL_FRIEND);
         ui.CheatBtn = HudButton(game, "CheatBtn", (int)GUI_Btn_InGame.BTN_INDEX.CHEAT_WINDOW);
         string[] labels = { null, "Round", "Score", "Gold", "Time", "BossName", "Fury", "Mission" };
@@ -452,7 +452,19 @@ static partial class Scenes
         pad.GetComponent<GUI_TouchPad>().InStick = Child(pad, "InStick", typeof(GUITexture)).transform;
         pad.GetComponent<GUI_TouchPad>().OutCircle = Child(pad, "OutCircle", typeof(GUITexture)).transform;
         FillBlanks(root);
+        // A blank notice per ITEM_ACTIVE name, which GUIManager.ShowSprite shows for a moment.
+        foreach (string notice in Enum.GetNames(typeof(GUI_InGame_ItemActive.ITEM_ACTIVE)))
+            Inactive(Child(ui.Panel_ItemActive, notice, typeof(UITexture))).GetComponent<UITexture>().material = new Material(null) { mainTexture = new Texture { name = notice } };
         GameEndPanels(ui);
+    }
+
+    // The InGameButton that drives a HUD button from the game state: its icon (a blank that FillBlanks
+    // gives it, as the pressed and normal looks) and the count or cooldown on its label.
+    static void HudState(GameObject button, InGameButton.BUTTON_TYPE type)
+    {
+        InGameButton state = button.AddComponent<InGameButton>();
+        state.ButtonType = type;
+        state.trLabel = Child(button, "Label", typeof(UILabel)).transform;
     }
 
     static GameObject HudButton(GameObject parent, string name, int type)

@@ -27,7 +27,7 @@ namespace Server
         public class Buddy
         {
             public ulong GameID, KakaoID;
-            public uint CharID, KeronStarRegenTime, AssistID;
+            public uint CharID, KeronStarRegenTime, AssistID, AssistGrade, AssistLevel;
             public bool BlockedKeronStar, BlockedMessage;
         }
 
@@ -278,7 +278,8 @@ namespace Server
             return new Buddy
             {
                 GameID = f.GameID, KakaoID = f.KakaoID, CharID = f.CurrentChar, KeronStarRegenTime = a.Buddies[buddyID],
-                AssistID = (helper != null) ? helper.ItemID : f.CurrentChar, BlockedKeronStar = f.Left, BlockedMessage = f.BlockMessage,
+                AssistID = (helper != null) ? helper.ItemID : f.CurrentChar, AssistGrade = (helper != null) ? helper.Grade : 1,
+                AssistLevel = (helper != null) ? helper.Level : 1, BlockedKeronStar = f.Left, BlockedMessage = f.BlockMessage,
             };
         }
 
