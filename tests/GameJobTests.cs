@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The development start screen: Kururu on the hard map of the first group saved, the tutorial started from it
+// The development start screen: Kururu in the last costume on IceWorld's first hard map (730021) saved, the tutorial started from it
 // and left half way for the lobby; on the next start the saved choices come back and GAME plays that map, the
 // help popup closed by a touch, fire on, the first round cleared.
 public class GameJobTests
@@ -11,13 +11,15 @@ public class GameJobTests
     public void DevStartSavesItsChoicesAndPlaysTheFirstRoundToItsClear()
     {
         string data = Directory.CreateTempSubdirectory().FullName;
-        string first = HostRun.Run("button Kururu;slider 1 2;button SAVE;button TUTORIAL;wait 1;screen;tap BtnExit;tap Home;wait 2;screen", "DevScene", data);
+        string first = HostRun.Run("button Kururu;button IceWorld;slider 1 2;slider 14 11;button SAVE;button TUTORIAL;wait 1;screen;tap BtnExit;tap Home;wait 2;screen", "DevScene", data);
         string output = HostRun.Run("screen;button GAME;wait 2;screen;touch 640 360;wait 8;screen;tap Fire;wait 8;screen", "DevScene", data);
 
         Assert.Contains("LabelTitle: [훈련 시작]", first);
         Assert.Contains("=== LobbyScene", first);
         Assert.Contains("gui Label \"Player : Kururu\"", output);
+        Assert.Contains("gui Label \"Map : IceWorld\"", output);
         Assert.Contains("gui Label \"Map Level : 2\"", output);
+        Assert.Contains("gui Label \"Armor : 11\"", output);
         Assert.Contains("[UI Root (2D)/HelpAnchor]", output);
         Assert.Contains("Panel_Game/Round: 1", output);
         Assert.Contains("Anchor_Fire/Fire (button)", output);

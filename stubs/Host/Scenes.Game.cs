@@ -235,8 +235,11 @@ static partial class Scenes
         items.VehicleList = Enumerable.Range(0, 3).Select(i => Weapon("Vehicle" + i)).ToArray();
         foreach (GameObject vehicle in items.VehicleList)
             vehicle.AddComponent<VehicleScript>();
-        // A costume is a character model of its own: five characters per costume.
-        items.Armor = Enumerable.Range(0, 15).Select(i => Character(i % 5)).ToArray();
+        // A costume is a character model of its own: five characters per costume, prefab CharType + 5 * costume,
+        // up to the last character type and costume row of the tables.
+        int armors = 5 * (CSVTable.Read<InvenItemData.sArmor>(Csv("Armor").text).Length - 1) + CSVTable.Read<CharacterData.sCharacter>(Csv("Character").text).Length;
+        GameObject[] models = Enumerable.Range(0, 5).Select(Character).ToArray();
+        items.Armor = Enumerable.Range(0, armors).Select(i => models[i % 5]).ToArray();
         items.HPDrinkValue = 30;
         FillBlanks(go);
         return go;
