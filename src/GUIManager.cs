@@ -18,7 +18,6 @@ public class GUIManager : Singleton<GUIManager>
 
 	GameObject goPlayerHPBar;
 	GameObject goHPBarTarget;
-	GameObject goVehicleHPBar;
 
 	bool bEscape = false;
 	bool bGameEndCamera = false;
@@ -285,10 +284,9 @@ public class GUIManager : Singleton<GUIManager>
 			Destroy(goPlayerHPBar);
 	}
 
+	// No vehicle HP bar is ever made; the vehicle's end calls this all the same.
 	public void DestroyVehicleHPBar()
 	{
-		if (goVehicleHPBar)
-			Destroy(goVehicleHPBar);
 	}
 
 	/// <summary>

@@ -23,7 +23,8 @@ public class GUI_Banner : MonoBehaviour
 	public void SetSubCharItem(int index)
 	{
 		Index = index; 
-		// The image loads only once per banner. Later calls only update Index, which the click
+		// The image loads once per banner: IsLoadImage is set when the download has arrived, so a
+		// call before then starts another load. Later calls only update Index, which the click
 		// handler uses.
 		if( !IsLoadImage )
 		{ 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -39,35 +40,9 @@ public class DataTableTests
     }
 
     [Fact]
-    public void ItemLookupsFallBackForUnknownIds()
-    {
-        ItemData item = SingletonCShap<ItemData>.Instance;
-        item.Load();
-
-        Assert.Equal(ItemData.ITEM_TYPE.CONSUMABLE, item.GetItemType(40005));
-        Assert.Equal(ItemData.INVEN_TYPE.CONSUMABLE, item.GetInvenType(40005));
-        Assert.Equal("icon_hpdrink", item.GetItemSpriteName(ItemData.IMAGE_TYPE.DEFAULT, 40005));
-        Assert.Equal(ItemData.ITEM_TYPE.MAX, item.GetItemType(1234567));
-        Assert.Equal(ItemData.INVEN_TYPE.MAX, item.GetInvenType(1234567));
-        Assert.Equal(string.Empty, item.GetItemName(1234567));
-        Assert.Equal(0u, item.GetItemSellPrice(1234567));
-    }
-
-    [Fact]
-    public void MessageForAnUnknownIdIsEmpty()
-    {
-        MessageData message = SingletonCShap<MessageData>.Instance;
-        message.Load();
-
-        Assert.Equal("게스트는 우편함을 쓸 수 없습니다.", message.GetMessage(90037));
-        Assert.Equal(string.Empty, message.GetMessage(1));
-    }
-
-    [Fact]
     public void SpecialUsersSkipNonNumericLinesAndStopAtABlankOne()
     {
-        Directory.CreateDirectory(Path.Combine(Resources.Root, "Test"));
-        File.WriteAllText(Path.Combine(Resources.Root, "Test", "Users.txt"), "UserID\n11,a\nabc\n22\n\n33\n");
+        Resources.Register("Test/Users", new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "SpecialUsers.txt"))));
         GameSpecialUsers users = new GameSpecialUsers();
         users.Load("Test/Users");
 

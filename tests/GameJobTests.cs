@@ -1,10 +1,12 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // The development start screen: Kururu in the last costume on IceWorld's first hard map (730021) saved, the tutorial started from it
 // and left half way for the lobby; on the next start the saved choices come back and GAME plays that map, the
-// help popup closed by a touch, fire on, the first round cleared.
+// help popup closed by a touch, fire on, the first round cleared. Then the cheat window in a stage, the debug
+// console and the character scene.
 public class GameJobTests
 {
     [Fact]
@@ -28,5 +30,44 @@ public class GameJobTests
         Assert.True(int.Parse(Regex.Match(last, @"Score: (\d+)").Groups[1].Value) > 0);
         Assert.True(int.Parse(Regex.Match(last, @"Gold: (\d+)").Groups[1].Value) > 0);
         Assert.DoesNotContain("Exception", first + output);
+    }
+
+    [Fact]
+    public void TheCheatWindowTurnsNoDeadOffAndJumpsToAnotherMap()
+    {
+        string output = HostRun.Run("button GAME;wait 2;touch 640 360;tap CheatBtn;button Dead;wait 2;screen;button NoDead ON;button Dead;wait 2;screen;"
+            + "button ICE WORLD;wait 3;touch 640 360;tap Fire;wait 8;screen", "DevScene");
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+
+        Assert.DoesNotContain("Panel_Dead", screens[0]);
+        Assert.Contains("[UI Root (2D)/Panel_Dead]", screens[1]);
+        Assert.Contains("gui Button \"NoDead OFF\"", screens[1]);
+        Assert.DoesNotContain("Panel_Dead", screens[2]);
+        Assert.True(int.Parse(Regex.Match(screens[2], @"Score: (\d+)").Groups[1].Value) > 0);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void TheDebugConsoleShowsTheLogUnderTheNextScenesUIRootWithoutWarnings()
+    {
+        // Logged out of the offline lobby; the title logs the special users' count. A button not drawn is a warning.
+        string output = HostRun.Run("button LOBBY;wait 5;tap Popup_NOTICE_POPUP/Close;wait 1;tap OPTION;tap Logout;tap OK;wait 5;"
+            + "tap personalInfo;tap gameService;tap btnOk;wait 1;button Nothing;screen", "DevScene");
+
+        Assert.Contains("Warning: GUI: no enabled button \"Nothing\"", output);
+        Assert.Contains("UI Root (2D)/DebugConsole(Clone)/Log: [FFFFFF][Log][-] 0", output);
+        Assert.DoesNotContain("[Warning]", output);
+    }
+
+    [Fact]
+    public void TheCharacterSceneChangesTheWeaponAndReplays()
+    {
+        string output = HostRun.Run("wait 1;button Change Weapon;wait 1;button Change Weapon;wait 1;button REPLAY;wait 1;screen", "CharacterScene");
+
+        // The scene loads no map: the player's map-range check throws at each start, the replay's too.
+        Assert.Equal(2, Regex.Matches(output, @"Exception: NullReferenceException[^\n]*\n\s+at MapManager.GetCurrentMapMoveRange").Count);
+        Assert.Equal(2, Regex.Matches(output, "^Exception:", RegexOptions.Multiline).Count);
+        Assert.DoesNotContain("Warning", output);
+        Assert.Contains("gui Button \"REPLAY\"", output);
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 using Object = UnityEngine.Object;
 
 // The engine's scene and the game's tables are process-wide: the tests take turns.
@@ -10,28 +11,10 @@ using Object = UnityEngine.Object;
 // this process: map 110001 as the dev start screen starts it, with nobody firing.
 public class GamePlayTests
 {
-    const float Frame = 1f / 30f;
-
     static GamePlay Stage(int mercenary = -1)
     {
-        GamePlay gp = GamePlay.Instance();
-        gp.InitGame();
-        gp.SubChar[0].CharType = mercenary;
-        gp.SubChar[0].Grade = 1;
-        gp.CurrentMapIndex = 110001;
-        GamePlay.HelpPopup = false;
-        GamePlay.IsAttackMode = false;
         GameOption.AutoAttackFriend = false;
-        gp.InitStage();
-        Engine.SceneLoader = Scenes.Load;
-        Engine.LoadScene("GameScene");
-        return gp;
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds; t += Frame)
-            Engine.RunFrame(Frame);
+        return GameRun.Stage(110001, mercenary);
     }
 
     // The mobs on the field, shown and alive.

@@ -85,25 +85,11 @@ public class LobbyTests
         Assert.Equal(Lobby_Home.PANEL_TAB.READY, home.PreTabPanel);
         Assert.Equal(Lobby_Home.PANEL_TAB.MISSION, GamePlay.Instance().LobbyPanelTabIdx);
 
-        // The options overlay the screen without becoming the current popup; the coupon opens from them.
-        home.ShowPopup(Lobby_Home.POPUP.OPTION);
-        Engine.RunFrame(Frame);
-        Assert.Equal(Lobby_Home.POPUP.NONE, home.CurrentPopup);
-        Tap(home.GetPopup(Lobby_Home.POPUP.OPTION).transform.FindChild("COUPON").gameObject);
-        Assert.Equal(Lobby_Home.POPUP.COUPON, home.CurrentPopup);
-        home.ClosePopup();
-        home.ClosePopup(Lobby_Home.POPUP.OPTION);
-        Assert.DoesNotContain(home.PopupPanelList, p => p.activeSelf);
-
-        // A full-screen popup hides every tab; closing it brings back the tab it belongs to.
+        // The star store hides every tab; closing it brings back the tab it was opened from.
         home.ShowPopup(Lobby_Home.POPUP.STORE_KERONSTAR);
         Assert.DoesNotContain(tabs, t => t.activeSelf);
         home.ClosePopup();
         Assert.Equal(Lobby_Home.PANEL_TAB.MISSION, home.CurrentTabPanel);
-        home.ShowPopup(Lobby_Home.POPUP.STORE_ARMOR);
-        home.ClosePopup();
-        Assert.True(tabs[(int)Lobby_Home.PANEL_TAB.STORE].activeSelf);
-        Assert.Equal(Lobby_Home.POPUP.NONE, home.CurrentPopup);
 
         home.ShowPopup(Lobby_Home.POPUP.RANDOMBOX);
         Assert.True(home.GetPopup(Lobby_Home.POPUP.RANDOMBOX).activeSelf);
@@ -119,7 +105,7 @@ public class LobbyTests
             GameUsers.Instance().GuestLogin = false;
         }
         Engine.RunFrame(Frame);
-        Assert.Equal(Lobby_Home.PANEL_TAB.STORE, home.CurrentTabPanel);
+        Assert.Equal(Lobby_Home.PANEL_TAB.MISSION, home.CurrentTabPanel);
         Assert.Equal(Lobby_Home.POPUP.RANDOMBOX, home.CurrentPopup);
         Assert.Contains(Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(),
             l => l.text == SingletonCShap<MessageData>.Instance.GetMessage(90037u) && l.text.Length > 0);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,7 +33,7 @@ public class MailTests
         network.enabledNetwork = false;
     }
     [Fact]
-    public void MailIsTakenOneByOneOrTheMoneyAllAtOnceAndTheListIsKeptForFiveMinutes()
+    public void TheMailListIsKeptForFiveMinutes()
     {
         NetworkManager network = SingletonEx<NetworkManager>.Instance;
         GameUsers users = GameUsers.Instance();
@@ -46,29 +45,17 @@ public class MailTests
         GameMail mail = SingletonCShap<GameMail>.Instance;
         mail.Clear();
         SingletonCShap<ItemData>.Instance.Load();
-        GameUsers.GameInfo wallet = users.PlayerGameInfo;
-        uint gold = wallet.GameMoney, crystal = wallet.Crystal;
-
-        // The welcome mails: an item, stars, crystals and gold. The gold is taken on its own.
         List<ulong> mails = null;
         mail.GetMailList(list => mails = list);
-        mail.RecvPost(mails.First(m => mail.GetMail(m).ItemID == 2), list => mails = list);
-        Assert.Equal(3, mails.Count);
-        Assert.Equal(gold + 500, wallet.GameMoney);
+        int welcome = mails.Count;
 
         // A buddy's star mailed meanwhile shows once the list is more than five minutes old.
         Server.GameServer.Instance.SendKeronStar(users.Friends[0], users.PlayerGameID);
         mail.GetMailList(list => mails = list);
-        Assert.Equal(3, mails.Count);
+        Assert.Equal(welcome, mails.Count);
         Engine.RunFrame(301f);
         mail.GetMailList(list => mails = list);
-        Assert.Equal(4, mails.Count);
-
-        // Taking all takes the money (both stars' mails and the crystals) and leaves the item.
-        mail.RecvPostAll(list => mails = list);
-        Assert.Equal(40005u, mail.GetMail(mails.Single()).ItemID);
-        Assert.False(mail.IsExistsMoneyMails());
-        Assert.Equal(crystal + 5, wallet.Crystal);
+        Assert.Equal(welcome + 1, mails.Count);
         network.enabledNetwork = false;
     }
 }

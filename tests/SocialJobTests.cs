@@ -10,17 +10,10 @@ public class SocialJobTests
     // The story popup's first map ranks the player and the friends; the second row's button sends 서연 a star.
     const string StarToFriend = "tap READY;tap GAMEMODE_STORY;tap Easy;tap KeronStar #2;tap OK;";
 
-    static string[] Screens(string commands)
-    {
-        string output = HostRun.Run(Lobby + commands);
-        Assert.DoesNotContain("Exception", output);
-        return output.Split("=== ").Skip(1).ToArray();
-    }
-
     [Fact]
     public void AFinishedMissionIsClaimedIntoTheWalletAndAnUnfinishedOneHasNoRewardButton()
     {
-        string[] screens = Screens("tap MISSION;tap DAY;screen;" + StarToFriend + "tap OK;tap Popup_GAMEMODE_STORY/Close;"
+        string[] screens = HostRun.Screens("tap MISSION;tap DAY;screen;" + StarToFriend + "tap OK;tap Popup_GAMEMODE_STORY/Close;"
             + "tap MISSION;tap DAY;screen;tap BtnReward;screen");
 
         Assert.DoesNotContain("BtnReward (button)", screens[0]);
@@ -35,7 +28,7 @@ public class SocialJobTests
     [Fact]
     public void MailsAreReceivedOneByOneAndTheMoneyOnesAllAtOnce()
     {
-        string[] screens = Screens("tap POST;screen;tap Mail(Clone) #1;screen;tap OK;tap Mail(Clone) #1;screen;tap OK;"
+        string[] screens = HostRun.Screens("tap POST;screen;tap Mail(Clone) #1;screen;tap OK;tap Mail(Clone) #1;screen;tap OK;"
             + "tap BtnRecvAll;screen;tap OK;tap TabLetter;screen");
 
         Assert.Equal(4, Regex.Matches(screens[0], @"Mail\(Clone\) \(button\)").Count);
@@ -88,7 +81,7 @@ public class SocialJobTests
     [Fact]
     public void ACouponNeedsSixteenCharactersAndPaysOnce()
     {
-        string[] screens = Screens("tap OPTION;tap COUPON;type Input GOLDGIFT0000001;tap BtnOk;screen;tap OK;"
+        string[] screens = HostRun.Screens("tap OPTION;tap COUPON;type Input GOLDGIFT0000001;tap BtnOk;screen;tap OK;"
             + "type Input GOLDGIFT00000001;tap BtnOk;screen;tap OK;tap COUPON;type Input GOLDGIFT00000001;tap BtnOk;screen");
 
         Assert.Contains("Message: 쿠폰 번호는 16자리입니다.", screens[0]);

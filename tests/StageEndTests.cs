@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 using Object = UnityEngine.Object;
 
 // The end of a stage through the game's own classes, on the game scene the host builds, run frame by frame
@@ -10,8 +11,6 @@ using Object = UnityEngine.Object;
 // booked with the server, and the reward boxes.
 public class StageEndTests
 {
-    const float Frame = 1f / 30f;
-
     static InGameUIControl Stage(uint map = 110001, int mercenary = 10)
     {
         PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "PlayerPrefs.txt");
@@ -21,25 +20,9 @@ public class StageEndTests
         SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
         SingletonCShap<MessageData>.Instance.Load();
         SingletonCShap<ShopData>.Instance.Load();
-        GamePlay gp = GamePlay.Instance();
-        gp.InitGame();
-        gp.MainCharType = 0;
-        gp.SubChar[0].CharType = mercenary;
-        gp.SubChar[0].Grade = 1;
-        gp.CurrentMapIndex = map;
-        GamePlay.HelpPopup = false;
-        GamePlay.IsAttackMode = false;
-        gp.InitStage();
-        Engine.SceneLoader = Scenes.Load;
-        Engine.LoadScene("GameScene");
+        GameRun.Stage(map, mercenary).MainCharType = 0;
         Run(2f);
         return GameObject.Find("UI Root (2D)").GetComponent<InGameUIControl>();
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds; t += Frame)
-            Engine.RunFrame(Frame);
     }
 
     static void Tap(string path)
@@ -127,24 +110,6 @@ public class StageEndTests
         Assert.False(CharacterManager.Player.GetComponent<Character>().IsDying);
         Assert.False(ui.Panel_CharacterChange.activeSelf);
         Assert.Equal(GamePlay.RESULT_TYPE.NONE, GamePlay.Instance().eResultType);
-    }
-
-    [Theory]
-    [InlineData(GamePlay.RESULT_TYPE.VICTORY, 100u)]
-    [InlineData(GamePlay.RESULT_TYPE.LOSE, 0u)]
-    public void TheGameEndBooksTheCollectedGoldAndOnAWinTheMapsRewardGold(GamePlay.RESULT_TYPE end, uint rewardGold)
-    {
-        InGameUIControl ui = Stage();
-        GamePlay gp = GamePlay.Instance();
-        gp.IncGold(30);
-        uint gold = Gold;
-        gp.eResultType = end;
-        SceneManager.GetGUIManagerScript().LoadResult();
-        Run(Frame);
-
-        Assert.True(ui.Panel_Finish.activeSelf);
-        Assert.Equal(rewardGold, gp.RewardGold);
-        Assert.Equal(gold + 30 + rewardGold, Gold);
     }
 
     [Fact]

@@ -96,4 +96,20 @@ public class StageJobTests
         Assert.Contains("[UI Root (2D)/Popup_STORE_MERCENARY]", screens[8]);
         Assert.DoesNotContain("Exception", output);
     }
+
+    [Fact]
+    public void AnInfinityRunGivenUpShowsItsRoundAndScoreAndRanksThePlayerFirst()
+    {
+        // Fire for a while, then stop and fall.
+        string output = HostRun.Run(HostRun.Lobby + "tap SELECT_GAMEMODE;wait 1;screen;tap btnGameStart;wait 1;tap BtnStart;wait 3;touch 640 360;wait 1;"
+            + "tap Fire;wait 8;tap AutoFire;tap AutoFire;wait 16;tap BtnGiveUp;wait 3;tap Box0;wait 2;tap BtnResult;wait 1;screen;"
+            + "tap GoLobby;wait 5;tap SELECT_GAMEMODE;wait 1;screen");
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+
+        Assert.DoesNotContain("위", screens[0]);
+        Assert.Matches(@"Panel_Result_Infinity/Round: Round \d", screens[1]);
+        Assert.Matches(@"Panel_Result_Infinity/Score: Score [1-9]", screens[1]);
+        Assert.Matches(@"Rank\(Clone\)/rank:  1 위\s+[^\n]*/score: [1-9]\d*\s+[^\n]*/NickName: 민준", screens[2]);
+        Assert.DoesNotContain("Exception", output);
+    }
 }

@@ -6,14 +6,7 @@ public class StoreJobTests
 {
     const string Lobby = HostRun.Lobby + "tap STORE;";
     // Too little gold for the costume: the gold store sells 10000 gold for the 10 crystals.
-    const string GoldPackage = "tap STORE_ARMOR;tap Detail/Buy;tap OK;tap Gold/Slot0;tap OK;tap OK;tap Popup_STORE_GOLD/Close;";
-
-    static string[] Screens(string commands)
-    {
-        string output = HostRun.Run(Lobby + commands);
-        Assert.DoesNotContain("Exception", output);
-        return output.Split("=== LobbyScene");
-    }
+    const string GoldPackage = "tap STORE;tap STORE_ARMOR;tap Detail/Buy;tap OK;tap Gold/Slot0;tap OK;tap OK;tap Popup_STORE_GOLD/Close;";
 
     [Fact]
     public void BuyingWithAndWithoutFundsAndAnUnpaidCrystalPurchase()
@@ -41,7 +34,7 @@ public class StoreJobTests
     [Fact]
     public void EquippingAndReleasingEachKindAndSellingOne()
     {
-        string[] screens = Screens(GoldPackage + "tap STORE_WEAPON;tap Detail/Buy;tap OK;tap OK;tap Popup_STORE_WEAPON/Close;"
+        string[] screens = HostRun.Screens(GoldPackage + "tap STORE_WEAPON;tap Detail/Buy;tap OK;tap OK;tap Popup_STORE_WEAPON/Close;"
             + "tap STORE_ARMOR;tap Detail/Buy;tap OK;tap OK;tap Popup_STORE_ARMOR/Close;"
             + "tap Jewelry/Slot0;tap OK;tap OK;tap Vehicle/Slot0;tap OK;tap OK;tap INVENTORY;"
             + "tap Item(Clone) #2;tap BtnUse2;tap Item(Clone) #2;screen;tap BtnDescRelease;tap Item(Clone) #2;screen;"
@@ -52,16 +45,16 @@ public class StoreJobTests
 
         // The machine gun as the sub weapon (it offers release), released, then as the main weapon,
         // which frees the first weapon for sale.
-        Assert.Contains("WEAPON_DESC/BtnDescRelease", screens[1]);
-        Assert.Contains("WEAPON_DESC/BtnUse2", screens[2]);
-        Assert.Contains("Message: 기본 소총을(를) 판매하여 100 골드를 받았습니다.", screens[3]);
-        Assert.Contains("Tab_HOME/Gold: 200", screens[3]);
-        Assert.DoesNotContain("labelName: 기본 소총", screens[3]);
+        Assert.Contains("WEAPON_DESC/BtnDescRelease", screens[0]);
+        Assert.Contains("WEAPON_DESC/BtnUse2", screens[1]);
+        Assert.Contains("Message: 기본 소총을(를) 판매하여 100 골드를 받았습니다.", screens[2]);
+        Assert.Contains("Tab_HOME/Gold: 200", screens[2]);
+        Assert.DoesNotContain("labelName: 기본 소총", screens[2]);
         string[] shown = { "labelName: 훈련복", "labelName: 훈련복", "labelName: 빨간 보석", "labelName: 빨간 보석", "labelName: 지프", "labelName: 지프" };
         for (int i = 0; i < shown.Length; i++)
         {
-            Assert.Contains("ARMOR_DESC/" + shown[i], screens[4 + i]);
-            Assert.Contains(i % 2 == 0 ? "ARMOR_DESC/BtnDescRelease" : "ARMOR_DESC/BtnDescUse", screens[4 + i]);
+            Assert.Contains("ARMOR_DESC/" + shown[i], screens[3 + i]);
+            Assert.Contains(i % 2 == 0 ? "ARMOR_DESC/BtnDescRelease" : "ARMOR_DESC/BtnDescUse", screens[3 + i]);
         }
     }
 
@@ -70,23 +63,23 @@ public class StoreJobTests
     {
         string hire = "tap Mercenary/Slot0;tap OK;screen;tap Popup_STORE_MERCENARY_RESULT/Close;";
         string levelUp = "tap DisableLevelUpButton;tap LevelUp9;tap OK;screen;tap OK;";
-        string[] screens = Screens(GoldPackage + "tap STORE_MERCENARY;" + hire + hire + "tap Popup_STORE_MERCENARY/Close;tap MERCENARY;"
+        string[] screens = HostRun.Screens(GoldPackage + "tap STORE_MERCENARY;" + hire + hire + "tap Popup_STORE_MERCENARY/Close;tap MERCENARY;"
             + "tap Mercenary(Clone) #1;tap goBtnUse;wait 0.1;screen;tap Use2 #2;tap Mercenary(Clone) #2;screen;"
             + "tap Popup_MERCENARY_DESC/Close;tap Release2 #2;tap Mercenary(Clone) #1;tap goBtnCancel;screen;"
             + "tap Mercenary(Clone) #1;" + levelUp + "tap Mercenary(Clone) #2;" + levelUp + "tap Popup_MERCENARY_DESC/Close;"
             + "tap MERCENARY_COMPOSE;tap Mercenary(Clone) #1;tap BtnComposeOk;tap OK;screen;tap Popup_MERCENARY_COMPOSE_RESULT/Close;screen");
 
+        Assert.Contains("STORE_MERCENARY_RESULT/labelGradeWithName: [1성]", screens[0]);
         Assert.Contains("STORE_MERCENARY_RESULT/labelGradeWithName: [1성]", screens[1]);
-        Assert.Contains("STORE_MERCENARY_RESULT/labelGradeWithName: [1성]", screens[2]);
         // The first in slot 1 (the home frame names it), the second in slot 2 (its popup offers release).
-        Assert.Matches(@"goLabel_SubChar1_Name: \S+", screens[3]);
-        Assert.Contains("MERCENARY_DESC/goBtnCancel", screens[4]);
-        Assert.Contains("goAddFriendRight", screens[5]);
+        Assert.Matches(@"goLabel_SubChar1_Name: \S+", screens[2]);
+        Assert.Contains("MERCENARY_DESC/goBtnCancel", screens[3]);
+        Assert.Contains("goAddFriendRight", screens[4]);
+        Assert.Contains("Message: 용병이 레벨 Lv.1에서 Lv.10(으)로 올랐습니다.", screens[5]);
         Assert.Contains("Message: 용병이 레벨 Lv.1에서 Lv.10(으)로 올랐습니다.", screens[6]);
-        Assert.Contains("Message: 용병이 레벨 Lv.1에서 Lv.10(으)로 올랐습니다.", screens[7]);
-        Assert.Contains("COMPOSE_RESULT/labelGradeWithName: [2성]", screens[8]);
-        Assert.Contains("Tab_HOME/Gold: 1100", screens[9]);
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(screens[9], @"Grid_MERC/Mercenary\(Clone\)/labelGradeWithName: \[2성\]"));
-        Assert.DoesNotContain("[1성]", screens[9]);
+        Assert.Contains("COMPOSE_RESULT/labelGradeWithName: [2성]", screens[7]);
+        Assert.Contains("Tab_HOME/Gold: 1100", screens[8]);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(screens[8], @"Grid_MERC/Mercenary\(Clone\)/labelGradeWithName: \[2성\]"));
+        Assert.DoesNotContain("[1성]", screens[8]);
     }
 }

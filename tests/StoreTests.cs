@@ -168,4 +168,35 @@ public class StoreTests
         inven.EquipItem(count, count, ItemData.INVEN_TYPE.JEWEL, 0, GameInven.EquipPosition.Jewelry);
         Assert.Equal(1, sent);
     }
+
+    [Fact]
+    public void APaidCrystalPurchaseIsCreditedOnceAndTheNextIsUnpaidAgain()
+    {
+        OpenLobby();
+        NetworkManager network = SingletonEx<NetworkManager>.Instance;
+        MediatorManager mediator = SingletonEx2<MediatorManager>.Instance;
+        GameUsers.GameInfo wallet = GameUsers.Instance().PlayerGameInfo;
+        string order = null;
+        NetCallback ordered = args => { order = (string)args[0]; return null; };
+
+        // The shop's order, paid at the store: the crystals arrive once the receipt is checked.
+        network.CreateOrderID(ordered, null, 50001u, 0u);
+        uint crystal = wallet.Crystal;
+        AndroidActivity.PayNextPurchase = true;
+        mediator.PurchaseCrystal(50001u, order);
+        Engine.RunFrame(Frame);
+        Assert.Equal(crystal + 10, wallet.Crystal);
+        Assert.False(AndroidActivity.PayNextPurchase);
+
+        // The same receipt sent again is refused as already taken, and nothing more arrives.
+        mediator.SendReceipt("50001|1|" + order + "|test-signature|{\"orderId\":\"" + order + "\"}");
+        Engine.RunFrame(Frame);
+        Assert.Equal(crystal + 10, wallet.Crystal);
+
+        // The next purchase is not paid.
+        network.CreateOrderID(ordered, null, 50001u, 0u);
+        mediator.PurchaseCrystal(50001u, order);
+        Engine.RunFrame(Frame);
+        Assert.Equal(crystal + 10, wallet.Crystal);
+    }
 }

@@ -1,5 +1,5 @@
 // Stands in for Unity's Application: LoadLevel asks the host for the scene (Engine.SceneLoader) at the
-// end of the frame; OpenURL and Quit are printed and recorded (Engine.OpenedUrls, QuitRequested);
+// end of the frame; OpenURL and Quit are printed, and Quit is recorded (Engine.QuitRequested);
 // persistentDataPath is the PlayerPrefs folder; the log callback gets every Debug line.
 using System;
 using System.IO;
@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            Engine.OpenedUrls.Add(url);
             Console.WriteLine("[Application.OpenURL] " + url);
         }
 

@@ -1,9 +1,9 @@
-// Stands in for Unity's SystemInfo and Handheld: the device kind (settable by the host) and vibration.
+// Stands in for Unity's SystemInfo and Handheld: the device kind (a handheld) and vibration.
 namespace UnityEngine
 {
     public static class SystemInfo
     {
-        public static DeviceType deviceType { get; internal set; } = DeviceType.Handheld;
+        public static DeviceType deviceType { get; } = DeviceType.Handheld;
     }
 
     public static class Handheld

@@ -31,8 +31,7 @@ namespace UnityEngine
         // wait until it returns, so inspector fields it fills are there for Awake.
         public static Action<string> SceneLoader;
 
-        // What Application.OpenURL and Quit were asked for.
-        public static readonly List<string> OpenedUrls = new List<string>();
+        // Whether Application.Quit was asked for.
         public static bool QuitRequested { get; internal set; }
 
         public static GameObject[] SceneRoots()
@@ -78,7 +77,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaSeconds)
         {
             Time.Advance(deltaSeconds);
-            Input.BeginFrame();
             List<Component> live = ActiveObjects().SelectMany(go => go.components).ToList();
             List<MonoBehaviour> scripts = live.OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour mb in scripts)
@@ -120,30 +118,13 @@ namespace UnityEngine
             }
         }
 
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
-        public static void SetDeviceType(DeviceType type)
-        {
-            SystemInfo.deviceType = type;
-        }
-
-        // Input for the next frame. Press/Release hold a key or button until released; Tap/Click
-        // press it for one frame and release it on the next.
+        // Input for the next frame. Press/Release hold a key until released; Tap presses it for one
+        // frame and releases it on the next.
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void ReleaseKey(KeyCode key) { Input.Release(key); }
         public static void TapKey(KeyCode key) { Input.Press(key); Input.releaseNext.Add(key); }
-        public static void SetMousePosition(float x, float y) { Input.mousePos = new Vector3(x, y, 0f); }
-        public static void PressMouse(int button) { Input.PressMouse(button); }
-        public static void ReleaseMouse(int button) { Input.ReleaseMouse(button); }
-        public static void ClickMouse(int button) { Input.PressMouse(button); Input.mouseReleaseNext.Add(button); }
         // One touch for the next frame only.
         public static void AddTouch(TouchPhase phase, float x, float y) { Input.touches.Add(new Touch { phase = phase, position = new Vector2(x, y) }); }
-        // A scroll-wheel event for the next OnGUI pass.
-        public static void ScrollWheel(float delta) { GUI.scroll = delta; }
 
         // What OnGUI drew in the last frame, in drawing order.
         public static IReadOnlyList<GuiItem> GuiItems { get { return GUI.drawn; } }

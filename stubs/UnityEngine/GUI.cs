@@ -39,7 +39,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, int> clickSkips = new Dictionary<string, int>();
         internal static readonly Dictionary<string, bool> toggles = new Dictionary<string, bool>();
         internal static readonly Dictionary<int, float> sliders = new Dictionary<int, float>();
-        internal static float? scroll;
         private static int sliderCount;
         private static string window;
 
@@ -114,8 +113,7 @@ namespace UnityEngine
         {
             drawing = new List<GuiItem>();
             sliderCount = 0;
-            Event.current = scroll.HasValue ? new Event { type = EventType.ScrollWheel, delta = new Vector2(0f, scroll.Value) } : new Event { type = EventType.Repaint };
-            scroll = null;
+            Event.current = new Event { type = EventType.Repaint };
         }
 
         internal static void EndFrame()

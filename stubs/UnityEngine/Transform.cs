@@ -128,11 +128,6 @@ namespace UnityEngine
             return rotation * new Vector3(x, y, z);
         }
 
-        internal Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position);
