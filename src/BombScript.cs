@@ -7,10 +7,12 @@ public class BombScript : BulletBase
     public float Range = 0f;
 	public BOMB_TYPE eBombType = BOMB_TYPE.DROP_BOMB;//모양에 따른 분류
     WeaponScript.WEAPON_CHAR_TYPE eWeaponCharType = WeaponScript.WEAPON_CHAR_TYPE.FRIEND1;
+    bool IsExploded = false;
    
-    // Use this for initialization
-    void Start () 
+    // Runs on each enable, so a reused bomb switched back on is armed again.
+    void OnEnable () 
     {
+        IsExploded = false;
         // Only these three types run on a timer; DROP_BOMB goes off in Update instead. Invoke
         // finds the method by its name string, so renaming Explositon stops the timer without an
         // error.
@@ -61,6 +63,13 @@ public class BombScript : BulletBase
 	
 	void Explositon()
 	{
+        // Two mob colliders touched in one step call this twice before Destroy takes effect. An
+        // early blast also drops the pending timer, so a reused bomb does not go off again later.
+        if (IsExploded)
+            return;
+        IsExploded = true;
+        CancelInvoke("Explositon");
+
         if (SceneManager.SoundManager != null)
             SceneManager.GetSoundManagerScript().OnTrapExplosion(transform);
 		

@@ -30,7 +30,8 @@ public class Bullet : BulletBase
 	{
 		this.goWeaponEntity = go;
 		this.WeaponIndex = Index;
-		if (GamePlay.Instance().PlayerFuryMode)
+		// Fury mode is the player's side only; mob bullets keep their weapon's attack type.
+		if (GamePlay.Instance().PlayerFuryMode && eWCType != WeaponScript.WEAPON_CHAR_TYPE.MOB && eWCType != WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB && eWCType != WeaponScript.WEAPON_CHAR_TYPE.BOSS && eWCType != WeaponScript.WEAPON_CHAR_TYPE.CLONE_BOSS)
 		{
 			this.AttackType = WeaponData.ATTACK_TYPE.FURYMODE;
 		}

@@ -59,10 +59,10 @@ public class FriendScript : Character {
 	/// methods must change together.
 	/// </summary>
 	public void EndSkill() {
-		if( Grade >= 2 ) {
+		if( Grade >= 2 && GamePlay.Instance().SubChar[Index].PassiveSkillIndex != -1 ) {
 			GamePlay.Instance().UseSkillList[Index, GamePlay.Instance().SubChar[Index].PassiveSkillIndex] = false;
 		}
-		if( Grade >= 3 ) {
+		if( Grade >= 3 && GamePlay.Instance().SubChar[Index].ActiveSkillIndex != -1 ) {
 			GamePlay.Instance().UseSkillList[Index, GamePlay.Instance().SubChar[Index].ActiveSkillIndex] = false;
 		}
 	}

@@ -502,9 +502,9 @@ public class GameEntity : MonoBehaviour
 			}
 		}
 		else if( ShapeType == 1 ) {
-			// The square case tests the current transform position, not vNewPos.
-			if( transform.position.x < -fMapRange || transform.position.x > fMapRange ||
-				transform.position.z < -fMapRange || transform.position.z > fMapRange ) 
+			// The square case tests x and z of vNewPos each against fMapRange.
+			if( vNewPos.x < -fMapRange || vNewPos.x > fMapRange ||
+				vNewPos.z < -fMapRange || vNewPos.z > fMapRange ) 
 			{
 				return false;
 			}

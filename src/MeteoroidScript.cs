@@ -67,9 +67,9 @@ public class MeteoroidScript : MonoBehaviour {
 
 		transform.gameObject.transform.position = StartPos;
 		
-		vMoveDir.Normalize();
-		// The direction is not normalized, so its length of about 15 scales the fall speed.
+		// The direction is normalized, so MoveSpeed alone sets the fall speed.
 		vMoveDir = FinishPos - StartPos;
+		vMoveDir.Normalize();
 
 		if( vMoveDir != Vector3.zero )
 			transform.rotation = Quaternion.Slerp( transform.rotation, Quaternion.LookRotation(vMoveDir), 1 );
@@ -131,8 +131,11 @@ public class MeteoroidScript : MonoBehaviour {
 
         Util.WideBlowupAttack(transform.position, "Player", SplashRange, 0.0f, 0, Damage);
 
-		SceneManager.GetEffectManagerScript().OnEff_Trigger_Meteroroid_Explotion( FinishPos );
-		SceneManager.GetEffectManagerScript().OnEff_EarthQuake( transform.position, 5.0f );
+		if ( SceneManager.EffectManager )
+		{
+			SceneManager.GetEffectManagerScript().OnEff_Trigger_Meteroroid_Explotion( FinishPos );
+			SceneManager.GetEffectManagerScript().OnEff_EarthQuake( transform.position, 5.0f );
+		}
 
 		Destroy( transform.gameObject );
 	}

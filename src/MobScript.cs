@@ -434,7 +434,10 @@ public class MobScript : GameEntity
         SetShow(true);
         IsSpawn = false;
 
-        goShadow.SetActive(true);
+        if (goShadow)
+        {
+            goShadow.SetActive(true);
+        }
 
         // Skill 14 removes the spawn shield.
         if (!GamePlay.Instance().IsUseSkill(14))
@@ -520,7 +523,8 @@ public class MobScript : GameEntity
         {
             if (!SceneManager.GetSceneManager())
             {
-                yield return false;
+                StartCoroutine("UpdateMonster");
+                yield break;
             }
 
             CheckSafeMapPosition();
@@ -1126,6 +1130,11 @@ public class MobScript : GameEntity
             return;
         }
         float calDamage = Damage - Defense;
+        // Defense takes the hit down to 0 at most; it never heals.
+        if (calDamage < 0)
+        {
+            calDamage = 0;
+        }
         HP -= calDamage;
 
         if (Singleton<SceneManager>.Instance.SceneType == SceneManager.SCENE.GAME)
@@ -1136,6 +1145,10 @@ public class MobScript : GameEntity
             // Only the displayed number is jittered, by -1, 0 or +1 (the int max is exclusive). HP
             // uses calDamage.
             damage += UnityEngine.Random.Range(-1, 2);
+            if (damage < 0)
+            {
+                damage = 0;
+            }
 
             Singleton<DamageManager>.Instance.GetComponent<DamageManager>().DamageEvent(damageTarget, (ulong)damage, IsBoss);
         }

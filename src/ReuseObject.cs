@@ -89,6 +89,7 @@ public class ReuseObject : MonoBehaviour
     public void SetLifeTime(uint idx, float time)
     {
         Index = idx;
+        Life = time;
         // Cancelling first restarts the timer instead of queuing a second Reset; the string must
         // match the method name.
         CancelInvoke("Reset");
@@ -104,7 +105,7 @@ public class ReuseObject : MonoBehaviour
         FadeOff = true;
         FadeOffTime = time;
         CancelInvoke("StartFadeOff");
-        Invoke("StartFadeOff", time - FadeOffTime);
+        Invoke("StartFadeOff", Life - FadeOffTime);
     }
 
     void StartFadeOff()

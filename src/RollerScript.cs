@@ -171,8 +171,11 @@ public class RollerScript : MonoBehaviour
         // gives 10 to mobs and 100 to players inside SplashRange.
         Util.WideBlowupAttack(transform.position, "Mob", SplashRange, 0f, 0, Damage*0.1f);
         Util.WideBlowupAttack(transform.position, "Player", SplashRange, 0f, 0, (float)Damage);
-        SceneManager.GetEffectManagerScript().OnEff_Trigger_Drum_Explotion(transform.position);
-        SceneManager.GetEffectManagerScript().OnEff_EarthQuake(transform.position, 5.0f);
+        if (SceneManager.EffectManager)
+        {
+            SceneManager.GetEffectManagerScript().OnEff_Trigger_Drum_Explotion(transform.position);
+            SceneManager.GetEffectManagerScript().OnEff_EarthQuake(transform.position, 5.0f);
+        }
         DestroyRoller();
     }
 

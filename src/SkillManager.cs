@@ -201,7 +201,7 @@ public class SkillManager : Singleton<SkillManager> {
             if (SceneManager.EffectManager)
             {
                 Transform joint = go.GetComponent<Character>().Bip01_Pelvis;
-                SceneManager.GetEffectManagerScript().OnEntityFuryShield(gameObject, joint, UseSkillTime, 0.0f);
+                SceneManager.GetEffectManagerScript().OnEntityFuryShield(go, joint, UseSkillTime, 0.0f);
             }
 
             go.GetComponent<GameEntity>().SetTempMoveSpeed(5.0f);

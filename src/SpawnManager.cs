@@ -71,8 +71,8 @@ public class SpawnManager : Singleton<SpawnManager>
     }
 
     /// <summary>
-    /// This reuses the RandomMobArray entries as a ring instead of instantiating a new mob per pop.
-    /// It resets EnablePop, so Update can schedule the next pop.
+    /// This reuses the RandomMobArray entries as a ring instead of instantiating a new mob per pop;
+    /// each entry is created on its first pop. It resets EnablePop, so Update can schedule the next pop.
     /// </summary>
     void InvokePopRandomMob()
     {		
@@ -85,6 +85,10 @@ public class SpawnManager : Singleton<SpawnManager>
         pos.y = 0.1f;
         pos.z = UnityEngine.Random.Range(-range, range);
 
+        if (RandomMobArray[MobArrayIndex] == null)
+        {
+            RandomMobArray[MobArrayIndex] = CreateRandomMob();
+        }
         GameObject obj = RandomMobArray[MobArrayIndex];
         obj.SetActive(true);
         obj.transform.position = pos;

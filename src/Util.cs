@@ -30,6 +30,10 @@ public static class Util {
 				if (ge.IsDying) {
 					continue;
 				}
+				// The given target was already damaged and pushed above, so it is skipped here.
+				if (GenTaget && PoolObj[i] == GenTaget) {
+					continue;
+				}
 				Vector3 HitPos = PoolObj[i].transform.position + ge.HitPos;
 				float dist = Vector3.Distance(HitPos, GenPos);
 				// The distance is measured to the entity's HitPos offset and is strict, so an

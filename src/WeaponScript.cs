@@ -739,6 +739,10 @@ public class WeaponScript : MonoBehaviour
 		Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position, transform.transform.rotation);
 		if (rigidbody)
 		{
+			if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
+			{
+				rigidbody.tag = "Bullet";
+			}
 			rigidbody.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
 			rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, _BulletSpeed));
 			if (bShadow && SceneManager.EffectManager)
@@ -752,6 +756,10 @@ public class WeaponScript : MonoBehaviour
 			Rigidbody rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position2, transform.transform.rotation);
 			if (rigidbody2)
 			{
+				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
+				{
+					rigidbody2.tag = "Bullet";
+				}
 				rigidbody2.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
 				rigidbody2.velocity = transform.TransformDirection(new Vector3((float)(-(float)num), 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
@@ -763,6 +771,10 @@ public class WeaponScript : MonoBehaviour
 			Rigidbody rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position3, transform.transform.rotation);
 			if (rigidbody3)
 			{
+				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
+				{
+					rigidbody3.tag = "Bullet";
+				}
 				rigidbody3.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
 				rigidbody3.velocity = transform.TransformDirection(new Vector3((float)num, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
@@ -777,6 +789,10 @@ public class WeaponScript : MonoBehaviour
 			Rigidbody rigidbody4 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position4, transform.transform.rotation);
 			if (rigidbody4)
 			{
+				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
+				{
+					rigidbody4.tag = "Bullet";
+				}
 				rigidbody4.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
 				rigidbody4.velocity = transform.TransformDirection(new Vector3((float)(-(float)num2), 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
@@ -791,6 +807,10 @@ public class WeaponScript : MonoBehaviour
 			Rigidbody rigidbody5 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position5, transform.transform.rotation);
 			if (rigidbody5)
 			{
+				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
+				{
+					rigidbody5.tag = "Bullet";
+				}
 				rigidbody5.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
 				rigidbody5.velocity = transform.TransformDirection(new Vector3((float)num2, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)

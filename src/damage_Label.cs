@@ -5,7 +5,7 @@ public class damage_Label : MonoBehaviour {
 	public float scroll_speed;
 	public bool IsDamage;
 
-	float timeCount = 0f,delayTime=0.5f;
+	float timeCount = 0f,delayTime=1.0f;
 	void Start () {	
 	}
 
@@ -17,8 +17,8 @@ public class damage_Label : MonoBehaviour {
 		if(IsDamage)
 		{
 			
-			// After 0.5 seconds the label hides and clears IsDamage; before that it rises by
-			// scroll_speed every frame, so the distance depends on frame rate.
+			// After 1.0 seconds, when the fade has ended, the label hides and clears IsDamage; before
+			// that it rises by scroll_speed a second.
 			if(timeCount>delayTime)
 			{
 				this.gameObject.SetActive(false);
@@ -27,7 +27,7 @@ public class damage_Label : MonoBehaviour {
 			}
 			else
 			{
-				this.transform.Translate(new Vector3(0, scroll_speed));
+				this.transform.Translate(new Vector3(0, scroll_speed * Time.deltaTime));
 			}
 		}
 	}
@@ -61,8 +61,8 @@ public class damage_Label : MonoBehaviour {
 		tween.from = 1;
 		tween.to = 0;
 		tween.duration = 0.8f;
-		// The fade starts 0.2 seconds in and lasts 0.8, so it only reaches zero at 1.0 seconds,
-		// after Update has already hidden the label at 0.5.
+		// The fade starts 0.2 seconds in and lasts 0.8, so it reaches zero at 1.0 seconds, when
+		// Update hides the label.
 		tween.delay = 0.2f;
 		tween.Play(true);
 	}

@@ -5,8 +5,8 @@ using Xunit;
 
 // The development start screen: Kururu in the last costume on IceWorld's first hard map (730021) saved, the tutorial started from it
 // and left half way for the lobby; on the next start the saved choices come back and GAME plays that map, the
-// help popup closed by a touch, fire on, the first round cleared. Then the cheat window in a stage, the debug
-// console and the character scene.
+// help popup closed by a touch, fire on, the first round cleared. Then the cheat window in a stage, a friend
+// mercenary called in, the debug console and the character scene.
 public class GameJobTests
 {
     [Fact]
@@ -44,6 +44,15 @@ public class GameJobTests
         Assert.Contains("gui Button \"NoDead OFF\"", screens[1]);
         Assert.DoesNotContain("Panel_Dead", screens[2]);
         Assert.True(int.Parse(Regex.Match(screens[2], @"Score: (\d+)").Groups[1].Value) > 0);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void AFriendMercenaryOfGradeTwoWithNoPassiveSkillLeavesAfterItsThirtySeconds()
+    {
+        // Giroro, the second friend, has no passive skill.
+        string output = HostRun.Run("button Keroro #2;button Giroro #2;slider 18 2;button GAME;wait 2;touch 640 360;tap CallFriend;wait 32", "DevScene");
+
         Assert.DoesNotContain("Exception", output);
     }
 

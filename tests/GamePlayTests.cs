@@ -23,6 +23,17 @@ public class GamePlayTests
         return Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>().Where(m => !m.IsSpawn && !m.IsDying).ToArray();
     }
 
+    // A mob of that table index, spawned as a spawn point spawns one, away from the spawn points and the player.
+    static MobScript Place(int index)
+    {
+        GameObject go = (GameObject)Object.Instantiate(SceneManager.GetSpawnManagerScript().MobObjectArray[index], new Vector3(-3f, 0f, -3f), Quaternion.identity);
+        MobScript mob = go.GetComponent<MobScript>();
+        mob.MobIndex = index;
+        mob.InitMonster();
+        mob.OnSpawn();
+        return mob;
+    }
+
     [Fact]
     public void ARoundClearsOnceEveryPointHasSpawnedAndTheFieldIsEmptyThenTheNextRoundsPointsStart()
     {
@@ -103,5 +114,67 @@ public class GamePlayTests
         characters.RespHelpBuddy(7ul, 100u);
         characters.RespHelpBuddy(7ul, 200u);
         Assert.Equal(200u, gp.HelpTimeDic[7ul].HelpTime);
+    }
+
+    [Fact]
+    public void AHitBelowTheMobsDefenseLeavesItsHP()
+    {
+        Stage();
+        Run(Frame);
+        MobScript turret = Place(3);
+        Run(2.1f);
+        float hp = turret.HP;
+
+        turret.OnDamage(0.5f, true, false);
+        Assert.Equal(hp, turret.HP);
+    }
+
+    [Fact]
+    public void AGrenadeTouchingTwoMobsBlowsUpOnceAndHitsItsTargetOnce()
+    {
+        Stage();
+        Run(Frame);
+        MobScript target = Place(3), other = Place(3);
+        Run(2.1f);
+        float hp = target.HP;
+        GameObject grenade = (GameObject)Object.Instantiate(SceneManager.GetWeaponManagerScript().GrenadeBulletArray[0], target.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+        grenade.GetComponent<BombScript>().InitBomb(target.gameObject, WeaponScript.WEAPON_CHAR_TYPE.PLAYER, 8, 10f, 2f);
+        Run(Frame);
+
+        // Damage 10 less the turrets' defense 1.
+        Assert.Equal(hp - 9f, target.HP);
+        Assert.Equal(hp - 9f, other.HP);
+    }
+
+    [Fact]
+    public void InFuryModeAMobBulletEndsOnTheWallItHits()
+    {
+        Stage();
+        Run(Frame);
+        WeaponScript weapon = Place(3).transform.FindChild("BulletManager").GetComponent<WeaponScript>();
+        Run(2.1f);
+        CharacterManager.Player.GetComponent<Player>().StartFuryTime();
+        GameObject wall = new GameObject("Wall");
+        wall.tag = "Wall";
+        wall.AddComponent<BoxCollider>();
+        wall.transform.position = weapon.tAim.position + weapon.tAim.forward * 2f;
+        Bullet[] before = Object.FindObjectsOfType(typeof(Bullet)).Cast<Bullet>().ToArray();
+        weapon.IsShootEnable = true;
+        weapon.Shooting();
+        Bullet shot = Object.FindObjectsOfType(typeof(Bullet)).Cast<Bullet>().Except(before).Single();
+        Run(1f);
+
+        Assert.True(shot == null);
+    }
+
+    [Fact]
+    public void RandomMobsPopOnTheFieldWhenTheSpawnManagerUsesThem()
+    {
+        Stage();
+        Run(Frame);
+        SceneManager.GetSpawnManagerScript().UseRandomMob = true;
+        Run(6f);
+
+        Assert.Contains(Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>(), m => m.IsRandomMob && m.gameObject.activeSelf);
     }
 }
