@@ -113,7 +113,7 @@ public class DevStart : MonoBehaviour
 		
 		playerName = PlayerPrefs.GetString("playerName");
 		
-		// A saved 0 is read as round 0. The Start Round slider clamps it back to at least 1 the
+		// A saved 0 is read as round 0. A Start Round slider clamps it back to at least 1 the
 		// first time OnGUI draws it.
 		StartRound = (uint)PlayerPrefs.GetInt("StartRound");
 		
@@ -172,7 +172,13 @@ public class DevStart : MonoBehaviour
 	void AddFriend(string name, int type)
 	{
 		// Only two companion slots are filled, although FriendName has four entries and the screen
-		// labels four. A slot is free when its CharType is -1.
+		// labels four. A slot is free when its CharType is -1. A name already set is removed
+		// instead, so its button toggles it.
+		if(FriendName[0] == name || FriendName[1] == name)
+		{
+			RemoveFriend(name);
+			return;
+		}
 		for(int i = 0; i < 2; i ++ ){
 			int charType = GamePlay.Instance().SubChar[i].CharType;
 			// Also skips a slot whose last recorded friend has the same name. If no slot
@@ -260,8 +266,9 @@ public class DevStart : MonoBehaviour
 		GUI.Label(new Rect(x, 30, 100,20), "Player : " + playerName);
 		if(GUI.Button(new Rect(x + GapX * 0, y + GapY * 0, ElmWidth, ElmHeight), "Keroro")) 
 		{
-			// Buttons only add while fewer than two companions are set. Once two are set, every
-			// button removes instead, and it removes only if that name is already a companion.
+			// While fewer than two companions are set, a button adds its name or removes it if
+			// already set. Once two are set, every button removes instead, and it removes only if
+			// that name is already a companion.
 			if(FriendCnt < 2)
 				AddFriend("Keroro", 0);
 			else RemoveFriend("Keroro");	
@@ -470,10 +477,9 @@ public class DevStart : MonoBehaviour
 		
 		GUI.Label(new Rect(x, y + 120, 200, 20), "Start Round : " + StartRound);
 		// StartRound is also written by the infinity slider on the same pass. Its 1..20 clamp
-		// applies after the infinity slider's 1..100 on the next frame, so non-infinity runs keep
-		// at most round 20.
+		// is kept only outside Infinity Mode, so non-infinity runs keep at most round 20.
 		float startRound = GUI.HorizontalSlider(new Rect(x, y + 145, 100, 30), StartRound, 1, 20);
-		StartRound = (uint)startRound;
+		if(!InfinityMode) StartRound = (uint)startRound;
 		GUI.Label(new Rect(x, y + 160, 200, 20), "Round Count : " + FinalRoundCnt);
 		float FinalRoundCount = GUI.HorizontalSlider(new Rect(x, y + 185, 100, 30), FinalRoundCnt, 1, 20);
 		FinalRoundCnt = (uint)FinalRoundCount;

@@ -151,10 +151,15 @@ public class DevStart2 : MonoBehaviour {
 	/// <summary>
 	/// Fills the first free companion slot of two. A slot counts as free when its CharType is -1
 	/// and it does not already hold this name. At most one slot is filled per call. If no slot
-	/// qualifies, nothing changes and FriendCnt stays the same.
+	/// qualifies, nothing changes and FriendCnt stays the same. A name already set is removed
+	/// instead, so its button toggles it.
 	/// </summary>
 	void AddFriend(string name, int type)
 	{
+		if (FriendName[0] == name || FriendName[1] == name) {
+			RemoveFriend(name);
+			return;
+		}
 		for (int i = 0; i < 2; ++i) {
 
 			int nDummyType = GamePlay.Instance().SubChar[i].CharType;
@@ -571,7 +576,8 @@ public class DevStart2 : MonoBehaviour {
 		GUI.enabled = !InfinityMode;
 		GUI.Label(new Rect(x_pos, y_pos + 40, 200, 20), "Start Round : " + StartRound);
         curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 65, 100, 30), (float)StartRound, 1f, 20f);
-        StartRound = (uint)curValue;
+        if (!InfinityMode)
+            StartRound = (uint)curValue;
 
 		GUI.Label(new Rect(x_pos, y_pos + 80, 200, 20), "Round Count : " + FinalRoundCnt);
         curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 105, 100, 30), (float)FinalRoundCnt, 1f, 20f);
@@ -613,9 +619,8 @@ public class DevStart2 : MonoBehaviour {
         RageInc = (int)curValue;
 
 
-		// The normal and infinity round sliders both write StartRound. Only the enabled pair can
-		// be dragged, but the later slider still draws with the shared value, which is 1 to 20 in
-		// normal mode and 1 to 100 in infinity mode.
+		// The infinity round slider writes StartRound too; the normal one writes it only outside
+		// Infinity Mode, so the shared value is 1 to 20 in normal mode and 1 to 100 in infinity mode.
 		GUI.enabled = InfinityMode;
 		GUI.Label(new Rect(x_pos, y_pos + 240, 200, 20), "Infinity Start Round : " + StartRound);
         curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 265, 100, 30), (float)StartRound, 1f, 100f);

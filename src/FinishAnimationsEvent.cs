@@ -46,6 +46,10 @@ public class FinishAnimationsEvent : MonoBehaviour
                     }
                     playAnim = animation;
                 }
+                else if (animation != playAnim && animation.isPlaying == false)
+                {
+                    animation.Play();
+                }
             }
             ActiveAnimation aniObject = playAnim.gameObject.AddComponent<ActiveAnimation>();
             aniObject.eventReceiver = gameObject;

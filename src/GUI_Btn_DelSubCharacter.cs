@@ -39,15 +39,16 @@ public class GUI_Btn_DelSubCharacter : MonoBehaviour
 			lobbyHome.ShowPopup( Lobby_Home.POPUP.MERCENARY_DESC );
 			if( SingletonEx<NetworkManager>.Instance.enabledNetwork )
 			{
-				// The slot comes from the Mercenary1 equip position whatever SubCharIndex is.
-				GamePlay.Instance().SelectMercenarySlotIndex = SingletonCShap<GameInven>.Instance.GetEquipItemPos(GameInven.EquipPosition.Mercenary1);
+				// Sub slot 0 shows the Mercenary1 equip position, slot 1 the Mercenary2 one.
+				GameInven.EquipPosition equipPos = SubCharIndex == 0 ? GameInven.EquipPosition.Mercenary1 : GameInven.EquipPosition.Mercenary2;
+				GamePlay.Instance().SelectMercenarySlotIndex = SingletonCShap<GameInven>.Instance.GetEquipItemPos(equipPos);
 				lobbyHome.GetPopup( Lobby_Home.POPUP.MERCENARY_DESC ).GetComponent<GUI_PopupMercenary>().InitMercPopup();
 				InvenItem invenItem = lobbyHome.GetPopup( Lobby_Home.POPUP.MERCENARY_DESC ).GetComponent<InvenItem>();
 				// The InvenItem component may be absent from the popup. When it is, the position
 				// is not set.
 				if( invenItem != null )
 				{
-					invenItem.SetInvenPos( ItemData.INVEN_TYPE.MERCENARY, SingletonCShap<GameInven>.Instance.GetEquipItemPos(GameInven.EquipPosition.Mercenary1) );
+					invenItem.SetInvenPos( ItemData.INVEN_TYPE.MERCENARY, SingletonCShap<GameInven>.Instance.GetEquipItemPos(equipPos) );
 				}
 			}
 		}

@@ -124,8 +124,9 @@ public class GUI_Btn_InvenDesc : GUIEntity {
         }
         else
         {
+            int equipWeaponIndex = GameNetwork.Instance().Player.EquipWeaponIndex;
             GameNetwork.Instance().Player.EquipWeaponIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
-            if ((uint)GamePlay.Instance().SelectInvenWeaponId != GameNetwork.Instance().Player.EquipWeaponIndex)
+            if ((uint)GamePlay.Instance().SelectInvenWeaponId != equipWeaponIndex)
             {
 				if (SceneManager.CharacterManager)
 				{

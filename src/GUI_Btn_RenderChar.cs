@@ -17,9 +17,9 @@ public class GUI_Btn_RenderChar : MonoBehaviour {
     /// The index is kept only while pressed. Release resets it to -1, which means nothing is
     /// selected.
     /// </summary>
-    void OnPress()
+    void OnPress(bool isPressed)
     {
-        GamePlay.Instance().SelectRenderChar = Index;
+        GamePlay.Instance().SelectRenderChar = isPressed ? Index : -1;
     }
 
     void OnClick()

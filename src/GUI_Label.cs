@@ -21,13 +21,12 @@ public class GUI_Label : MonoBehaviour
 		}
 		string text = string.Empty;
 		// Despite its name, this is the focused shop list index, used both to pick a ShopData.Item
-		// entry and as a category code (0, 1, 2, 7, 12) in types 7, 8 and 42.
+		// entry and as a category code (0, 1, 2, 7) in types 7, 8 and 42.
 		int label_SHOP_ITEM_MIN_INDEX = GamePlay.Instance().ShopListFocusIndex;
 		int shopItemFocusSlotIndex = GamePlay.Instance().ShopItemFocusSlotIndex;
-		// This runs for every LabelType before the switch, so StoreWeaponList must hold an entry
-		// at the focused slot even for labels that never use id; otherwise the lookup throws every
-		// frame.
-		uint id = GameNetwork.Instance().StoreWeaponList[shopItemFocusSlotIndex].Id;
+		// This runs for every LabelType before the switch; a store weapon list without an entry at
+		// the focused slot gives 0.
+		uint id = shopItemFocusSlotIndex < GameNetwork.Instance().StoreWeaponList.Length ? GameNetwork.Instance().StoreWeaponList[shopItemFocusSlotIndex].Id : 0u;
 		switch (this.LabelType)
 		{
 		case 1:
@@ -49,7 +48,7 @@ public class GUI_Label : MonoBehaviour
 			text = ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].desc;
 			break;
 		// Upgrade caption for the focused shop entry: 1 is the selected weapon, 7 the selected
-		// armor, 12 move speed; 0 and any other index give empty text.
+		// armor, 2 move speed; 0 and any other index give empty text.
 		case 7:
 		{
 			int num = 0;
@@ -79,7 +78,7 @@ public class GUI_Label : MonoBehaviour
 					text = "최대레벨";
 				}
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 12)
+			else if (label_SHOP_ITEM_MIN_INDEX == 2)
 			{
 				// Shows the level a purchase would reach: stored level 3 gives "Lv.4"; past 10 the
 				// max-level text is shown.
@@ -100,8 +99,7 @@ public class GUI_Label : MonoBehaviour
 			}
 			break;
 		}
-		// Price of the next upgrade. In this case the move-speed price sits under index 2, while
-		// type 7 reads move speed under index 12.
+		// Price of the next upgrade, under the same indices as type 7.
 		case 8:
 			if (label_SHOP_ITEM_MIN_INDEX == 0)
 			{

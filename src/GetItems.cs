@@ -27,14 +27,14 @@ public class GetItems : ItemID
                 if (imageGrade != null)
                 {
                     imageGrade.SetEnableImage(itemGrade);
-                    labelCount.gameObject.SetActive(false);
+                    if (labelCount != null) labelCount.gameObject.SetActive(false);
                 }
                 break;
             default:
                 if (labelCount != null)
                 {
                     labelCount.text = itemCount.ToString();
-                    imageGrade.SetEnableImage(0);
+                    if (imageGrade != null) imageGrade.SetEnableImage(0);
                     labelCount.gameObject.SetActive(true);
                 }
                 break;
@@ -61,7 +61,7 @@ public class GetItems : ItemID
                 if (labelCount != null)
                 {
                     labelCount.text = itemCount.ToString();
-                    imageGrade.SetEnableImage(0);
+                    if (imageGrade != null) imageGrade.SetEnableImage(0);
                     labelCount.gameObject.SetActive(true);
                 }
                 break;

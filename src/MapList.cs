@@ -59,9 +59,9 @@ public class MapList : MonoBehaviour
 					UIEnableImage[] list = obj.GetComponentsInChildren<UIEnableImage>();
 					foreach(UIEnableImage item in list) {
 						if(item.gameObject.name.CompareTo("Arrow") == 0) {
-							// No arrow after the last cell of the grid or in the last column; in
-							// zigzag the down turns are then set per row end.
-							if(row*column == groupID || column == j + 1) {
+							// No arrow after the last cell of the grid, nor in a line's last column;
+							// in zigzag the down turns are set per row end.
+							if(row*column == groupID || (ListType == MapListType.Line && column == j + 1)) {
 								item.gameObject.SetActive(false);
 							} else {
 								switch(ListType) {

@@ -62,7 +62,7 @@ public class RankingList : MonoBehaviour
 			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(rObj.transform);
 			// Row objects are made once and then reused; only new rows are positioned, with the
 			// extra special offset on the player's row.
-			rObj.transform.localPosition = new Vector3(0, -idx * (bound.size.y + offsetY + (isSpecial ? specialOffsetY : 0)) + startPosY);
+			rObj.transform.localPosition = new Vector3(0, -idx * (bound.size.y + offsetY) - (isSpecial ? specialOffsetY : 0) + startPosY);
 
 			rankingList.Add(rObj);
 		}

@@ -6,6 +6,7 @@ public class SelectedButton : MonoBehaviour
 	public List<SelectedButton> receiverList;
 
 	private bool isSelected = false;
+	private string pressedSprite;
 
 	public bool IsSelected { 
 		get {
@@ -25,11 +26,12 @@ public class SelectedButton : MonoBehaviour
 				// Selection swaps sprites so the pressed look becomes the idle look; deselection
 				// swaps back, so the two calls must alternate.
 				if(currentSelectState) {
+					pressedSprite = btn.pressedSprite;
 					btn.pressedSprite = btn.disableSprite;
 					btn.disableSprite = btn.hoverSprite;
 				} else {
 					btn.disableSprite = btn.pressedSprite;
-					btn.pressedSprite = btn.hoverSprite;
+					btn.pressedSprite = pressedSprite;
 				}
 				// Sends the state from before this change, since isSelected is only updated below.
 				btn.SendMessage("OnActive", isSelected, SendMessageOptions.DontRequireReceiver);

@@ -14,6 +14,7 @@ public class ShopID : MonoBehaviour
     public int fixedShopID = -1;
     private uint shopID;
     public ShopData.SALEMETHOD priceType;
+    private bool priceTypeFromData = false;
     public UILabel shopItemName;
     public UILabel price;
     public UILabel status;
@@ -145,10 +146,12 @@ public class ShopID : MonoBehaviour
             shopItemName.text = SingletonCShap<ShopData>.Instance.GetShopItemName(shopID);
         }
 
-        // A priceType set in the inspector wins; only NONE is filled in from the shop data.
-        if(priceType == ShopData.SALEMETHOD.NONE)
+        // A priceType set in the inspector wins; only NONE is filled in from the shop data, again
+        // for each ID.
+        if(priceType == ShopData.SALEMETHOD.NONE || priceTypeFromData)
         {
             priceType = SingletonCShap<ShopData>.Instance.GetSaleMethod(shopID);
+            priceTypeFromData = true;
         }
 
         if (price != null)

@@ -23,11 +23,11 @@ public class UIEnableImage : MonoBehaviour {
 	/// </summary>
 	void OnActive(bool isActive)
 	{
+		this.isActive = isActive;
 		if(enabled && target)
 		{
 			target.spriteName = isActive ? enableSprite : disableSprite;
 			target.MakePixelPerfect();
-			this.isActive = isActive;
 		}
 	}
 

@@ -34,7 +34,7 @@ public class UIGroupImageButton : MonoBehaviour {
     public void OnClick(GameObject sender)
     {
         UIImageButton btn = sender.GetComponent<UIImageButton>();
-        if (btn != null && mActiveBtn != sender)
+        if (btn != null && mActiveBtn != btn)
         {
             mActiveBtn.SendMessage("OnActive", false, SendMessageOptions.DontRequireReceiver);
             mActiveBtn = btn;

@@ -33,6 +33,27 @@ public class GameJobTests
     }
 
     [Fact]
+    public void DevStartsInfinityRunPastRound20AndACompanionsButtonTakesItOffAgain()
+    {
+        string data = Directory.CreateTempSubdirectory().FullName;
+        string output = HostRun.Run("toggle Infinity Mode on;slider 12 50;wait 0.5;button Keroro #2;wait 0.1;screen;button Keroro #2;wait 0.1;screen;"
+            + "button SAVE;button GAME;wait 2;screen", "DevScene", data);
+        string[] screens = output.Split("=== ").Skip(1).ToArray();
+        // The second screen (DevStart2) starts from the saved infinity round and has its own companion buttons.
+        string second = HostRun.Run("wait 0.5;button Keroro #4;wait 0.1;screen;button Keroro #4;wait 0.1;screen", "DevScene", data);
+        string[] secondScreens = second.Split("=== ").Skip(1).ToArray();
+
+        Assert.Contains("gui Label \"Friend1: Keroro\"", screens[0]);
+        Assert.Contains("gui Label \"Infinity Start Round : 50\"", screens[0]);
+        Assert.DoesNotMatch(@"Friend\d: Keroro", screens[1]);
+        Assert.Contains("Panel_Game/Round: 50", screens[2]);
+        Assert.Contains("gui Label \"Infinity Start Round : 50\" in \"Setting Window\"", secondScreens[0]);
+        Assert.Contains("gui Label \"Friend1: Keroro\" in \"Friend Window\"", secondScreens[0]);
+        Assert.DoesNotMatch(@"Friend\d: Keroro", secondScreens[1]);
+        Assert.DoesNotContain("Exception", output + second);
+    }
+
+    [Fact]
     public void TheCheatWindowTurnsNoDeadOffAndJumpsToAnotherMap()
     {
         string output = HostRun.Run("button GAME;wait 2;touch 640 360;tap CheatBtn;button Dead;wait 2;screen;button NoDead ON;button Dead;wait 2;screen;"

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,5 +19,23 @@ public class GameRuleTests
         pool.Reset(0);
         Assert.False(first.activeSelf);
         Assert.Same(first, pool.GetObject());
+    }
+
+    [Fact]
+    public void AFinishEventPlaysEveryChildAnimationNotOnlyTheLongerOnes()
+    {
+        GameObject panel = new GameObject("panel");
+        Animation[] anims = new[] { 1f, 3f, 2f }.Select(length =>
+        {
+            GameObject child = new GameObject("clip" + length);
+            child.transform.parent = panel.transform;
+            Animation anim = child.AddComponent<Animation>();
+            anim.AddClip(anim.clip = new AnimationClip("clip", length), "clip");
+            anim.playAutomatically = false;
+            return anim;
+        }).ToArray();
+        panel.AddComponent<FinishAnimationsEvent>().PlayAnimations();
+
+        Assert.All(anims, anim => Assert.True(anim.isPlaying));
     }
 }

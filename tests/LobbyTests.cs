@@ -110,4 +110,52 @@ public class LobbyTests
         Assert.Contains(Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(),
             l => l.text == SingletonCShap<MessageData>.Instance.GetMessage(90037u) && l.text.Length > 0);
     }
+
+    [Fact]
+    public void AZigzagMapListTurnsDownAtEachRowEndAndPointsBackAlongOddRows()
+    {
+        Lobby_Home home = OpenLobby(0);
+        MapList maps = home.GetPopup(Lobby_Home.POPUP.GAMEMODE_STORY).GetComponent<GUI_Panel_Mode_Story>().mapList;
+        maps.ListType = MapList.MapListType.Zigzag;
+        maps.Initialize();
+        Transform[] arrows = Enumerable.Range(0, 6).Select(i => maps.transform.GetChild(i).FindChild("Arrow")).ToArray();
+
+        // Row 0 runs right to 1, 2, 3 and turns down; row 1 runs left from 4 to 6 and turns down.
+        Assert.All(arrows, a => Assert.True(a.gameObject.activeSelf));
+        Assert.Equal(new[] { 88f, 88f, 0f, 0f, -88f, -88f }, arrows.Select(a => a.localPosition.x));
+        Assert.Equal(new[] { 0f, 0f, -65f, -65f, 0f, 0f }, arrows.Select(a => a.localPosition.y));
+    }
+
+    [Fact]
+    public void ADeselectedButtonGetsItsPressedSpriteBack()
+    {
+        SelectedButton[] group = Enumerable.Range(0, 2).Select(i => new GameObject("Level" + i)).Select(go =>
+        {
+            UIImageButton image = go.AddComponent<UIImageButton>();
+            image.hoverSprite = "hover";
+            image.pressedSprite = "pressed";
+            image.disableSprite = "disable";
+            return go.AddComponent<SelectedButton>();
+        }).ToArray();
+        foreach (SelectedButton button in group)
+            button.receiverList = group.ToList();
+
+        // The first selected, then the second: the first is back to its own sprites.
+        group[0].SendMessage("OnClickLevel", group[0].gameObject);
+        group[0].SendMessage("OnClickLevel", group[1].gameObject);
+        UIImageButton first = group[0].GetComponent<UIImageButton>();
+        Assert.Equal(new[] { "pressed", "disable" }, new[] { first.pressedSprite, first.disableSprite });
+    }
+
+    [Fact]
+    public void ReleasingACharacterButtonAnywhereClearsTheTurnedCharacter()
+    {
+        GameObject button = new GameObject("RenderChar");
+        button.AddComponent<GUI_Btn_RenderChar>().Index = 1;
+        // Pressed, then released off the button (no click).
+        button.SendMessage("OnPress", true);
+        Assert.Equal(1, GamePlay.Instance().SelectRenderChar);
+        button.SendMessage("OnPress", false);
+        Assert.Equal(-1, GamePlay.Instance().SelectRenderChar);
+    }
 }

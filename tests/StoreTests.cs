@@ -102,6 +102,80 @@ public class StoreTests
     }
 
     [Fact]
+    public void AnEntryGivenAnotherItemPricesItByItsOwnSaleMethod()
+    {
+        Lobby_Home home = OpenLobby();
+        // One entry given the red jewel (gold), the blue one (crystals), then the red again.
+        ShopID entry = Slot(home, 25000u);
+        entry.SetShopID(25001u);
+        Assert.Equal(ShopData.SALEMETHOD.Crystal, entry.priceType);
+        entry.SetShopID(25000u);
+        Assert.Equal(ShopData.SALEMETHOD.Gold, entry.priceType);
+    }
+
+    [Fact]
+    public void TheMoveSpeedEntryShowsTheLevelAndThePriceOfItsNextStep()
+    {
+        // The featured move speed entry (ShopItem1 focuses index 2): its caption (7) and price (8).
+        Lobby_Home home = OpenLobby();
+        GUI_Label[] labels = new[] { 7, 8 }.Select(type =>
+        {
+            GameObject go = new GameObject("Label" + type);
+            go.transform.parent = home.transform;
+            go.AddComponent<UILabel>();
+            go.AddComponent<GUI_Label>().LabelType = type;
+            return go.GetComponent<GUI_Label>();
+        }).ToArray();
+        GameNetwork.Instance().Player.MoveSpeedLevel = 1;
+        GamePlay.Instance().ShopListFocusIndex = 2;
+        Engine.RunFrame(Frame);
+        Assert.Equal(new[] { "Lv.2", "100" }, labels.Select(l => l.GetComponent<UILabel>().text));
+        GamePlay.Instance().ShopListFocusIndex = -1;
+    }
+
+    [Fact]
+    public void ItemSlotsWithoutACountLabelOrAGradeImageShowTheirItem()
+    {
+        // A slot with a count label only, given a jewel both ways; one with a grade image only, given a mercenary.
+        OpenLobby();
+        GetItems countOnly = new GameObject("CountOnly").AddComponent<GetItems>();
+        countOnly.labelCount = new GameObject("labelCount").AddComponent<UILabel>();
+        GetItems gradeOnly = new GameObject("GradeOnly").AddComponent<GetItems>();
+        gradeOnly.imageGrade = new GameObject("imageGrade").AddComponent<GroupEnableImage>();
+        countOnly.SetItem(25000u, 1u, 3u);
+        Assert.Equal("3", countOnly.labelCount.text);
+        countOnly.SetItem(25000u, 4u);
+        Assert.Equal("4", countOnly.labelCount.text);
+        gradeOnly.SetItem(12005u, 2u, 1u);
+    }
+
+    [Fact]
+    public void TheSecondSubCharacterSlotOpensItsOwnMercenary()
+    {
+        Lobby_Home home = OpenLobby();
+        Add(1, 12005u, ItemData.INVEN_TYPE.MERCENARY, pos: GameInven.EquipPosition.Mercenary1);
+        Add(2, 12006u, ItemData.INVEN_TYPE.MERCENARY, pos: GameInven.EquipPosition.Mercenary2);
+        GamePlay.Instance().SubChar[1].CharType = CharacterData.Instance().GetCharType(12006u);
+        GameObject slot = new GameObject("SubChar2");
+        slot.transform.parent = home.transform;
+        slot.AddComponent<GUI_Btn_DelSubCharacter>().SubCharIndex = 1;
+        Engine.RunFrame(Frame);
+        NetworkManager network = SingletonEx<NetworkManager>.Instance;
+        network.enabledNetwork = true;
+        try
+        {
+            slot.SendMessage("OnClick");
+        }
+        finally
+        {
+            network.enabledNetwork = false;
+            GamePlay.Instance().SubChar[1] = new GamePlay.sSubChar();
+        }
+        // The popup shows the Mercenary2 one, second on the mercenary tab.
+        Assert.Equal(1, GamePlay.Instance().SelectMercenarySlotIndex);
+    }
+
+    [Fact]
     public void ComposePicksTwoUnequippedMaxLevelMercenariesOfOneGrade()
     {
         OpenLobby();
