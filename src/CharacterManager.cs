@@ -378,9 +378,7 @@ public class CharacterManager : Singleton<CharacterManager>
             vPos = SceneManager.GetMapManagerScript().GetPlayerPos(0);
         }
 
-		// The spawn position vPos worked out above is not passed here; the player is created at
-		// this manager's own transform.
-		Player = CreateNewCharacter( CharType, transform.position, transform.rotation, GameNetwork.Instance().Player.EquipArmorIndex );
+		Player = CreateNewCharacter( CharType, vPos, transform.rotation, GameNetwork.Instance().Player.EquipArmorIndex );
         Player.AddComponent("Player");
         Player.GetComponent<Character>().IsPlayer = true;
 		Player.GetComponent<Player>().CreateLabel(LabelName);

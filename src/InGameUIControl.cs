@@ -240,8 +240,8 @@ public class InGameUIControl : MonoBehaviour
             ToggleInfoPanel ();
         }
 
-		// The fire anchor is hidden here but may be turned back on by the layout code below in the
-		// same frame.
+		// The fire anchor is hidden here, and the layout code below keeps it hidden on the result
+		// scene.
 		if(GamePlay.Instance().ResultScene)
 			Anchor_Fire.SetActive(false);
 
@@ -250,7 +250,7 @@ public class InGameUIControl : MonoBehaviour
 		// not exploded, and the player is riding.
 		if(GamePlay.Instance().VehicleExplosion == false && GameNetwork.Instance().Player.EquipVehicleIndex != -1)
 		{
-			if(CharacterManager.Player.GetComponent<GameEntity>().IsRiding == true)
+			if(Player && Player.GetComponent<GameEntity>().IsRiding == true)
 				bIsRiding = true;
 		}
 
@@ -265,7 +265,7 @@ public class InGameUIControl : MonoBehaviour
 			if(GameOption.VirtualPadMode == true)
 			{
 				Anchor_Moa.SetActive(true);
-				Anchor_Fire.SetActive(true);
+				Anchor_Fire.SetActive(!GamePlay.Instance().ResultScene);
 				Anchor_Touch.SetActive(false);
 				Anchor_Touch_R.SetActive(false);
 			}
@@ -285,7 +285,7 @@ public class InGameUIControl : MonoBehaviour
 				Anchor_Moa.SetActive(true);
 				Anchor_Weapon.SetActive(true);
 				Anchor_Roll.SetActive(true);
-				Anchor_Fire.SetActive(true);
+				Anchor_Fire.SetActive(!GamePlay.Instance().ResultScene);
 				Anchor_Touch.SetActive(false);
 				Anchor_Touch_R.SetActive(false);
 			}

@@ -22,9 +22,10 @@ public class Item : GameEntity {
         Player = CharacterManager.Player;
         if (GamePlay.Instance().eResultType != GamePlay.RESULT_TYPE.NULL)
         {
-            // Once the round has a result, leftover pickups are removed. Execution still continues
-            // this frame, because Destroy takes effect at the end of the frame.
+            // Once the round has a result, leftover pickups are removed and can no longer be
+            // collected.
             Destroy(this.transform.gameObject);
+            return;
         }
 
         if (Player != null)

@@ -355,11 +355,12 @@ public class ItemManager : Singleton<ItemManager>
     }
 
     /// <summary>
-    /// Cancels every pending end timer but decrements only once.
+    /// Cancels every pending end timer and ends the mode at once, however many pickups stacked.
     /// </summary>
     public void ImmEndFullupWeapon()
     {
         CancelInvoke("EndFullupWeapon");
+        WeaponItemCnt = 1;
         EndFullupWeapon();
     }
 
@@ -779,6 +780,7 @@ public class ItemManager : Singleton<ItemManager>
     public void StartDoubleMob()
     {
         GamePlay.Instance().DoubleMob = true;
+        CancelInvoke("EndDoubleMob");
         Invoke("EndDoubleMob", 10.0f);
     }
 
@@ -790,6 +792,7 @@ public class ItemManager : Singleton<ItemManager>
     public void StartFullSpeed()
     {
         GamePlay.Instance().FullSpeed = true;
+        CancelInvoke("EndFullSpeed");
         Invoke("EndFullSpeed", 10.0f);
     }
 

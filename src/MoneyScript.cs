@@ -32,14 +32,18 @@ public class MoneyScript : GameEntity
     {
         GameObject Player = CharacterManager.Player;
 
-        // The stored positions keep their last value when the character is missing. The target
-        // positions below are then read from the live objects.
+        // A magnet pulls only toward a character that is there; the target positions below are
+        // read from the live objects.
         if (GamePlay.Instance().ItemMagneticMode || GamePlay.Instance().KururuMagneticMode)
         {
             if (Player)
             {
                 vPlayerPos = Player.transform.position;
                 bItemMagnetic = true;
+            }
+            else
+            {
+                bItemMagnetic = false;
             }
         }
 
@@ -57,6 +61,10 @@ public class MoneyScript : GameEntity
             {
                 vFriendPos = Friend.transform.position;
                 bFriendMagnetic = true;
+            }
+            else
+            {
+                bFriendMagnetic = false;
             }
         }
 
@@ -101,8 +109,7 @@ public class MoneyScript : GameEntity
         else
         {
             // With no magnet, MagneticCharObj is still the player, so a coin that touches the
-            // player is collected anyway. The check below dereferences the target, so it needs a
-            // player to exist.
+            // player is collected anyway. With no player the coin just lies there.
             vTargetPos = Vector3.zero;
             MagneticCharObj = Player;
         }
@@ -128,7 +135,7 @@ public class MoneyScript : GameEntity
         }
 
         // Incoming
-        if (!IsFarDistFromTarget(MagneticCharObj.transform.position, 1.0f))
+        if (MagneticCharObj && !IsFarDistFromTarget(MagneticCharObj.transform.position, 1.0f))
         {
             InComeingGold();
         }

@@ -301,7 +301,7 @@ public class Player : Character
 		if (SceneManager.EffectManager)
 		{
 			GamePlay.Instance().ProtectMode  = true;
-			SceneManager.GetEffectManagerScript().OnEntityFuryShield(myTransform.gameObject, Bip01_Pelvis, 10.0f, 0.0f);
+			goProtectModeEff = SceneManager.GetEffectManagerScript().OnEntityFuryShield(myTransform.gameObject, Bip01_Pelvis, 10.0f, 0.0f);
 		}
 		
 		// This temporary speed is replaced by SetNormalSpeed when rage ends.
@@ -1360,8 +1360,9 @@ public class Player : Character
 	public void StartProtectMode(float time)
 	{
 		GamePlay.Instance().ProtectMode  = true;
-		// Each call schedules its own EndProtectMode. When calls overlap, the earliest timer
-		// clears protection for all of them.
+		// Cancelling first keeps only the newest timer, so an earlier call cannot clear the
+		// protection that a later one started.
+		CancelInvoke("EndProtectMode");
 		Invoke("EndProtectMode", time);
 		
 		if(Bip01_Pelvis)

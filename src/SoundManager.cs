@@ -461,7 +461,7 @@ public class SoundManager : Singleton<SoundManager> {
 		if(GameOption.EffectSoundPlay == false)
 			return;
 			
-		AudioSource.PlayClipAtPoint(SkillReady[CharType], Trans.position);
+		AudioSource.PlayClipAtPoint(SkillFinish[CharType], Trans.position);
 	}
 	
 	public void OnSkillGather(int CharType, Transform Trans)
@@ -547,7 +547,7 @@ public class SoundManager : Singleton<SoundManager> {
 		if(GameOption.EffectSoundPlay == false)
 			return;
 			
-		Instantiate(MeteoroidExploSound, Trans.position, Trans.rotation);
+		AudioSource.PlayClipAtPoint(MeteoroidExploSound, Trans.position);
 	}
 	
 	/// <summary>

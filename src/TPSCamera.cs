@@ -256,7 +256,7 @@ public class TPSCamera : MonoBehaviour {
 
 				if (smooth)
 				{
-					fDefaultZoomLevel -= delta;
+					fDefaultZoomLevel += delta;
 				}
 				else
 				{

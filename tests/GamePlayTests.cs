@@ -177,4 +177,54 @@ public class GamePlayTests
 
         Assert.Contains(Object.FindObjectsOfType(typeof(MobScript)).Cast<MobScript>(), m => m.IsRandomMob && m.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ThePlayerStartsAtTheMapsFirstStartPosition()
+    {
+        Stage();
+        Run(Frame);
+        GameObject.Find("StartPosition").transform.FindChild("Pos0").position = new Vector3(3f, 0f, 3f);
+        SceneManager.GetMapManagerScript().SetPlayerPos();
+        SceneManager.GetCharacterManagerScript().InitGameCharacter();
+        Assert.Equal(new Vector3(3f, 0f, 3f), CharacterManager.Player.transform.position);
+    }
+
+    [Fact]
+    public void TwoStackedFullUpPickupsEndAtOnceWhenRageOrASkillEndsThem()
+    {
+        GamePlay gp = Stage();
+        Run(Frame);
+        ItemManager items = SceneManager.GetItemManagerScript();
+        items.StartFullUpWeapon();
+        items.StartFullUpWeapon();
+        items.ImmEndFullupWeapon();
+        Assert.False(gp.WeaponFullUpMode);
+    }
+
+    [Fact]
+    public void WithThePlayerGoneTheCoinsAndTheVehicleHudThrowNothingMagnetOnOrOff()
+    {
+        Stage();
+        Run(1.5f);
+        Mobs().Single().OnDamage(1000f, true, false);
+        Run(1.5f);
+        SceneManager.GetItemManagerScript().StartMagneticTime();
+        Run(Frame);
+        Object.Destroy(CharacterManager.Player);
+        CharacterManager.Player = null;
+        int thrown = 0;
+        Application.RegisterLogCallback((text, stack, type) => thrown += (stack.Contains("MoneyScript") || stack.Contains("InGameUIControl")) ? 1 : 0);
+        int vehicle = GameNetwork.Instance().Player.EquipVehicleIndex;
+        GameNetwork.Instance().Player.EquipVehicleIndex = 0;
+        try
+        {
+            Run(11f);
+        }
+        finally
+        {
+            Application.RegisterLogCallback(null);
+            GameNetwork.Instance().Player.EquipVehicleIndex = vehicle;
+        }
+        Assert.Equal(0, thrown);
+    }
 }

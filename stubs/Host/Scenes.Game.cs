@@ -347,13 +347,14 @@ static partial class Scenes
         return go;
     }
 
-    // A map: its start points, the two rings of mob spawn points and the ground the code picks.
+    // A map: its start points (the player's first at the centre, which the tutorial's marks and the
+    // rings are laid out around), the two rings of mob spawn points and the ground the code picks.
     static GameObject MapResource(string name)
     {
         GameObject go = Prefab(name, typeof(MapScript), typeof(AudioSource));
         GameObject start = Child(go, "StartPosition");
         for (int i = 0; i < 5; i++)
-            At(Child(start, "Pos" + i), i - 2f, 0f, 0f);
+            At(Child(start, "Pos" + i), i, 0f, 0f);
         GameObject spawn = Child(go, "MobSpawnPos"), spawn2 = Child(go, "MobSpawnPos2");
         for (int i = 0; i < 9; i++)
         {
