@@ -136,6 +136,10 @@ public class BtnSendKeronStar : MonoBehaviour
                     SingletonEx<NoticeManager>.Instance.ShowAlert(string.Format(SingletonCShap<MessageData>.Instance.GetMessage(60007), TimeUtil.GetStringDiffTime(SingletonEx<NetworkManager>.Instance.ServerTime, gameUserInfo.KeronStarRegenTime)), CancelAction);
                 }
             }
+            else
+            {
+                CancelAction();
+            }
         }
         else
         {
@@ -200,8 +204,8 @@ public class BtnSendKeronStar : MonoBehaviour
             }
             else
             {
-                // appUserInfo is used without a null check here.
-                if (appUserInfo.MessageBlocked || gameUserInfo.isBlockedKakaoMessage())
+                // A user with no app user info has no Kakao block of its own.
+                if ((appUserInfo != null && appUserInfo.MessageBlocked) || gameUserInfo.isBlockedKakaoMessage())
                 {
                     SingletonEx<NoticeManager>.Instance.ShowAlert(
                         string.Format(SingletonCShap<MessageData>.Instance.GetMessage(60017), GameUsers.Instance().GetUserName(userID)), CancelAction);

@@ -70,6 +70,7 @@ public class GUI_Popup_Notice : GUIEntity
 			// the source size.
 			Picture.transform.localScale = new Vector3(width,height,1f);
 		}
+		www.Dispose();
 	}
 	
 	void	OnActivate()

@@ -472,7 +472,7 @@ public class GameInven : SingletonCShap<GameInven>
 		int mercenaryIndex= GamePlay.Instance().SelectMercenarySlotIndex;
 		// The character ID comes from the mercenary tab at the slot chosen in GamePlay.
 		uint charID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, mercenaryIndex);
-		SingletonEx<NetworkManager>.Instance.UpgradeItem(callback, null, shopId, charID, itemIdx);
+		SingletonEx<NetworkManager>.Instance.UpgradeItem(callback, error, shopId, charID, itemIdx);
 	}
 
 	internal void EquipItem(UInt64 itemIdx, UInt32 itemID, EquipPosition equipPos)
@@ -485,8 +485,9 @@ public class GameInven : SingletonCShap<GameInven>
 				equipList.Remove(itemList[itemIdx].EquipPos);
 			else
 			{
-				// An existing slot is overwritten; the item that held it keeps its own EquipPos.
-				if (IsExistsEquipItem(equipPos))
+				// An existing slot is overwritten, even one whose item is gone; the item that held it
+				// keeps its own EquipPos.
+				if (equipList.ContainsKey(equipPos))
 					equipList[equipPos] = itemIdx;
 				else
 					equipList.Add(equipPos, itemIdx);

@@ -234,12 +234,22 @@ public class InvenItem : MonoBehaviour
                 GamePlay.Instance().SelectInvenJewelIndex = InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.JEWEL, invenPos));
 
                 lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_ARMOR_DESC);
+				if (spriteNewIcon != null)
+				{
+					PlayerPrefs.SetInt(SingletonCShap<GameInven>.Instance.GetItemIdx(invenTab, invenPos).ToString(), 2);
+					spriteNewIcon.gameObject.SetActive(false);
+				}
                 break;
             case ItemData.INVEN_TYPE.VEHICLE:
                 GamePlay.Instance().SelectInvenVehicleSlotIndex = invenPos;
                 GamePlay.Instance().SelectInvenVehicleIndex = InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.VEHICLE, invenPos));
 
                 lobbyHome.GetComponent<Lobby_Home>().ShowPopup(Lobby_Home.POPUP.INVENTORY_ARMOR_DESC);
+				if (spriteNewIcon != null)
+				{
+					PlayerPrefs.SetInt(SingletonCShap<GameInven>.Instance.GetItemIdx(invenTab, invenPos).ToString(), 2);
+					spriteNewIcon.gameObject.SetActive(false);
+				}
                 break;
         }
 

@@ -268,11 +268,7 @@ public class MediatorManager : SingletonEx2<MediatorManager>
     private System.Collections.IEnumerator WaitForRequestRegister(WWW www)
 	{
 		yield return www;
-		// check errors
-		if (www.error == null)
-		{
-			www.Dispose();
-		}
+		www.Dispose();
         this.token = null;
 	}
 }

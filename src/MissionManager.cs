@@ -119,14 +119,14 @@ public class MissionManager : Singleton<MissionManager>
             if (CondType == QuestData.COND_TYPE.LOGIN_EVENT)
             {
                 QUEST_STATUS Status = SingletonCShap<QuestData>.Instance.ServerQuestList[i].status;
+                bFirstLogin = false;
 
                 if ( Status == QUEST_STATUS.COMPLETE )
                 {
                     continue;
                 }
 
-                bChange = true;
-                bFirstLogin = false;
+                bool bCount = true;
 
                 uint CondValue = SingletonCShap<QuestData>.Instance.ServerQuestList[i].CondValue;
                 uint CondValueCnt = SingletonCShap<QuestData>.Instance.ServerQuestList[i].CondValueCnt;
@@ -141,16 +141,17 @@ public class MissionManager : Singleton<MissionManager>
                 if (Diff < 86400)
                 {
                     // 하루 이전이다.
-                    bChange = false;
+                    bCount = false;
                     GamePlay.Instance().EnableShowTutorialPopup = true;
                 }
 
-                if (bChange)
+                if (bCount)
                 {
                     // For example, a CondValueCnt of 2 becomes 3, and ServerTime becomes the new
                     // reference time.
                     uint NewCount = CondValueCnt + 1;
                     ChangeCond(MissionID, ServerTime, NewCount, false);
+                    bChange = true;
                 }
             }
         }
@@ -499,6 +500,7 @@ public class MissionManager : Singleton<MissionManager>
 		InitChangeQuestList();
 
         bool bLoginEvent = false;
+        GamePlay.Instance().LoginCount = 0;
 
         // 보상 등 관련 처리
         int TotalQuestListCnt = SingletonCShap<QuestData>.Instance.TotalQuestListCnt;
@@ -524,8 +526,8 @@ public class MissionManager : Singleton<MissionManager>
 
             if (CondType == QuestData.COND_TYPE.LOGIN_EVENT)
             {
-                // Any login-event quest that is no longer PROGRESS raises LoginCount, and this
-                // happens on every reply, not only the first.
+                // LoginCount is counted again on every reply: one for each login-event quest that
+                // is no longer PROGRESS.
                 if (SingletonCShap<QuestData>.Instance.TotalQuestList[Index].status != QUEST_STATUS.PROGRESS)
                 {
                     // 로그인 횟수 증가

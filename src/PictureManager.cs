@@ -46,8 +46,8 @@ public class PictureManager : SingletonEx2<PictureManager>
         WWW www = new WWW( url );
         yield return www;
 
-        // On error nothing is cached and no callback runs; the pid stays in the waiting list, so
-        // later calls for it only queue more callbacks.
+        // On error nothing is cached, the callbacks get no texture and the pid leaves the waiting
+        // list, so a later call downloads it again.
         if ( www.error == null )
         {
             Texture2D tex = www.texture;
@@ -58,6 +58,13 @@ public class PictureManager : SingletonEx2<PictureManager>
             // The key stays in the waiting list with a null value; after this point lookups are
             // answered from mPictureList first.
             mWaitingLoadList[pid] = null;
+        }
+        else
+        {
+            www.Dispose();
+            OnFinishedLoad func = (OnFinishedLoad)mWaitingLoadList[pid];
+            mWaitingLoadList.Remove( pid );
+            func( pid, null );
         }
     }
 }

@@ -63,6 +63,18 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void AGuestsEmptyRankingRowsStarButtonLocksNothing()
+    {
+        string output = HostRun.Run("wait 5;tap personalInfo;tap gameService;tap btnOk;tap btnGuestLogin;tap OK;wait 2;tap Popup_NOTICE_POPUP/Close;"
+            + "wait 1;tap Popup_LOGIN_EVENT/Close;wait 1;tap Cancel;tap GAMEMODE_STORY;tap Easy;tap KeronStar #2;screen");
+        string screen = output.Split("=== ").Last();
+
+        Assert.Contains("NickName: 게스트", screen);
+        Assert.DoesNotContain("KeronStar (button, disabled)", screen);
+        Assert.DoesNotContain("InputBlocker", screen);
+    }
+
+    [Fact]
     public void OptionsAreReadBackAfterALogoutAndLeavingQuits()
     {
         string output = HostRun.Run(Lobby + "tap OPTION;tap EffectOff;tap BGMOff;tap PadRight;tap MessageOff;tap Help;"

@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules under the lobby's missions and character select, through the game's own classes on the lobby
+// The rules under the lobby's missions, stars, pictures and character select, through the game's own classes on the lobby
 // scene run in this process, signed in to the server stand-in as a new account.
 public class SocialRuleTests
 {
@@ -35,6 +36,13 @@ public class SocialRuleTests
         return SingletonCShap<QuestData>.Instance.TotalQuestList.First(q => q.ID == id);
     }
 
+    // The server's record of a login-event quest: the time of its last counted login and its count.
+    static void Login(uint id, uint time, uint count)
+    {
+        Server.GameServer.Instance.UpdateQuest(GameUsers.Instance().PlayerGameID, new List<Server.Account.Quest>
+            { new Server.Account.Quest { ID = id, CondValue = time, CondValueCnt = count } });
+    }
+
     // The same account's next session, that many seconds later.
     static void NextSession(float later)
     {
@@ -64,6 +72,8 @@ public class SocialRuleTests
             // Later the same day nothing counts; a day on, the second day is paid and the first not again.
             NextSession(3600f);
             Assert.Equal(1u, Quest(100042).CondValueCnt);
+            // The last day's login stored two hours after the others is not a day old yet; the others count.
+            Login(100047, SingletonEx<NetworkManager>.Instance.ServerTime + 3600, 1);
             NextSession(86400f);
             Assert.Equal(MissionManager.QUEST_STATUS.REWARD, Quest(100042).status);
             Assert.Equal(MissionManager.QUEST_STATUS.COMPLETE, Quest(100041).status);
@@ -74,6 +84,74 @@ public class SocialRuleTests
         {
             SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
         }
+    }
+
+    [Fact]
+    public void AttendanceWithEveryDayPaidCountsNoMore()
+    {
+        SignedInLobby();
+        try
+        {
+            for (uint day = 1; day <= 7; day++)
+                Login(100040 + day, SingletonEx<NetworkManager>.Instance.ServerTime, day);
+            NextSession(3600f);
+            Assert.Equal(MissionManager.QUEST_STATUS.COMPLETE, Quest(100047).status);
+            Assert.Equal(7u, Quest(100047).CondValueCnt);
+        }
+        finally
+        {
+            SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
+        }
+    }
+
+    [Fact]
+    public void AStarToABuddyWithNoKakaoProfileIsSentAndAnswered()
+    {
+        Lobby_Home home = SignedInLobby();
+        GameUsers users = GameUsers.Instance();
+        SingletonCShap<MessageData>.Instance.Load();
+        try
+        {
+            users.Friends.Clear();
+            SingletonEx<NetworkManager>.Instance.AddBuddies(args => null, null, (ushort)1, (ushort)1, (ushort)1, (ushort)1, new List<ulong> { 930001 });
+            GameObject rankObject = home.GetPopup(Lobby_Home.POPUP.GAMEMODE_STORY).transform.FindChild("RankingList").GetComponent<RankingList>().rankObject;
+            UserID row = NGUITools.AddChild(home.gameObject, rankObject).GetComponent<UserID>();
+            row.SetUserID(users.Friends[0]);
+
+            row.KeronStar.SendMessage("OnClickButton");
+            Assert.Equal("님에게 스타를 보내시겠습니까?", Answer());
+            Assert.Equal("님에게 스타를 보냈습니다.", Answer());
+            Assert.True(row.KeronStar.collider.enabled);
+        }
+        finally
+        {
+            SingletonEx<NetworkManager>.Instance.enabledNetwork = false;
+        }
+    }
+
+    [Fact]
+    public void APictureThatFailsIsAnsweredWithNoneAndAskedForAgain()
+    {
+        PictureManager pictures = SingletonEx2<PictureManager>.Instance;
+        List<Texture2D> got = new List<Texture2D>();
+        pictures.LoadImage("930002", "http://localhost/profile.png", (pid, tex) => got.Add(tex));
+        Engine.RunFrame(Frame);
+        pictures.LoadImage("930002", "file:Web/profile_88000002.png", (pid, tex) => got.Add(tex));
+        Engine.RunFrame(Frame);
+
+        Assert.Equal(2, got.Count);
+        Assert.Null(got[0]);
+        Assert.Equal("profile_88000002.png", got[1].name);
+    }
+
+    // The text of the notice popup on top, answered with OK.
+    static string Answer()
+    {
+        NoticeWindow top = Object.FindObjectsOfType(typeof(NoticeWindow)).Cast<NoticeWindow>().OrderBy(w => w.transform.localPosition.z).First();
+        string text = top.GetComponentInChildren<NoticeMessage>().GetComponent<UILabel>().text;
+        top.GetComponentsInChildren<NoticeButton>().First(b => b.buttonType == NoticeButton.ButtonType.OK).SendMessage("OnClick");
+        Engine.RunFrame(Frame);
+        return text;
     }
 
     [Fact]

@@ -241,6 +241,17 @@ public class StoreTests
         Assert.Equal(0, sent);
         inven.EquipItem(count, count, ItemData.INVEN_TYPE.JEWEL, 0, GameInven.EquipPosition.Jewelry);
         Assert.Equal(1, sent);
+
+        // A slot whose item was taken away takes the next one equipped there.
+        Add(5, 21000u, ItemData.INVEN_TYPE.WEAPON, pos: GameInven.EquipPosition.SubWeapon);
+        inven.RemoveItem(5, 21000u, 0u);
+        inven.EquipItem(2, 21001u, GameInven.EquipPosition.SubWeapon);
+        Assert.Equal(21001u, inven.GetEquipItemID(GameInven.EquipPosition.SubWeapon));
+
+        // A level-up the server refuses (a mercenary it does not know) goes to the caller's error handler.
+        Add(6, 12005u, ItemData.INVEN_TYPE.MERCENARY);
+        inven.LevelUpItem(args => null, count, ItemData.INVEN_TYPE.MERCENARY, 0, 60028u);
+        Assert.Equal(2, sent);
     }
 
     [Fact]
