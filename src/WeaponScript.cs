@@ -78,8 +78,8 @@ public class WeaponScript : MonoBehaviour
 			this.SetMobBulletSpeed();
 			// Enemy fire slows as ClearCount rises: each clear adds 20% of the base AttackDelay. A
 			// base of 1.0 with ClearCount 3 gives 1.0 + 0.6 = 1.6 seconds.
-			float num = MobData.Instance().MobArray[this.WeaponIndex].AttackDelay * (float)GamePlay.Instance().ClearCount * 0.2f;
-			this.ShootDelay = MobData.Instance().MobArray[this.WeaponIndex].AttackDelay + num;
+			float clearDelay = MobData.Instance().MobArray[this.WeaponIndex].AttackDelay * GamePlay.Instance().ClearCount * 0.2f;
+			this.ShootDelay = MobData.Instance().MobArray[this.WeaponIndex].AttackDelay + clearDelay;
 			if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 			{
 				// Charmed enemies fire four times slower than the same enemy would. The factor is
@@ -174,11 +174,11 @@ public class WeaponScript : MonoBehaviour
 			{
 				// Damage grows linearly with level: base + UpDamage × (level − 1). With base 10,
 				// UpDamage 2 and level 4, damage is 10 + 2×3 = 16.
-				this.Damage = WeaponData.Instance().Weapon[this.WeaponIndex].Damage + WeaponData.Instance().Weapon[this.WeaponIndex].UpDamage * (long)((ulong)(GamePlay.Instance().CheatWeaponLevel - 1u));
+				this.Damage = WeaponData.Instance().Weapon[this.WeaponIndex].Damage + WeaponData.Instance().Weapon[this.WeaponIndex].UpDamage * (GamePlay.Instance().CheatWeaponLevel - 1u);
 			}
 			else
 			{
-				this.Damage = WeaponData.Instance().Weapon[this.WeaponIndex].Damage + WeaponData.Instance().Weapon[this.WeaponIndex].UpDamage * (long)((ulong)(this.WeaponLevel - 1u));
+				this.Damage = WeaponData.Instance().Weapon[this.WeaponIndex].Damage + WeaponData.Instance().Weapon[this.WeaponIndex].UpDamage * (this.WeaponLevel - 1u);
 			}
 		}
 		else
@@ -247,16 +247,15 @@ public class WeaponScript : MonoBehaviour
 	{
 		// Enemy bullets speed up by one fifth of their base speed per clear. Base 10 with
 		// ClearCount 2 gives 10 + 4 = 14.
-		float num = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed * (float)GamePlay.Instance().ClearCount / 5f;
-		this.BulletSpeed = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed + num;
+		float clearSpeed = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed * GamePlay.Instance().ClearCount / 5f;
+		this.BulletSpeed = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed + clearSpeed;
 		int index = 31;
 		// While skill 31 is active, enemy bullet speed is cut by its percent. The percent is a
 		// fraction, so 0.2 turns 14 into 11.2. This is applied once, at init.
 		if (GamePlay.Instance().IsUseSkill(index))
 		{
 			float percentByIndex = SkillData.Instance().GetPercentByIndex(index);
-			float num2 = this.BulletSpeed * percentByIndex;
-			this.BulletSpeed -= num2;
+			this.BulletSpeed -= this.BulletSpeed * percentByIndex;
 		}
 	}
 
@@ -302,8 +301,7 @@ public class WeaponScript : MonoBehaviour
 	{
 		if (this.tAim)
 		{
-			Quaternion rotation = Quaternion.Slerp(this.tAim.transform.rotation, Quaternion.LookRotation(vLook), speed);
-			this.tAim.rotation = rotation;
+			this.tAim.rotation = Quaternion.Slerp(this.tAim.transform.rotation, Quaternion.LookRotation(vLook), speed);
 		}
 	}
 
@@ -327,16 +325,16 @@ public class WeaponScript : MonoBehaviour
 		if (Target)
 		{
 			this.goTarget = Target;
-			Vector3 b = Vector3.zero;
+			Vector3 targetPos = Vector3.zero;
 			if (HitPos)
 			{
-				b = this.goTarget.transform.position + this.goTarget.GetComponent<GameEntity>().HitPos;
+				targetPos = this.goTarget.transform.position + this.goTarget.GetComponent<GameEntity>().HitPos;
 			}
 			else
 			{
-				b = this.goTarget.transform.position;
+				targetPos = this.goTarget.transform.position;
 			}
-			Vector3 vLook = b - this.tAim.transform.position;
+			Vector3 vLook = targetPos - this.tAim.transform.position;
 			// Without Roll, the aim stays level and does not pitch toward the target.
 			if (!Roll)
 			{
@@ -478,17 +476,15 @@ public class WeaponScript : MonoBehaviour
 			if (GamePlay.Instance().IsUseSkill(index))
 			{
 				float percentByIndex = SkillData.Instance().GetPercentByIndex(index);
-				float num = this.ShootDelay * percentByIndex;
-				shootDelay -= num;
+				shootDelay -= this.ShootDelay * percentByIndex;
 			}
 			else
 			{
 				index = 33;
 				if (GamePlay.Instance().IsUseSkill(index))
 				{
-					float percentByIndex2 = SkillData.Instance().GetPercentByIndex(index);
-					float num2 = this.ShootDelay * percentByIndex2;
-					shootDelay -= num2;
+					float percentByIndex = SkillData.Instance().GetPercentByIndex(index);
+					shootDelay -= this.ShootDelay * percentByIndex;
 				}
 			}
 		}
@@ -630,7 +626,7 @@ public class WeaponScript : MonoBehaviour
 		for (int i = 0; i < this.bulletCnt; i++)
 		{
 			// The sideways jitter on each flame bullet falls in ±0.5.
-			float num = UnityEngine.Random.Range(-0.5f, 0.5f);
+			float x = UnityEngine.Random.Range(-0.5f, 0.5f);
 			Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, this.tAim.transform.position, this.tAim.transform.rotation);
 			if (rigidbody)
 			{
@@ -639,7 +635,7 @@ public class WeaponScript : MonoBehaviour
 					rigidbody.tag = "Bullet";
 				}
 				rigidbody.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, this.SplashRange);
-				rigidbody.velocity = this.tAim.TransformDirection(new Vector3(num, 0f, this.BulletSpeed));
+				rigidbody.velocity = this.tAim.TransformDirection(new Vector3(x, 0f, this.BulletSpeed));
 			}
 		}
 	}
@@ -670,51 +666,51 @@ public class WeaponScript : MonoBehaviour
 	/// </summary>
 	private void FuryBulletShooting(float _BulletSpeed, float _SplashRange)
 	{
-		int num = 6;
-		int num2 = 10;
+		int innerSideSpeed = 6;
+		int outerSideSpeed = 10;
 		GameObject furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(this.tAim.transform.position, this.tAim.transform.rotation);
-		Rigidbody component = furyModeBulletInstance.GetComponent<Rigidbody>();
-		if (component)
+		Rigidbody centerBullet = furyModeBulletInstance.GetComponent<Rigidbody>();
+		if (centerBullet)
 		{
-			component.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-			component.velocity = this.tAim.TransformDirection(new Vector3(0f, 0f, _BulletSpeed));
+			centerBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+			centerBullet.velocity = this.tAim.TransformDirection(new Vector3(0f, 0f, _BulletSpeed));
 		}
-		Vector3 position = new Vector3(this.tAim.transform.position.x - 0.2f, this.tAim.transform.position.y, this.tAim.transform.position.z);
-		furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(position, this.tAim.transform.rotation);
-		Rigidbody component2 = furyModeBulletInstance.GetComponent<Rigidbody>();
-		if (component2)
+		Vector3 leftPos = new Vector3(this.tAim.transform.position.x - 0.2f, this.tAim.transform.position.y, this.tAim.transform.position.z);
+		furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(leftPos, this.tAim.transform.rotation);
+		Rigidbody leftBullet = furyModeBulletInstance.GetComponent<Rigidbody>();
+		if (leftBullet)
 		{
-			component2.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-			component2.velocity = this.tAim.TransformDirection(new Vector3((float)(-(float)num), 0f, _BulletSpeed));
+			leftBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+			leftBullet.velocity = this.tAim.TransformDirection(new Vector3(-innerSideSpeed, 0f, _BulletSpeed));
 		}
-		Vector3 position2 = new Vector3(this.tAim.transform.position.x + 0.2f, this.tAim.transform.position.y, this.tAim.transform.position.z);
-		furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(position2, this.tAim.transform.rotation);
-		Rigidbody component3 = furyModeBulletInstance.GetComponent<Rigidbody>();
-		if (component3)
+		Vector3 rightPos = new Vector3(this.tAim.transform.position.x + 0.2f, this.tAim.transform.position.y, this.tAim.transform.position.z);
+		furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(rightPos, this.tAim.transform.rotation);
+		Rigidbody rightBullet = furyModeBulletInstance.GetComponent<Rigidbody>();
+		if (rightBullet)
 		{
-			component3.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-			component3.velocity = this.tAim.TransformDirection(new Vector3((float)num, 0f, _BulletSpeed));
+			rightBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+			rightBullet.velocity = this.tAim.TransformDirection(new Vector3(innerSideSpeed, 0f, _BulletSpeed));
 		}
 		if (this.bulletCnt >= 4)
 		{
-			Vector3 position3 = new Vector3(this.tAim.transform.position.x - 0.4f, this.tAim.transform.position.y, this.tAim.transform.position.z);
-			furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(position3, this.tAim.transform.rotation);
-			Rigidbody component4 = furyModeBulletInstance.GetComponent<Rigidbody>();
-			if (component4)
+			Vector3 farLeftPos = new Vector3(this.tAim.transform.position.x - 0.4f, this.tAim.transform.position.y, this.tAim.transform.position.z);
+			furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(farLeftPos, this.tAim.transform.rotation);
+			Rigidbody farLeftBullet = furyModeBulletInstance.GetComponent<Rigidbody>();
+			if (farLeftBullet)
 			{
-				component4.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				component4.velocity = this.tAim.TransformDirection(new Vector3((float)(-(float)num2), 0f, _BulletSpeed));
+				farLeftBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				farLeftBullet.velocity = this.tAim.TransformDirection(new Vector3(-outerSideSpeed, 0f, _BulletSpeed));
 			}
 		}
 		if (this.bulletCnt >= 5)
 		{
-			Vector3 position4 = new Vector3(this.tAim.transform.position.x + 0.4f, this.tAim.transform.position.y, this.tAim.transform.position.z);
-			furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(position4, this.tAim.transform.rotation);
-			Rigidbody component5 = furyModeBulletInstance.GetComponent<Rigidbody>();
-			if (component5)
+			Vector3 farRightPos = new Vector3(this.tAim.transform.position.x + 0.4f, this.tAim.transform.position.y, this.tAim.transform.position.z);
+			furyModeBulletInstance = SceneManager.GetWeaponManagerScript().GetFuryModeBulletInstance(farRightPos, this.tAim.transform.rotation);
+			Rigidbody farRightBullet = furyModeBulletInstance.GetComponent<Rigidbody>();
+			if (farRightBullet)
 			{
-				component5.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				component5.velocity = this.tAim.TransformDirection(new Vector3((float)num2, 0f, _BulletSpeed));
+				farRightBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				farRightBullet.velocity = this.tAim.TransformDirection(new Vector3(outerSideSpeed, 0f, _BulletSpeed));
 			}
 		}
 	}
@@ -726,96 +722,96 @@ public class WeaponScript : MonoBehaviour
 	/// </summary>
 	private void MultiShooting(int count, float _BulletSpeed, float _SplashRange, bool bShadow, float offsetY = 0f)
 	{
-		int num = 3;
-		int num2 = 5;
+		int innerSideSpeed = 3;
+		int outerSideSpeed = 5;
 		// This is the aim transform itself, not a copy. A positive offsetY moves the real tAim to
 		// that world height, and it stays there.
-		Transform transform = this.tAim;
+		Transform aim = this.tAim;
 		if (offsetY > 0f)
 		{
-			transform.position = new Vector3(transform.position.x, offsetY, transform.position.z);
+			aim.position = new Vector3(aim.position.x, offsetY, aim.position.z);
 		}
-		Vector3 position = new Vector3(transform.transform.position.x, transform.transform.position.y, transform.transform.position.z);
-		Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position, transform.transform.rotation);
-		if (rigidbody)
+		Vector3 centerPos = new Vector3(aim.position.x, aim.position.y, aim.position.z);
+		Rigidbody centerBullet = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, centerPos, aim.rotation);
+		if (centerBullet)
 		{
 			if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 			{
-				rigidbody.tag = "Bullet";
+				centerBullet.tag = "Bullet";
 			}
-			rigidbody.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-			rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, _BulletSpeed));
+			centerBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+			centerBullet.velocity = aim.TransformDirection(new Vector3(0f, 0f, _BulletSpeed));
 			if (bShadow && SceneManager.EffectManager)
 			{
-				SceneManager.GetEffectManagerScript().OnCloneShadow(rigidbody.gameObject, 0);
+				SceneManager.GetEffectManagerScript().OnCloneShadow(centerBullet.gameObject, 0);
 			}
 		}
 		if (count >= 3)
 		{
-			Vector3 position2 = new Vector3(transform.transform.position.x - 0.2f, transform.transform.position.y, transform.transform.position.z);
-			Rigidbody rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position2, transform.transform.rotation);
-			if (rigidbody2)
+			Vector3 leftPos = new Vector3(aim.position.x - 0.2f, aim.position.y, aim.position.z);
+			Rigidbody leftBullet = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, leftPos, aim.rotation);
+			if (leftBullet)
 			{
 				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 				{
-					rigidbody2.tag = "Bullet";
+					leftBullet.tag = "Bullet";
 				}
-				rigidbody2.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				rigidbody2.velocity = transform.TransformDirection(new Vector3((float)(-(float)num), 0f, _BulletSpeed));
+				leftBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				leftBullet.velocity = aim.TransformDirection(new Vector3(-innerSideSpeed, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
 				{
-					SceneManager.GetEffectManagerScript().OnCloneShadow(rigidbody2.gameObject, 0);
+					SceneManager.GetEffectManagerScript().OnCloneShadow(leftBullet.gameObject, 0);
 				}
 			}
-			Vector3 position3 = new Vector3(transform.transform.position.x + 0.2f, transform.transform.position.y, transform.transform.position.z);
-			Rigidbody rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position3, transform.transform.rotation);
-			if (rigidbody3)
+			Vector3 rightPos = new Vector3(aim.position.x + 0.2f, aim.position.y, aim.position.z);
+			Rigidbody rightBullet = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, rightPos, aim.rotation);
+			if (rightBullet)
 			{
 				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 				{
-					rigidbody3.tag = "Bullet";
+					rightBullet.tag = "Bullet";
 				}
-				rigidbody3.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				rigidbody3.velocity = transform.TransformDirection(new Vector3((float)num, 0f, _BulletSpeed));
+				rightBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				rightBullet.velocity = aim.TransformDirection(new Vector3(innerSideSpeed, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
 				{
-					SceneManager.GetEffectManagerScript().OnCloneShadow(rigidbody3.gameObject, 0);
+					SceneManager.GetEffectManagerScript().OnCloneShadow(rightBullet.gameObject, 0);
 				}
 			}
 		}
 		if (count >= 4)
 		{
-			Vector3 position4 = new Vector3(transform.transform.position.x - 0.4f, transform.transform.position.y, transform.transform.position.z);
-			Rigidbody rigidbody4 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position4, transform.transform.rotation);
-			if (rigidbody4)
+			Vector3 farLeftPos = new Vector3(aim.position.x - 0.4f, aim.position.y, aim.position.z);
+			Rigidbody farLeftBullet = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, farLeftPos, aim.rotation);
+			if (farLeftBullet)
 			{
 				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 				{
-					rigidbody4.tag = "Bullet";
+					farLeftBullet.tag = "Bullet";
 				}
-				rigidbody4.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				rigidbody4.velocity = transform.TransformDirection(new Vector3((float)(-(float)num2), 0f, _BulletSpeed));
+				farLeftBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				farLeftBullet.velocity = aim.TransformDirection(new Vector3(-outerSideSpeed, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
 				{
-					SceneManager.GetEffectManagerScript().OnCloneShadow(rigidbody4.gameObject, 0);
+					SceneManager.GetEffectManagerScript().OnCloneShadow(farLeftBullet.gameObject, 0);
 				}
 			}
 		}
 		if (count >= 5)
 		{
-			Vector3 position5 = new Vector3(transform.transform.position.x + 0.4f, transform.transform.position.y, transform.transform.position.z);
-			Rigidbody rigidbody5 = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, position5, transform.transform.rotation);
-			if (rigidbody5)
+			Vector3 farRightPos = new Vector3(aim.position.x + 0.4f, aim.position.y, aim.position.z);
+			Rigidbody farRightBullet = (Rigidbody)UnityEngine.Object.Instantiate(this.rbBullet, farRightPos, aim.rotation);
+			if (farRightBullet)
 			{
 				if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CHARM_MOB)
 				{
-					rigidbody5.tag = "Bullet";
+					farRightBullet.tag = "Bullet";
 				}
-				rigidbody5.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
-				rigidbody5.velocity = transform.TransformDirection(new Vector3((float)num2, 0f, _BulletSpeed));
+				farRightBullet.gameObject.GetComponent<Bullet>().SetWeaponEntity(base.transform.gameObject, this.WeaponIndex, this.eWeaponCharType, _SplashRange);
+				farRightBullet.velocity = aim.TransformDirection(new Vector3(outerSideSpeed, 0f, _BulletSpeed));
 				if (bShadow && SceneManager.EffectManager)
 				{
-					SceneManager.GetEffectManagerScript().OnCloneShadow(rigidbody5.gameObject, 0);
+					SceneManager.GetEffectManagerScript().OnCloneShadow(farRightBullet.gameObject, 0);
 				}
 			}
 		}
@@ -928,37 +924,37 @@ public class WeaponScript : MonoBehaviour
 
 	public void OnGrenade()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.goBullet, this.tAim.position, this.tAim.transform.rotation);
-		if (gameObject)
+		GameObject grenade = (GameObject)UnityEngine.Object.Instantiate(this.goBullet, this.tAim.position, this.tAim.transform.rotation);
+		if (grenade)
 		{
-			gameObject.GetComponent<BombScript>().InitBomb(this.goTarget, this.eWeaponCharType, this.WeaponIndex, this.Damage, this.SplashRange);
-			Rigidbody component = gameObject.GetComponent<Rigidbody>();
+			grenade.GetComponent<BombScript>().InitBomb(this.goTarget, this.eWeaponCharType, this.WeaponIndex, this.Damage, this.SplashRange);
+			Rigidbody grenadeBody = grenade.GetComponent<Rigidbody>();
 			if (this.goTarget)
 			{
-				float num = Vector3.Distance(base.transform.position, this.goTarget.transform.position);
+				float distance = Vector3.Distance(base.transform.position, this.goTarget.transform.position);
 				// The throw strength is distance − 1, clamped to 1..9, with the upward part at
 				// half of it. A target 6 away gives velocity (0, 2.5, 5).
-				float num2 = num - 1f;
-				if (num2 < 1f)
+				float throwPower = distance - 1f;
+				if (throwPower < 1f)
 				{
-					num2 = 1f;
+					throwPower = 1f;
 				}
-				if (num2 > 9f)
+				if (throwPower > 9f)
 				{
-					num2 = 9f;
+					throwPower = 9f;
 				}
-				component.velocity = this.tAim.TransformDirection(new Vector3(0f, num2 * 0.5f, num2));
+				grenadeBody.velocity = this.tAim.TransformDirection(new Vector3(0f, throwPower * 0.5f, throwPower));
 			}
 			else
 			{
 				// With no target, the grenade is thrown with a fixed arc.
-				component.velocity = this.tAim.TransformDirection(new Vector3(0f, 3f, 5f));
+				grenadeBody.velocity = this.tAim.TransformDirection(new Vector3(0f, 3f, 5f));
 			}
 		}
 		if (SceneManager.EffectManager)
 		{
-			// This runs even if instantiation failed, when gameObject is null.
-			SceneManager.GetEffectManagerScript().OnCloneShadow(gameObject, 0);
+			// This runs even if instantiation failed, when grenade is null.
+			SceneManager.GetEffectManagerScript().OnCloneShadow(grenade, 0);
 		}
 	}
 
@@ -968,18 +964,18 @@ public class WeaponScript : MonoBehaviour
 		this.curve = 2f;
 		// Forward launch speed is BulletSpeed / 30, so 60 gives 2. The random sideways speed lies
 		// in ±2 and the upward speed is 2.
-		float num = this.BulletSpeed / 30f;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.goBullet, this.tAim.position, this.tAim.transform.rotation);
-		if (gameObject)
+		float forwardSpeed = this.BulletSpeed / 30f;
+		GameObject missile = (GameObject)UnityEngine.Object.Instantiate(this.goBullet, this.tAim.position, this.tAim.transform.rotation);
+		if (missile)
 		{
-			gameObject.GetComponent<MissileScript>().InitMissile(this.goTarget, this.eWeaponCharType, this.WeaponIndex, this.Damage, this.SplashRange);
-			Rigidbody component = gameObject.GetComponent<Rigidbody>();
+			missile.GetComponent<MissileScript>().InitMissile(this.goTarget, this.eWeaponCharType, this.WeaponIndex, this.Damage, this.SplashRange);
+			Rigidbody missileBody = missile.GetComponent<Rigidbody>();
 			float x = UnityEngine.Random.Range(-this.curve, this.curve);
-			component.velocity = this.tAim.TransformDirection(new Vector3(x, this.curve, num));
+			missileBody.velocity = this.tAim.TransformDirection(new Vector3(x, this.curve, forwardSpeed));
 		}
 		if (SceneManager.EffectManager)
 		{
-			SceneManager.GetEffectManagerScript().OnCloneShadow(gameObject, 0);
+			SceneManager.GetEffectManagerScript().OnCloneShadow(missile, 0);
 		}
 	}
 }
