@@ -140,15 +140,15 @@ public class BossScript : MobScript
 		if (SceneManager.SoundManager)
 		{
 			GameObject player = CharacterManager.Player;
-			bool flag = true;
+			bool playerAlive = true;
 			if (player)
 			{
 				if (player.GetComponent<Character>().IsDead || player.GetComponent<Character>().IsDying)
 				{
-					flag = false;
+					playerAlive = false;
 				}
 			}
-			if (this.Target && flag)
+			if (this.Target && playerAlive)
 			{
 				int characterType = this.Target.GetComponent<Character>().CharacterType;
 				SceneManager.GetSoundManagerScript().OnPlayerWin(characterType, this.Target.transform);
@@ -309,28 +309,28 @@ public class BossScript : MobScript
 
 	public override void OnMeleeAttack()
 	{
-		Character component = null;
+		Character character = null;
 		// Target is dereferenced with no null check; callers must make sure a target exists.
-		component = this.Target.GetComponent<Character>();
-		Vector3 a = this.Target.transform.position - base.transform.position;
-		float magnitude = a.magnitude;
-		a.Normalize();
-		float num = Vector3.Dot(a, base.transform.forward);
-		float num2 = this.AttackRange * 0.5f;
+		character = this.Target.GetComponent<Character>();
+		Vector3 toTarget = this.Target.transform.position - base.transform.position;
+		float distance = toTarget.magnitude;
+		toTarget.Normalize();
+		float facing = Vector3.Dot(toTarget, base.transform.forward);
+		float halfRange = this.AttackRange * 0.5f;
 		if (this.MobIndex == 11)
 		{
-			if (magnitude > this.AttackRange)
+			if (distance > this.AttackRange)
 			{
 				return;
 			}
-			if (magnitude > num2 && num < 0.98f)
+			if (distance > halfRange && facing < 0.98f)
 			{
 				return;
 			}
 		}
-		if (component)
+		if (character)
 		{
-			component.OnDamage(this.AttackDamage);
+			character.OnDamage(this.AttackDamage);
 		}
 		if (SceneManager.GUIManager)
 		{
@@ -344,8 +344,8 @@ public class BossScript : MobScript
 
 	public override void OnShooting()
 	{
-		WeaponScript component = this.BulletManager.GetComponent<WeaponScript>();
-		component.SetRotateAimByTarget(this.Target, 1f, true, true);
+		WeaponScript weapon = this.BulletManager.GetComponent<WeaponScript>();
+		weapon.SetRotateAimByTarget(this.Target, 1f, true, true);
 		this.BulletManager.gameObject.GetComponent<WeaponScript>().Shooting();
 	}
 
@@ -396,7 +396,7 @@ public class BossScript : MobScript
 
 	private IEnumerator UseBossSkill()
 	{
-		yield return new WaitForSeconds((float)this.SkillDelay);
+		yield return new WaitForSeconds(this.SkillDelay);
 		if (!GamePlay.Instance().KeroballRapidCool && !GamePlay.Instance().MoaRapidCool && SceneManager.CharacterManager)
 		{
 			GameObject goPlayer = CharacterManager.Player;
@@ -478,8 +478,8 @@ public class BossScript : MobScript
 				base.SetRotationByLook(this.vFrontDir, 1f, false, true);
 				base.transform.position += this.vFrontDir * Time.deltaTime * 10f;
 				Vector3 position = player.transform.position;
-				float num = Vector3.Distance(position, base.transform.position);
-				if (num <= 1f)
+				float distance = Vector3.Distance(position, base.transform.position);
+				if (distance <= 1f)
 				{
 					player.GetComponent<Character>().OnDamage(this.AttackDamage);
 					Vector3 vDir = position - base.transform.position;
@@ -497,23 +497,23 @@ public class BossScript : MobScript
 
 	private void OnBossShooting()
 	{
-		WeaponScript component = this.BulletManager.GetComponent<WeaponScript>();
+		WeaponScript weapon = this.BulletManager.GetComponent<WeaponScript>();
 		// Mobs 28 and 29 aim at the position stored when the skill was readied, not at the
 		// target's current position.
 		if (this.MobIndex == 29 || this.MobIndex == 28)
 		{
-			component.SetRotateAimByPos(this.TargetPos, 1f);
+			weapon.SetRotateAimByPos(this.TargetPos, 1f);
 		}
 		else
 		{
-			component.SetRotateAimByTarget(this.Target, 1f, true, true);
+			weapon.SetRotateAimByTarget(this.Target, 1f, true, true);
 		}
-		bool bagent = true;
+		bool shadow = true;
 		if (this.MobIndex == 5 || this.MobIndex == 16)
 		{
-			bagent = false;
+			shadow = false;
 		}
-		this.BulletManager.gameObject.GetComponent<WeaponScript>().BossShooting(bagent);
+		this.BulletManager.gameObject.GetComponent<WeaponScript>().BossShooting(shadow);
 	}
 
 	private void OnEndBossSkill()

@@ -48,15 +48,13 @@ public class Bullet : BulletBase
 			{
 				// Infinity mode raises mob damage by 30%, and skill 28 then takes off its
 				// percentage. For example, 10 becomes 13, and with a 0.2 reduction 10.4.
-				float num = base.Damage * 0.3f;
-				base.Damage += num;
+				base.Damage += base.Damage * 0.3f;
 			}
-			int num2 = 28;
-			if (GamePlay.Instance().IsUseSkill(num2))
+			int skillIndex = 28;
+			if (GamePlay.Instance().IsUseSkill(skillIndex))
 			{
-				float percentByIndex = SkillData.Instance().GetPercentByIndex(num2);
-				float num3 = base.Damage * percentByIndex;
-				base.Damage -= num3;
+				float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
+				base.Damage -= base.Damage * percentByIndex;
 			}
 			if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.CLONE_BOSS)
 			{
@@ -88,23 +86,19 @@ public class Bullet : BulletBase
 					// split across the pellets. For example, 10×1.5 + 6/3 = 17.
 					base.Damage = this.goWeaponEntity.GetComponent<WeaponScript>().Damage * attackPowerRate + attackPower / (float)bulletNum;
 				}
-				int num4 = 21;
-				if (GamePlay.Instance().IsUseSkill(num4))
+				int skillIndex = 21;
+				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
-					float percentByIndex2 = SkillData.Instance().GetPercentByIndex(num4);
-					float num5 = base.Damage * percentByIndex2;
+					float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
 					// Each buff adds its percentage scaled by the power rate, so skills 21 and 33
 					// stack on top of each other.
-					float num6 = base.Damage + num5 * attackPowerRate;
-					base.Damage = num6;
+					base.Damage += base.Damage * percentByIndex * attackPowerRate;
 				}
-				num4 = 33;
-				if (GamePlay.Instance().IsUseSkill(num4))
+				skillIndex = 33;
+				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
-					float percentByIndex3 = SkillData.Instance().GetPercentByIndex(num4);
-					float num7 = base.Damage * percentByIndex3;
-					float num8 = base.Damage + num7 * attackPowerRate;
-					base.Damage = num8;
+					float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
+					base.Damage += base.Damage * percentByIndex * attackPowerRate;
 				}
 			}
 			else if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.FRIEND1)
@@ -213,8 +207,8 @@ public class Bullet : BulletBase
 		}
 		else if (base.transform.tag == "MobBullet")
 		{
-			BossScript component = collider.gameObject.GetComponent<BossScript>();
-			if (component)
+			BossScript boss = collider.gameObject.GetComponent<BossScript>();
+			if (boss)
 			{
 				if (collider.CompareTag("Mob"))
 				{
@@ -234,8 +228,7 @@ public class Bullet : BulletBase
 			}
 			if (collider.CompareTag("Player") || collider.CompareTag("Friend"))
 			{
-				bool flag = this.OnHitPlayer(collider);
-				if (!flag)
+				if (!this.OnHitPlayer(collider))
 				{
 					return;
 				}
@@ -246,8 +239,8 @@ public class Bullet : BulletBase
 
 	private bool ProcessMob(Collider collider)
 	{
-		GameObject gameObject = collider.transform.gameObject;
-		if (gameObject.GetComponent<GameEntity>().IsDying)
+		GameObject mob = collider.transform.gameObject;
+		if (mob.GetComponent<GameEntity>().IsDying)
 		{
 			return false;
 		}
@@ -261,25 +254,25 @@ public class Bullet : BulletBase
 			// before it is incremented.
 			if (this.AccumPenetration <= this.Penetration)
 			{
-				gameObject.GetComponent<MobScript>().OnDamage(base.Damage, true, false);
+				mob.GetComponent<MobScript>().OnDamage(base.Damage, true, false);
 				this.AccumPenetration++;
 			}
 		}
 		else if (this.AttackType == WeaponData.ATTACK_TYPE.FURYMODE)
 		{
-			gameObject.GetComponent<MobScript>().OnDamage(base.Damage, true, false);
+			mob.GetComponent<MobScript>().OnDamage(base.Damage, true, false);
 		}
 		else if (this.AttackType == WeaponData.ATTACK_TYPE.FIREGUN)
 		{
-			Util.SplashAttack(base.transform.position, "Mob", base.Damage, this.SplashRange, 0, gameObject, true);
+			Util.SplashAttack(base.transform.position, "Mob", base.Damage, this.SplashRange, 0, mob, true);
 		}
 		else if (this.SplashRange > 0f)
 		{
-			Util.SplashAttack(base.transform.position, "Mob", base.Damage, this.SplashRange, 0, gameObject, false);
+			Util.SplashAttack(base.transform.position, "Mob", base.Damage, this.SplashRange, 0, mob, false);
 		}
 		else
 		{
-			gameObject.GetComponent<MobScript>().OnDamage(base.Damage, this.PassProtect, false);
+			mob.GetComponent<MobScript>().OnDamage(base.Damage, this.PassProtect, false);
 		}
 		if (this.AttackType == WeaponData.ATTACK_TYPE.FIREGUN || this.AttackType == WeaponData.ATTACK_TYPE.ELECTGUN)
 		{
@@ -329,20 +322,20 @@ public class Bullet : BulletBase
 
 	private bool OnHitPlayer(Collider c)
 	{
-		GameObject gameObject = c.transform.gameObject;
+		GameObject target = c.transform.gameObject;
 		// Rolling, skilling, fury mode or a collider that is not a Player all let the bullet pass
 		// through without damage.
-		bool isRolling = gameObject.GetComponent<GameEntity>().IsRolling;
+		bool isRolling = target.GetComponent<GameEntity>().IsRolling;
 		if (isRolling)
 		{
 			return false;
 		}
-		Player component = gameObject.GetComponent<Player>();
-		if (component == null)
+		Player player = target.GetComponent<Player>();
+		if (player == null)
 		{
 			return false;
 		}
-		bool isSkilling = gameObject.GetComponent<Player>().IsSkilling;
+		bool isSkilling = target.GetComponent<Player>().IsSkilling;
 		if (isSkilling)
 		{
 			return false;
@@ -351,7 +344,7 @@ public class Bullet : BulletBase
 		{
 			return false;
 		}
-		gameObject.GetComponent<Character>().OnDamage(base.Damage);
+		target.GetComponent<Character>().OnDamage(base.Damage);
 		return true;
 	}
 

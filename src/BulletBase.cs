@@ -24,8 +24,7 @@ public class BulletBase : MonoBehaviour
 		this.Damage *= attackPowerRate;
 		if (GamePlay.Instance().UseSkillList[FriendIdx, 20])
 		{
-			float attackBuffDamage = SceneManager.GetSkillManagerScript().GetAttackBuffDamage(this.Damage);
-			this.Damage = attackBuffDamage;
+			this.Damage = SceneManager.GetSkillManagerScript().GetAttackBuffDamage(this.Damage);
 		}
 	}
 }
