@@ -38,8 +38,8 @@ public class GUI_Label_InGame : MonoBehaviour
 			break;
 		case 3:
 {
-			int num = (int)GamePlay.Instance().Gold;
-			text = num.ToString();
+			int gold = (int)GamePlay.Instance().Gold;
+			text = gold.ToString();
 			break;
 		}
 		case 4:
@@ -50,41 +50,41 @@ public class GUI_Label_InGame : MonoBehaviour
 				GamePlay.Instance().GameAccumTime = Time.time - GamePlay.Instance().GameStartTime;
 				// The time is split into minutes and seconds with two digits each: 125 seconds
 				// gives "time 02:05". Minutes past 99 show in full.
-				int num2 = (int)GamePlay.Instance().GameAccumTime / 60;
-				string text2;
-				if (num2 < 10)
+				int minutes = (int)GamePlay.Instance().GameAccumTime / 60;
+				string minutesText;
+				if (minutes < 10)
 				{
-					if (num2 == 0)
+					if (minutes == 0)
 					{
-						text2 = "00";
+						minutesText = "00";
 					}
 					else
 					{
-						text2 = "0" + num2;
+						minutesText = "0" + minutes;
 					}
 				}
 				else
 				{
-					text2 = num2.ToString();
+					minutesText = minutes.ToString();
 				}
-				int num3 = (int)GamePlay.Instance().GameAccumTime % 60;
-				string text3;
-				if (num3 < 10)
+				int seconds = (int)GamePlay.Instance().GameAccumTime % 60;
+				string secondsText;
+				if (seconds < 10)
 				{
-					if (num3 == 0)
+					if (seconds == 0)
 					{
-						text3 = "00";
+						secondsText = "00";
 					}
 					else
 					{
-						text3 = "0" + num3;
+						secondsText = "0" + seconds;
 					}
 				}
 				else
 				{
-					text3 = num3.ToString();
+					secondsText = seconds.ToString();
 				}
-				text = "time " + text2 + ":" + text3;
+				text = "time " + minutesText + ":" + secondsText;
 				GamePlay.Instance().strResultTime = text;
 			}
 			break;
@@ -93,8 +93,8 @@ public class GUI_Label_InGame : MonoBehaviour
 			break;
 		case 6:
 		{
-			uint num4 = (uint)GamePlay.Instance().FuryEnergy;
-			text = num4.ToString() + "%";
+			uint fury = (uint)GamePlay.Instance().FuryEnergy;
+			text = fury.ToString() + "%";
 			break;
 		}
 		case 7:

@@ -16,7 +16,7 @@ public class GUI_Label_Result : MonoBehaviour
 		{
 			return;
 		}
-		string empty = string.Empty;
+		string text = string.Empty;
 		switch (this.LabelType)
 		{
 		case 1:
@@ -25,42 +25,42 @@ public class GUI_Label_Result : MonoBehaviour
 				// The absolute round number adds up three parts: completed clears times the stages
 				// times the rounds per stage, plus the current map's offset, plus the current
 				// round.
-				uint num = GamePlay.Instance().ClearCount * (GamePlay.Instance().FinalStageCount * GamePlay.Instance().FinalRoundCount);
+				uint clearedRounds = GamePlay.Instance().ClearCount * (GamePlay.Instance().FinalStageCount * GamePlay.Instance().FinalRoundCount);
 				// Map resource IDs are taken to start at 1001, so that map is stage 0.
-				uint num2 = SingletonCShap<MapData>.Instance.GetResID(SceneManager.GetMapManagerScript().CurrentMapIndex) - 1001u;
-				uint num3 = (uint)(num + (GamePlay.Instance().CurrentRoundCount + num2 * GamePlay.Instance().FinalRoundCount));
-				empty = "Round " + num3;
+				uint mapStage = SingletonCShap<MapData>.Instance.GetResID(SceneManager.GetMapManagerScript().CurrentMapIndex) - 1001u;
+				uint round = clearedRounds + (GamePlay.Instance().CurrentRoundCount + mapStage * GamePlay.Instance().FinalRoundCount);
+				text = "Round " + round;
 			}
 			break;
 		case 2:
-			empty = "Score " + GamePlay.Instance().Score;
+			text = "Score " + GamePlay.Instance().Score;
 			break;
 		case 3:
 {
-			int num4 = (int)GamePlay.Instance().Gold;
-			empty = "GOLD: " + num4;
+			int gold = (int)GamePlay.Instance().Gold;
+			text = "GOLD: " + gold;
 			break;
 		}
 		case 4:
-			empty = GamePlay.Instance().timeScore.ToString();
+			text = GamePlay.Instance().timeScore.ToString();
 			break;
 		case 5:
-			empty = GamePlay.Instance().GetTotalScore().ToString();
+			text = GamePlay.Instance().GetTotalScore().ToString();
 			break;
 		case 6:
-			empty = GamePlay.Instance().LevelScore.ToString();
+			text = GamePlay.Instance().LevelScore.ToString();
 			break;
 		case 7:
-			empty = "LV." + GamePlay.Instance().GetPlayerLevel();
+			text = "LV." + GamePlay.Instance().GetPlayerLevel();
 			break;
 		case 8:
 {
 			uint rewardGold = GamePlay.Instance().RewardGold;
-			empty = rewardGold.ToString();
+			text = rewardGold.ToString();
 			break;
 		}
 		}
-		this._label.text = empty;
+		this._label.text = text;
 	}
 
 	public int LabelType;
