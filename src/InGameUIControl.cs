@@ -188,7 +188,7 @@ public class InGameUIControl : MonoBehaviour
                             // If the player is still dying when time runs out, Infinity mode
                             // counts as VICTORY and other modes count as LOSE.
                             GamePlay.Instance().eResultType =
-                                ( (ushort)GamePlay.Instance().GetCurrentGameMode() == (ushort)MapData.MODE.Infinity ) ? GamePlay.RESULT_TYPE.VICTORY : GamePlay.RESULT_TYPE.LOSE;
+                                ( GamePlay.Instance().GetCurrentGameMode() == MapData.MODE.Infinity ) ? GamePlay.RESULT_TYPE.VICTORY : GamePlay.RESULT_TYPE.LOSE;
                         }
                     }
                 }
@@ -224,8 +224,7 @@ public class InGameUIControl : MonoBehaviour
 					// This equals InitLocalScale.x * current / max; with a width of 400, max 1000
 					// and current 250 it gives 100. At zero current HP the division yields
 					// infinity, so the width becomes 0.
-					float fTempScaleX = InitLocalScale.x / (fBossMaxHP / fBossCurrentHP);
-					LocalScale.x = fTempScaleX;
+					LocalScale.x = InitLocalScale.x / (fBossMaxHP / fBossCurrentHP);
 					LocalScale.y = InitLocalScale.y;
 					LocalScale.z = 1f;
 					trInnerSprite.localScale = LocalScale;
@@ -548,30 +547,30 @@ public class InGameUIControl : MonoBehaviour
 	{
 		Panel_Game.SetActive(false);
 		
-		GameObject obj = null;
-		// Only VICTORY, LOSE and FINISH select a panel. Any other result leaves obj null and the
+		GameObject panel = null;
+		// Only VICTORY, LOSE and FINISH select a panel. Any other result leaves panel null and the
 		// next SetActive throws.
 		switch (GamePlay.Instance().eResultType)
 		{
 		case GamePlay.RESULT_TYPE.VICTORY:
-			obj = Panel_Finish;
+			panel = Panel_Finish;
 			break;
 		case GamePlay.RESULT_TYPE.LOSE:
 		case GamePlay.RESULT_TYPE.FINISH:
 			// In Infinity mode LOSE and FINISH show the fail panel, while other modes show the
 			// finish panel for every result.
-			if ((ushort)GamePlay.Instance().GetCurrentGameMode() == (ushort)MapData.MODE.Infinity)
-				obj = Panel_Fail;
+			if (GamePlay.Instance().GetCurrentGameMode() == MapData.MODE.Infinity)
+				panel = Panel_Fail;
 			else
-				obj = Panel_Finish;
+				panel = Panel_Finish;
 			break;
 		default:
 			break;
 		}
 
-		obj.SetActive(true);
+		panel.SetActive(true);
 		
-		FinishAnimationsEvent evt = obj.GetComponent<FinishAnimationsEvent>();
+		FinishAnimationsEvent evt = panel.GetComponent<FinishAnimationsEvent>();
 		if (evt != null)
 		{
 			// When its animations end, the finish event calls SendGameEnd on this object by name,
@@ -594,12 +593,12 @@ public class InGameUIControl : MonoBehaviour
 
 	NetCallback ResponseGameEnd(params object[] args)
 	{
-		Reward component = Panel_Reward_select.GetComponent<Reward>();
-		if (component != null)
+		Reward reward = Panel_Reward_select.GetComponent<Reward>();
+		if (reward != null)
 		{
-			component.gameObject.SetActive(true);
+			reward.gameObject.SetActive(true);
 			// The server response is passed to the reward panel unchanged.
-			component.ShowPanelReward(args);
+			reward.ShowPanelReward(args);
 		}
 
 		return new NetCallback(ResponseGameEnd);
@@ -630,7 +629,7 @@ public class InGameUIControl : MonoBehaviour
             {
                 LevelUpPopup.SetActive(true);
                 GamePlay.Instance().PreExp = 0;
-                if((bool)SceneManager.SoundManager)
+                if(SceneManager.SoundManager)
                 {
                     SceneManager.GetSoundManagerScript().OnLevelUpSound();
                 }
