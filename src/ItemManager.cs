@@ -161,10 +161,10 @@ public class ItemManager : Singleton<ItemManager>
             vSpawnPos.y = 0.3f;
             vSpawnPos.z = Random.Range(-PopRange, PopRange);
 
-            GameObject obj = (GameObject)GameObject.Instantiate(prefKeroball, vSpawnPos, prefKeroball.transform.rotation);
+            GameObject keroball = (GameObject)GameObject.Instantiate(prefKeroball, vSpawnPos, prefKeroball.transform.rotation);
             if (SceneManager.EffectManager)
             {
-                SceneManager.GetEffectManagerScript().OnCloneShadow(obj, 0);
+                SceneManager.GetEffectManagerScript().OnCloneShadow(keroball, 0);
             }
         }
 
@@ -238,11 +238,11 @@ public class ItemManager : Singleton<ItemManager>
             // No new items spawn after the final boss dies, but the loop keeps scheduling itself.
             if (GamePlay.Instance().FinalBossDead == false)
             {
-                GameObject obj = (GameObject)GameObject.Instantiate(FieldItemList[itemType], vSpawnPos, FieldItemList[itemType].transform.rotation);
+                GameObject fieldItem = (GameObject)GameObject.Instantiate(FieldItemList[itemType], vSpawnPos, FieldItemList[itemType].transform.rotation);
 
 	            if (SceneManager.EffectManager)
 	            {
-		            SceneManager.GetEffectManagerScript().OnCloneShadow(obj, 0);
+		            SceneManager.GetEffectManagerScript().OnCloneShadow(fieldItem, 0);
 	            }
 			}
         }
@@ -605,12 +605,12 @@ public class ItemManager : Singleton<ItemManager>
 
     public void CreateDropMoney(Transform Trans, int gold)
     {
-        GameObject obj = (GameObject)GameObject.Instantiate(DropMoneyPref, Trans.position, Trans.rotation);
-        obj.GetComponent<MoneyScript>().gold = gold;
+        GameObject money = (GameObject)GameObject.Instantiate(DropMoneyPref, Trans.position, Trans.rotation);
+        money.GetComponent<MoneyScript>().gold = gold;
 
         if (SceneManager.EffectManager)
         {
-            SceneManager.GetEffectManagerScript().OnMoneyShadow(obj, 0);
+            SceneManager.GetEffectManagerScript().OnMoneyShadow(money, 0);
         }
     }
 
@@ -640,9 +640,9 @@ public class ItemManager : Singleton<ItemManager>
             }
         }
 
-        GameObject[] obj = new GameObject[AmountCnt];
-        GameObject[] obj2 = new GameObject[Amount2Cnt];
-        GameObject obj3;
+        GameObject[] coins = new GameObject[AmountCnt];
+        GameObject[] midCoins = new GameObject[Amount2Cnt];
+        GameObject medal;
         Vector3 vPos = Vector3.zero;
 
         for (int i = 0; i < AmountCnt; ++i)
@@ -650,12 +650,12 @@ public class ItemManager : Singleton<ItemManager>
             vPos.x = Random.Range(-Range, Range);
             vPos.z = Random.Range(-Range, Range);
 
-            obj[i] = (GameObject)GameObject.Instantiate(DropMoneyPref, vPos, transform.rotation);
-            obj[i].GetComponent<MoneyScript>().gold = 1;
+            coins[i] = (GameObject)GameObject.Instantiate(DropMoneyPref, vPos, transform.rotation);
+            coins[i].GetComponent<MoneyScript>().gold = 1;
 
             if (SceneManager.EffectManager)
             {
-                SceneManager.GetEffectManagerScript().OnMoneyShadow(obj[i], 0);
+                SceneManager.GetEffectManagerScript().OnMoneyShadow(coins[i], 0);
             }
         }
 
@@ -664,20 +664,20 @@ public class ItemManager : Singleton<ItemManager>
             vPos.x = Random.Range(-Range, Range);
             vPos.z = Random.Range(-Range, Range);
 
-            obj2[i] = (GameObject)GameObject.Instantiate(DropMoney2Pref, vPos, transform.rotation);
+            midCoins[i] = (GameObject)GameObject.Instantiate(DropMoney2Pref, vPos, transform.rotation);
             if (bMedal)
             {
-                obj2[i].GetComponent<MoneyScript>().gold = ((int)((gold * 0.50f)) - AmountCnt) / Amount2Cnt;
+                midCoins[i].GetComponent<MoneyScript>().gold = ((int)((gold * 0.50f)) - AmountCnt) / Amount2Cnt;
             }
             else
             {
                 // Small gold values make this negative, for example gold 10: (10-20)/4 = -2.
-                obj2[i].GetComponent<MoneyScript>().gold = (gold - AmountCnt) / Amount2Cnt;
+                midCoins[i].GetComponent<MoneyScript>().gold = (gold - AmountCnt) / Amount2Cnt;
             }
 
             if (SceneManager.EffectManager)
             {
-                SceneManager.GetEffectManagerScript().OnMoneyShadow(obj2[i], 1);
+                SceneManager.GetEffectManagerScript().OnMoneyShadow(midCoins[i], 1);
             }
         }
 
@@ -686,12 +686,12 @@ public class ItemManager : Singleton<ItemManager>
             vPos.x = 0.0f;
             vPos.z = 0.0f;
 
-            obj3 = (GameObject)GameObject.Instantiate(DropMoney3Pref, vPos, transform.rotation);
-            obj3.GetComponent<MoneyScript>().gold = (int)((gold * 0.50f));
+            medal = (GameObject)GameObject.Instantiate(DropMoney3Pref, vPos, transform.rotation);
+            medal.GetComponent<MoneyScript>().gold = (int)((gold * 0.50f));
 
             if (SceneManager.EffectManager)
             {
-                SceneManager.GetEffectManagerScript().OnMoneyShadow(obj3, 2);
+                SceneManager.GetEffectManagerScript().OnMoneyShadow(medal, 2);
             }
         }
 
@@ -712,11 +712,11 @@ public class ItemManager : Singleton<ItemManager>
 
     public void GetTrapObject(Transform Trans)
     {
-        GameObject obj = (GameObject)GameObject.Instantiate(BombPref, Trans.position, Trans.rotation);
+        GameObject trap = (GameObject)GameObject.Instantiate(BombPref, Trans.position, Trans.rotation);
 
         if (SceneManager.EffectManager)
         {
-            SceneManager.GetEffectManagerScript().OnCloneShadow(obj, 0);
+            SceneManager.GetEffectManagerScript().OnCloneShadow(trap, 0);
         }
     }
 
@@ -739,10 +739,10 @@ public class ItemManager : Singleton<ItemManager>
             GameObject player = CharacterManager.Player;
             if (player)
             {
-                GameObject obj = (GameObject)GameObject.Instantiate(BombPref, player.transform.position, player.transform.rotation);
+                GameObject trap = (GameObject)GameObject.Instantiate(BombPref, player.transform.position, player.transform.rotation);
                 if (SceneManager.EffectManager)
                 {
-                    SceneManager.GetEffectManagerScript().OnCloneShadow(obj, 0);
+                    SceneManager.GetEffectManagerScript().OnCloneShadow(trap, 0);
                 }
 
                 Invoke("EndTrapTime", TRAP_TIME);
@@ -803,7 +803,7 @@ public class ItemManager : Singleton<ItemManager>
 
     public void StartDinamite(Transform Trans)
     {
-        GameObject obj = (GameObject)GameObject.Instantiate(prefDinamite, Trans.position, Trans.rotation);
+        GameObject dinamite = (GameObject)GameObject.Instantiate(prefDinamite, Trans.position, Trans.rotation);
         GameObject DinamiteRange = (GameObject)GameObject.Instantiate(prefDinamiteRadius, Trans.position, prefDinamiteRadius.transform.rotation);
         if (DinamiteRange == null)
         {
@@ -812,7 +812,7 @@ public class ItemManager : Singleton<ItemManager>
 
         if (SceneManager.EffectManager)
         {
-            SceneManager.GetEffectManagerScript().OnCloneShadow(obj, 0);
+            SceneManager.GetEffectManagerScript().OnCloneShadow(dinamite, 0);
         }
     }
 
@@ -825,16 +825,16 @@ public class ItemManager : Singleton<ItemManager>
         Vector3 vDefault = new Vector3(100.0f, 100.0f, 100.0f);
         for (uint i = 0; i < MaxDropBombCount; ++i)
         {
-            GameObject obj = (GameObject)GameObject.Instantiate(BombPref, vDefault, BombPref.transform.rotation);
+            GameObject bomb = (GameObject)GameObject.Instantiate(BombPref, vDefault, BombPref.transform.rotation);
 
             string optionDmg = SingletonCShap<OptionData>.Instance.GetValue(OptionData.OPTION.AIR_ATTACK_DAMAGE);
-            obj.GetComponent<BombScript>().Damage = System.Convert.ToSingle(optionDmg);
+            bomb.GetComponent<BombScript>().Damage = System.Convert.ToSingle(optionDmg);
 
             string optionRange = SingletonCShap<OptionData>.Instance.GetValue(OptionData.OPTION.AIR_ATTACK_RANGE);
-            obj.GetComponent<BombScript>().Range = System.Convert.ToSingle(optionRange);
+            bomb.GetComponent<BombScript>().Range = System.Convert.ToSingle(optionRange);
 
-            obj.SetActive(false);
-            DropBombArray[i] = obj;
+            bomb.SetActive(false);
+            DropBombArray[i] = bomb;
         }
     }
 
@@ -857,7 +857,7 @@ public class ItemManager : Singleton<ItemManager>
             SceneManager.GetCameraManagerScript().OnWideCamera(60.0f);
         }
 
-        GameObject obj = (GameObject)GameObject.Instantiate(prefDropshipBomber,
+        GameObject bomber = (GameObject)GameObject.Instantiate(prefDropshipBomber,
                                     prefDropshipBomber.transform.position, 
                                     prefDropshipBomber.transform.rotation);
 

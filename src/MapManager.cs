@@ -166,16 +166,16 @@ public class MapManager : Singleton<MapManager>
 
         // Placed far off the arena; InitMeteoroid hides it and moves it to its own start point
         // later.
-        Vector3 vZero = new Vector3(100, 100, 100);
-        GameObject obj = (GameObject)GameObject.Instantiate(prefMeteoroid, vZero, prefRoller.transform.rotation);
-        if (obj)
+        Vector3 vFarOff = new Vector3(100, 100, 100);
+        GameObject meteoroid = (GameObject)GameObject.Instantiate(prefMeteoroid, vFarOff, prefRoller.transform.rotation);
+        if (meteoroid)
         {
-            obj.GetComponent<MeteoroidScript>().StartTime = T.StartTime;
-            obj.GetComponent<MeteoroidScript>().MoveSpeed = T.MoveSpeed;
-            obj.GetComponent<MeteoroidScript>().SpawnTime = T.SpawnTime;
-            obj.GetComponent<MeteoroidScript>().Damage = T.Damage;
-            obj.GetComponent<MeteoroidScript>().SplashRange = T.Splash;
-            obj.GetComponent<MeteoroidScript>().InitMeteoroid();
+            meteoroid.GetComponent<MeteoroidScript>().StartTime = T.StartTime;
+            meteoroid.GetComponent<MeteoroidScript>().MoveSpeed = T.MoveSpeed;
+            meteoroid.GetComponent<MeteoroidScript>().SpawnTime = T.SpawnTime;
+            meteoroid.GetComponent<MeteoroidScript>().Damage = T.Damage;
+            meteoroid.GetComponent<MeteoroidScript>().SplashRange = T.Splash;
+            meteoroid.GetComponent<MeteoroidScript>().InitMeteoroid();
         }
     }
 

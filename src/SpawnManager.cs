@@ -59,15 +59,15 @@ public class SpawnManager : Singleton<SpawnManager>
         int rnd = UnityEngine.Random.Range(0, 4);
         uint index = (uint)(mapIndex * 6 + rnd);
 
-        GameObject obj =
+        GameObject mob =
             (GameObject)GameObject.Instantiate(MobObjectArray[index], vInitMobPos, Quaternion.identity);
 
-        obj.GetComponent<MobScript>().MobIndex = (int)index;
-        obj.GetComponent<MobScript>().IsRandomMob = true;
+        mob.GetComponent<MobScript>().MobIndex = (int)index;
+        mob.GetComponent<MobScript>().IsRandomMob = true;
         // The mob is created inactive and parked at vInitMobPos. InvokePopRandomMob activates and
         // places it later.
-        obj.SetActive(false);
-        return obj;
+        mob.SetActive(false);
+        return mob;
     }
 
     /// <summary>
@@ -89,13 +89,13 @@ public class SpawnManager : Singleton<SpawnManager>
         {
             RandomMobArray[MobArrayIndex] = CreateRandomMob();
         }
-        GameObject obj = RandomMobArray[MobArrayIndex];
-        obj.SetActive(true);
-        obj.transform.position = pos;
-        obj.GetComponent<MobScript>().InitMonster();
-        obj.GetComponent<MobScript>().OnSpawn();
+        GameObject mob = RandomMobArray[MobArrayIndex];
+        mob.SetActive(true);
+        mob.transform.position = pos;
+        mob.GetComponent<MobScript>().InitMonster();
+        mob.GetComponent<MobScript>().OnSpawn();
         //Eff_Spawn EFFECT
-        SceneManager.GetEffectManagerScript().OnEff_SpawnMonster(obj.transform);
+        SceneManager.GetEffectManagerScript().OnEff_SpawnMonster(mob.transform);
 
         GamePlay.Instance().IncMobCount();
         MobArrayIndex += 1;
