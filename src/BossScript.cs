@@ -589,7 +589,7 @@ public class BossScript : MobScript
 	public override void FindAttackTarget()
 	{
 		// While skill 11 is in use, the boss targets the closest "Friend" instead of the player.
-		if (GamePlay.Instance().IsUseSkill(11))
+		if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.TAUNT))
 		{
 			this.Target = base.FindClosestObject("Friend");
 		}

@@ -50,7 +50,7 @@ public class Bullet : BulletBase
 				// percentage. For example, 10 becomes 13, and with a 0.2 reduction 10.4.
 				base.Damage += base.Damage * 0.3f;
 			}
-			int skillIndex = 28;
+			int skillIndex = (int)SkillManager.SKILL.MOB_ATTACK_DEBUFF;
 			if (GamePlay.Instance().IsUseSkill(skillIndex))
 			{
 				float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
@@ -86,7 +86,7 @@ public class Bullet : BulletBase
 					// split across the pellets. For example, 10×1.5 + 6/3 = 17.
 					base.Damage = this.goWeaponEntity.GetComponent<WeaponScript>().Damage * attackPowerRate + attackPower / (float)bulletNum;
 				}
-				int skillIndex = 21;
+				int skillIndex = (int)SkillManager.SKILL.PLAYER_ATTACK_BUFF;
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
 					float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
@@ -94,7 +94,7 @@ public class Bullet : BulletBase
 					// stack on top of each other.
 					base.Damage += base.Damage * percentByIndex * attackPowerRate;
 				}
-				skillIndex = 33;
+				skillIndex = (int)SkillManager.SKILL.UPGRADE_PLAYER;
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
 					float percentByIndex = SkillData.Instance().GetPercentByIndex(skillIndex);
@@ -215,7 +215,7 @@ public class Bullet : BulletBase
 					return;
 				}
 			}
-			else if (GamePlay.Instance().IsUseSkill(13) || GamePlay.Instance().UsingMindControlItem)
+			else if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.MIND_CONTROL) || GamePlay.Instance().UsingMindControlItem)
 			{
 				if (collider.CompareTag("Mob") && !this.ProcessMob(collider))
 				{

@@ -22,7 +22,7 @@ public class BulletBase : MonoBehaviour
 		uint mercenaryGrade = GamePlay.Instance().GetMercenaryGrade(FriendIdx);
 		float attackPowerRate = GamePlay.Instance().GetAttackPowerRate(mercenaryGrade, mercenaryLevel);
 		this.Damage *= attackPowerRate;
-		if (GamePlay.Instance().UseSkillList[FriendIdx, 20])
+		if (GamePlay.Instance().UseSkillList[FriendIdx, (int)SkillManager.SKILL.ATTACK_BUFF])
 		{
 			this.Damage = SceneManager.GetSkillManagerScript().GetAttackBuffDamage(this.Damage);
 		}

@@ -642,7 +642,7 @@ public class Character : GameEntity {
 			{
 				// Skills 33 and 29 each set speed to base plus their percent of base, and do not
 				// stack: if both are active, 29 wins.
-				int skillIndex = 33;
+				int skillIndex = (int)SkillManager.SKILL.UPGRADE_PLAYER;
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
 					float bonus = SkillData.Instance().GetPercentByIndex(skillIndex);
@@ -651,7 +651,7 @@ public class Character : GameEntity {
 					MoveSpeed = this.MoveSpeed + d;
 				}
 				
-				skillIndex = 29;
+				skillIndex = (int)SkillManager.SKILL.MOVESPEED_UP;
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
 					float bonus = SkillData.Instance().GetPercentByIndex(skillIndex);
@@ -1084,7 +1084,7 @@ public class Character : GameEntity {
 			return;
 		}
 		
-		if ( GamePlay.Instance().IsUseSkill(10) )
+		if ( GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.ES_SHIELD) )
 		{
 			return;
 		}
@@ -1219,7 +1219,7 @@ public class Character : GameEntity {
 		}
 		
 		// 다리우스 히마 - 실드같은 것
-		if ( GamePlay.Instance().IsUseSkill(10) )
+		if ( GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.ES_SHIELD) )
 		{
 			return;
 		}

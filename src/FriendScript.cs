@@ -94,23 +94,23 @@ public class FriendScript : Character {
 		
 		if( GamePlay.Instance().SubChar[Index].PassiveSkillIndex != -1  && Grade >= 2 ) {
 			GamePlay.Instance().UseSkillList[Index, GamePlay.Instance().SubChar[Index].PassiveSkillIndex] = true;	
-			SceneManager.GetSkillManagerScript().OnPassive_FastFuryTime(24);
+			SceneManager.GetSkillManagerScript().OnPassive_FastFuryTime((int)SkillManager.SKILL.FAST_FURYTIME);
 		}
 		
 		// Skill 27 is checked on this slot's flags; when set, the player's max HP is recomputed.
-		int SkillIndex = 27;
+		int SkillIndex = (int)SkillManager.SKILL.HP_UPGRADE;
 		if( GamePlay.Instance().UseSkillList[Index, SkillIndex]	 ) {
 			CharacterManager.Player.GetComponent<Player>().SetMaxHP();
 		}
 		
 		if( GamePlay.Instance().SubChar[Index].ActiveSkillIndex != -1 ) {
 			GamePlay.Instance().SubChar[Index].SkillCoolTime = SkillData.Instance().GetCoolTimeByIndex(Index,GamePlay.Instance().SubChar[Index].ActiveSkillIndex);
-			if( GamePlay.Instance().SubChar[Index].ActiveSkillIndex == 19 && CharacterType == 17 && SceneManager.CharacterManager ) {
+			if( GamePlay.Instance().SubChar[Index].ActiveSkillIndex == (int)SkillManager.SKILL.KERORO_PLATON && CharacterType == 17 && SceneManager.CharacterManager ) {
 				SceneManager.GetCharacterManagerScript().InitKeroroPlaton( Index );
 			}
 			
 			// The !IsDouble check stops the spawned double from spawning another double.
-			if( GamePlay.Instance().SubChar[Index].ActiveSkillIndex == 16 && Grade >= 3 && !IsDouble && SceneManager.CharacterManager ) {
+			if( GamePlay.Instance().SubChar[Index].ActiveSkillIndex == (int)SkillManager.SKILL.DOUBLE_MERCENARY && Grade >= 3 && !IsDouble && SceneManager.CharacterManager ) {
 				SceneManager.GetCharacterManagerScript().InitDoubleMercenary( Index, "Double", CharacterType, Grade );
 			}
 		}

@@ -106,7 +106,7 @@ public class MobScript : GameEntity
             MaxHP += fHpRate;
 		}
 
-        int skillIndex = 22;
+        int skillIndex = (int)SkillManager.SKILL.MOB_HP_DEBUFF;
 
         if (GamePlay.Instance().IsUseSkill(skillIndex))
         {
@@ -141,7 +141,7 @@ public class MobScript : GameEntity
 		AttackRange				= MobData.Instance().MobArray[MobIndex].AttackRange;
 
         // Skill 32 shortens reach by its percent of the table range.
-        skillIndex = 32;
+        skillIndex = (int)SkillManager.SKILL.MOB_RANGE_DOWN;
 
         if (GamePlay.Instance().IsUseSkill(skillIndex))
         {
@@ -192,7 +192,7 @@ public class MobScript : GameEntity
         }
         
         // Bosses never receive the mind-control effect.
-        if (GamePlay.Instance().IsUseSkill(13) || GamePlay.Instance().UsingMindControlItem)
+        if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.MIND_CONTROL) || GamePlay.Instance().UsingMindControlItem)
         {
             if (!IsBoss)
             {
@@ -440,7 +440,7 @@ public class MobScript : GameEntity
         }
 
         // Skill 14 removes the spawn shield.
-        if (!GamePlay.Instance().IsUseSkill(14))
+        if (!GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.REMOVE_SHIELD))
         {
             StartProtectMode();
         }
@@ -540,11 +540,11 @@ public class MobScript : GameEntity
 	{
         // Target priority is: mind control or charm, then skill 11, then a charmed-mob grudge,
         // then the title scene, then the player. If goCharmMob is gone, Target is left as it was.
-        if (GamePlay.Instance().IsUseSkill(13) || GamePlay.Instance().UsingMindControlItem || IsCharm)
+        if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.MIND_CONTROL) || GamePlay.Instance().UsingMindControlItem || IsCharm)
         {
             Target = FindClosestObject("Mob");
         }
-        else if (GamePlay.Instance().IsUseSkill(11))
+        else if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.TAUNT))
 		{
 			Target = FindClosestObject("Friend");
 		}
@@ -677,7 +677,7 @@ public class MobScript : GameEntity
 		{
             TargetGidVec.y = vPickDown.y;			
             // check move range
-            if (CheckMoveRange(TargetGidVec) && !GamePlay.Instance().IsUseSkill(15))
+            if (CheckMoveRange(TargetGidVec) && !GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.CHAIN))
             {
                 transform.position = TargetGidVec;
             }
@@ -777,7 +777,7 @@ public class MobScript : GameEntity
 			return;
 		}
 		
-		if (GamePlay.Instance().IsUseSkill(15))
+		if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.CHAIN))
 		{
 			return;
 		}
@@ -801,7 +801,7 @@ public class MobScript : GameEntity
 				// control the wait is half of AttackDelay.
 				IsEnableDelay = false;
 				
-				if (GamePlay.Instance().IsUseSkill(13) || GamePlay.Instance().UsingMindControlItem)
+				if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.MIND_CONTROL) || GamePlay.Instance().UsingMindControlItem)
 				{
 					Invoke("EnableDelay", AttackDelay * 0.5f);
 				}
@@ -898,7 +898,7 @@ public class MobScript : GameEntity
 	{
         // Under mind control or charm, the hit goes to another mob. The spawn shield still
         // applies, and the victim then retargets the charmed mob if one exists.
-        if (GamePlay.Instance().IsUseSkill(13) || GamePlay.Instance().UsingMindControlItem || IsCharm)
+        if (GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.MIND_CONTROL) || GamePlay.Instance().UsingMindControlItem || IsCharm)
         {
             MobScript mob = null;
             mob = Target.GetComponent<MobScript>();
@@ -919,7 +919,7 @@ public class MobScript : GameEntity
             {
 				// AttackDamage is recomputed from the table value each hit while skill 28 is on.
 				// That replaces any infinity or charm multiplier applied earlier.
-				int skillIndex = 28;
+				int skillIndex = (int)SkillManager.SKILL.MOB_ATTACK_DEBUFF;
 				
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{

@@ -63,7 +63,7 @@ public class Player : Character
 		//캐릭터별 설정
 		if (CharacterType == 2) //용병
 		{
-			SceneManager.GetSkillManagerScript().OnPassive_FastFuryTime(2);
+			SceneManager.GetSkillManagerScript().OnPassive_FastFuryTime((int)SkillManager.SKILL.TAMAMA_FAST_FURYTIME);
 		}
 		if (CharacterType == 4) //요정:뮐
 		{
@@ -98,7 +98,7 @@ public class Player : Character
 		float CharHp = CharacterData.Instance().Character[CharacterType].MaxHP;
 		
 		//카르가르 안경 (패시브스킬 27) 
-		int _skillEquipIndex = 27;
+		int _skillEquipIndex = (int)SkillManager.SKILL.HP_UPGRADE;
 		if (GamePlay.Instance().IsUseSkill(_skillEquipIndex) )
 		{
 			float uppercent = SkillData.Instance().GetPercentByIndex(_skillEquipIndex);

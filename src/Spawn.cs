@@ -247,7 +247,7 @@ public class Spawn : MonoBehaviour
 		}
 		
 		// While skill 17 is active, every mob spawns at map spawn position 4 instead.
-		if(GamePlay.Instance().IsUseSkill(17))
+		if(GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.SPAWN_CONTROL))
 		{
 			spawnPos = SceneManager.GetMapManagerScript().GetMobSpawnPos(4);
 		}

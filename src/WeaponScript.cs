@@ -249,7 +249,7 @@ public class WeaponScript : MonoBehaviour
 		// ClearCount 2 gives 10 + 4 = 14.
 		float clearSpeed = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed * GamePlay.Instance().ClearCount / 5f;
 		this.BulletSpeed = MobData.Instance().MobArray[this.WeaponIndex].BulletSpeed + clearSpeed;
-		int index = 31;
+		int index = (int)SkillManager.SKILL.MOB_BULLET_SPEED_DOWN;
 		// While skill 31 is active, enemy bullet speed is cut by its percent. The percent is a
 		// fraction, so 0.2 turns 14 into 11.2. This is applied once, at init.
 		if (GamePlay.Instance().IsUseSkill(index))
@@ -433,7 +433,7 @@ public class WeaponScript : MonoBehaviour
 			{
 				// Slot [0,5] turns on fury-style shots for FRIEND1, and [1,5] does the same for
 				// FRIEND2.
-				if (GamePlay.Instance().UseSkillList[0, 5])
+				if (GamePlay.Instance().UseSkillList[0, (int)SkillManager.SKILL.ES_FURY_TIME])
 				{
 					this.FuryBulletShooting(this.BulletSpeed, this.SplashRange);
 				}
@@ -444,7 +444,7 @@ public class WeaponScript : MonoBehaviour
 			}
 			else if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.FRIEND2)
 			{
-				if (GamePlay.Instance().UseSkillList[1, 5])
+				if (GamePlay.Instance().UseSkillList[1, (int)SkillManager.SKILL.ES_FURY_TIME])
 				{
 					this.FuryBulletShooting(this.BulletSpeed, this.SplashRange);
 				}
@@ -472,7 +472,7 @@ public class WeaponScript : MonoBehaviour
 		float shootDelay = this.ShootDelay;
 		if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.PLAYER)
 		{
-			int index = 30;
+			int index = (int)SkillManager.SKILL.ATTACK_SPEED_UP;
 			if (GamePlay.Instance().IsUseSkill(index))
 			{
 				float percentByIndex = SkillData.Instance().GetPercentByIndex(index);
@@ -480,7 +480,7 @@ public class WeaponScript : MonoBehaviour
 			}
 			else
 			{
-				index = 33;
+				index = (int)SkillManager.SKILL.UPGRADE_PLAYER;
 				if (GamePlay.Instance().IsUseSkill(index))
 				{
 					float percentByIndex = SkillData.Instance().GetPercentByIndex(index);
@@ -899,7 +899,7 @@ public class WeaponScript : MonoBehaviour
 		}
 		else if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.FRIEND1)
 		{
-			if (GamePlay.Instance().UseSkillList[0, 5])
+			if (GamePlay.Instance().UseSkillList[0, (int)SkillManager.SKILL.ES_FURY_TIME])
 			{
 				this.goBullet = weaponManagerScript.GetFuryModeBulletObject();
 			}
@@ -910,7 +910,7 @@ public class WeaponScript : MonoBehaviour
 		}
 		else if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.FRIEND2)
 		{
-			if (GamePlay.Instance().UseSkillList[1, 5])
+			if (GamePlay.Instance().UseSkillList[1, (int)SkillManager.SKILL.ES_FURY_TIME])
 			{
 				this.goBullet = weaponManagerScript.GetFuryModeBulletObject();
 			}
