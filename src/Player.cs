@@ -294,8 +294,7 @@ public class Player : Character
 			
 		if(SceneManager.WeaponManager)
 		{
-			int itemIdx = 15;
-			SetWeapon(itemIdx, 0.0f);
+			SetWeapon(WeaponManager.FuryModeWeaponIndex, 0.0f);
 		}
 		
 		if (SceneManager.EffectManager)

@@ -192,8 +192,7 @@ public class SkillManager : Singleton<SkillManager> {
         GameObject go = CharacterManager.Friend[Idx];
         if (go)
         {
-            int weapon = 15;
-            if (!go.GetComponent<Character>().SetWeapon(weapon, 0f))
+            if (!go.GetComponent<Character>().SetWeapon(WeaponManager.FuryModeWeaponIndex, 0f))
             {
                 print("무기 교체 실패");
             }

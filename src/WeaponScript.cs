@@ -199,7 +199,7 @@ public class WeaponScript : MonoBehaviour
 				// 0.05 and level 5, the delay is 0.5 − 0.2 = 0.3. No lower bound is applied here.
 				this.ShootDelay = delay - upDelay * (float)(GamePlay.Instance().CheatWeaponLevel - 1u);
 			}
-			else if (this.WeaponIndex == 15)
+			else if (this.WeaponIndex == WeaponManager.FuryModeWeaponIndex)
 			{
 				this.ShootDelay = delay;
 			}
