@@ -604,7 +604,7 @@ public class EffectManager : Singleton<EffectManager> {
 		Vector3 pos = Trans.position;
 		
 		//로즈의 위치를 높여준다. 보기가 좋지 않아서
-		if( 3 == CharType )
+		if( (int)CharacterData.CHAR_TYPE.KURURU == CharType )
 		{
 			pos = new Vector3(Trans.position.x, Trans.position.y + 2.0f,Trans.position.z);
 		}
@@ -614,7 +614,7 @@ public class EffectManager : Singleton<EffectManager> {
 	public void OnSkill3Gather(int CharType, Transform Trans)
 	{
 		// Types 1 and 3 have no gather effect, so their array slots are never read.
-		if( 1 == CharType || 3 == CharType )
+		if( (int)CharacterData.CHAR_TYPE.GIRORO == CharType || (int)CharacterData.CHAR_TYPE.KURURU == CharType )
 		{
 			return;
 		}

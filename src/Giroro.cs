@@ -17,11 +17,11 @@ public class Giroro : KeronScript {
 	}
 	
 	public override void InitType() {
-		Character scriptchaNode = GetComponent<Character>();
+		Character character = GetComponent<Character>();
 	
-		if( scriptchaNode )
+		if( character )
 		{
-			scriptchaNode.CharacterType = 1;
+			character.CharacterType = (int)CharacterData.CHAR_TYPE.GIRORO;
 		}
 		
 		// Damage grows by SkillDamage/30 per player level; with 50 at level 30 this gives 50 + 50
@@ -43,7 +43,7 @@ public class Giroro : KeronScript {
 			print("!!! Load GiroroWeaponProp2 Fail  !!!");
 		}
 		
-		SceneManager.GetEffectManagerScript().OnSkill3Ready(1, transform);
+		SceneManager.GetEffectManagerScript().OnSkill3Ready((int)CharacterData.CHAR_TYPE.GIRORO, transform);
 	}
 	
 	public override void DestroySkill3()
@@ -98,7 +98,7 @@ public class Giroro : KeronScript {
 		if( GamePlay.Instance().BossCount <= 0 ) {
 			SceneManager.GetCameraManagerScript().OnNormalCamera();
 		}
-		SceneManager.GetSoundManagerScript().OnSkillFinish(1, transform);
+		SceneManager.GetSoundManagerScript().OnSkillFinish((int)CharacterData.CHAR_TYPE.GIRORO, transform);
 	}
 	
 	public GameObject GetGiroroSkillWeaponProp1() {

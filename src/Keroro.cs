@@ -50,7 +50,7 @@ public class Keroro : KeronScript
 	
 	void OnSkill3Gather()
 	{
-	    SceneManager.GetEffectManagerScript().OnSkill3Gather(0, RH_EF.transform);
+	    SceneManager.GetEffectManagerScript().OnSkill3Gather((int)CharacterData.CHAR_TYPE.KERORO, RH_EF.transform);
         SceneManager.GetSoundManagerScript().OnSkillGather((int)CharacterData.CHAR_TYPE.KERORO, transform);
         SceneManager.GetCameraManagerScript().OnWideCamera(50f);
 	}
@@ -62,7 +62,7 @@ public class Keroro : KeronScript
 	    // The bullet starts at the right hand effect bone, so RH_EF must have been found in
 	    // InitType or this throws.
 	    Rigidbody clone = (Rigidbody)Instantiate(projectile, RH_EF.position, RH_EF.rotation);
-	    clone.gameObject.GetComponent<Bullet>().SkillBulletIndex = 0;
+	    clone.gameObject.GetComponent<Bullet>().SkillBulletIndex = (int)CharacterData.CHAR_TYPE.KERORO;
 	    clone.gameObject.GetComponent<Bullet>().Damage = LevelDamage;
 	    clone.gameObject.GetComponent<Bullet>().SplashRange = SkillSplashRange;
 	    // Speed 60 along the hand's forward axis, after SetRotateAim has turned the hand toward

@@ -61,11 +61,11 @@ public class Player : Character
 		}
 
 		//캐릭터별 설정
-		if (CharacterType == 2) //용병
+		if (CharacterType == (int)CharacterData.CHAR_TYPE.TAMAMA) //용병
 		{
 			SceneManager.GetSkillManagerScript().OnPassive_FastFuryTime((int)SkillManager.SKILL.TAMAMA_FAST_FURYTIME);
 		}
-		if (CharacterType == 4) //요정:뮐
+		if (CharacterType == (int)CharacterData.CHAR_TYPE.DORORO) //요정:뮐
 		{
 			RollDelayTime = 3.0f;
 		}

@@ -470,7 +470,7 @@ public class SoundManager : Singleton<SoundManager> {
 			return;
 			
 		// Character types 1 and 3 have no gather sound; OnSkillShot below likewise skips type 1.
-		if(CharType == 1 || CharType == 3)
+		if(CharType == (int)CharacterData.CHAR_TYPE.GIRORO || CharType == (int)CharacterData.CHAR_TYPE.KURURU)
 			return;
 			
 		AudioSource.PlayClipAtPoint(SkillGather[CharType], Trans.position);
@@ -481,7 +481,7 @@ public class SoundManager : Singleton<SoundManager> {
 		if(GameOption.EffectSoundPlay == false)
 			return;
 			
-		if(CharType == 1 )
+		if(CharType == (int)CharacterData.CHAR_TYPE.GIRORO )
 			return;
 			
 		AudioSource.PlayClipAtPoint(SkillShot[CharType], Trans.position);
