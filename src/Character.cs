@@ -495,17 +495,17 @@ public class Character : GameEntity {
 	{
 		if (IsRiding)
 		{
-			float volumeRate = 1.0F;
+			float pitch = 1.0F;
 			if (IsMove)
 			{
-				volumeRate = 1.0F;
+				pitch = 1.0F;
 			}
 			else
 			{
-				// When riding but standing still, the engine sound plays at half volume.
-				volumeRate = 0.5F;
+				// When riding but standing still, the engine sound plays at half pitch.
+				pitch = 0.5F;
 			}
-			SceneManager.GetSoundManagerScript().OnVehicleMoveSound(GameNetwork.Instance().Player.EquipVehicleIndex, goVehicle.transform, volumeRate);
+			SceneManager.GetSoundManagerScript().OnVehicleMoveSound(GameNetwork.Instance().Player.EquipVehicleIndex, goVehicle.transform, pitch);
 		}
 	}
 
@@ -1614,9 +1614,9 @@ public class Character : GameEntity {
 
 		if (SceneManager.ItemManager)
 		{
-			GameObject selfDylon = SceneManager.GetItemManagerScript().VehicleList[iMyVehicleIdx];
+			GameObject vehiclePrefab = SceneManager.GetItemManagerScript().VehicleList[iMyVehicleIdx];
 			
-			goVehicle = (GameObject)Instantiate(selfDylon, transform.position, transform.rotation); 
+			goVehicle = (GameObject)Instantiate(vehiclePrefab, transform.position, transform.rotation); 
 			
 			if (goVehicle)
 			{

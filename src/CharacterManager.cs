@@ -346,8 +346,8 @@ public class CharacterManager : Singleton<CharacterManager>
 	{
 			string PlayerString = "MyPlayer";
 			int CharType = GamePlay.Instance().MainCharType;
-			int Lent = (int)GameNetwork.Instance().Player.PlayerLevel; 
-			CreateGamePlayer(PlayerString, CharType, Lent);
+			int Level = (int)GameNetwork.Instance().Player.PlayerLevel; 
+			CreateGamePlayer(PlayerString, CharType, Level);
 
 			int CharType2 = GamePlay.Instance().SubChar[0].CharType;
 			string PlayerString2 = GamePlay.Instance().SubChar[0].Name;

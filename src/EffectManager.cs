@@ -689,9 +689,9 @@ public class EffectManager : Singleton<EffectManager> {
 	/// </summary>
 	public void AddMobMindControlEffect( GameObject go, Transform Trans )
 	{
-		GameObject CometObject = Instantiate(Eff_Item_MindControl_Mob, Trans.position, Trans.rotation) as GameObject;
-		MObMindControlEffectList[ MobMindControlIndex] = CometObject;
-		CometObject.GetComponent<Eff_Life>().SetTarget( go,  2f);
+		GameObject mindControlEffect = Instantiate(Eff_Item_MindControl_Mob, Trans.position, Trans.rotation) as GameObject;
+		MObMindControlEffectList[ MobMindControlIndex] = mindControlEffect;
+		mindControlEffect.GetComponent<Eff_Life>().SetTarget( go,  2f);
 		
 		MobMindControlIndex++;
 		

@@ -273,11 +273,11 @@ public class FriendScript : Character {
 			if( Target != null ) {
 				// A true value means the target is beyond AttackRange. In that case, AtkType 0 and
 				// 2 switch to chasing, while AtkType 1 only stops attacking.
-				bool bAttackRangeNear = IsFarDistFromTarget(
+				bool bTargetOutOfRange = IsFarDistFromTarget(
 					Target.transform.position,
 					AttackRange);
 				
-				if( bAttackRangeNear == false ) {	IsAttack = true;	}
+				if( bTargetOutOfRange == false ) {	IsAttack = true;	}
 				else {
 					IsAttack = false;
 					
@@ -358,13 +358,13 @@ public class FriendScript : Character {
 		} else {
 			float fGap = GamePlay.Instance().PlayerGap[Index];
 			
-			bool bPlayerRangeNear = IsFarDistFromTarget( 
+			bool bPlayerOutOfRange = IsFarDistFromTarget( 
 				CharacterManager.Player.transform.position, 
 				fGap );
 	
 			// Once outside the gap, the companion waits DelayTime before moving. Coming back
 			// within the gap resets the timer and stops it.
-			if( bPlayerRangeNear ) { 
+			if( bPlayerOutOfRange ) { 
 				bool bDelayTime = IsDelayTime( DelayTime );
 			
 				if( bDelayTime == false ) {	IsMove = true;	}
@@ -381,11 +381,11 @@ public class FriendScript : Character {
 			return;
 		}
 		
-		bool bTargetRangeNear = IsFarDistFromTarget(
+		bool bTargetOutOfRange = IsFarDistFromTarget(
 			Target.transform.position,
 			AttackRange );
 		
-		if( bTargetRangeNear ) {
+		if( bTargetOutOfRange ) {
 			bool bDelayTime = IsDelayTime( DelayTime );
 		
 			if( bDelayTime == false ) {	IsMove = true;	}

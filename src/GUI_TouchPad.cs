@@ -107,8 +107,7 @@ public class GUI_TouchPad : Singleton<GUI_TouchPad>
 					vScreenTouchPos = new Vector2(point.x / Screen.width, point.y / Screen.height);
 					GameTest.TouchPos = vScreenTouchPos;
 
-					bool button = IsPadTouching();
-					if (button)
+					if (IsPadTouching())
 					{
 						vMousePos = new Vector3(vScreenTouchPos.x, vScreenTouchPos.y, 0);
 						if (onetouch.phase == TouchPhase.Ended) 

@@ -51,12 +51,12 @@ public class Item : GameEntity {
                 if (dist <= (Range + NewRange))
                 {
 	                // Set the position.
-	                Vector3 hyang = v - transform.position;
-	                hyang.Normalize();
+	                Vector3 vDir = v - transform.position;
+	                vDir.Normalize();
 	                // Speed is kept between frames, so the pull speeds up the longer the item
 	                // stays in range. It starts at 0.0001 and gains 0.2 per second.
 	                Speed += Time.deltaTime * 0.2f;
-	                transform.position += Speed * hyang;
+	                transform.position += Speed * vDir;
 			    }
             }
 

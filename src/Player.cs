@@ -44,11 +44,11 @@ public class Player : Character
 	{
 		// 게임내에서 스페셜 버튼이 몇번 발동하는지 사용할 것
 		// 부활 갱신시도 0으로 세팅할 것
-		KeronScript _Roll = (KeronScript)gameObject.GetComponent("KeronScript");
-		if (_Roll)
+		KeronScript keronScript = (KeronScript)gameObject.GetComponent("KeronScript");
+		if (keronScript)
 		{
-			_Roll.InitType();
-			_Roll.InitSpecial();
+			keronScript.InitType();
+			keronScript.InitSpecial();
 		}
 		
 		GamePlay.Instance().PlayerPassiveSkillIndex = CharacterData.Instance().Character[CharacterType].PassiveSkillIndex;

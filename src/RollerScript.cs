@@ -194,8 +194,7 @@ public class RollerScript : MonoBehaviour
         {
             // A skilling player or friend ends the handling here. Otherwise the Mob check still
             // runs for the same collider.
-            bool b = OnHitPlayer(collider);
-            if(!b)
+            if(!OnHitPlayer(collider))
                 return;
 
         }
@@ -232,8 +231,7 @@ public class RollerScript : MonoBehaviour
             Player player = go.GetComponent<Player>();
             if(player)
             {
-                bool b = go.GetComponent<Player>().IsSkilling;
-                if (b)
+                if (go.GetComponent<Player>().IsSkilling)
                     return false;
             }
             

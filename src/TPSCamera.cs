@@ -150,9 +150,9 @@ public class TPSCamera : MonoBehaviour {
 			if(Player)
 			{
 				// Tilt drifts with the player's depth each frame and is clamped to ±3 degrees.
-				float playerPos = Player.transform.position.z * 0.05f;
+				float tiltStep = Player.transform.position.z * 0.05f;
 				
-				tiltAroundX += playerPos;
+				tiltAroundX += tiltStep;
 				if(tiltAroundX >= 3f)
 				{
 					tiltAroundX = 3f;	
@@ -167,8 +167,8 @@ public class TPSCamera : MonoBehaviour {
 				// pinned to 0. At x = 2 it may swing ±4 degrees.
 				float camRotX = Mathf.Abs(Player.transform.position.x)*2;
 				
-				float xPos = Player.transform.position.x * 0.05f;
-				tiltAroundY -= xPos;
+				float yawStep = Player.transform.position.x * 0.05f;
+				tiltAroundY -= yawStep;
 	            if (tiltAroundY >= camRotX )
 	            {
 	                tiltAroundY = camRotX;

@@ -87,9 +87,9 @@ public class WeaponManager : Singleton<WeaponManager> {
 		// Slots for weapons the player does not own stay null. ItemID is used directly as an index
 		// into WeaponArray.
 		for (int i = 0 ; i < 31 ; i ++ ) {
-			bool TF = GameNetwork.Instance().InvenWeaponList[i].bHave ;
+			bool bHave = GameNetwork.Instance().InvenWeaponList[i].bHave ;
 
-			if (TF) {
+			if (bHave) {
 				int idx = (int)GameNetwork.Instance().InvenWeaponList[i].ItemID;			
 				InvenWeaponArray[ i ] = WeaponArray[ idx ];
 			}
@@ -100,7 +100,7 @@ public class WeaponManager : Singleton<WeaponManager> {
 	{
 		// InitBullet must run before GetFuryModeBulletInstance, because that method takes objects
 		// from this pool.
-		FuryBulletPool.Create(FuryModeBullet, (int)MAX_FURY_BULLET);		
+		FuryBulletPool.Create(FuryModeBullet, MAX_FURY_BULLET);		
 	}
 
 	// Get Weapon Full Object By Index
@@ -227,12 +227,12 @@ public class WeaponManager : Singleton<WeaponManager> {
 		
 		Vector3 vPos = new Vector3(-100.0f, -100.0f, -100.0f);
 		
-		int 팔라딘Index = GameNetwork.Instance().Player.EquipWeaponIndex;
+		int weaponIndex = GameNetwork.Instance().Player.EquipWeaponIndex;
 		
 		GameObject	go = null;	
     
     //일단 전용무기도 그냥 보여준다.
-    	go = (GameObject)Instantiate(WeaponArray[ 팔라딘Index ], vPos, transform.rotation);
+    	go = (GameObject)Instantiate(WeaponArray[ weaponIndex ], vPos, transform.rotation);
 		
 		go.transform.rotation = Quaternion.Euler(0, 270, -90);
 		
