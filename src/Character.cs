@@ -332,7 +332,7 @@ public class Character : GameEntity {
 			else
 			{
 				//prayers 를 따로 위해 추가
-				FriendScript friendScript = ((Transform)transform).gameObject.GetComponent<FriendScript>();
+				FriendScript friendScript = transform.gameObject.GetComponent<FriendScript>();
 				if ( friendScript )
 				{
 					int FriendIndex = friendScript.Index;
@@ -401,46 +401,46 @@ public class Character : GameEntity {
 	void SetWeaponAnimation()
 	{
 		// Any attack type not matched below keeps the previous weapon's clip names.
-		eAttackType = WeaponData.Instance().Weapon[(int)WeaponIndex].Type;
+		eAttackType = WeaponData.Instance().Weapon[WeaponIndex].Type;
 		
 		if (eAttackType == WeaponData.ATTACK_TYPE.RIFLE ||
 		    eAttackType == WeaponData.ATTACK_TYPE.SHOTGUN ||
 			eAttackType == WeaponData.ATTACK_TYPE.SNIPER ||
 			eAttackType == WeaponData.ATTACK_TYPE.GRENADE)
 		{
-			_attackClipName	= CharacterData.Instance().Character[(int)CharacterType]._shootRifleClipName;
-			_runClipName	= CharacterData.Instance().Character[(int)CharacterType]._runRifleClipName;
-			_idleClipName	= CharacterData.Instance().Character[(int)CharacterType]._idleRifleClipName;
-			_deathClipName	= CharacterData.Instance().Character[(int)CharacterType]._deathRifleClipName;
-			_rollClipName = CharacterData.Instance().Character[(int)CharacterType]._rollRifleClipName;			
+			_attackClipName	= CharacterData.Instance().Character[CharacterType]._shootRifleClipName;
+			_runClipName	= CharacterData.Instance().Character[CharacterType]._runRifleClipName;
+			_idleClipName	= CharacterData.Instance().Character[CharacterType]._idleRifleClipName;
+			_deathClipName	= CharacterData.Instance().Character[CharacterType]._deathRifleClipName;
+			_rollClipName = CharacterData.Instance().Character[CharacterType]._rollRifleClipName;			
 		}
 		else if (eAttackType == WeaponData.ATTACK_TYPE.MACHINGUN ||
 			eAttackType == WeaponData.ATTACK_TYPE.FIREGUN ||
 			eAttackType == WeaponData.ATTACK_TYPE.ELECTGUN)
 		{
-			_attackClipName	= CharacterData.Instance().Character[(int)CharacterType]._shootMachinegunClipName;
-			_runClipName	= CharacterData.Instance().Character[(int)CharacterType]._runMachinegunClipName;
-			_idleClipName	= CharacterData.Instance().Character[(int)CharacterType]._idleMachinegunClipName;
-			_deathClipName	= CharacterData.Instance().Character[(int)CharacterType]._deathMachinegunClipName;
-			_rollClipName = CharacterData.Instance().Character[(int)CharacterType]._rollMachinegunClipName;
+			_attackClipName	= CharacterData.Instance().Character[CharacterType]._shootMachinegunClipName;
+			_runClipName	= CharacterData.Instance().Character[CharacterType]._runMachinegunClipName;
+			_idleClipName	= CharacterData.Instance().Character[CharacterType]._idleMachinegunClipName;
+			_deathClipName	= CharacterData.Instance().Character[CharacterType]._deathMachinegunClipName;
+			_rollClipName = CharacterData.Instance().Character[CharacterType]._rollMachinegunClipName;
 		}
 		else if (eAttackType == WeaponData.ATTACK_TYPE.ROCKET ||
 			eAttackType == WeaponData.ATTACK_TYPE.BAZOOKA)
 		{
-			_attackClipName	= CharacterData.Instance().Character[(int)CharacterType]._shootRocketClipName;
-			_runClipName	= CharacterData.Instance().Character[(int)CharacterType]._runRocketClipName;
-			_idleClipName	= CharacterData.Instance().Character[(int)CharacterType]._idleRocketClipName;
-			_deathClipName	= CharacterData.Instance().Character[(int)CharacterType]._deathRocketClipName;
-			_rollClipName = CharacterData.Instance().Character[(int)CharacterType]._rollRocketClipName;
+			_attackClipName	= CharacterData.Instance().Character[CharacterType]._shootRocketClipName;
+			_runClipName	= CharacterData.Instance().Character[CharacterType]._runRocketClipName;
+			_idleClipName	= CharacterData.Instance().Character[CharacterType]._idleRocketClipName;
+			_deathClipName	= CharacterData.Instance().Character[CharacterType]._deathRocketClipName;
+			_rollClipName = CharacterData.Instance().Character[CharacterType]._rollRocketClipName;
 		}
 		else if (eAttackType == WeaponData.ATTACK_TYPE.SWORD)
 		{
-			_attackClipName	= CharacterData.Instance().Character[(int)CharacterType]._attackMelee_A_ClipName;
+			_attackClipName	= CharacterData.Instance().Character[CharacterType]._attackMelee_A_ClipName;
 
-			_attackMeleeClipName[0] = CharacterData.Instance().Character[(int)CharacterType]._attackMelee_A_ClipName;
-			_attackMeleeClipName[1] = CharacterData.Instance().Character[(int)CharacterType]._attackMelee_B_ClipName;
-			_attackMeleeClipName[2] = CharacterData.Instance().Character[(int)CharacterType]._attackMelee_C_ClipName;
-			_attackMeleeClipName[3] = CharacterData.Instance().Character[(int)CharacterType]._attackMelee_D_ClipName;
+			_attackMeleeClipName[0] = CharacterData.Instance().Character[CharacterType]._attackMelee_A_ClipName;
+			_attackMeleeClipName[1] = CharacterData.Instance().Character[CharacterType]._attackMelee_B_ClipName;
+			_attackMeleeClipName[2] = CharacterData.Instance().Character[CharacterType]._attackMelee_C_ClipName;
+			_attackMeleeClipName[3] = CharacterData.Instance().Character[CharacterType]._attackMelee_D_ClipName;
 			
 			// The four melee clips go on layer 10 so they take priority over lower-layer run and
 			// idle clips.
@@ -449,18 +449,18 @@ public class Character : GameEntity {
 			animation[_attackMeleeClipName[2]].layer = 10;
 			animation[_attackMeleeClipName[3]].layer = 10;
 			
-			_runClipName	= CharacterData.Instance().Character[(int)CharacterType]._runItemClipName;
-			_idleClipName	= CharacterData.Instance().Character[(int)CharacterType]._idleItemClipName;
-			_deathClipName	= CharacterData.Instance().Character[(int)CharacterType]._deathItemClipName;
-			_rollClipName = CharacterData.Instance().Character[(int)CharacterType]._rollItemClipName;
+			_runClipName	= CharacterData.Instance().Character[CharacterType]._runItemClipName;
+			_idleClipName	= CharacterData.Instance().Character[CharacterType]._idleItemClipName;
+			_deathClipName	= CharacterData.Instance().Character[CharacterType]._deathItemClipName;
+			_rollClipName = CharacterData.Instance().Character[CharacterType]._rollItemClipName;
 		}
 		else if (eAttackType == WeaponData.ATTACK_TYPE.ITEM)
 		{
-			_attackClipName	= CharacterData.Instance().Character[(int)CharacterType]._throwItemClipName;
-			_runClipName	= CharacterData.Instance().Character[(int)CharacterType]._runItemClipName;
-			_idleClipName	= CharacterData.Instance().Character[(int)CharacterType]._idleItemClipName;
-			_deathClipName	= CharacterData.Instance().Character[(int)CharacterType]._deathItemClipName;
-			_rollClipName = CharacterData.Instance().Character[(int)CharacterType]._rollItemClipName;
+			_attackClipName	= CharacterData.Instance().Character[CharacterType]._throwItemClipName;
+			_runClipName	= CharacterData.Instance().Character[CharacterType]._runItemClipName;
+			_idleClipName	= CharacterData.Instance().Character[CharacterType]._idleItemClipName;
+			_deathClipName	= CharacterData.Instance().Character[CharacterType]._deathItemClipName;
+			_rollClipName = CharacterData.Instance().Character[CharacterType]._rollItemClipName;
 		}
 		
 		// overwrite
@@ -1150,10 +1150,9 @@ public class Character : GameEntity {
 			// 랭킹 경기를 제외하고 노다운은 양쪽다 적용.
 			if ( GameOption.NoDeadMode == false && Singleton<SceneManager>.Instance.SceneType != SceneManager.SCENE.TUTORIAL )
 			{
-				float livingDmgReduceAdjustValue = dmg;
 				// Abs means a negative dmg still removes HP. No-dead mode and the tutorial keep HP
 				// unchanged.
-				HP -= Mathf.Abs(livingDmgReduceAdjustValue); // 양수로만..
+				HP -= Mathf.Abs(dmg); // 양수로만..
 			}
 			
 			if (HP <= 0.0f)

@@ -56,7 +56,6 @@ public class MobScript : GameEntity
 			InitMonster();
 		}
 
-        BossScript boss = GetComponent<BossScript>();
 	}
 
     public void SetPosition(Vector3 vec)
@@ -950,7 +949,7 @@ public class MobScript : GameEntity
 
 	void OnCollisionEnter (Collision collision) 
 	{		
-		if (((Component)(collision.transform)).tag == "Wall")
+		if (collision.transform.tag == "Wall")
 		{
 			Debug.Log("Mob Coll Wall!!");
 		}
@@ -958,7 +957,7 @@ public class MobScript : GameEntity
 	
 	void EnableCollisionMob()
 	{
-		if (((Component)myTransform).gameObject)
+		if (myTransform.gameObject)
 		{
 			EnableCollMob = true;
 		}
@@ -1023,7 +1022,7 @@ public class MobScript : GameEntity
 				return;
 			}
 			
-			MobScript mob = ((Component)other).gameObject.GetComponent<MobScript>();
+			MobScript mob = other.gameObject.GetComponent<MobScript>();
 			
 			// Only mobs of the same MobIndex steer around each other, and only when the other is
 			// ahead (positive dot). An exact side-on hit (Dir == 0) leaves CollMovePos unchanged.

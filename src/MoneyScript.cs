@@ -147,8 +147,8 @@ public class MoneyScript : GameEntity
         {
             uint goldValuecalculated = (uint)gameObject.GetComponent<MoneyScript>().gold;
 
-            GamePlay.Instance().IncGold((uint)goldValuecalculated);
-            GamePlay.Instance().IncCombatGold((uint)goldValuecalculated);
+            GamePlay.Instance().IncGold(goldValuecalculated);
+            GamePlay.Instance().IncCombatGold(goldValuecalculated);
 			SceneManager.GetSoundManagerScript().OnItem_Eat(4 /*gold*/, transform);
 
             SceneManager.GetEffectManagerScript().OnEff_PlayerBuff(transform, 4);
