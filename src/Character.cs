@@ -627,16 +627,15 @@ public class Character : GameEntity {
 	// ////////////////////////////////////
 	public Vector3 ProcessMove(Vector3 vDirNor)
 	{
-		float MoveSpeed = 0.0F;
+		float speed = 0.0F;
 		if (IsRiding)
 		{
 			int iMyVehicleIndex = GameNetwork.Instance().Player.EquipVehicleIndex;
-			float vehicleMoveSpeed = InvenItemData.Vehicle[iMyVehicleIndex].MoveSpeed;
-			MoveSpeed = vehicleMoveSpeed;
+			speed = InvenItemData.Vehicle[iMyVehicleIndex].MoveSpeed;
 		}
 		else
 		{
-			MoveSpeed = this.MoveSpeed;
+			speed = this.MoveSpeed;
 
 			if ( IsPlayer )
 			{
@@ -647,16 +646,14 @@ public class Character : GameEntity {
 				{
 					float bonus = SkillData.Instance().GetPercentByIndex(skillIndex);
 					// Example: base 4.0 with bonus 0.25 gives 4.0 + 1.0 = 5.0.
-					float d = (this.MoveSpeed * bonus);
-					MoveSpeed = this.MoveSpeed + d;
+					speed = this.MoveSpeed + this.MoveSpeed * bonus;
 				}
 				
 				skillIndex = (int)SkillManager.SKILL.MOVESPEED_UP;
 				if (GamePlay.Instance().IsUseSkill(skillIndex))
 				{
 					float bonus = SkillData.Instance().GetPercentByIndex(skillIndex);
-					float d = (this.MoveSpeed * bonus);
-					MoveSpeed = this.MoveSpeed + d;
+					speed = this.MoveSpeed + this.MoveSpeed * bonus;
 				}
 
 				// 방어구 착용 여부 확인해서 최종 이동속도에 반영한다.
@@ -673,14 +670,14 @@ public class Character : GameEntity {
 						// the armor's MoveSpeed.
 						finalArmorMoveSpeed_PerLv = (float)(InvenItemData.Armor[armorIdx].UpSpeed * (equipArmorLevel-1));
 					}
-					MoveSpeed += (finalArmorMoveSpeed + finalArmorMoveSpeed_PerLv);
+					speed += (finalArmorMoveSpeed + finalArmorMoveSpeed_PerLv);
 				}
 			}
 
 			if (IsPlayer && GamePlay.Instance().FullSpeed)
 			{
 				// 아이템으로 인해 추가되는 이동거리
-				float itemBonus = (float)SceneManager.GetItemManagerScript().FullUpSpeed;
+				float itemBonus = SceneManager.GetItemManagerScript().FullUpSpeed;
 
 				if (!GamePlay.IsAttackMode)
 				{
@@ -689,17 +686,17 @@ public class Character : GameEntity {
 				
 				// FullSpeed replaces every bonus above with the item value, plus 1 outside attack
 				// mode.
-				MoveSpeed = itemBonus;
+				speed = itemBonus;
 			}
 		}
 
 		if (IsPlayer)
 		{
 			// Records the final speed after every bonus is applied.
-			GameTest.FinalMoveSpeed = MoveSpeed;
+			GameTest.FinalMoveSpeed = speed;
 		}
 		
-		return transform.position + vDirNor * Time.deltaTime * MoveSpeed;
+		return transform.position + vDirNor * Time.deltaTime * speed;
 	}
 	
 	// ////////////////////////////////////

@@ -245,13 +245,13 @@ public class MobScript : GameEntity
             
             if (dist <= 7.0f)
             {
-                Vector3 gidVec = targetPos - myTransform.position;
-				gidVec.Normalize();
+                Vector3 pullDir = targetPos - myTransform.position;
+				pullDir.Normalize();
 
                 // Speed keeps its value between frames, so the pull accelerates by 0.2 units per
                 // frame per second spent inside the 7-unit radius.
                 Speed += Time.deltaTime * 0.2f;
-                transform.position += Speed * gidVec;
+                transform.position += Speed * pullDir;
 
                 dist = Vector3.Distance(myTransform.position, targetPos);
                 if (dist <= 2f)
@@ -647,7 +647,7 @@ public class MobScript : GameEntity
 		}
 		
 		SetMoveAnimation(true, 0.1f);
-        Vector3 TargetGidVec = Vector3.zero;
+        Vector3 NextPos = Vector3.zero;
         Vector3 TargetMoveVec = TargetPos - myTransform.position;
         // Normalised only beyond 1 unit, so closer than that the step shrinks. At 0.5 units away
         // the mob moves at half speed.
@@ -656,12 +656,12 @@ public class MobScript : GameEntity
             TargetMoveVec.Normalize();
         }
 
-        TargetGidVec = myTransform.position + (TargetMoveVec * Time.deltaTime * MoveSpeed); 
+        NextPos = myTransform.position + (TargetMoveVec * Time.deltaTime * MoveSpeed); 
 		
 		bool PickDown = false;
 		// A true pick is treated as hitting a building. The sidestep height is then taken from the
 		// ground under the current position.
-		PickDown = GetDownPick(TargetGidVec, out vPickDown);
+		PickDown = GetDownPick(NextPos, out vPickDown);
 		if (PickDown == true)
 		{
 			eMoveState = MOVESTATE.COL_BUILDING;
@@ -674,11 +674,11 @@ public class MobScript : GameEntity
 		}
 		else
 		{
-            TargetGidVec.y = vPickDown.y;			
+            NextPos.y = vPickDown.y;			
             // check move range
-            if (CheckMoveRange(TargetGidVec) && !GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.CHAIN))
+            if (CheckMoveRange(NextPos) && !GamePlay.Instance().IsUseSkill((int)SkillManager.SKILL.CHAIN))
             {
-                transform.position = TargetGidVec;
+                transform.position = NextPos;
             }
 		}
 
@@ -724,14 +724,14 @@ public class MobScript : GameEntity
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(vLook), RotateSpeed * Time.deltaTime);
         }
 
-        Vector3 TargetGidVec = Vector3.zero;
+        Vector3 NextPos = Vector3.zero;
         Vector3 TargetMoveVec = TargetPos - myTransform.position;
         if (TargetMoveVec.magnitude > 1f)
         {
             TargetMoveVec.Normalize();
         }
 
-        TargetGidVec = myTransform.position + (TargetMoveVec * Time.deltaTime * MoveSpeed); 
+        NextPos = myTransform.position + (TargetMoveVec * Time.deltaTime * MoveSpeed); 
 
         float TargetDist = Vector3.Distance(TargetPos, myTransform.position);
         if (TargetDist < 1.0f)
@@ -741,7 +741,7 @@ public class MobScript : GameEntity
 		else
 		{
         bool PickDown = false;
-            PickDown = GetDownPick(TargetGidVec, out vPickDown);
+            PickDown = GetDownPick(NextPos, out vPickDown);
 			if (PickDown == true)
 			{
 				eMoveState = MOVESTATE.COL_BUILDING;
@@ -754,11 +754,11 @@ public class MobScript : GameEntity
 			}
 			else
 			{
-                TargetGidVec.y = vPickDown.y;			
+                NextPos.y = vPickDown.y;			
                 // check move range
-                if (CheckMoveRange(TargetGidVec))
+                if (CheckMoveRange(NextPos))
                 {
-                    transform.position = TargetGidVec;
+                    transform.position = NextPos;
                 }
 			}
         }

@@ -1050,10 +1050,10 @@ public class Player : Character
 			SetWeaponShow(true);
 			
 			//KeronScripts 에서 스킬 생성후 일정시간 후 지우도록 체크
-			KeronScript Skill = (KeronScript)gameObject.GetComponent("KeronScript");
-			if (Skill)
+			KeronScript keronScript = (KeronScript)gameObject.GetComponent("KeronScript");
+			if (keronScript)
 			{
-				Skill.DestroySkill3();
+				keronScript.DestroySkill3();
 			}
 
 			
@@ -1113,10 +1113,10 @@ public class Player : Character
 				}
 			}
 			
-			KeronScript Skill = (KeronScript)gameObject.GetComponent("KeronScript");
-			if (Skill)
+			KeronScript keronScript = (KeronScript)gameObject.GetComponent("KeronScript");
+			if (keronScript)
 			{				
-				Skill.UpdateSkill(Target);
+				keronScript.UpdateSkill(Target);
 				
 				if (Target)
 				{
@@ -1226,10 +1226,10 @@ public class Player : Character
 		}
 		
 		//KeronScripts 에서 스킬 생성
-		KeronScript Skill = (KeronScript)gameObject.GetComponent("KeronScript");
-		if (Skill)
+		KeronScript keronScript = (KeronScript)gameObject.GetComponent("KeronScript");
+		if (keronScript)
 		{
-			Skill.InitSkill3(WeaponIndex);
+			keronScript.InitSkill3(WeaponIndex);
 		}
 		 
 		if (Singleton<SceneManager>.Instance.SceneType == SceneManager.SCENE.GAME)
