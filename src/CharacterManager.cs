@@ -349,12 +349,12 @@ public class CharacterManager : Singleton<CharacterManager>
 			int Level = (int)GameNetwork.Instance().Player.PlayerLevel; 
 			CreateGamePlayer(PlayerString, CharType, Level);
 
-			int CharType2 = GamePlay.Instance().SubChar[0].CharType;
-			string PlayerString2 = GamePlay.Instance().SubChar[0].Name;
+			int SubCharType = GamePlay.Instance().SubChar[0].CharType;
+			string SubCharName = GamePlay.Instance().SubChar[0].Name;
 			uint PlayerGrade = GamePlay.Instance().SubChar[0].Grade;
-			if (CharType2 != -1)
+			if (SubCharType != -1)
 			{
-				CreateGameFriend(0, PlayerString2, CharType2);
+				CreateGameFriend(0, SubCharName, SubCharType);
 			}
 	}
 	

@@ -677,10 +677,10 @@ public class EffectManager : Singleton<EffectManager> {
 	
 	public GameObject OnKeroballEffect(int index, Transform Trans)
 	{
-		GameObject ObjPower = Instantiate(Eff_Keroball[index],Trans.position, Quaternion.identity) as GameObject;
-		ObjPower.GetComponent<Eff_Life>().SetTarget( Trans.gameObject,  2f);		
+		GameObject keroballEffect = Instantiate(Eff_Keroball[index],Trans.position, Quaternion.identity) as GameObject;
+		keroballEffect.GetComponent<Eff_Life>().SetTarget( Trans.gameObject,  2f);		
 		
-		return ObjPower;
+		return keroballEffect;
 	}
 	
 	/// <summary>

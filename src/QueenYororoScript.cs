@@ -50,14 +50,14 @@ public class QueenYororoScript : MonoBehaviour {
 	public void Dividing() {
 		if (this.eState == STATE_TYPE.DIVIDING) {
 			Vector3 vMove = Vector3.zero;
-			Vector3 vTest = Vector3.zero;
-			vTest = vTargetPos - this.transform.position;
+			Vector3 vDir = Vector3.zero;
+			vDir = vTargetPos - this.transform.position;
 			// Normalizing only beyond 1 unit gives full speed far away and a slowdown near the
 			// target; 0.5 units off moves at half speed.
-			if (vTest.magnitude > 1.0f) {
-				vTest.Normalize();
+			if (vDir.magnitude > 1.0f) {
+				vDir.Normalize();
 			}
-			vMove = transform.position + vTest * Time.deltaTime * 1.0f;
+			vMove = transform.position + vDir * Time.deltaTime * 1.0f;
 			transform.position = vMove;
 
 			float dist = Vector3.Distance(transform.position, vTargetPos);

@@ -142,7 +142,7 @@ public class Spawn : MonoBehaviour
 			if(SpawnIdx == Index)
 			{
 				int MobCnt = SpawnData.Instance().Round[ResRoundIdx - 1].Spawn[i].MobCnt;
-				int manCntByMob = 0;
+				int slotIndex = 0;
 				for(int k=0; k<3; ++k)
 				{
 					int nMobType = SpawnData.Instance().Round[ResRoundIdx - 1].Spawn[i].SpawnMob[k].MobType;
@@ -156,8 +156,8 @@ public class Spawn : MonoBehaviour
 				
 						for(int p=0; p<Percent; ++p)
 						{
-							MobIndexArray[manCntByMob] = nMobType;
-							manCntByMob++;
+							MobIndexArray[slotIndex] = nMobType;
+							slotIndex++;
 						}
 					}
 				}
@@ -252,15 +252,14 @@ public class Spawn : MonoBehaviour
 			spawnPos = SceneManager.GetMapManagerScript().GetMobSpawnPos(4);
 		}
 		
-		int MobTypeConvert = MobType;
-		GameObject SpawnMob = SceneManager.GetSpawnManagerScript().MobObjectArray[MobTypeConvert];
+		GameObject SpawnMob = SceneManager.GetSpawnManagerScript().MobObjectArray[MobType];
 		
 		GameObject go = (GameObject)Instantiate(SpawnMob, 
 					spawnPos, 
 					Quaternion.identity);
 		
 		MobScript ms = go.GetComponent<MobScript>();
-		ms.MobIndex = MobTypeConvert;
+		ms.MobIndex = MobType;
 		
 		ms.InitMonster();
 		ms.OnSpawn();
@@ -280,15 +279,14 @@ public class Spawn : MonoBehaviour
 		}
 		
 		Vector3 spawnPos = this.transform.position;
-		int MobTypeConvert = MobType; 
-		GameObject SpawnBossMob = SceneManager.GetSpawnManagerScript().MobObjectArray[MobTypeConvert];
+		GameObject SpawnBossMob = SceneManager.GetSpawnManagerScript().MobObjectArray[MobType];
 	
 		GameObject go = (GameObject)Instantiate(SpawnBossMob, 
 					spawnPos, 
 					Quaternion.identity);
 		
 		BossScript bs = go.GetComponent<BossScript>();
-		bs.MobIndex = MobTypeConvert;
+		bs.MobIndex = MobType;
 		
 		bs.InitMonster();
 		bs.OnSpawn();

@@ -23,7 +23,7 @@ public static class Util {
 		GameObject[] PoolObj = GameObject.FindGameObjectsWithTag(tag);
 		GameObject NearObj = null;
 		//num ctrl
-		int nint = Num;
+		int remaining = Num;
 		for (int i = 0; i < PoolObj.Length; i++) {
 			GameEntity ge = PoolObj[i].GetComponent<GameEntity>();
 			if (ge) {
@@ -56,8 +56,8 @@ public static class Util {
 
 					//near target
 					if (Num != 0) {
-						nint--;
-						if (nint == 0) {
+						remaining--;
+						if (remaining == 0) {
 							break;
 						}
 					}
@@ -81,9 +81,7 @@ public static class Util {
 		GameObject[] PoolObj = GameObject.FindGameObjectsWithTag(tag);
 		GameObject NearObj = null;
 
-		Vector3 m_vGeneratePos = GenPos;
-
-		int nint = Num;
+		int remaining = Num;
 		for (int i = 0; i < PoolObj.Length; i++) {
 			GameEntity ge = PoolObj[i].GetComponent<GameEntity>();
 			if (ge) {
@@ -97,7 +95,7 @@ public static class Util {
 				}
 				Vector3 vVec;
 				Vector3 HitPos = PoolObj[i].transform.position + ge.HitPos;
-				vVec = HitPos - m_vGeneratePos;
+				vVec = HitPos - GenPos;
 				float dist = vVec.magnitude;
 				if (dist < distance) {
 					NearObj = PoolObj[i];
@@ -109,8 +107,8 @@ public static class Util {
 
 					//near target
 					if (Num != 0) {
-						nint--;
-						if (nint == 0) {
+						remaining--;
+						if (remaining == 0) {
 							break;
 						}
 					}

@@ -32,14 +32,14 @@ public class damage_Label : MonoBehaviour {
 		}
 	}
 
-	public void OnDamageText(GameObject obj, bool Isboss)
+	public void OnDamageText(GameObject target, bool Isboss)
 	{
-		Camera caMob = NGUITools.FindCameraForLayer(obj.layer);
+		Camera caMob = NGUITools.FindCameraForLayer(target.layer);
 		Camera caThis = NGUITools.FindCameraForLayer(this.gameObject.layer);
 
 		// Maps the enemy position through viewport space so a label on another layer's camera
 		// lands over the enemy on screen.
-		Vector3 fPos = caThis.ViewportToWorldPoint(caMob.WorldToViewportPoint(obj.transform.position));
+		Vector3 fPos = caThis.ViewportToWorldPoint(caMob.WorldToViewportPoint(target.transform.position));
 
 		// Normal hits get a random offset of 1.3 to 1.6 up and up to 1 toward the camera; boss
 		// labels sit 3 to 3.5 up at a fixed depth of -1.5.
