@@ -197,7 +197,7 @@ public class WeaponScript : MonoBehaviour
 			{
 				// Shot delay shrinks linearly with level: delay − UpDelay × (level − 1). With 0.5,
 				// 0.05 and level 5, the delay is 0.5 − 0.2 = 0.3. No lower bound is applied here.
-				this.ShootDelay = delay - upDelay * (float)(GamePlay.Instance().CheatWeaponLevel - 1u);
+				this.ShootDelay = delay - upDelay * (GamePlay.Instance().CheatWeaponLevel - 1u);
 			}
 			else if (this.WeaponIndex == WeaponManager.FuryModeWeaponIndex)
 			{
@@ -205,13 +205,13 @@ public class WeaponScript : MonoBehaviour
 			}
 			else
 			{
-				this.ShootDelay = delay - upDelay * (float)(this.WeaponLevel - 1u);
+				this.ShootDelay = delay - upDelay * (this.WeaponLevel - 1u);
 			}
 		}
 		else if (this.eWeaponCharType == WeaponScript.WEAPON_CHAR_TYPE.VEHICLE)
 		{
 			// Vehicles scale the delay by level but take no cheat override.
-			this.ShootDelay = delay - upDelay * (float)(this.WeaponLevel - 1u);
+			this.ShootDelay = delay - upDelay * (this.WeaponLevel - 1u);
 		}
 		else
 		{
@@ -225,11 +225,11 @@ public class WeaponScript : MonoBehaviour
 		{
 			if (GamePlay.Instance().CheatWeaponLevel > 1u)
 			{
-				this.BulletSpeed = WeaponData.Instance().Weapon[this.WeaponIndex].BulletSpeed + WeaponData.Instance().Weapon[this.WeaponIndex].UpSpeed * (float)(GamePlay.Instance().CheatWeaponLevel - 1u);
+				this.BulletSpeed = WeaponData.Instance().Weapon[this.WeaponIndex].BulletSpeed + WeaponData.Instance().Weapon[this.WeaponIndex].UpSpeed * (GamePlay.Instance().CheatWeaponLevel - 1u);
 			}
 			else
 			{
-				this.BulletSpeed = WeaponData.Instance().Weapon[this.WeaponIndex].BulletSpeed + WeaponData.Instance().Weapon[this.WeaponIndex].UpSpeed * (float)(this.WeaponLevel - 1u);
+				this.BulletSpeed = WeaponData.Instance().Weapon[this.WeaponIndex].BulletSpeed + WeaponData.Instance().Weapon[this.WeaponIndex].UpSpeed * (this.WeaponLevel - 1u);
 			}
 			// Player bullet speed is capped at 70 no matter the level.
 			if (this.BulletSpeed >= 70f)
@@ -265,11 +265,11 @@ public class WeaponScript : MonoBehaviour
 		{
 			if (GamePlay.Instance().CheatWeaponLevel > 1u)
 			{
-				this.SplashRange = WeaponData.Instance().Weapon[this.WeaponIndex].SplashRange + WeaponData.Instance().Weapon[this.WeaponIndex].UpSplash * (float)(GamePlay.Instance().CheatWeaponLevel - 1u);
+				this.SplashRange = WeaponData.Instance().Weapon[this.WeaponIndex].SplashRange + WeaponData.Instance().Weapon[this.WeaponIndex].UpSplash * (GamePlay.Instance().CheatWeaponLevel - 1u);
 			}
 			else
 			{
-				this.SplashRange = WeaponData.Instance().Weapon[this.WeaponIndex].SplashRange + WeaponData.Instance().Weapon[this.WeaponIndex].UpSplash * (float)(this.WeaponLevel - 1u);
+				this.SplashRange = WeaponData.Instance().Weapon[this.WeaponIndex].SplashRange + WeaponData.Instance().Weapon[this.WeaponIndex].UpSplash * (this.WeaponLevel - 1u);
 			}
 		}
 		else
@@ -391,11 +391,11 @@ public class WeaponScript : MonoBehaviour
 			}
 			else if (this.WeaponLevel == SceneManager.GetItemManagerScript().WeaponFullupLevel)
 			{
-				this.goBullet = weaponManagerScript.GetFullupVehicleWeaponBulletObject((int)GameNetwork.Instance().Player.EquipVehicleIndex);
+				this.goBullet = weaponManagerScript.GetFullupVehicleWeaponBulletObject(GameNetwork.Instance().Player.EquipVehicleIndex);
 			}
 			else
 			{
-				this.goBullet = weaponManagerScript.GetVehicleWeaponBulletObject((int)GameNetwork.Instance().Player.EquipVehicleIndex);
+				this.goBullet = weaponManagerScript.GetVehicleWeaponBulletObject(GameNetwork.Instance().Player.EquipVehicleIndex);
 			}
 		}
 		else
