@@ -799,25 +799,25 @@ public class Character : GameEntity {
 			return;
 		}
 		
-		WeaponScript goWeapon;
+		WeaponScript weapon;
 		if (IsRiding)
 		{
 			// player and in fury mode
 			if (GamePlay.Instance().PlayerFuryMode)
 			{
-				goWeapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
+				weapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
 			}
 			else // normal
 			{
-				goWeapon = goVehicle.GetComponent<WeaponScript>();
+				weapon = goVehicle.GetComponent<WeaponScript>();
 			}
 		}
 		else
 		{
-			goWeapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
+			weapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
 		}
 
-		if ( goWeapon == null )
+		if ( weapon == null )
 		{
 			return;
 		}
@@ -866,10 +866,10 @@ public class Character : GameEntity {
 		{
 			if(IsMove == false)
 			{
-				if (goWeapon.IsShootEnable)
+				if (weapon.IsShootEnable)
 				{
 					SetThrowAttackAnimation(false, 0.0f);
-					goWeapon.Throwing();
+					weapon.Throwing();
 				}
 				else if (animation.IsPlaying(_attackClipName) == false)
 				{
@@ -882,15 +882,15 @@ public class Character : GameEntity {
 			if(eAttackType == WeaponData.ATTACK_TYPE.GRENADE)
 			{
 				// Grenades are aimed with the last flag false; every other gun passes true.
-				goWeapon.SetRotateAimByTarget(Target, 1.0f, true, false);
+				weapon.SetRotateAimByTarget(Target, 1.0f, true, false);
 			}
 			else
 			{
-				goWeapon.SetRotateAimByTarget(Target, 1.0f, true, true);
+				weapon.SetRotateAimByTarget(Target, 1.0f, true, true);
 			}
 			
 			// play animation
-			if (goWeapon.IsShootEnable)
+			if (weapon.IsShootEnable)
 			{
 				if (Moving == false)
 				{
@@ -907,7 +907,7 @@ public class Character : GameEntity {
 			}
 
 			// shooting bullet
-			goWeapon.Shooting();
+			weapon.Shooting();
 		}
 			
 		if (Moving == true)
@@ -1276,17 +1276,17 @@ public class Character : GameEntity {
 			
 			if (IsAttack)
 			{
-				MobScript goMob = null;
+				MobScript mob = null;
 
-				goMob = Target.GetComponent<MobScript>();
-				if (goMob)
+				mob = Target.GetComponent<MobScript>();
+				if (mob)
 				{
 					float splashRange = WeaponData.Instance().Weapon[WeaponIndex].SplashRange;
 					
 					// Level is fixed at 1, so the UpDamage term is always 0.
 					int weapon_level = 1;
 					float weapon_dmg = WeaponData.Instance().Weapon[WeaponIndex].Damage + (WeaponData.Instance().Weapon[WeaponIndex].UpDamage * (weapon_level - 1));
-					goMob.OnDamage(weapon_dmg, false, false);
+					mob.OnDamage(weapon_dmg, false, false);
 					Util.SplashAttack(Target.transform.position, "Mob", weapon_dmg, AttackRange, (int)splashRange, Target, false);
 
 					if (CurrentMeleeAttackIndex == 3)
@@ -1310,23 +1310,23 @@ public class Character : GameEntity {
 	// ////////////////////////////////////
 	public void FireToTarget()
 	{
-		WeaponScript goWeapon = null;
+		WeaponScript weapon = null;
 		if (IsRiding)
 		{
 			if (goVehicle)
 			{
-				goWeapon = goVehicle.GetComponent<WeaponScript>();
+				weapon = goVehicle.GetComponent<WeaponScript>();
 			}
 		}
 		else
 		{
 			if ( goCurrentEquipWeapon )
 			{
-				goWeapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
+				weapon = goCurrentEquipWeapon.GetComponent<WeaponScript>();
 			}
 		}
 		
-		if ( goWeapon == null )
+		if ( weapon == null )
 		{
 			return;
 		}
@@ -1339,7 +1339,7 @@ public class Character : GameEntity {
 				if( IsNearDistFromTarget(Target.transform.position, AttackRange) )
 				{
 					Target = curTarget;
-					goWeapon.Shooting();
+					weapon.Shooting();
 				}
 				else
 				{
@@ -1352,21 +1352,21 @@ public class Character : GameEntity {
 				
 				if(eAttackType == WeaponData.ATTACK_TYPE.GRENADE)
 				{
-					goWeapon.SetRotateAimByTarget(Target, 1.0f, true, false);
+					weapon.SetRotateAimByTarget(Target, 1.0f, true, false);
 				}
 				else
 				{
-					goWeapon.SetRotateAimByTarget(Target, 1.0f, true, true);
+					weapon.SetRotateAimByTarget(Target, 1.0f, true, true);
 				}
 				
-				goWeapon.Shooting();
+				weapon.Shooting();
 			}
 		}
 		else
 		{
 			SetRotationByLook(transform.forward, 1.0f);
-			goWeapon.SetRotateAimByDir(transform.forward, 1.0f);
-			goWeapon.Shooting();
+			weapon.SetRotateAimByDir(transform.forward, 1.0f);
+			weapon.Shooting();
 		}
 	}
 
