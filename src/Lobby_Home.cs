@@ -152,22 +152,22 @@ public class Lobby_Home : MonoBehaviour
 	private void Start()
 	{
 		this.UISceneTitle.SetActive(false);
-		int tex_y = 720;
+		int manualHeight = 720;
 		// NGUI's manual height is set per aspect ratio so the fixed UI width fits; unlisted sizes
 		// keep 720.
 		switch (GameOption.eGlobalScreenSize)
 		{
 		case GameOption.SCREEN.SIZE_16_10:
-			tex_y = 790;
+			manualHeight = 790;
 			break;
 		case GameOption.SCREEN.SIZE_3_2:
-			tex_y = 845;
+			manualHeight = 845;
 			break;
 		case GameOption.SCREEN.SIZE_4_3:
-			tex_y = 960;
+			manualHeight = 960;
 			break;
 		}
-		base.GetComponent<UIRoot>().manualHeight = tex_y;
+		base.GetComponent<UIRoot>().manualHeight = manualHeight;
 		this.InitLobbyHome();
 		if (!GameOption.BGMPlay)
 		{
@@ -211,28 +211,26 @@ public class Lobby_Home : MonoBehaviour
 	{
 		// A notice at index N uses the PlayerPrefs keys "NoticeN" (an int flag, 0 means show it)
 		// and "NoticeNTime" (the server time of the last reset, as a decimal string).
-		string text = "Notice" + this.CurrentNoticeIdx;
-		string key = text + "Time";
-		string key2 = text;
-		string @string = PlayerPrefs.GetString(key);
+		string noticeKey = "Notice" + this.CurrentNoticeIdx;
+		string timeKey = noticeKey + "Time";
+		string savedTime = PlayerPrefs.GetString(timeKey);
 		// With no stored time the flag is used as it stands. A missing int reads as 0, so a notice
 		// never seen before is shown.
-		if (@string != string.Empty)
+		if (savedTime != string.Empty)
 		{
-			uint num = uint.Parse(@string);
+			uint resetTime = uint.Parse(savedTime);
 			// Unsigned subtraction: a stored time later than the server time wraps to a huge
 			// value, which also counts as more than a day and resets the flag.
-			uint num2 = SingletonEx<NetworkManager>.Instance.ServerTime - num;
+			uint elapsed = SingletonEx<NetworkManager>.Instance.ServerTime - resetTime;
 			// 86400 seconds is one day. For example, stored 1000 and server 90000 give 89000, so
 			// the flag is cleared and the time restamped.
-			if (num2 > 86400u)
+			if (elapsed > 86400u)
 			{
-				PlayerPrefs.SetInt(key2, 0);
-				string value = SingletonEx<NetworkManager>.Instance.ServerTime.ToString();
-				PlayerPrefs.SetString(key, value);
+				PlayerPrefs.SetInt(noticeKey, 0);
+				PlayerPrefs.SetString(timeKey, SingletonEx<NetworkManager>.Instance.ServerTime.ToString());
 			}
 		}
-		if (PlayerPrefs.GetInt(key2) == 0)
+		if (PlayerPrefs.GetInt(noticeKey) == 0)
 		{
 			this.ShowPopup(Lobby_Home.POPUP.NOTICE_POPUP);
 			this.GetPopup(Lobby_Home.POPUP.NOTICE_POPUP).GetComponent<GUI_Popup_Notice>().SetNoticePopup(this.CurrentNoticeIdx);
@@ -442,22 +440,22 @@ public class Lobby_Home : MonoBehaviour
 
 	private void CheckTutorial()
 	{
-		string @string = PlayerPrefs.GetString("SaveGameID");
-		string text = GameUsers.Instance().PlayerGameID.ToString();
-		int num = 0;
+		string savedGameID = PlayerPrefs.GetString("SaveGameID");
+		string gameID = GameUsers.Instance().PlayerGameID.ToString();
+		int tutorialOffered = 0;
 		// The tutorial flag only counts when it was saved for the same game ID, so a different
 		// account on the same device is offered the tutorial again.
-		if (@string.Equals(text))
+		if (savedGameID.Equals(gameID))
 		{
-			num = PlayerPrefs.GetInt("Tutorial");
+			tutorialOffered = PlayerPrefs.GetInt("Tutorial");
 		}
-		if (num == 0)
+		if (tutorialOffered == 0)
 		{
 			this.ShowTutorialPopup();
 			// The flag and ID are written before the user answers, so cancelling still suppresses
 			// the offer next time.
 			PlayerPrefs.SetInt("Tutorial", 1);
-			PlayerPrefs.SetString("SaveGameID", text);
+			PlayerPrefs.SetString("SaveGameID", gameID);
 		}
 	}
 
@@ -708,9 +706,7 @@ public class Lobby_Home : MonoBehaviour
 		case Lobby_Home.POPUP.SELECT_GAMEMODE:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
-			GameRanking gameRanking = GameRanking.Instance();
-			GameRanking.OnUpdate onUpdate = new GameRanking.OnUpdate(this.GetPopup(Lobby_Home.POPUP.SELECT_GAMEMODE).GetComponent<GUI_Panel_Mode_Select>().UpdateList);
-			gameRanking.GetRankingList(onUpdate, SingletonCShap<MapData>.Instance.InfinityMode.ID);
+			GameRanking.Instance().GetRankingList(new GameRanking.OnUpdate(this.GetPopup(Lobby_Home.POPUP.SELECT_GAMEMODE).GetComponent<GUI_Panel_Mode_Select>().UpdateList), SingletonCShap<MapData>.Instance.InfinityMode.ID);
 			this.SetShow3DObject(false);
 			this.GetPopup(Lobby_Home.POPUP.SELECT_GAMEMODE).SetActive(true);
 			break;
@@ -900,17 +896,17 @@ public class Lobby_Home : MonoBehaviour
 		this.CurrentPopup = Lobby_Home.POPUP.NONE;
 	}
 
-	public void CancelMercenaryByPopup(int charIndex)
+	public void CancelMercenaryByPopup(int charType)
 	{
 		// Slot 0 is matched by mercenary-1 type, slot 1 by the type of the equipped Mercenary2
 		// item. A type that matches neither does nothing.
 		int mercenary1Type = SingletonCShap<GameInven>.Instance.GetMercenary1Type();
-		int charType = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary2));
-		if (charIndex == mercenary1Type)
+		int mercenary2Type = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary2));
+		if (charType == mercenary1Type)
 		{
 			this.CancelMercenaryBySlot(0);
 		}
-		else if (charIndex == charType)
+		else if (charType == mercenary2Type)
 		{
 			this.CancelMercenaryBySlot(1);
 		}
