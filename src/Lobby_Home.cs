@@ -479,7 +479,7 @@ public class Lobby_Home : MonoBehaviour
 		// Hides eight tab panels, one per PANEL_TAB value from HOME through MISSION; TabPanelList
 		// must hold at least that many non-null entries or this throws. NONE afterwards means
 		// SetActiveTabPanel skips deactivating a previous tab.
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < (int)Lobby_Home.PANEL_TAB.MAX; i++)
 		{
 			this.TabPanelList [i].SetActive(false);
 		}
@@ -491,7 +491,7 @@ public class Lobby_Home : MonoBehaviour
 		// Hides twenty-four popups, one per POPUP value from OPTION through COUPON; PopupPanelList
 		// needs at least that many non-null entries. CurrentPopup is reset, so Update treats the
 		// screen as popup-free until the next ShowPopup.
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < (int)Lobby_Home.POPUP.MAX; i++)
 		{
 			this.PopupPanelList [i].SetActive(false);
 		}
@@ -560,7 +560,7 @@ public class Lobby_Home : MonoBehaviour
 			SceneManager.GetCharacterManagerScript().ShowLobbySubCharacter(false);
 			break;
 		case Lobby_Home.PANEL_TAB.INVENTORY:
-			this.NewTagList [2].SetActive(false);
+			this.NewTagList [(int)Lobby_Home.NEW_TAG.INVENTORY].SetActive(false);
 			SceneManager.GetCharacterManagerScript().ShowCharacterTabCharacter(false);
 			SceneManager.GetCharacterManagerScript().ShowLobbyMainCharacter(true);
 			SceneManager.GetCharacterManagerScript().ShowLobbySubCharacter(true);
@@ -568,7 +568,7 @@ public class Lobby_Home : MonoBehaviour
 			break;
 		case Lobby_Home.PANEL_TAB.MERCENARY:
 		{
-			this.NewTagList [3].SetActive(false);
+			this.NewTagList [(int)Lobby_Home.NEW_TAG.MERCENARY].SetActive(false);
 			this.SetShow3DObject(true);
 			SceneManager.GetCharacterManagerScript().ShowCharacterTabCharacter(false);
 			this.GetGrid(Lobby_Home.GRID.MERC).GetComponent<GUI_Grid_LobbyMercenary>().InitMercenaryList();
@@ -578,8 +578,7 @@ public class Lobby_Home : MonoBehaviour
 		{
 			SceneManager.GetCharacterManagerScript().ShowCharacterTabCharacter(false);
 			this.SetShow3DObject(false);
-			MailTab component = this.TabPanelList [6].GetComponent<MailTab>();
-			component.SetMailTabType();
+			this.TabPanelList [(int)Lobby_Home.PANEL_TAB.POST].GetComponent<MailTab>().SetMailTabType();
 			break;
 		}
 		case Lobby_Home.PANEL_TAB.MISSION:
@@ -603,7 +602,7 @@ public class Lobby_Home : MonoBehaviour
 	{
 		if (eType == Lobby_Home.POPUP.OPTION)
 		{
-			this.PopupPanelList [0].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.OPTION].SetActive(true);
 			return;
 		}
 		switch (eType)
@@ -616,65 +615,65 @@ public class Lobby_Home : MonoBehaviour
 				this.GetPopup(Lobby_Home.POPUP.MERCENARY_COMPOSE).GetComponent<GUI_Popup_Compose>().OnClickMercItem(GamePlay.Instance().SelectMercenarySlotIndex);
 				return;
 			}
-			this.PopupPanelList [10].SetActive(true);
-			this.PopupPanelList [10].GetComponent<GUIEntity>().OnOpen();
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_DESC].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_DESC].GetComponent<GUIEntity>().OnOpen();
 			this.SetShow3DObject(false);
 			break;
 		// STORE_DESC and the two upgrade panels share one area; each case activates one and hides
 		// the other two.
 		case Lobby_Home.POPUP.STORE_DESC:
-			this.PopupPanelList [6].SetActive(false);
-			this.PopupPanelList [7].SetActive(false);
-			this.PopupPanelList [5].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC].SetActive(true);
 			this.SetShow3DObject(false);
 			break;
 		case Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE:
-			this.PopupPanelList [6].SetActive(true);
-			this.PopupPanelList [7].SetActive(false);
-			this.PopupPanelList [5].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC].SetActive(false);
 			this.SetShow3DObject(false);
 			GamePlay.Instance().ShopListFocusIndex = 1;
 			break;
 		case Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE:
-			this.PopupPanelList [6].SetActive(false);
-			this.PopupPanelList [7].SetActive(true);
-			this.PopupPanelList [5].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC].SetActive(false);
 			this.SetShow3DObject(false);
 			GamePlay.Instance().ShopListFocusIndex = 7;
 			break;
 		case Lobby_Home.POPUP.INVENTORY_WEAPON_DESC:
 			this.SetShow3DObject(false);
-			this.PopupPanelList [1].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.INVENTORY_WEAPON_DESC].SetActive(true);
 			break;
 		case Lobby_Home.POPUP.INVENTORY_ARMOR_DESC:
 			this.SetShow3DObject(false);
-			this.PopupPanelList [2].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.INVENTORY_ARMOR_DESC].SetActive(true);
 			break;
 		// Full-screen popups clear every tab and popup first. Their ClosePopup cases call
 		// ChangeTabPanel to bring a tab back.
 		case Lobby_Home.POPUP.STORE_WEAPON:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
-			this.PopupPanelList [3].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_WEAPON].SetActive(true);
 			this.GetGrid(Lobby_Home.GRID.SHOP_WEAPON).GetComponent<GUI_ListBox_WeaponGrid>().InitStoreWeaponGrid();
 			this.SetShow3DObject(false);
 			break;
 		case Lobby_Home.POPUP.STORE_ARMOR:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
-			this.PopupPanelList [4].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_ARMOR].SetActive(true);
 			this.GetGrid(Lobby_Home.GRID.SHOP_ARMOR).GetComponent<GUI_ListBox_ArmorGrid>().InitStoreArmorGrid();
 			this.SetShow3DObject(false);
 			break;
 		case Lobby_Home.POPUP.STORE_MERCENARY:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
-			this.PopupPanelList [13].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_MERCENARY].SetActive(true);
 			this.SetShow3DObject(false);
 			break;
 		case Lobby_Home.POPUP.STORE_MERCENARY_RESULT:
-			this.PopupPanelList [13].SetActive(false);
-			this.PopupPanelList [14].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_MERCENARY].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_MERCENARY_RESULT].SetActive(true);
 			Singleton<SoundManager>.Instance.OnMercenaryResultSound();
 			this.SetShow3DObject(false);
 			break;
@@ -721,34 +720,34 @@ public class Lobby_Home : MonoBehaviour
 			}
 			break;
 		case Lobby_Home.POPUP.MISSION_REWARD:
-			this.PopupPanelList [8].SetActive(true);
-			this.PopupPanelList [8].GetComponent<GUI_Popup_Mission_Reward>().Refresh();
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MISSION_REWARD].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MISSION_REWARD].GetComponent<GUI_Popup_Mission_Reward>().Refresh();
 			break;
 		case Lobby_Home.POPUP.FRIEND_MERCENARY:
 			SceneManager.GetCharacterManagerScript().ShowLobbyMainCharacter(false);
 			SceneManager.GetCharacterManagerScript().ShowFriendMercenary();
-			this.PopupPanelList [9].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.FRIEND_MERCENARY].SetActive(true);
 			break;
 		case Lobby_Home.POPUP.MERCENARY_COMPOSE:
 			this.SetShow3DObject(false);
-			if (this.PopupPanelList [10].activeSelf)
+			if (this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_DESC].activeSelf)
 			{
-				this.PopupPanelList [10].SetActive(false);
+				this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_DESC].SetActive(false);
 			}
-			this.PopupPanelList [11].SetActive(true);
-			this.PopupPanelList [11].SendMessage("OnOpenPopup");
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_COMPOSE].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_COMPOSE].SendMessage("OnOpenPopup");
 			break;
 		case Lobby_Home.POPUP.MERCENARY_COMPOSE_RESULT:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
 			this.SetShow3DObject(false);
-			this.PopupPanelList [12].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_COMPOSE_RESULT].SetActive(true);
 			break;
 		case Lobby_Home.POPUP.NOTICE_POPUP:
 			this.HideAllPopup();
 			this.HideAllTabPanel();
 			this.SetShow3DObject(false);
-			this.PopupPanelList [21].SetActive(true);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.NOTICE_POPUP].SetActive(true);
 			break;
 		case Lobby_Home.POPUP.LOGIN_EVENT:
 			this.HideAllPopup();
@@ -801,7 +800,7 @@ public class Lobby_Home : MonoBehaviour
 		// Matches ShowPopup: OPTION only toggles its panel and leaves CurrentPopup alone.
 		if (eType == Lobby_Home.POPUP.OPTION)
 		{
-			this.PopupPanelList [0].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.OPTION].SetActive(false);
 			return;
 		}
 		switch (eType)
@@ -814,7 +813,7 @@ public class Lobby_Home : MonoBehaviour
 			// not shown again here.
 			if (this.CurrentTabPanel != Lobby_Home.PANEL_TAB.CHARACTER)
 			{
-				this.PopupPanelList [5].GetComponent<GUI_Panel_Store_Item>().ClosePanel();
+				this.PopupPanelList [(int)Lobby_Home.POPUP.STORE_DESC].GetComponent<GUI_Panel_Store_Item>().ClosePanel();
 				this.SetShow3DObject(true);
 			}
 			break;
@@ -869,14 +868,14 @@ public class Lobby_Home : MonoBehaviour
 			this.GetPopup(eType).GetComponent<GUIEntity>().OnClose();
 			break;
 		case Lobby_Home.POPUP.MERCENARY_COMPOSE:
-			this.PopupPanelList [11].SendMessage("OnClosePopup");
+			this.PopupPanelList [(int)Lobby_Home.POPUP.MERCENARY_COMPOSE].SendMessage("OnClosePopup");
 			this.SetShow3DObject(true);
 			break;
 		case Lobby_Home.POPUP.MERCENARY_COMPOSE_RESULT:
 			this.ChangeTabPanel(Lobby_Home.PANEL_TAB.MERCENARY);
 			break;
 		case Lobby_Home.POPUP.NOTICE_POPUP:
-			this.PopupPanelList [21].SetActive(false);
+			this.PopupPanelList [(int)Lobby_Home.POPUP.NOTICE_POPUP].SetActive(false);
 			this.ChangeTabPanel(Lobby_Home.PANEL_TAB.READY);
 			break;
 		case Lobby_Home.POPUP.LOGIN_EVENT:
