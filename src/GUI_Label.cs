@@ -20,9 +20,9 @@ public class GUI_Label : MonoBehaviour
 			return;
 		}
 		string text = string.Empty;
-		// Despite its name, this is the focused shop list index, used both to pick a ShopData.Item
-		// entry and as a category code (0, 1, 2, 7) in types 7, 8 and 42.
-		int label_SHOP_ITEM_MIN_INDEX = GamePlay.Instance().ShopListFocusIndex;
+		// The focused shop list index, used both to pick a ShopData.Item entry and as a category
+		// code (0, 1, 2, 7) in types 7, 8 and 42.
+		int shopListFocusIndex = GamePlay.Instance().ShopListFocusIndex;
 		int shopItemFocusSlotIndex = GamePlay.Instance().ShopItemFocusSlotIndex;
 		// This runs for every LabelType before the switch; a store weapon list without an entry at
 		// the focused slot gives 0.
@@ -42,20 +42,20 @@ public class GUI_Label : MonoBehaviour
 			text = GameUsers.Instance().PlayerGameInfo.GameMoney.ToString();
 			break;
 		case 5:
-			text = ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].nameKor;
+			text = ShopData.Instance.Item[shopListFocusIndex].nameKor;
 			break;
 		case 6:
-			text = ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].desc;
+			text = ShopData.Instance.Item[shopListFocusIndex].desc;
 			break;
 		// Upgrade caption for the focused shop entry: 1 is the selected weapon, 7 the selected
 		// armor, 2 move speed; 0 and any other index give empty text.
 		case 7:
 		{
-			int num = 0;
-			if (label_SHOP_ITEM_MIN_INDEX == 0)
+			int nextMoveSpeedLevel = 0;
+			if (shopListFocusIndex == 0)
 			{
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 1)
+			else if (shopListFocusIndex == 1)
 			{
 				if (ShopData.Instance.IsExistsNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId))
 				{
@@ -67,7 +67,7 @@ public class GUI_Label : MonoBehaviour
 					text = "최대레벨";
 				}
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			else if (shopListFocusIndex == 7)
 			{
 				if (ShopData.Instance.IsExistsNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId))
 				{
@@ -78,15 +78,15 @@ public class GUI_Label : MonoBehaviour
 					text = "최대레벨";
 				}
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 2)
+			else if (shopListFocusIndex == 2)
 			{
 				// Shows the level a purchase would reach: stored level 3 gives "Lv.4"; past 10 the
 				// max-level text is shown.
-				num = (int)GameNetwork.Instance().Player.MoveSpeedLevel;
-				num++;
-				if (num <= 10)
+				nextMoveSpeedLevel = GameNetwork.Instance().Player.MoveSpeedLevel;
+				nextMoveSpeedLevel++;
+				if (nextMoveSpeedLevel <= GameNetwork.MAX_MOVE_SPEED_LEVEL)
 				{
-					text = "Lv." + num;
+					text = "Lv." + nextMoveSpeedLevel;
 				}
 				else
 				{
@@ -101,22 +101,22 @@ public class GUI_Label : MonoBehaviour
 		}
 		// Price of the next upgrade, under the same indices as type 7.
 		case 8:
-			if (label_SHOP_ITEM_MIN_INDEX == 0)
+			if (shopListFocusIndex == 0)
 			{
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 1)
+			else if (shopListFocusIndex == 1)
 			{
 				int shopItemPrice = ShopData.Instance.GetShopItemPrice(ShopData.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId), ShopData.SALEMETHOD.Gold);
 				// A price of -1 means there is none, so the label goes blank rather than showing
 				// "-1".
 				text = ((shopItemPrice != -1) ? shopItemPrice.ToString() : string.Empty);
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			else if (shopListFocusIndex == 7)
 			{
-				int shopItemPrice2 = ShopData.Instance.GetShopItemPrice(ShopData.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId), ShopData.SALEMETHOD.Gold);
-				text = ((shopItemPrice2 != -1) ? shopItemPrice2.ToString() : string.Empty);
+				int shopItemPrice = ShopData.Instance.GetShopItemPrice(ShopData.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId), ShopData.SALEMETHOD.Gold);
+				text = ((shopItemPrice != -1) ? shopItemPrice.ToString() : string.Empty);
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 2)
+			else if (shopListFocusIndex == 2)
 			{
 				if (GameNetwork.Instance().Player.MoveSpeedLevel < GameNetwork.MAX_MOVE_SPEED_LEVEL)
 				{
@@ -132,7 +132,7 @@ public class GUI_Label : MonoBehaviour
 			}
 			else
 			{
-				text = ShopData.Instance.GetStringShopItemPrice(ShopData.Instance.Item[label_SHOP_ITEM_MIN_INDEX].shopID, ShopData.SALEMETHOD.Gold);
+				text = ShopData.Instance.GetStringShopItemPrice(ShopData.Instance.Item[shopListFocusIndex].shopID, ShopData.SALEMETHOD.Gold);
 			}
 			break;
 		case 9:
@@ -195,20 +195,20 @@ public class GUI_Label : MonoBehaviour
 			break;
 		case 22:
 		{
-			uint num5 = SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1);
-			uint num6 = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.Mercenary1);
+			uint mercenaryID = SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.Mercenary1);
+			uint mercenaryLevel = SingletonCShap<GameInven>.Instance.GetEquipItemLevel(GameInven.EquipPosition.Mercenary1);
 			uint exp = SingletonCShap<GameInven>.Instance.GetEquipItemExp(GameInven.EquipPosition.Mercenary1);
 			// The level derived from experience can run ahead of the stored level; the larger of
 			// the two is shown. For example, stored 3 with experience worth 5 shows "Lv.5".
 			uint level = SingletonCShap<ExpData>.Instance.GetLevel(exp);
-			if (level > num6)
+			if (level > mercenaryLevel)
 			{
-				num6 = level;
+				mercenaryLevel = level;
 			}
 			// An item ID of 0 means no companion is equipped in Mercenary1.
-			if (num5 > 0u)
+			if (mercenaryID > 0u)
 			{
-				text = "Lv." + num6;
+				text = "Lv." + mercenaryLevel;
 			}
 			else
 			{
@@ -323,11 +323,10 @@ public class GUI_Label : MonoBehaviour
 				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
 				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
 				int passiveSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].PassiveSkillIndex;
-				int num7 = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int grade = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
 				// The skill's Desc is a format string; {0} takes the percent value for this skill
 				// at the companion's grade.
-				string text2 = string.Format(SkillData.Instance().Skill[passiveSkillIndex].Desc, SkillData.Instance().GetLabelPercentByIndex(passiveSkillIndex, num7));
-				text = "- " + text2;
+				text = "- " + string.Format(SkillData.Instance().Skill[passiveSkillIndex].Desc, SkillData.Instance().GetLabelPercentByIndex(passiveSkillIndex, grade));
 			}
 			break;
 		}
@@ -351,25 +350,23 @@ public class GUI_Label : MonoBehaviour
 				uint itemID = SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
 				int mercenaryCharIndex = CharacterData.Instance().GetCharType(itemID);
 				int activeSkillIndex = CharacterData.Instance().Character[mercenaryCharIndex].ActiveSkillIndex;
-				int num8 = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
+				int grade = (int)SingletonCShap<GameInven>.Instance.GetItemGrade(ItemData.INVEN_TYPE.MERCENARY, selectMercenarySlotIndex);
 				// Same as above, but {0} takes the cooldown value for the companion's grade.
-				string text3 = string.Format(SkillData.Instance().Skill[activeSkillIndex].Desc, SkillData.Instance().GetLabelCooltimeByIndex(activeSkillIndex, num8));
-				text = "- " + text3;
+				text = "- " + string.Format(SkillData.Instance().Skill[activeSkillIndex].Desc, SkillData.Instance().GetLabelCooltimeByIndex(activeSkillIndex, grade));
 			}
 			break;
 		}
 		case 41:
 		{
-			uint playerLevel = GamePlay.Instance().GetPlayerLevel();
-			text = "Lv." + playerLevel;
+			text = "Lv." + GamePlay.Instance().GetPlayerLevel();
 			break;
 		}
 		case 42:
-			if (label_SHOP_ITEM_MIN_INDEX == 1)
+			if (shopListFocusIndex == 1)
 			{
 				text = SingletonCShap<ItemData>.Instance.GetItemName(GamePlay.Instance().SelectInvenWeaponId);
 			}
-			else if (label_SHOP_ITEM_MIN_INDEX == 7)
+			else if (shopListFocusIndex == 7)
 			{
 				text = SingletonCShap<ItemData>.Instance.GetItemName(GamePlay.Instance().SelectInvenArmorId);
 			}
@@ -388,45 +385,45 @@ public class GUI_Label : MonoBehaviour
 			break;
 		case 51:
 		{
-			ItemData.INVEN_TYPE inven_TYPE = ItemData.INVEN_TYPE.NONE;
-			int num9 = -1;
+			ItemData.INVEN_TYPE invenType = ItemData.INVEN_TYPE.NONE;
+			int slotIndex = -1;
 			// Tab order is 0 weapon, 1 armor, 2 jewel, 3 vehicle; only weapon and armor produce
 			// text below.
 			switch (GamePlay.Instance().SelectInventoryTab)
 			{
 			case 0:
-				inven_TYPE = ItemData.INVEN_TYPE.WEAPON;
-				num9 = GamePlay.Instance().SelectInvenWeaponSlotIdx;
+				invenType = ItemData.INVEN_TYPE.WEAPON;
+				slotIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
 				break;
 			case 1:
-				inven_TYPE = ItemData.INVEN_TYPE.ARMOR;
-				num9 = GamePlay.Instance().SelectInvenArmorSlotIdx;
+				invenType = ItemData.INVEN_TYPE.ARMOR;
+				slotIndex = GamePlay.Instance().SelectInvenArmorSlotIdx;
 				break;
 			case 3:
-				inven_TYPE = ItemData.INVEN_TYPE.VEHICLE;
-				num9 = GamePlay.Instance().SelectInvenVehicleSlotIndex;
+				invenType = ItemData.INVEN_TYPE.VEHICLE;
+				slotIndex = GamePlay.Instance().SelectInvenVehicleSlotIndex;
 				break;
 			case 2:
-				inven_TYPE = ItemData.INVEN_TYPE.JEWEL;
-				num9 = GamePlay.Instance().SelectInvenJewelSlotIndex;
+				invenType = ItemData.INVEN_TYPE.JEWEL;
+				slotIndex = GamePlay.Instance().SelectInvenJewelSlotIndex;
 				break;
 			}
-			if (inven_TYPE == ItemData.INVEN_TYPE.WEAPON && num9 != -1)
+			if (invenType == ItemData.INVEN_TYPE.WEAPON && slotIndex != -1)
 			{
-				if (ShopData.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetItemID(inven_TYPE, num9)))
+				if (ShopData.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetItemID(invenType, slotIndex)))
 				{
-					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, num9));
+					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, slotIndex));
 				}
 				else
 				{
 					text = "MAX";
 				}
 			}
-			else if (inven_TYPE == ItemData.INVEN_TYPE.ARMOR && num9 != -1)
+			else if (invenType == ItemData.INVEN_TYPE.ARMOR && slotIndex != -1)
 			{
-				if (ShopData.Instance.IsExistsNextUpgradeArmor(SingletonCShap<GameInven>.Instance.GetItemID(inven_TYPE, num9)))
+				if (ShopData.Instance.IsExistsNextUpgradeArmor(SingletonCShap<GameInven>.Instance.GetItemID(invenType, slotIndex)))
 				{
-					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, num9));
+					text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, slotIndex));
 				}
 				else
 				{
@@ -460,10 +457,9 @@ public class GUI_Label : MonoBehaviour
 		{
 			if (GamePlay.Instance().SelectInventoryTab == 0)
 			{
-				int itemLevel2 = (int)SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponSlotIdx);
+				int itemLevel = (int)SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, GamePlay.Instance().SelectInvenWeaponSlotIdx);
 				// Shown fire rate is 30 plus the item level, so level 5 shows 35.
-				int num10 = 30 + itemLevel2;
-				text = "연사력 : " + num10;
+				text = "연사력 : " + (30 + itemLevel);
 			}
 			else if (GamePlay.Instance().SelectInventoryTab == 1)
 			{
@@ -493,44 +489,43 @@ public class GUI_Label : MonoBehaviour
 		case 57:
 		{
 			int itemIndex = WeaponData.Instance().GetWeaponIndex(GamePlay.Instance().SelectInvenWeaponId);
-			uint itemLevel3 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, WeaponData.Instance().Weapon[itemIndex].ItemID);
-			float num11 = (float)WeaponData.Instance().Weapon[itemIndex].UIDamage;
+			uint itemLevel = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.WEAPON, WeaponData.Instance().Weapon[itemIndex].ItemID);
+			float baseDamage = WeaponData.Instance().Weapon[itemIndex].UIDamage;
 			// Damage is the base plus UpDamage per level above 1. For example, base 100, UpDamage
 			// 10 at level 4 gives 130. Level 0 would subtract one step.
-			int num12 = WeaponData.Instance().Weapon[itemIndex].UpDamage * ((int)itemLevel3 - 1);
-			uint num13 = (uint)num11 + (uint)num12;
-			text = num13.ToString();
+			int upDamage = WeaponData.Instance().Weapon[itemIndex].UpDamage * ((int)itemLevel - 1);
+			text = ((uint)baseDamage + (uint)upDamage).ToString();
 			break;
 		}
 		case 58:
 		{
-			uint num10 = 0U;
+			uint hp = 0U;
 			int itemIndex = InvenItemData.Instance().GetItemIndex(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
 			if (itemIndex != -1)
 			{
-				int num14 = InvenItemData.Armor[itemIndex].HP;
-				uint itemLevel4 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
+				int baseHP = InvenItemData.Armor[itemIndex].HP;
+				uint itemLevel = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
 				// HP grows the same way: base plus UpHP times (level - 1). An unknown armor shows
 				// 0.
-				int num15 = InvenItemData.Armor[itemIndex].UpHP * ((int)itemLevel4 - 1);
-				num10 = (uint)(num14 + num15);
+				int upHP = InvenItemData.Armor[itemIndex].UpHP * ((int)itemLevel - 1);
+				hp = (uint)(baseHP + upHP);
 			}
-			text = num10.ToString();
+			text = hp.ToString();
 			break;
 		}
 		case 59:
 		{
-			float num11 = 0f;
+			float speed = 0f;
 			int itemIndex = InvenItemData.Instance().GetItemIndex(ItemData.INVEN_TYPE.ARMOR, GamePlay.Instance().SelectInvenArmorId);
 			if (itemIndex != -1)
 			{
 				float moveSpeed = InvenItemData.Armor[itemIndex].MoveSpeed;
-				uint itemLevel5 = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
+				uint itemLevel = SingletonCShap<GameInven>.Instance.GetItemLevel(ItemData.INVEN_TYPE.ARMOR, InvenItemData.Armor[itemIndex].ItemID);
 				// The level is unsigned, so level 0 would wrap on (level - 1) before the int cast.
-				float num16 = InvenItemData.Armor[itemIndex].UpSpeed * (int)(itemLevel5 - 1U);
-				num11 = moveSpeed + num16;
+				float upSpeed = InvenItemData.Armor[itemIndex].UpSpeed * (int)(itemLevel - 1U);
+				speed = moveSpeed + upSpeed;
 			}
-			text = num11.ToString();
+			text = speed.ToString();
 			break;
 		}
 		case 60:
@@ -538,8 +533,8 @@ public class GUI_Label : MonoBehaviour
 			int missionTabItemIndex = GamePlay.Instance().MissionTabItemIndex;
 			if (missionTabItemIndex != -1)
 			{
-				uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
-				text = SingletonCShap<QuestData>.Instance.GetQuestTitle(iD);
+				uint questID = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
+				text = SingletonCShap<QuestData>.Instance.GetQuestTitle(questID);
 			}
 			break;
 		}
@@ -548,8 +543,8 @@ public class GUI_Label : MonoBehaviour
 			int missionTabItemIndex = GamePlay.Instance().MissionTabItemIndex;
 			if (missionTabItemIndex != -1)
 			{
-				uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
-				string questTitle = SingletonCShap<QuestData>.Instance.GetQuestTitle(iD);
+				uint questID = SingletonCShap<QuestData>.Instance.TotalQuestList[missionTabItemIndex].ID;
+				string questTitle = SingletonCShap<QuestData>.Instance.GetQuestTitle(questID);
 			}
 			break;
 		}
@@ -579,8 +574,7 @@ public class GUI_Label : MonoBehaviour
 			break;
 		case 78:
 		{
-			uint inviteCnt = SingletonCShap<QuestData>.Instance.GetInviteCnt();
-			text = inviteCnt + " 명";
+			text = SingletonCShap<QuestData>.Instance.GetInviteCnt() + " 명";
 			break;
 		}
 		}
