@@ -16,60 +16,60 @@ public class GUI_Label_Mission : MonoBehaviour
 
 	public void UpdateItem(int idx)
 	{
-		string empty = string.Empty;
+		string text = string.Empty;
 		this._label = base.gameObject.GetComponent<UILabel>();
 		if (this._label == null)
 		{
 			return;
 		}
-		uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].ID;
+		uint questID = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].ID;
 		switch (this.ItemType)
 		{
 		case 0:
-			empty = SingletonCShap<QuestData>.Instance.GetQuestTitle(iD);
+			text = SingletonCShap<QuestData>.Instance.GetQuestTitle(questID);
 			break;
 		case 1:
 		{
-			string questDesc = SingletonCShap<QuestData>.Instance.GetQuestDesc(iD);
-			string text = string.Empty;
+			string questDesc = SingletonCShap<QuestData>.Instance.GetQuestDesc(questID);
+			string progress = string.Empty;
 			// The (current/target) progress is appended only when the count is not hidden and the
 			// quest is started or awaiting reward. Otherwise only the description is shown.
-			if (SingletonCShap<QuestData>.Instance.GetCntHide(iD) == 0u && (SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.START || SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.REWARD))
+			if (SingletonCShap<QuestData>.Instance.GetCntHide(questID) == 0u && (SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.START || SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.REWARD))
 			{
 				uint condValueCnt = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].CondValueCnt;
-				uint condValueCnt2 = SingletonCShap<QuestData>.Instance.GetCondValueCnt(iD);
-				text = string.Concat(new object[]
+				uint goalCnt = SingletonCShap<QuestData>.Instance.GetCondValueCnt(questID);
+				progress = string.Concat(new object[]
 				{
 					" (",
 					condValueCnt,
 					"/",
-					condValueCnt2,
+					goalCnt,
 					")"
 				});
 			}
-			empty = questDesc + text;
+			text = questDesc + progress;
 			break;
 		}
 		case 2:
-			if (SingletonCShap<QuestData>.Instance.GetCntHide(iD) == 0u && (SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.START || SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.REWARD))
+			if (SingletonCShap<QuestData>.Instance.GetCntHide(questID) == 0u && (SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.START || SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status == MissionManager.QUEST_STATUS.REWARD))
 			{
-				uint condValueCnt3 = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].CondValueCnt;
-				uint condValueCnt4 = SingletonCShap<QuestData>.Instance.GetCondValueCnt(iD);
-				empty = string.Concat(new object[]
+				uint condValueCnt = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].CondValueCnt;
+				uint goalCnt = SingletonCShap<QuestData>.Instance.GetCondValueCnt(questID);
+				text = string.Concat(new object[]
 				{
 					"(",
-					condValueCnt3,
+					condValueCnt,
 					"/",
-					condValueCnt4,
+					goalCnt,
 					")"
 				});
 			}
 			break;
 		case 3:
-			empty = this.UpdateReward(idx);
+			text = this.UpdateReward(idx);
 			break;
 		}
-		this._label.text = empty;
+		this._label.text = text;
 	}
 
 	/// <summary>
@@ -78,19 +78,19 @@ public class GUI_Label_Mission : MonoBehaviour
 	/// </summary>
 	private string UpdateReward(int idx)
 	{
-		string empty = string.Empty;
-		uint iD = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].ID;
-		uint rewardItem = SingletonCShap<QuestData>.Instance.GetRewardItem(iD);
-		uint rewardItemValue = SingletonCShap<QuestData>.Instance.GetRewardItemValue(iD);
+		string prefix = string.Empty;
+		uint questID = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].ID;
+		uint rewardItem = SingletonCShap<QuestData>.Instance.GetRewardItem(questID);
+		uint rewardItemValue = SingletonCShap<QuestData>.Instance.GetRewardItemValue(questID);
 		if (rewardItem == 0u)
 		{
-			empty = "    ";
+			prefix = "    ";
 		}
 		else if (rewardItem == 1u)
 		{
-			empty = "    ";
+			prefix = "    ";
 		}
-		string value = empty + " x ";
+		string value = prefix + " x ";
 		value = value + rewardItemValue;
 		return value;
 	}

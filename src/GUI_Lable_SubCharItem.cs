@@ -74,7 +74,7 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 	/// </summary>
 	public void UpdateItem(int idx)
 	{
-		string empty = string.Empty;
+		string text = string.Empty;
 		this._label = base.gameObject.GetComponent<UILabel>();
 		if (this._label == null)
 		{
@@ -85,21 +85,21 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 		case 0:
 			if (this.bFriend)
 			{
-				empty = GameNetwork.Instance().FriendList[idx].ChayType.ToString();
+				text = GameNetwork.Instance().FriendList[idx].ChayType.ToString();
 			}
 			else
 			{
-				empty = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, idx)).ToString();
+				text = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetItemID(ItemData.INVEN_TYPE.MERCENARY, idx)).ToString();
 			}
 			break;
 		case 1:
 			if (this.bFriend)
 			{
-				empty = GameNetwork.Instance().FriendList[idx].Name;
+				text = GameNetwork.Instance().FriendList[idx].Name;
 			}
 			else
 			{
-				empty = SingletonCShap<GameInven>.Instance.GetItemName(ItemData.INVEN_TYPE.MERCENARY, idx);
+				text = SingletonCShap<GameInven>.Instance.GetItemName(ItemData.INVEN_TYPE.MERCENARY, idx);
 			}
 			break;
 		case 2:
@@ -107,13 +107,13 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 			idx++;
 			if (this.bFriend)
 			{
-				empty = idx.ToString();
+				text = idx.ToString();
 			}
 			break;
 		case 3:
 			if (this.bFriend)
 			{
-				empty = GameNetwork.Instance().FriendList[idx].Score.ToString();
+				text = GameNetwork.Instance().FriendList[idx].Score.ToString();
 			}
 			break;
 		case 4:
@@ -121,18 +121,18 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 			{
 				if (GameNetwork.Instance().MercenaryList[idx].bUse)
 				{
-					empty = "Use";
+					text = "Use";
 				}
 				else
 				{
-					empty = "Have";
+					text = "Have";
 				}
 			}
 			break;
 		case 5:
 			if (this.bFriend)
 			{
-				empty = "Lv." + GameNetwork.Instance().FriendList[idx].Level;
+				text = "Lv." + GameNetwork.Instance().FriendList[idx].Level;
 			}
 			else
 			{
@@ -145,11 +145,11 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 				{
 					itemLevel = level;
 				}
-				empty = "Lv." + itemLevel;
+				text = "Lv." + itemLevel;
 			}
 			break;
 		}
-		this._label.text = empty;
+		this._label.text = text;
 	}
 
 	public int ItemType;
