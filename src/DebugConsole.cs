@@ -21,10 +21,10 @@ public class DebugConsole : SingletonEx<DebugConsole>
 	void Initialize()
 	{
 		if(textList == null) {
-			GameObject tempObject = NGUI_Util.AddPrefab("Prefabs/_Debug/DebugConsole");
-			tempObject.transform.localPosition = new Vector3(0.0f, 0.0f, MIN_DEPTH);
+			GameObject console = NGUI_Util.AddPrefab("Prefabs/_Debug/DebugConsole");
+			console.transform.localPosition = new Vector3(0.0f, 0.0f, MIN_DEPTH);
 
-			textList = tempObject.GetComponentInChildren<UITextList>();
+			textList = console.GetComponentInChildren<UITextList>();
 
 			// Text logged in an earlier scene is replayed into the new console, followed by a
 			// scene-change marker.
@@ -33,10 +33,10 @@ public class DebugConsole : SingletonEx<DebugConsole>
 				textList.Add("[ChangeScene]");
 			}
 
-			UIButtonMessage msg = tempObject.GetComponentInChildren<UIButtonMessage>();
-			msg.target = gameObject;
+			UIButtonMessage sendLogButton = console.GetComponentInChildren<UIButtonMessage>();
+			sendLogButton.target = gameObject;
 
-			tempObject.SetActive(enable);
+			console.SetActive(enable);
 
 			Application.RegisterLogCallback(LogCallback);
 		}

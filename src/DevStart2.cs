@@ -136,8 +136,8 @@ public class DevStart2 : MonoBehaviour {
 
 		// The bool is stored as an int because PlayerPrefs has no bool setter. Any nonzero value
 		// means on, and SaveOption writes only 0 or 1.
-		int int_infinity = PlayerPrefs.GetInt("InfinityMode");
-		if (int_infinity == 0)
+		int infinityModeOn = PlayerPrefs.GetInt("InfinityMode");
+		if (infinityModeOn == 0)
 			InfinityMode = false;
 		else
 			InfinityMode = true;
@@ -162,9 +162,9 @@ public class DevStart2 : MonoBehaviour {
 		}
 		for (int i = 0; i < 2; ++i) {
 
-			int nDummyType = GamePlay.Instance().SubChar[i].CharType;
+			int charType = GamePlay.Instance().SubChar[i].CharType;
 
-			if (nDummyType == -1 && FriendName[i] != name) {
+			if (charType == -1 && FriendName[i] != name) {
 				GamePlay.Instance().SubChar[i].CharType = type;
 				GamePlay.Instance().SubChar[i].Name = name;
 				// Companions added from this screen always get grade 3 and level 1.

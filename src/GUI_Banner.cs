@@ -20,7 +20,7 @@ public class GUI_Banner : MonoBehaviour
 
 	}
 
-	public void SetSubCharItem(int index)
+	public void SetBannerItem(int index)
 	{
 		Index = index; 
 		// The image loads once per banner: IsLoadImage is set when the download has arrived, so a
@@ -31,8 +31,7 @@ public class GUI_Banner : MonoBehaviour
 			ImageURL = SingletonCShap<OptionData>.Instance.GetBannerURL(Index);
 
 			// Appends a random value from 0 to 9 as a query string, e.g. "?t=7".
-			string temp = "?t=" + UnityEngine.Random.Range(0,10);
-			ImageURL += temp;
+			ImageURL += "?t=" + UnityEngine.Random.Range(0,10);
 			StartCoroutine(LoadImage(ImageURL));
 		}
 	} 
@@ -50,12 +49,12 @@ public class GUI_Banner : MonoBehaviour
 		IsLoadImage = true;
 
 
-		Shader s = Shader.Find("Unlit/Transparent Colored");
-		if(s != null)
+		Shader shader = Shader.Find("Unlit/Transparent Colored");
+		if(shader != null)
 		{
-			 Material m = new Material(s);
-			 m.mainTexture = www.texture;
-			 Picture.material = m;
+			 Material material = new Material(shader);
+			 material.mainTexture = www.texture;
+			 Picture.material = material;
 			 Picture.color = Color.white;
 			 Picture.MakePixelPerfect();
 			 // Sets a fixed 544 by 134 scale, overriding the size MakePixelPerfect just applied.

@@ -44,18 +44,18 @@ public class GUI_Btn_InvenDesc : GUIEntity {
                 if (GamePlay.Instance().SelectInventoryTab == 0)
                 {
                     lobbyHome.ShowPopup(Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE);	//LobbyStoreWeaponDescPopup출력
-                    ShopID nShop = lobbyHome.GetPopup(Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE).GetComponent<ShopID>();
+                    ShopID shop = lobbyHome.GetPopup(Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE).GetComponent<ShopID>();
                     // The ShopID is set after ShowPopup, on the popup object that GetPopup
                     // returns.
-                    if (nShop != null) nShop.SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId));
+                    if (shop != null) shop.SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId));
                     
                 }
                 else if (GamePlay.Instance().SelectInventoryTab == 1)
                 {
 
                     lobbyHome.ShowPopup(Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE);
-                    ShopID nShop = lobbyHome.GetPopup(Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE).GetComponent<ShopID>();
-                    if (nShop != null) nShop.SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId));
+                    ShopID shop = lobbyHome.GetPopup(Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE).GetComponent<ShopID>();
+                    if (shop != null) shop.SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId));
                     
                 }
                 break;

@@ -25,7 +25,7 @@ public class GUI_Grid_Banner : MonoBehaviour
 
 		for (int i = 0; i < count; i++)
 		{
-			bannerList[i].SetSubCharItem(i);
+			bannerList[i].SetBannerItem(i);
 		}
 	}
 }

@@ -22,17 +22,17 @@ public class GUI_Panel_Tab_Mission: MonoBehaviour
 	public void ShowReciveAllReward()
 	{
 		// True if at least one quest is waiting for its reward, not only when all of them are.
-		bool isAllListComplete = false;
+		bool isAnyRewardReady = false;
 		int listCount = QuestData.Instance.TotalQuestListCnt;
 		for(int i = 0; i < listCount; i++)
 		{
 			if(QuestData.Instance.TotalQuestList[i].status == MissionManager.QUEST_STATUS.REWARD)
 			{
-				isAllListComplete = true;
+				isAnyRewardReady = true;
 				break;	
 			}
 		}
-		if(isAllListComplete)
+		if(isAnyRewardReady)
 		{
 			Panel_Reward_All.SetActive(true);	
 		}

@@ -90,18 +90,18 @@ public class GUI_ProgressBarExp : MonoBehaviour
 			
 			// When nothing was held before, the bar shrinks to a near-invisible 0.01 scale instead
 			// of 0.
-			Vector3 temp = new Vector3(0.01f, 0.01f, 0.01f);
+			Vector3 scale = new Vector3(0.01f, 0.01f, 0.01f);
 			if (addValue > 0)
 			{
 				// Scaling multiplies the current x scale, so repeated calls shrink the bar
 				// further.
-				temp.x = PreForeground.transform.localScale.x * addValue;
-				temp.y = PreForeground.transform.localScale.y;
-				temp.z = PreForeground.transform.localScale.z;
+				scale.x = PreForeground.transform.localScale.x * addValue;
+				scale.y = PreForeground.transform.localScale.y;
+				scale.z = PreForeground.transform.localScale.z;
 				
-				PreForeground.transform.localScale = temp;
+				PreForeground.transform.localScale = scale;
 			}
-			PreForeground.transform.localScale = temp;
+			PreForeground.transform.localScale = scale;
 		}
 		
 		if (PercentLabel)

@@ -7,7 +7,7 @@ public class GUI_SelectEffect : MonoBehaviour
 	public GameObject GuideObject;
 	
 	private Color	backupColor;
-	private bool	IsStart = false;
+	private bool	IsSelected = false;
 	
 	void	Start () 
 	{
@@ -24,11 +24,11 @@ public class GUI_SelectEffect : MonoBehaviour
 	{
 		// Repeated calls with the same value are ignored, so the blink coroutine is never started
 		// twice.
-		if (IsStart == value)
+		if (IsSelected == value)
 			return;
 		
-		IsStart = value;
-		if (IsStart)
+		IsSelected = value;
+		if (IsSelected)
 		{
 			// With a guide object the guide is shown instead of blinking.
 			if (GuideObject)

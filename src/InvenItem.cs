@@ -139,21 +139,21 @@ public class InvenItem : MonoBehaviour
         if (imageGrade != null)
             imageGrade.SetEnableImage(SingletonCShap<GameInven>.Instance.GetItemGrade(invenTab, invenPos));
 
-        // Tabs other than weapon and armor leave b false and always show "MAX".
+        // Tabs other than weapon and armor leave hasNextUpgrade false and always show "MAX".
         if (labelLevel != null)
         {
-            bool b = false;
+            bool hasNextUpgrade = false;
             switch (invenTab)
             {
                 case ItemData.INVEN_TYPE.WEAPON:
-                    b = SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
+                    hasNextUpgrade = SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeWeapon(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
                     break;
                 case ItemData.INVEN_TYPE.ARMOR:
-                    b = SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeArmor(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
+                    hasNextUpgrade = SingletonCShap<ShopData>.Instance.IsExistsNextUpgradeArmor(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
                     break;
             }
 
-            if (b)
+            if (hasNextUpgrade)
             {
                 labelLevel.text = string.Format("UP. {0}", SingletonCShap<GameInven>.Instance.GetItemLevel(invenTab, invenPos));
                 labelLevel.color = new Color(1.0f, 0.95f, 0f);

@@ -93,8 +93,8 @@ public class ItemID : MonoBehaviour
                 case ItemData.ITEM_TYPE.MERCENARY:
                     {
                         // Throws if the id has no entry in CharacterData.Data.
-                        CharacterData.sCharacter _data_ = CharacterData.Instance().Data[itemID];
-                        szDesc = _data_.Desc;
+                        CharacterData.sCharacter character = CharacterData.Instance().Data[itemID];
+                        szDesc = character.Desc;
                     }
                     break;
                 case ItemData.ITEM_TYPE.ARMOR:

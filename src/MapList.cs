@@ -43,20 +43,20 @@ public class MapList : MonoBehaviour
 			int column = minColumn;
 
 			for (uint i = 0 ; i < row ; ++i) {
-				uint isArrows2 = ListType == MapListType.Zigzag ? i%2 : 0;
+				uint reversedRow = ListType == MapListType.Zigzag ? i%2 : 0;
 
 				for(uint j = 0 ; j < column; ++j) {
 					// Zigzag reverses odd rows: with 3 columns, row 1 gives ids 6, 5, 4, so the
 					// path snakes and group ids stay consecutive.
-					UInt16 groupID = ListType == MapListType.Zigzag ? (UInt16)(i*column + isArrows2*(column - (isArrows2 + j*2)) + j + 1) : (UInt16)(i*column + j + 1);
+					UInt16 groupID = ListType == MapListType.Zigzag ? (UInt16)(i*column + reversedRow*(column - (reversedRow + j*2)) + j + 1) : (UInt16)(i*column + j + 1);
 
-					GameObject obj = NGUITools.AddChild(gameObject, objectUnit);
+					GameObject unit = NGUITools.AddChild(gameObject, objectUnit);
 
-					Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(obj.transform);
+					Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(unit.transform);
 
-					obj.transform.localPosition = new Vector3(j*(bound.size.x + offsetX), -i*(bound.size.y + offsetY));
+					unit.transform.localPosition = new Vector3(j*(bound.size.x + offsetX), -i*(bound.size.y + offsetY));
 
-					UIEnableImage[] list = obj.GetComponentsInChildren<UIEnableImage>();
+					UIEnableImage[] list = unit.GetComponentsInChildren<UIEnableImage>();
 					foreach(UIEnableImage item in list) {
 						if(item.gameObject.name.CompareTo("Arrow") == 0) {
 							// No arrow after the last cell of the grid, nor in a line's last column;
@@ -69,12 +69,12 @@ public class MapList : MonoBehaviour
 									// In zigzag, even rows turn down at the right edge and odd
 									// rows at the left; other cells point along the row, flipped
 									// 180 degrees on odd rows.
-									if(isArrows2 == 0 ? column == j + 1 : j == 0) {
+									if(reversedRow == 0 ? column == j + 1 : j == 0) {
 										item.gameObject.transform.localPosition = new Vector3(0, arrowOffsetY);
 										item.gameObject.transform.localRotation = Quaternion.Euler(0, 0, 270);
 									} else {
-										item.gameObject.transform.localPosition = new Vector3(isArrows2 == 1 ? -arrowOffsetX : arrowOffsetX, 0);
-										item.gameObject.transform.localRotation = Quaternion.Euler(0, 0, isArrows2 * 180);
+										item.gameObject.transform.localPosition = new Vector3(reversedRow == 1 ? -arrowOffsetX : arrowOffsetX, 0);
+										item.gameObject.transform.localRotation = Quaternion.Euler(0, 0, reversedRow * 180);
 									}
 									break;
 								case MapListType.Line:
@@ -86,19 +86,19 @@ public class MapList : MonoBehaviour
 						}
 					}
 
-					MapGroupID info = obj.GetComponent<MapGroupID>();
+					MapGroupID info = unit.GetComponent<MapGroupID>();
 					// Every unit shares the same level buttons and map picture, so the selected
 					// unit decides what they show.
 					info.receiverList.Add(levelBtns);
 					info.receiverList.Add(mapPicture);
 
-					UIButtonMessage msg = obj.GetComponent<UIButtonMessage>();
+					UIButtonMessage msg = unit.GetComponent<UIButtonMessage>();
 					msg.target = this.gameObject;
 
 					info.SetGroupValue(groupID);
 					bool isOpen = SingletonCShap<MapData>.Instance.IsOpenGroup(groupID);
 					info.OnGroupActive(isOpen);
-					objectList.Add(groupID, obj);
+					objectList.Add(groupID, unit);
 				}
 			}
 		}

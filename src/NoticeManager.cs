@@ -52,34 +52,34 @@ public class NoticeManager : SingletonEx<NoticeManager>
 
     private void ShowNotice(MessageData.WndType type, string message, NoticeButton.Callback func1, NoticeButton.Callback func2 = null)
     {
-        GameObject obj = null;
+        GameObject popup = null;
 
         // An empty queue means no hidden popup of this type is left to reuse, so a new one is
         // built from the prefab.
         if (noticeQueueList[(int)type - 1].Count == 0)
         {
             //create
-            obj = NGUI_Util.AddPrefab(string.Format("Prefabs/PopUp/{0}", boxTypeList[type]));
+            popup = NGUI_Util.AddPrefab(string.Format("Prefabs/PopUp/{0}", boxTypeList[type]));
         }
         else
         {
             //pool
-            obj = noticeQueueList[(int)type - 1].Dequeue();
+            popup = noticeQueueList[(int)type - 1].Dequeue();
             // A queued popup can have been destroyed by Unity while it was waiting, which makes it
             // compare equal to null; the whole queue is then dropped and a new one is built.
-            if(obj == null)
+            if(popup == null)
             {
                 noticeQueueList[(int)type - 1].Clear();
-                obj = NGUI_Util.AddPrefab(string.Format("Prefabs/PopUp/{0}", boxTypeList[type]));
+                popup = NGUI_Util.AddPrefab(string.Format("Prefabs/PopUp/{0}", boxTypeList[type]));
             }
         }
         
-        if (obj != null)
+        if (popup != null)
         {
             // Later popups get a more negative z so they stack over the ones already open.
-            obj.transform.localPosition = new Vector3(0, 0, MIN_DEPTH - noticeList.Count * 3);
-            obj.SetActive(true);
-            BoxCollider box = obj.collider as BoxCollider;
+            popup.transform.localPosition = new Vector3(0, 0, MIN_DEPTH - noticeList.Count * 3);
+            popup.SetActive(true);
+            BoxCollider box = popup.collider as BoxCollider;
             // Stretches the popup's collider over the whole screen so clicks cannot reach the UI
             // behind it.
             box.size = NGUI_Util.GetScreenSize();
@@ -87,13 +87,13 @@ public class NoticeManager : SingletonEx<NoticeManager>
             switch (type)
             {
                 case MessageData.WndType.Alert:
-                    NoticeButton confirmBtn = obj.GetComponentInChildren<NoticeButton>();
+                    NoticeButton confirmBtn = popup.GetComponentInChildren<NoticeButton>();
                     if (confirmBtn != null)
                     {
                         confirmBtn.SetEventClick(func1);
                     }
 
-                    NoticeMessage alertMessage = obj.GetComponentInChildren<NoticeMessage>();
+                    NoticeMessage alertMessage = popup.GetComponentInChildren<NoticeMessage>();
                     if (alertMessage != null)
                     {
                         alertMessage.SetMessage(message);
@@ -103,7 +103,7 @@ public class NoticeManager : SingletonEx<NoticeManager>
                 case MessageData.WndType.OkOrCancel:
                     // Buttons are matched by buttonType, not by their order in the hierarchy; a
                     // null func2 leaves Cancel with a null callback.
-                    NoticeButton[] buttons = obj.GetComponentsInChildren<NoticeButton>();
+                    NoticeButton[] buttons = popup.GetComponentsInChildren<NoticeButton>();
                     if (buttons != null)
                     {
                         foreach (var btn in buttons)
@@ -120,7 +120,7 @@ public class NoticeManager : SingletonEx<NoticeManager>
                         }
                     }
 
-                    NoticeMessage noticeMessage = obj.GetComponentInChildren<NoticeMessage>();
+                    NoticeMessage noticeMessage = popup.GetComponentInChildren<NoticeMessage>();
                     if (noticeMessage != null)
                     {
                         noticeMessage.SetMessage(message);
@@ -130,7 +130,7 @@ public class NoticeManager : SingletonEx<NoticeManager>
             }
 
             // Tracked so the next popup's depth counts this one until its button is clicked.
-            noticeList.Add(obj);
+            noticeList.Add(popup);
         }
     }
 

@@ -35,40 +35,40 @@ public class RankingList : MonoBehaviour
 		}
 
 		// Blank entry used to pad rows past the end of the list and when the player is not in it.
-		GameRanking.RankingInfo rankData = new GameRanking.RankingInfo();
-		GameRanking.RankingInfo specialRankData = null;
+		GameRanking.RankingInfo blankRankData = new GameRanking.RankingInfo();
+		GameRanking.RankingInfo rowRankData = null;
 
 		for(int i = 0 ; i < maxShowRanking ; ++i) {
 			// Always fills maxShowRanking rows, padding with blanks if the list is shorter.
-			specialRankData = i < rankList.Count ? rankList[i] : rankData;
-			SetRankingData(i, specialRankData);
+			rowRankData = i < rankList.Count ? rankList[i] : blankRankData;
+			SetRankingData(i, rowRankData);
 		}
 
 		int myRankIdx = rankList.FindIndex(rankInfo => rankInfo.UserID == GameUsers.Instance().PlayerGameID);
-		specialRankData = myRankIdx < rankList.Count && myRankIdx >= 0 ? rankList[myRankIdx] : rankData;
+		rowRankData = myRankIdx < rankList.Count && myRankIdx >= 0 ? rankList[myRankIdx] : blankRankData;
 		
 		// The player's own row goes in the slot after the shown rows, index maxShowRanking.
-		SetRankingData(maxShowRanking, specialRankData, true);
+		SetRankingData(maxShowRanking, rowRankData, true);
 	}
 
 	private void SetRankingData(int idx, GameRanking.RankingInfo rankData, bool isSpecial = false)
 	{
-		GameObject rObj = null;
+		GameObject row = null;
 		if(idx < rankingList.Count) {
-			rObj = rankingList[idx];
+			row = rankingList[idx];
 		} else {
-			rObj = NGUITools.AddChild(gameObject, rankObject);
+			row = NGUITools.AddChild(gameObject, rankObject);
 
-			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(rObj.transform);
+			Bounds bound = NGUIMath.CalculateRelativeWidgetBounds(row.transform);
 			// Row objects are made once and then reused; only new rows are positioned, with the
 			// extra special offset on the player's row.
-			rObj.transform.localPosition = new Vector3(0, -idx * (bound.size.y + offsetY) - (isSpecial ? specialOffsetY : 0) + startPosY);
+			row.transform.localPosition = new Vector3(0, -idx * (bound.size.y + offsetY) - (isSpecial ? specialOffsetY : 0) + startPosY);
 
-			rankingList.Add(rObj);
+			rankingList.Add(row);
 		}
 
 		
-		Rank rankObj = rObj.GetComponent<Rank>();
+		Rank rankObj = row.GetComponent<Rank>();
 		if(rankObj != null) {
 			rankObj.SetRankValue(rankData);
 		}

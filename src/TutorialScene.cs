@@ -86,8 +86,8 @@ public class TutorialScene : Singleton<TutorialScene> {
 				
 		if(contentType == (uint)TUTORIAL_TYPE.MOVE)
 		{		
-			Vector3 v1 = CharacterManager.Player.transform.position;
-			float distance = Vector3.Distance(v1, Target.transform.position);
+			Vector3 playerPos = CharacterManager.Player.transform.position;
+			float distance = Vector3.Distance(playerPos, Target.transform.position);
 			if (distance < 1.2f)
             {			
 				ClearStep();
@@ -255,8 +255,8 @@ public class TutorialScene : Singleton<TutorialScene> {
 	{
 		Vector3 targetPos = SingletonCShap<TutorialData>.Instance.GetPosition(CurrentTutoID);
 		uint mobIndex = SingletonCShap<TutorialData>.Instance.GetTargetID(CurrentTutoID);
-		GameObject obj = SceneManager.GetSpawnManagerScript().MobObjectArray[mobIndex];
-        Target = (GameObject)GameObject.Instantiate(obj, targetPos, Quaternion.identity);
+		GameObject mobPrefab = SceneManager.GetSpawnManagerScript().MobObjectArray[mobIndex];
+        Target = (GameObject)GameObject.Instantiate(mobPrefab, targetPos, Quaternion.identity);
 		Target.GetComponent<MobScript>().MobIndex = (int)mobIndex;
         Target.GetComponent<MobScript>().InitMonster();
 		Target.GetComponent<MobScript>().OnSpawn();
@@ -275,8 +275,8 @@ public class TutorialScene : Singleton<TutorialScene> {
 		// holding only the last one.
 		for(int i = 0; i < 4; i++)
 		{
-			GameObject obj = SceneManager.GetSpawnManagerScript().MobObjectArray[1];
-	        Target = (GameObject)GameObject.Instantiate(obj, targetPos[i], Quaternion.identity);
+			GameObject mobPrefab = SceneManager.GetSpawnManagerScript().MobObjectArray[1];
+	        Target = (GameObject)GameObject.Instantiate(mobPrefab, targetPos[i], Quaternion.identity);
 			Target.GetComponent<MobScript>().MobIndex = 1;
 	        Target.GetComponent<MobScript>().InitMonster();
 			Target.GetComponent<MobScript>().OnSpawn();	
@@ -287,8 +287,8 @@ public class TutorialScene : Singleton<TutorialScene> {
 	{
 		Vector3 targetPos = SingletonCShap<TutorialData>.Instance.GetPosition(CurrentTutoID);
 		uint mobIndex = SingletonCShap<TutorialData>.Instance.GetTargetID(CurrentTutoID);
-		GameObject obj = SceneManager.GetSpawnManagerScript().MobObjectArray[mobIndex];
-        Target = (GameObject)GameObject.Instantiate(obj, targetPos, Quaternion.identity);
+		GameObject mobPrefab = SceneManager.GetSpawnManagerScript().MobObjectArray[mobIndex];
+        Target = (GameObject)GameObject.Instantiate(mobPrefab, targetPos, Quaternion.identity);
 		Target.GetComponent<MobScript>().MobIndex = (int)mobIndex;
         Target.GetComponent<MobScript>().InitMonster();
 		// The raised HP keeps the mob from dying to normal fire, so the skill step needs the
