@@ -530,17 +530,17 @@ public class DevStart2 : MonoBehaviour {
 		GUI.Label(new Rect(x_pos, y_pos, 200, 20), "Crystal : " + nCrystal);
         // Writes straight into the live player info every frame. The range 10..1000 means a value
         // outside it snaps to the nearest bound as soon as this window draws.
-        float curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 20, 200, 30), (float)nCrystal, 10f, 1000f);
+        float curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 20, 200, 30), nCrystal, 10f, 1000f);
         GameUsers.Instance().PlayerGameInfo.Crystal = (uint)curValue;
 
 		GUI.Label(new Rect(x_pos, y_pos + 40, 200, 20), "Weapon Level : " + WeaponLevel);
-		curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 65, 100, 30), (float)WeaponLevel, 1f, 10f);
+		curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 65, 100, 30), WeaponLevel, 1f, 10f);
 		WeaponLevel = (int)curValue;
 
 
 
 		GUI.Label(new Rect(x_pos, y_pos + 80, 200, 20), "User Level : " + UserLevel);
-		curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 105, 100, 30), (float)UserLevel, 1, 30f);
+		curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 105, 100, 30), UserLevel, 1, 30f);
         UserLevel = (uint)curValue;
 
 
@@ -548,16 +548,16 @@ public class DevStart2 : MonoBehaviour {
 		GUI.Label(new Rect(x_pos + 250, y_pos, 200, 20), "Gold : " + money);
         // The float slider over 100..1000000 cannot represent every integer step. The cast
         // truncates the fraction before storing it as the gold amount.
-        curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 20, 200, 30), (float)money, 100f, 1000000f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 20, 200, 30), money, 100f, 1000000f);
         GameUsers.Instance().PlayerGameInfo.GameMoney = (uint)curValue;
 
 		GUI.Label(new Rect(x_pos + 250, y_pos + 40, 200, 20), "Move Speed Level : " + MoveSpeedLevel);
-		curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 60, 100, 30), (float)MoveSpeedLevel, 1, 10);
+		curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 60, 100, 30), MoveSpeedLevel, 1, 10);
 		MoveSpeedLevel = (int)curValue;
 
 		
 		GUI.Label(new Rect(x_pos + 250, y_pos + 80, 200, 20), "Mercenary Level : " + MercenaryLevel);
-		curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 100, 100, 30), (float)MercenaryLevel, 1, 10f);
+		curValue = GUI.HorizontalSlider(new Rect(x_pos + 250, y_pos + 100, 100, 30), MercenaryLevel, 1, 10f);
         MercenaryLevel = (uint)curValue;
 		
 		
@@ -575,12 +575,12 @@ public class DevStart2 : MonoBehaviour {
 
 		GUI.enabled = !InfinityMode;
 		GUI.Label(new Rect(x_pos, y_pos + 40, 200, 20), "Start Round : " + StartRound);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 65, 100, 30), (float)StartRound, 1f, 20f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 65, 100, 30), StartRound, 1f, 20f);
         if (!InfinityMode)
             StartRound = (uint)curValue;
 
 		GUI.Label(new Rect(x_pos, y_pos + 80, 200, 20), "Round Count : " + FinalRoundCnt);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 105, 100, 30), (float)FinalRoundCnt, 1f, 20f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 105, 100, 30), FinalRoundCnt, 1f, 20f);
         FinalRoundCnt = (uint)curValue;
 		GUI.enabled = true;
 
@@ -598,7 +598,7 @@ public class DevStart2 : MonoBehaviour {
         // The range starts at -1, which stands for no weapon and is shown as "None". Any other
         // value is used as an index into WeaponNameArray, so the upper bound of 30 assumes at
         // least 31 names.
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 145, 100, 30), (float)MainWeaponIdx, -1, 30f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 145, 100, 30), MainWeaponIdx, -1, 30f);
         MainWeaponIdx = (int)curValue;
 
 
@@ -609,7 +609,7 @@ public class DevStart2 : MonoBehaviour {
 			strSubWeapon = WeaponData.Instance().WeaponNameArray[SubWeaponIdx];
 
 		GUI.Label(new Rect(x_pos, y_pos + 160, 200, 20), "Weapon 2 : " + strSubWeapon);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 185, 100, 30), (float)SubWeaponIdx, -1, 30f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 185, 100, 30), SubWeaponIdx, -1, 30f);
         SubWeaponIdx = (int)curValue;
 
 		GUI.Label(new Rect(x_pos, y_pos + 200, 200, 20), "Rage Energy: " + RageInc);
@@ -623,22 +623,22 @@ public class DevStart2 : MonoBehaviour {
 		// Infinity Mode, so the shared value is 1 to 20 in normal mode and 1 to 100 in infinity mode.
 		GUI.enabled = InfinityMode;
 		GUI.Label(new Rect(x_pos, y_pos + 240, 200, 20), "Infinity Start Round : " + StartRound);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 265, 100, 30), (float)StartRound, 1f, 100f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 265, 100, 30), StartRound, 1f, 100f);
         StartRound = (uint)curValue;
 
 		GUI.Label(new Rect(x_pos, y_pos + 280, 200, 20), "Infinity Round Count : " + InfinityFinalRoundCnt);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 305, 100, 30), (float)InfinityFinalRoundCnt, 1f, 100f);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 305, 100, 30), InfinityFinalRoundCnt, 1f, 100f);
         InfinityFinalRoundCnt = (uint)curValue;
 		GUI.enabled = true;
 
 
 		GUI.Label(new Rect(x_pos, y_pos + 320, 200, 20), "Armor : " + ArmorIndex);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 345, 100, 30), (float)ArmorIndex, -1, 6);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 345, 100, 30), ArmorIndex, -1, 6);
         ArmorIndex = (int)curValue;
 
 
 		GUI.Label(new Rect(x_pos, y_pos + 360, 200, 20), "Vehicle : " + VehicleIndex);
-        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 385, 100, 30), (float)VehicleIndex, -1, 2);
+        curValue = GUI.HorizontalSlider(new Rect(x_pos, y_pos + 385, 100, 30), VehicleIndex, -1, 2);
         VehicleIndex = (int)curValue;
 
 

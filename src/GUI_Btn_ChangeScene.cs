@@ -208,8 +208,7 @@ public class GUI_Btn_ChangeScene : MonoBehaviour
 			else {
 				// Tab panel 6 is taken as the mail tab. Its selected tab is set before switching
 				// so POST opens on invites.
-				GameObject tabObj = scLobbyHome.TabPanelList[6];
-				tabObj.GetComponent<MailTab>().selectedTab = MailTab.MailTabType.InviteFriends;
+				scLobbyHome.TabPanelList[(int)Lobby_Home.PANEL_TAB.POST].GetComponent<MailTab>().selectedTab = MailTab.MailTabType.InviteFriends;
 				scLobbyHome.ChangeTabPanel(Lobby_Home.PANEL_TAB.POST);
 			}
 			break;

@@ -126,7 +126,7 @@ public class GUI_Btn_InvenDesc : GUIEntity {
         {
             int equipWeaponIndex = GameNetwork.Instance().Player.EquipWeaponIndex;
             GameNetwork.Instance().Player.EquipWeaponIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
-            if ((uint)GamePlay.Instance().SelectInvenWeaponId != equipWeaponIndex)
+            if (GamePlay.Instance().SelectInvenWeaponId != equipWeaponIndex)
             {
 				if (SceneManager.CharacterManager)
 				{
@@ -137,7 +137,7 @@ public class GUI_Btn_InvenDesc : GUIEntity {
                         // index again before the lobby character gets the weapon.
                         GameNetwork.Instance().Player.EquipWeaponIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
 
-						if( player.GetComponent<Character>().SetWeapon( (int)GameNetwork.Instance().Player.EquipWeaponIndex, 0.0f ) == false )
+						if( player.GetComponent<Character>().SetWeapon( GameNetwork.Instance().Player.EquipWeaponIndex, 0.0f ) == false )
 						{
 							print("GUI_Btn_InvenWeaponSelect - OnClick() - 무기 교체 실패");
 						}
@@ -158,7 +158,7 @@ public class GUI_Btn_InvenDesc : GUIEntity {
         else
         {
             GameNetwork.Instance().Player.EquipSubWeaponIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
-            if ((uint)GamePlay.Instance().SelectInvenWeaponId != GameNetwork.Instance().Player.EquipSubWeaponIndex)
+            if (GamePlay.Instance().SelectInvenWeaponId != GameNetwork.Instance().Player.EquipSubWeaponIndex)
             {
                 GameNetwork.Instance().Player.EquipSubWeaponIndex = GamePlay.Instance().SelectInvenWeaponSlotIdx;
             }

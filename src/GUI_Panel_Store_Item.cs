@@ -75,7 +75,7 @@ public class GUI_Panel_Store_Item : MonoBehaviour
 		else if(GamePlay.Instance().ShopListFocusIndex == 2)
 		{
 			// Move speed counts as full from level 10 up.
-			if(GameNetwork.Instance().Player.MoveSpeedLevel >= 10)
+			if(GameNetwork.Instance().Player.MoveSpeedLevel >= GameNetwork.MAX_MOVE_SPEED_LEVEL)
 				isFull = true;
 		}			
 		

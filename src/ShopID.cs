@@ -53,7 +53,7 @@ public class ShopID : MonoBehaviour
                 {
                     Lobby_Home lobby = root.GetComponent<Lobby_Home>();
                     // The store panel is the tab at index 2 of the lobby.
-                    panelStore = lobby.TabPanelList[2].GetComponent<GUI_Panel_Store>() as GUI_Panel_Store;
+                    panelStore = lobby.TabPanelList[(int)Lobby_Home.PANEL_TAB.STORE].GetComponent<GUI_Panel_Store>();
                 }
             }
             else if(Singleton<SceneManager>.Instance.SceneType == SceneManager.SCENE.GAME)

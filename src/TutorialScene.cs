@@ -147,7 +147,7 @@ public class TutorialScene : Singleton<TutorialScene> {
 		step++;
 		// Tutorial IDs are 10000 plus a 1-based step number. The data must define every ID in
 		// sequence, up to a FINISH step.
-		CurrentTutoID = (uint)10000 + step;
+		CurrentTutoID = 10000 + step;
 		
 		LabelTitle.text = "[" + SingletonCShap<TutorialData>.Instance.GetTitle(CurrentTutoID) + "]";
 		LabelText.text = SingletonCShap<TutorialData>.Instance.GetMessage(CurrentTutoID);
@@ -171,7 +171,7 @@ public class TutorialScene : Singleton<TutorialScene> {
             uint autoNext = SingletonCShap<TutorialData>.Instance.GetNextTime(CurrentTutoID);
             // A text step advances on its own after the data's NextTime seconds. OnClickPopup
             // cancels that timer, so the step does not advance twice.
-            Invoke("InvokeNext", (float)autoNext);
+            Invoke("InvokeNext", autoNext);
         }
 		else {
             LabelTouch.SetActive(false);

@@ -98,7 +98,7 @@ public class UIImageButton : MonoBehaviour
     /// </summary>
     void OnSwitchCollider(bool enable)
     {
-        Collider c = GetComponent<Collider>() as Collider;
+        Collider c = GetComponent<Collider>();
         if (c)
         {
             c.enabled = enable;
