@@ -30,9 +30,7 @@ public class CheatPanel : MonoBehaviour
 
 	protected void CheatWindow(int id)
 	{
-		GameObject PlayerObj = null;
-
-		PlayerObj = CharacterManager.Player;
+		GameObject PlayerObj = CharacterManager.Player;
 		// Draws nothing until a player is registered, and that includes the Close button.
 		if (PlayerObj == null)
 		{

@@ -31,9 +31,7 @@ public class GUI_Popup_Notice : GUIEntity
 		{
 			string key = "Notice" + Index;
 			PlayerPrefs.SetInt(key, 1);
-			string stimeKey = key + "Time";
-			string ctime = SingletonEx<NetworkManager>.Instance.ServerTime.ToString();
-			PlayerPrefs.SetString(stimeKey, ctime);
+			PlayerPrefs.SetString(key + "Time", SingletonEx<NetworkManager>.Instance.ServerTime.ToString());
 		}
 		
 		// The box is reset so the next notice in the queue starts unticked.

@@ -20,11 +20,9 @@ public class ShopType : MonoBehaviour
 		if (enabled == true) {
 			switch(shopType) {
 			case ShopData.SHOPTYPE.UpgradeWeapon:
-				UInt32 nextWeaponIdx = SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId);
 				GetComponent<ShopID>().SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId));
 				break;
 			case ShopData.SHOPTYPE.UpgradeArmor:
-				UInt32 nextArmorIdx = SingletonCShap<ShopData>.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId);
 				GetComponent<ShopID>().SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId));
 				break;
 			default:
@@ -54,10 +52,8 @@ public class ShopType : MonoBehaviour
 	void Update()
 	{
 		if (shopType == ShopData.SHOPTYPE.UpgradeWeapon) {
-			UInt32 nextWeaponIdx = SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId);
 			GetComponent<ShopID>().SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenWeaponId));
 		} else if (shopType == ShopData.SHOPTYPE.UpgradeArmor) {
-			UInt32 nextArmorIdx = SingletonCShap<ShopData>.Instance.GetNextUpgradeWeapon(GamePlay.Instance().SelectInvenArmorId);
 			GetComponent<ShopID>().SetShopID(SingletonCShap<ShopData>.Instance.GetNextUpgradeArmor(GamePlay.Instance().SelectInvenArmorId));
 		}
 	}
