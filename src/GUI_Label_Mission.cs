@@ -38,14 +38,7 @@ public class GUI_Label_Mission : MonoBehaviour
 			{
 				uint condValueCnt = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].CondValueCnt;
 				uint goalCnt = SingletonCShap<QuestData>.Instance.GetCondValueCnt(questID);
-				progress = string.Concat(new object[]
-				{
-					" (",
-					condValueCnt,
-					"/",
-					goalCnt,
-					")"
-				});
+				progress = " (" + condValueCnt + "/" + goalCnt + ")";
 			}
 			text = questDesc + progress;
 			break;
@@ -55,14 +48,7 @@ public class GUI_Label_Mission : MonoBehaviour
 			{
 				uint condValueCnt = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].CondValueCnt;
 				uint goalCnt = SingletonCShap<QuestData>.Instance.GetCondValueCnt(questID);
-				text = string.Concat(new object[]
-				{
-					"(",
-					condValueCnt,
-					"/",
-					goalCnt,
-					")"
-				});
+				text = "(" + condValueCnt + "/" + goalCnt + ")";
 			}
 			break;
 		case 3:
@@ -90,9 +76,7 @@ public class GUI_Label_Mission : MonoBehaviour
 		{
 			prefix = "    ";
 		}
-		string value = prefix + " x ";
-		value = value + rewardItemValue;
-		return value;
+		return prefix + " x " + rewardItemValue;
 	}
 
 	public int ItemType;
