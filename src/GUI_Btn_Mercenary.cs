@@ -72,9 +72,8 @@ public class GUI_Btn_Mercenary : MonoBehaviour {
 	
 	void OnReleaseMercenary(int slotIdx)
 	{
-        int nSlotIdx = slotIdx;
-        // nSlotIdx must be a valid index into MercenaryList.
-        int nCharType = GameNetwork.Instance().MercenaryList[nSlotIdx].CharType;
+        // slotIdx must be a valid index into MercenaryList.
+        int nCharType = GameNetwork.Instance().MercenaryList[slotIdx].CharType;
 
 		UIRoot2D.GetComponent<Lobby_Home>().CancelMercenaryByPopup(nCharType);
 		
@@ -93,14 +92,14 @@ public class GUI_Btn_Mercenary : MonoBehaviour {
         // The current mercenary is released first, which also closes the popup. Then it is put
         // back in slot 0.
         OnReleaseMercenary(slotIdx);
-        int nIndex0 = GamePlay.Instance().SubChar[0].CharType;
-        int nIndex1 = GamePlay.Instance().SubChar[1].CharType;
-        int nCloseIndex = GameNetwork.Instance().MercenaryList[slotIdx].CharType;
+        int subChar0Type = GamePlay.Instance().SubChar[0].CharType;
+        int subChar1Type = GamePlay.Instance().SubChar[1].CharType;
+        int nCharType = GameNetwork.Instance().MercenaryList[slotIdx].CharType;
         
         // 장착하려는 용병이 이미 장착중인지 체크
         bool bEquipped = false;
 
-        if (nCloseIndex == nIndex0 || nCloseIndex == nIndex1)
+        if (nCharType == subChar0Type || nCharType == subChar1Type)
             bEquipped = true;
 
         if (bEquipped == false)

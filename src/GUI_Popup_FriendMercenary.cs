@@ -63,8 +63,8 @@ public class GUI_Popup_FriendMercenary : GUIEntity
 			if (GamePlay.Instance().SubChar[0].CharType != -1)
 			{
 				GradeMyMerc.SetActive(true);
-				uint enableIdx = GamePlay.Instance().SubChar[0].Grade;
-				GradeMyMerc.GetComponent<GroupEnableImage>().SetEnableImage(enableIdx);
+				uint grade = GamePlay.Instance().SubChar[0].Grade;
+				GradeMyMerc.GetComponent<GroupEnableImage>().SetEnableImage(grade);
 			}
 			else
 			{
@@ -79,8 +79,8 @@ public class GUI_Popup_FriendMercenary : GUIEntity
 			if (GamePlay.Instance().SelectFriendMercUserID != 0)
 			{
 				GradeFriendMerc.SetActive(true);
-				uint enableIdx = GamePlay.Instance().SubChar[1].Grade;
-				GradeFriendMerc.GetComponent<GroupEnableImage>().SetEnableImage(enableIdx);
+				uint grade = GamePlay.Instance().SubChar[1].Grade;
+				GradeFriendMerc.GetComponent<GroupEnableImage>().SetEnableImage(grade);
 			}
 			else
 			{

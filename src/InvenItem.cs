@@ -431,9 +431,9 @@ public class InvenItem : MonoBehaviour
             case GameInven.EquipPosition.Mercenary1:
             case GameInven.EquipPosition.Mercenary2:
                 {
-                    int nChar = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
+                    int charType = CharacterData.Instance().GetCharType(SingletonCShap<GameInven>.Instance.GetItemID(invenTab, invenPos));
 
-                    lobbyHome.CancelMercenaryByPopup(nChar);
+                    lobbyHome.CancelMercenaryByPopup(charType);
 
                     if (SceneManager.CharacterManager)
                     {
