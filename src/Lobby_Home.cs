@@ -540,7 +540,7 @@ public class Lobby_Home : MonoBehaviour
 			// the fallback; the armor stays 0 without a costume.
 			if (GamePlay.Instance().SelectInvenWeaponId == 0u)
 			{
-				GamePlay.Instance().SelectInvenWeaponId = ((!SingletonCShap<GameInven>.Instance.IsExistsEquipItem(GameInven.EquipPosition.MainWeapon)) ? SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.SubWeapon) : SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.MainWeapon));
+				GamePlay.Instance().SelectInvenWeaponId = SingletonCShap<GameInven>.Instance.IsExistsEquipItem(GameInven.EquipPosition.MainWeapon) ? SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.MainWeapon) : SingletonCShap<GameInven>.Instance.GetEquipItemID(GameInven.EquipPosition.SubWeapon);
 			}
 			if (GamePlay.Instance().SelectInvenArmorId == 0u && SingletonCShap<GameInven>.Instance.IsExistsEquipItem(GameInven.EquipPosition.Costume))
 			{
