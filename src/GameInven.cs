@@ -516,21 +516,21 @@ public class GameInven : SingletonCShap<GameInven>
 				{
 				  
 				  case EquipPosition.Costume:
-						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == 2;
+						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == ItemData.SUBTYPE_COSTUME;
 					
 				  case EquipPosition.MainWeapon :
 				  case EquipPosition.SubWeapon :
-						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == 1;
+						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == ItemData.SUBTYPE_WEAPON;
 					
 				  case EquipPosition.Mercenary1 :
 				  case EquipPosition.Mercenary2 :
-						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.MERCENARY && itemList[itemIdx].SubType == 1;
+						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.MERCENARY && itemList[itemIdx].SubType == ItemData.SUBTYPE_MERCENARY;
 					
 				  case EquipPosition.Vehicle :
-						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == 3;
+						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == ItemData.SUBTYPE_VEHICLE;
 					
 				  case EquipPosition.Jewelry :
-						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == 4;
+						return itemList[itemIdx].Type == ItemData.ITEM_TYPE.ARMOR && itemList[itemIdx].SubType == ItemData.SUBTYPE_JEWEL;
 				}
 		}
 
