@@ -225,7 +225,7 @@ public class BtnSendKeronStar : MonoBehaviour
 
         // The mission counter goes up once on every response, including blocked and missing-user
         // cases.
-        if ((bool)Singleton<MissionManager>.Instance)
+        if (Singleton<MissionManager>.Instance)
         {
             Singleton<MissionManager>.Instance.IncCondValueCnt(100003u, 1u, true);
         }

@@ -187,7 +187,7 @@ public class GameInven : SingletonCShap<GameInven>
 	internal UInt64 GetItemIdx(ItemData.INVEN_TYPE invenType, int pos)
 	{
 		if (IsExistsItem(invenType, pos))
-			return GetInvenTabItems(invenType)[(int)pos];
+			return GetInvenTabItems(invenType)[pos];
 		return 0;
 	}
 
@@ -203,12 +203,12 @@ public class GameInven : SingletonCShap<GameInven>
 
 	UInt32 GetItemGrade(UInt64 itemIdx)
 	{
-		return (IsExistsItem(itemIdx)) ? (UInt32)(itemList[itemIdx].Grade) : 0;
+		return (IsExistsItem(itemIdx)) ? itemList[itemIdx].Grade : 0;
 	}
 
 	UInt32 GetItemLevel(UInt64 itemIdx)
 	{
-		return (IsExistsItem(itemIdx)) ? (UInt32)(itemList[itemIdx].ItemLevel) : 0;
+		return (IsExistsItem(itemIdx)) ? itemList[itemIdx].ItemLevel : 0;
 	}
 
 	UInt32 GetItemExp(UInt64 itemIdx)
@@ -220,28 +220,28 @@ public class GameInven : SingletonCShap<GameInven>
 	internal UInt32 GetItemID(ItemData.INVEN_TYPE invenType, int pos)
 	{
 		if (IsExistsItem(invenType, pos))
-			return GetItemID(GetInvenTabItems(invenType)[(int)pos]);
+			return GetItemID(GetInvenTabItems(invenType)[pos]);
 		return 0;
 	}
 
 	internal UInt32 GetItemGrade(ItemData.INVEN_TYPE invenType, int pos)
 	{
 		if (IsExistsItem(invenType, pos))
-			return GetItemGrade(GetInvenTabItems(invenType)[(int)pos]);
+			return GetItemGrade(GetInvenTabItems(invenType)[pos]);
 		return 0;
 	}
 
 	internal UInt32 GetItemLevel(ItemData.INVEN_TYPE invenType, int pos)
 	{
 		if (IsExistsItem(invenType, pos))
-			return GetItemLevel(GetInvenTabItems(invenType)[(int)pos]);
+			return GetItemLevel(GetInvenTabItems(invenType)[pos]);
 		return 0;
 	}
 
 	internal UInt32 GetItemExp(ItemData.INVEN_TYPE invenType, int pos)
 	{
 		if (IsExistsItem(invenType, pos))
-			return GetItemExp(GetInvenTabItems(invenType)[(int)pos]);
+			return GetItemExp(GetInvenTabItems(invenType)[pos]);
 		return 0;
 	}
 

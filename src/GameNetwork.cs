@@ -112,8 +112,8 @@ public class GameNetwork
         WeaponData.Instance().ParseWeapon();
         foreach (var weapon in WeaponData.Instance().Weapon)
         {
-            if (weapon.ShopID > 0 && (int)weapon.ShopIndex < STORE_WEAPON_SLOTS)
-                StoreWeaponList[(int)weapon.ShopIndex].Id = (uint)weapon.ShopID;
+            if (weapon.ShopID > 0 && weapon.ShopIndex < STORE_WEAPON_SLOTS)
+                StoreWeaponList[weapon.ShopIndex].Id = (uint)weapon.ShopID;
         }
     }
 
