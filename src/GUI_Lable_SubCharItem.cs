@@ -85,7 +85,7 @@ public class GUI_Lable_SubCharItem : MonoBehaviour
 		case 0:
 			if (this.bFriend)
 			{
-				text = GameNetwork.Instance().FriendList[idx].ChayType.ToString();
+				text = GameNetwork.Instance().FriendList[idx].CharType.ToString();
 			}
 			else
 			{

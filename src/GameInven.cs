@@ -371,7 +371,7 @@ public class GameInven : SingletonCShap<GameInven>
 	{
 		UInt64 itemIdx = GetItemIdx(invenType, invenPos);
 		// The request is sent only if the item exists and its type and subtype match the slot.
-		if (IsEquipablePostion(equipPos, itemIdx))
+		if (IsEquipablePosition(equipPos, itemIdx))
 		{
 			SingletonEx<NetworkManager>.Instance.EquipItem(callback, error, itemIdx, itemList[itemIdx].ItemID, (UInt32)equipPos);
 		}
@@ -508,7 +508,7 @@ public class GameInven : SingletonCShap<GameInven>
 	/// Each slot accepts one item type and subtype; both weapon slots accept the same subtype, as
 	/// do both mercenary slots.
 	/// </summary>
-	private bool IsEquipablePostion(EquipPosition equipPos, UInt64 itemIdx)
+	private bool IsEquipablePosition(EquipPosition equipPos, UInt64 itemIdx)
 	{
 		if (IsExistsItem(itemIdx))
 		{
@@ -566,7 +566,7 @@ public class GameInven : SingletonCShap<GameInven>
 	{
 		return InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetEquipItemID(EquipPosition.Costume));
 	}
-	public int GeJewelryType()
+	public int GetJewelryType()
 	{
 		return InvenItemData.Instance().GetItemType(SingletonCShap<GameInven>.Instance.GetEquipItemID(EquipPosition.Jewelry));
 	}

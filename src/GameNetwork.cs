@@ -64,7 +64,7 @@ public class GameNetwork
 
     public class sFriend
     {
-        public int ChayType;    // character type, spelled as its reader spells it
+        public int CharType;
         public string Name = string.Empty;
         public uint Score;
         public uint Level;

@@ -114,7 +114,7 @@ public class ItemManager : Singleton<ItemManager>
 
             if (GameInven.Instance.IsExistsEquipItem(GameInven.EquipPosition.Jewelry))
             {
-                GameNetwork.Instance().Player.EquipJewelIndex = GameInven.Instance.GeJewelryType();
+                GameNetwork.Instance().Player.EquipJewelIndex = GameInven.Instance.GetJewelryType();
             }
 
             if (GameInven.Instance.IsExistsEquipItem(GameInven.EquipPosition.Vehicle))
