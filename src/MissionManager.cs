@@ -149,8 +149,7 @@ public class MissionManager : Singleton<MissionManager>
                 {
                     // For example, a CondValueCnt of 2 becomes 3, and ServerTime becomes the new
                     // reference time.
-                    uint NewCount = CondValueCnt + 1;
-                    ChangeCond(MissionID, ServerTime, NewCount, false);
+                    ChangeCond(MissionID, ServerTime, CondValueCnt + 1, false);
                     bChange = true;
                 }
             }
@@ -175,8 +174,6 @@ public class MissionManager : Singleton<MissionManager>
     /// </summary>
     private void FirstLoginEvent()
     {
-        uint Index = 0;
-
         foreach (uint MissionID in GameData<QuestData>.Record<QuestData.Data>.Keys)
         {
             QuestData.COND_TYPE CondType = SingletonCShap<QuestData>.Instance.GetCondType(MissionID);
@@ -185,7 +182,6 @@ public class MissionManager : Singleton<MissionManager>
             {
                 ChangeCond(MissionID, SingletonEx<NetworkManager>.Instance.ServerTime, 1, false);
             }
-            Index += 1;
         }
 
         SendChangeQuestList();
@@ -202,7 +198,7 @@ public class MissionManager : Singleton<MissionManager>
         for (int Index = 0; Index < SingletonCShap<QuestData>.Instance.TotalQuestListCnt; Index++)
         {
             uint MissionID = SingletonCShap<QuestData>.Instance.TotalQuestList[Index].ID;
-            QuestData.COND_TYPE CondType = SingletonCShap<QuestData>.Instance.GetCondType(MissionID);;
+            QuestData.COND_TYPE CondType = SingletonCShap<QuestData>.Instance.GetCondType(MissionID);
 
             if (CondType == QuestData.COND_TYPE.GAME_PLAY)
             {
@@ -214,9 +210,7 @@ public class MissionManager : Singleton<MissionManager>
 
                     if (Status == QUEST_STATUS.NONE || Status == QUEST_STATUS.PROGRESS)
                     {
-                        uint Exp = GameUsers.Instance().PlayerGameInfo.Exp;
-
-                        CheckCondValueCnt(MissionID, Exp, false);
+                        CheckCondValueCnt(MissionID, GameUsers.Instance().PlayerGameInfo.Exp, false);
                     }
                 }
             }
@@ -341,8 +335,7 @@ public class MissionManager : Singleton<MissionManager>
 			ProgressQuestList[idx].status = SingletonCShap<QuestData>.Instance.TotalQuestList[idx].status;
 
 			// Only Active entries take part in Inc, Check and SetCondValue updates.
-			bool bActive = SingletonCShap<QuestData>.Instance.IsActiveProgressQuest(idx);           
-			ProgressQuestList[idx].Active = bActive; 
+			ProgressQuestList[idx].Active = SingletonCShap<QuestData>.Instance.IsActiveProgressQuest(idx);
 		}
 
 		ChangeQuestList = new QuestData.sQuest[ProgressQuestListCnt];

@@ -133,8 +133,6 @@ public class OptionData : GameData<OptionData>
 		BannerURLList = new string[10];
 		BannerIDList = new uint[10];
 
-		uint index = 0;
-
 		foreach (uint id in Keys)
 		{
 			uint type = GetType( id );
@@ -154,7 +152,6 @@ public class OptionData : GameData<OptionData>
 				BannerURLList[BannerCnt] = GetValue( id );
 				++BannerCnt;
 			}
-			++index;
 		}
 		InitComplete = true;
 	}

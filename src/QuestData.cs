@@ -102,8 +102,7 @@ public class QuestData : GameData<QuestData>
 	{
 		for(int i=0; i<ServerQuestListCnt; i++)
 		{
-			sQuest tempQuest = ServerQuestList[i];
-			UpdateTotalQuest(tempQuest);
+			UpdateTotalQuest(ServerQuestList[i]);
 		}
 
 	}
