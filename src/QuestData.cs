@@ -403,7 +403,7 @@ public class QuestData : GameData<QuestData>
 				{
 					cnt += SingletonCShap<QuestData>.Instance.GetCondValueCnt(TotalQuestList[i].ID);
 				}
-				else if (TotalQuestList[i].status == 0)
+				else if (TotalQuestList[i].status == MissionManager.QUEST_STATUS.PROGRESS)
 				{
 					cnt += TotalQuestList[i].CondValueCnt;
 				}
