@@ -159,8 +159,8 @@ public class BtnSendKeronStar : MonoBehaviour
             {
                 // Chooses one notice: 60009 if gifts are blocked, otherwise 90016 if messages are
                 // blocked, otherwise 60008.
-                uint uintMessage = (uint)(gameUserInfo.isBlockedKeronStar() == true ? 60009 : GameUsers.Instance().IsBlockedMessage(userID) ? 90016 : 60008);
-                SingletonEx<NoticeManager>.Instance.ShowAlert(SingletonCShap<MessageData>.Instance.GetMessage(uintMessage), CancelAction);
+                uint messageID = (uint)(gameUserInfo.isBlockedKeronStar() == true ? 60009 : GameUsers.Instance().IsBlockedMessage(userID) ? 90016 : 60008);
+                SingletonEx<NoticeManager>.Instance.ShowAlert(SingletonCShap<MessageData>.Instance.GetMessage(messageID), CancelAction);
             }
         }
         return ResponseSetOption;

@@ -254,7 +254,7 @@ public class MissionManager : Singleton<MissionManager>
     }
 
     // 소모성 아이템 구매
-    public void BuyCunsumeItemQuest(uint shopID)
+    public void BuyConsumeItemQuest(uint shopID)
     {
         // Figure packs count 3 toward the same mission as the single item. The item's own shop ID
         // is passed as CondValue so that only a quest whose stored CondValue matches is counted.

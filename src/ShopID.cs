@@ -541,7 +541,7 @@ public class ShopID : MonoBehaviour
 
             if (Singleton<MissionManager>.Instance) 
             {
-                Singleton<MissionManager>.Instance.BuyCunsumeItemQuest( shopID );
+                Singleton<MissionManager>.Instance.BuyConsumeItemQuest( shopID );
             }
         }
         

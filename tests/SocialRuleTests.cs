@@ -163,7 +163,7 @@ public class SocialRuleTests
         try
         {
             // A pack of figures counts three for its item; a kill counts only for the quest's own mob.
-            missions.BuyCunsumeItemQuest(40014);
+            missions.BuyConsumeItemQuest(40014);
             missions.IncCondValueCnt(100131, 1, true, 7001);
             missions.IncCondValueCnt(100131, 1, true, 7002);
             missions.IncCondValueCnt(100131, 1, true, 7001);
