@@ -1,5 +1,5 @@
 using UnityEngine;
-using @ProtocolData;
+using ProtocolData;
 using System.Collections.Generic;
 using Network;
 
