@@ -70,62 +70,62 @@ static partial class Scenes
             new[] { typeof(GetItems) }, new[] { typeof(GUI_Popup_Coupon) },
         };
         home.PopupPanelList = popups.Select((t, i) => Inactive(Child(root, "Popup_" + (Lobby_Home.POPUP)i, t))).ToArray();
-        home.PopupPanelList[6].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeWeapon;
-        home.PopupPanelList[7].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeArmor;
+        home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeWeapon;
+        home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE].GetComponent<ShopType>().shopType = ShopData.SHOPTYPE.UpgradeArmor;
 
         // Grids by GRID, on the tabs and popups that show them, with their row prefabs.
         home.GridList = new[]
         {
-            Child(home.TabPanelList[1], "Grid_BANNER", typeof(GUI_Grid_Banner)),
-            Child(home.PopupPanelList[3], "Grid_SHOP_WEAPON", typeof(GUI_ListBox_WeaponGrid)),
-            Child(home.PopupPanelList[4], "Grid_SHOP_ARMOR", typeof(GUI_ListBox_ArmorGrid)),
-            Child(home.TabPanelList[5], "Grid_MERC", typeof(GUI_Grid_LobbyMercenary)),
-            Child(home.TabPanelList[4], "Grid_INVEN_WEAPON"),
-            Child(home.TabPanelList[4], "Grid_INVEN_ARMOR"),
-            Child(Child(home.TabPanelList[7], "Panel_Grid"), "Grid_MISSION", typeof(GUI_Mission_Item_Grid)),
+            Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.READY], "Grid_BANNER", typeof(GUI_Grid_Banner)),
+            Child(home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_WEAPON], "Grid_SHOP_WEAPON", typeof(GUI_ListBox_WeaponGrid)),
+            Child(home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_ARMOR], "Grid_SHOP_ARMOR", typeof(GUI_ListBox_ArmorGrid)),
+            Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.MERCENARY], "Grid_MERC", typeof(GUI_Grid_LobbyMercenary)),
+            Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.INVENTORY], "Grid_INVEN_WEAPON"),
+            Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.INVENTORY], "Grid_INVEN_ARMOR"),
+            Child(Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.MISSION], "Panel_Grid"), "Grid_MISSION", typeof(GUI_Mission_Item_Grid)),
         };
         GameObject banner = Prefab("Banner", typeof(BoxCollider), typeof(GUI_Banner));
         banner.GetComponent<GUI_Banner>().Banner = Child(banner, "Picture", typeof(UITexture));
         Button(banner, banner, "OnClickBanner");
-        home.GridList[0].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
-        home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
-        home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
+        home.GridList[(int)Lobby_Home.GRID.BANNER].GetComponent<GUI_Grid_Banner>().BannerPrefab = banner;
+        home.GridList[(int)Lobby_Home.GRID.SHOP_WEAPON].GetComponent<GUI_ListBox_WeaponGrid>().ItemPrefab = StoreRow();
+        home.GridList[(int)Lobby_Home.GRID.SHOP_ARMOR].GetComponent<GUI_ListBox_ArmorGrid>().ItemPrefab = StoreRow();
         GameObject merc = InvenRow("Mercenary", "labelGradeWithName");
         merc.AddComponent<GUI_Btn_MercenarySelect>();
-        home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
+        home.GridList[(int)Lobby_Home.GRID.MERC].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab = merc;
         GameObject mission = MissionLabels(Prefab("Mission", typeof(GUI_Mission_Item)), "Title:0", "Desc:1", "Reward:3");
         GUI_Btn_Mission reward = Child(mission, "BtnReward", typeof(BoxCollider), typeof(GUI_Btn_Mission)).GetComponent<GUI_Btn_Mission>();
         reward.Index = 10;
         reward.goEventReceiver = mission;
         mission.GetComponent<GUI_Mission_Item>().BtnReward = reward.gameObject;
-        home.GridList[6].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
-        GUI_Popup_FriendMercenary friendPopup = home.PopupPanelList[9].GetComponent<GUI_Popup_FriendMercenary>();
+        home.GridList[(int)Lobby_Home.GRID.MISSION].GetComponent<GUI_Mission_Item_Grid>().ItemPrefab = mission;
+        GUI_Popup_FriendMercenary friendPopup = home.PopupPanelList[(int)Lobby_Home.POPUP.FRIEND_MERCENARY].GetComponent<GUI_Popup_FriendMercenary>();
         friendPopup.FriendMercGrid = Child(friendPopup.gameObject, "FriendMercGrid", typeof(GUI_Grid_FriendMerc));
         friendPopup.FriendMercGrid.GetComponent<GUI_Grid_FriendMerc>().ItemPrefab = Prefab("Friend", typeof(UILabel), typeof(BoxCollider), typeof(UIButtonMessage));
-        MissionLabels(home.PopupPanelList[8], "Title:0", "Reward:3");
+        MissionLabels(home.PopupPanelList[(int)Lobby_Home.POPUP.MISSION_REWARD], "Title:0", "Reward:3");
 
-        home.NewTagList = Enumerable.Range(0, 6).Select(i => Child(home.TabPanelList[0], "New_" + (Lobby_Home.NEW_TAG)i)).ToArray();
-        home.goPanel_InvenTab = Child(home.TabPanelList[4], "goPanel_InvenTab", typeof(GUI_Panel_Item_Tab));
+        home.NewTagList = Enumerable.Range(0, 6).Select(i => Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.HOME], "New_" + (Lobby_Home.NEW_TAG)i)).ToArray();
+        home.goPanel_InvenTab = Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.INVENTORY], "goPanel_InvenTab", typeof(GUI_Panel_Item_Tab));
         home.goPanel_InvenTab.GetComponent<GUI_Panel_Item_Tab>().ItemPrefab = InvenRow("Item", "labelName", "labelLevel");
-        home.TabPanelList[4].GetComponent<GUI_Panel_Inventory>().goItemTab = home.goPanel_InvenTab;
-        home.MyLevelProgressbar = Child(home.TabPanelList[0], "MyLevelProgressbar", typeof(UISlider), typeof(GUI_ProgressBarExp));
+        home.TabPanelList[(int)Lobby_Home.PANEL_TAB.INVENTORY].GetComponent<GUI_Panel_Inventory>().goItemTab = home.goPanel_InvenTab;
+        home.MyLevelProgressbar = Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.HOME], "MyLevelProgressbar", typeof(UISlider), typeof(GUI_ProgressBarExp));
 
         // What other objects reach on the tabs and popups.
-        GUI_Panel_Store store = home.TabPanelList[2].GetComponent<GUI_Panel_Store>();
+        GUI_Panel_Store store = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.STORE].GetComponent<GUI_Panel_Store>();
         store.EventReciver = root;
-        store.PopupCash = home.PopupPanelList[16];
-        store.PopupGold = home.PopupPanelList[17];
-        store.PopupKeronStar = home.PopupPanelList[18];
-        home.TabPanelList[5].GetComponent<GUI_Panel_Tab_MercenaryInven>().Popup_Compose = home.PopupPanelList[11];
-        MailTab mail = home.TabPanelList[6].GetComponent<MailTab>();
+        store.PopupCash = home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_CASH];
+        store.PopupGold = home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_GOLD];
+        store.PopupKeronStar = home.PopupPanelList[(int)Lobby_Home.POPUP.STORE_KERONSTAR];
+        home.TabPanelList[(int)Lobby_Home.PANEL_TAB.MERCENARY].GetComponent<GUI_Panel_Tab_MercenaryInven>().Popup_Compose = home.PopupPanelList[(int)Lobby_Home.POPUP.MERCENARY_COMPOSE];
+        MailTab mail = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.POST].GetComponent<MailTab>();
         mail.MailItemPrefab = Prefab("Mail", typeof(BoxCollider), typeof(UIButtonMessage), typeof(GetItems));
         GetItems mailItem = mail.MailItemPrefab.GetComponent<GetItems>();
         mailItem.itemName = Child(mail.MailItemPrefab, "itemName", typeof(UILabel)).GetComponent<UILabel>();
         mailItem.labelCount = Child(mail.MailItemPrefab, "labelCount", typeof(UILabel)).GetComponent<UILabel>();
         mailItem.imageGrade = Child(mail.MailItemPrefab, "imageGrade", typeof(GroupEnableImage)).GetComponent<GroupEnableImage>();
         mail.LetterItemPrefab = Prefab("Letter", typeof(UILabel));
-        GUI_Panel_Tab_Mission missions = home.TabPanelList[7].GetComponent<GUI_Panel_Tab_Mission>();
-        missions.Panel_Grid = home.GridList[6].transform.parent.gameObject;
+        GUI_Panel_Tab_Mission missions = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.MISSION].GetComponent<GUI_Panel_Tab_Mission>();
+        missions.Panel_Grid = home.GridList[(int)Lobby_Home.GRID.MISSION].transform.parent.gameObject;
         missions.Panel_Reward = Inactive(Child(missions.gameObject, "Panel_Reward"));
         missions.Panel_Reward_All = Inactive(Child(missions.gameObject, "Panel_Reward_All"));
         // The mission list's tabs and view filters by GUI_Btn_Mission index.
@@ -134,30 +134,30 @@ static partial class Scenes
         {
             GUI_Btn_Mission button = Child(missions.gameObject, b[0], typeof(BoxCollider), typeof(GUI_Btn_Mission)).GetComponent<GUI_Btn_Mission>();
             button.Index = int.Parse(b[1]);
-            button.goEventReceiver = home.GridList[6];
+            button.goEventReceiver = home.GridList[(int)Lobby_Home.GRID.MISSION];
         }
 
         // The game mode popup: the infinity ranking and its start button. The story popup: the map groups,
         // the level buttons the selected group fills, which pass their map to the start button.
-        GUI_Panel_Mode_Select select = home.PopupPanelList[19].GetComponent<GUI_Panel_Mode_Select>();
+        GUI_Panel_Mode_Select select = home.PopupPanelList[(int)Lobby_Home.POPUP.SELECT_GAMEMODE].GetComponent<GUI_Panel_Mode_Select>();
         RankingList ranking = Child(select.gameObject, "RankingList", typeof(RankingList)).GetComponent<RankingList>();
         ranking.maxShowRanking = 3;
         ranking.rankObject = RankRow();
         select.goRankingList = ranking.gameObject;
         select.btnGameStart = StartButton(select.gameObject, store);
-        MapList maps = Child(home.PopupPanelList[20], "MapList", typeof(MapList)).GetComponent<MapList>();
-        home.PopupPanelList[20].GetComponent<GUI_Panel_Mode_Story>().mapList = maps;
+        MapList maps = Child(home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY], "MapList", typeof(MapList)).GetComponent<MapList>();
+        home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY].GetComponent<GUI_Panel_Mode_Story>().mapList = maps;
         maps.minRow = 1;
         maps.minColumn = 3;
         maps.objectUnit = Prefab("MapUnit", typeof(BoxCollider), typeof(MapGroupID), typeof(UIButtonMessage));
         maps.objectUnit.GetComponent<MapGroupID>().receiverList = new List<MapGroupID>();
         maps.objectUnit.GetComponent<UIButtonMessage>().functionName = "OnClickGroupID";
         Child(maps.objectUnit, "Arrow", typeof(UIEnableImage));
-        maps.levelBtns = Child(home.PopupPanelList[20], "levelBtns", typeof(MapGroupID)).GetComponent<MapGroupID>();
+        maps.levelBtns = Child(home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY], "levelBtns", typeof(MapGroupID)).GetComponent<MapGroupID>();
         maps.levelBtns.uiType = MapGroupID.UIType.LevelButtons;
-        maps.mapPicture = Child(home.PopupPanelList[20], "mapPicture", typeof(MapGroupID)).GetComponent<MapGroupID>();
+        maps.mapPicture = Child(home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY], "mapPicture", typeof(MapGroupID)).GetComponent<MapGroupID>();
         maps.mapPicture.uiType = MapGroupID.UIType.MapSprite;
-        MapID storyStart = StartButton(home.PopupPanelList[20], store);
+        MapID storyStart = StartButton(home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY], store);
         for (int i = 1; i < (int)MapData.DIFFICULT.Count; i++)
         {
             GameObject level = Child(maps.levelBtns.gameObject, ((MapData.DIFFICULT)i).ToString(), typeof(BoxCollider), typeof(LevelOfDifficulty), typeof(MapID));
@@ -169,12 +169,12 @@ static partial class Scenes
         LobbyStageStart(home);
 
         // The player's name, level and wallet and the main character's name on the shared frame.
-        GameObject frame = home.TabPanelList[0];
+        GameObject frame = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.HOME];
         GameObject name = Child(frame, "PlayerName", typeof(UILabel), typeof(GUI_Label_Name));
         name.GetComponent<GUI_Label_Name>().label = name.GetComponent<UILabel>();
         Labels(frame, "PlayerLevel:1", "Crystal:3", "Gold:4", "MainCharacter:9");
         // The character tab: the character picked there.
-        Labels(home.TabPanelList[3], "CharName:70", "CharDesc:71", "CharHP:72", "CharSpeed:73", "CharAttack:74");
+        Labels(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.CHARACTER], "CharName:70", "CharDesc:71", "CharHP:72", "CharSpeed:73", "CharAttack:74");
 
         // The buttons that change tabs and open popups, named after what they open (those that Lobby_Home
         // shows and hides each frame after its fields), and the sub-character frame.
@@ -199,30 +199,31 @@ static partial class Scenes
         home.goLabel_SubChar1_Level = sub[0];
         home.goLabel_SubChar1_Name = sub[1];
         home.goLabel_SubChar1_None = Child(home.SubCharacterFrame, "goLabel_SubChar1_None");
-        Button(Child(home.PopupPanelList[0], "COUPON"), home.PopupPanelList[0], "OnClickCoupon");
+        Button(Child(home.PopupPanelList[(int)Lobby_Home.POPUP.OPTION], "COUPON"), home.PopupPanelList[(int)Lobby_Home.POPUP.OPTION], "OnClickCoupon");
 
         // Each popup closes through the handler the code gives it, else through Lobby_Home.ClosePopup.
         for (int i = 1; i < popups.Length; i++)
         {
-            string handler = i == 15 || i == 21 ? "OnClickCloseBtn" : i == 23 ? "OnClickCancel" : i == 12 ? "OnClickBtnClose" : null;
+            string handler = i == (int)Lobby_Home.POPUP.LOGIN_EVENT || i == (int)Lobby_Home.POPUP.NOTICE_POPUP ? "OnClickCloseBtn"
+                : i == (int)Lobby_Home.POPUP.COUPON ? "OnClickCancel" : i == (int)Lobby_Home.POPUP.MERCENARY_COMPOSE_RESULT ? "OnClickBtnClose" : null;
             Button(Child(home.PopupPanelList[i], "Close"), handler == null ? root : home.PopupPanelList[i], handler ?? "ClosePopup");
         }
-        Child(home.PopupPanelList[0], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
+        Child(home.PopupPanelList[(int)Lobby_Home.POPUP.OPTION], "Close", typeof(BoxCollider), typeof(GUI_Btn_Option));
 
         LobbySocial(home);
         Lookups(root, lobbyLookups);
-        GUI_Popup_Attendance attendance = home.PopupPanelList[15].GetComponent<GUI_Popup_Attendance>();
+        GUI_Popup_Attendance attendance = home.PopupPanelList[(int)Lobby_Home.POPUP.LOGIN_EVENT].GetComponent<GUI_Popup_Attendance>();
         for (int i = 0; i < attendance.RewardSet.Length; i++)
             attendance.RewardSet[i].GetComponent<GUI_Panel_AttendanceItem>().Day = i;
-        home.PopupPanelList[11].GetComponent<GUI_Popup_Compose>().Grid_Merc[1].GetComponent<GUI_Grid_ComposeMerc>().SlotIndex = 1;
-        GUI_Popup_Notice notice = home.PopupPanelList[21].GetComponent<GUI_Popup_Notice>();
+        home.PopupPanelList[(int)Lobby_Home.POPUP.MERCENARY_COMPOSE].GetComponent<GUI_Popup_Compose>().Grid_Merc[1].GetComponent<GUI_Grid_ComposeMerc>().SlotIndex = 1;
+        GUI_Popup_Notice notice = home.PopupPanelList[(int)Lobby_Home.POPUP.NOTICE_POPUP].GetComponent<GUI_Popup_Notice>();
         notice.CheckBox.GetComponent<UICheckbox>().isChecked = true;
         notice.CheckBox.GetComponent<UICheckbox>().eventReceiver = notice.gameObject;
         FillBlanks(root);
         LobbyCharacterSlots(home);
         // InvenItem writes a grade with name for mercenaries only; the item description popups have none.
-        home.PopupPanelList[1].GetComponent<InvenItem>().labelGradeWithName = null;
-        home.PopupPanelList[2].GetComponent<InvenItem>().labelGradeWithName = null;
+        home.PopupPanelList[(int)Lobby_Home.POPUP.INVENTORY_WEAPON_DESC].GetComponent<InvenItem>().labelGradeWithName = null;
+        home.PopupPanelList[(int)Lobby_Home.POPUP.INVENTORY_ARMOR_DESC].GetComponent<InvenItem>().labelGradeWithName = null;
         LobbyStore(home);
     }
 

@@ -9,7 +9,7 @@ static partial class Scenes
     static void LobbySocial(Lobby_Home home)
     {
         // The post tab: a page per MailTabType, picked by the tab's buttons.
-        MailTab mail = home.TabPanelList[6].GetComponent<MailTab>();
+        MailTab mail = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.POST].GetComponent<MailTab>();
         mail.TabPanels = new[] { "Page_Mail", "Page_Letter", "Page_Invite" }.Select(p => Child(mail.gameObject, p)).ToArray();
         mail.MailGrid = Child(mail.TabPanels[0], "MailGrid");
         mail.BtnRecvAll = Button(Child(mail.TabPanels[0], "BtnRecvAll"), mail.gameObject, "OnClickRecvPostAll");
@@ -19,16 +19,16 @@ static partial class Scenes
             Button(Child(mail.gameObject, "Tab" + tab), mail.gameObject, "OnClickTab" + tab);
 
         // The story popup's ranking of the map its level buttons pick; the mode popup's rows are the same.
-        GameObject ranking = Child(home.PopupPanelList[20], "RankingList", typeof(MapID), typeof(RankingList));
+        GameObject ranking = Child(home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY], "RankingList", typeof(MapID), typeof(RankingList));
         ranking.GetComponent<MapID>().uiType = MapID.UIType.RankingList;
-        ranking.GetComponent<MapID>().panelStore = home.TabPanelList[2].GetComponent<GUI_Panel_Store>();
+        ranking.GetComponent<MapID>().panelStore = home.TabPanelList[(int)Lobby_Home.PANEL_TAB.STORE].GetComponent<GUI_Panel_Store>();
         ranking.GetComponent<RankingList>().maxShowRanking = 4;
         ranking.GetComponent<RankingList>().rankObject = RankRow();
-        foreach (LevelOfDifficulty level in home.PopupPanelList[20].GetComponentsInChildren<LevelOfDifficulty>())
+        foreach (LevelOfDifficulty level in home.PopupPanelList[(int)Lobby_Home.POPUP.GAMEMODE_STORY].GetComponentsInChildren<LevelOfDifficulty>())
             level.GetComponent<MapID>().receiverList.Add(ranking.GetComponent<MapID>());
 
         // Options: the on/off pairs of GUI_Btn_Option, the Kakao message radio and the buttons.
-        GameObject option = home.PopupPanelList[0];
+        GameObject option = home.PopupPanelList[(int)Lobby_Home.POPUP.OPTION];
         string[][] pairs = { new[] { "Effect", "EffectOn:1", "EffectOff:2" }, new[] { "BGM", "BGMOn:3", "BGMOff:4" }, new[] { "Pad", "PadLeft:5", "PadRight:6" } };
         foreach (string[] pair in pairs)
         {
@@ -51,13 +51,13 @@ static partial class Scenes
             Button(Child(option, b), option, "OnClick" + b);
 
         // The coupon popup: its label shows what is typed into the box.
-        GameObject coupon = home.PopupPanelList[23];
+        GameObject coupon = home.PopupPanelList[(int)Lobby_Home.POPUP.COUPON];
         UIInput input = Child(coupon, "Input", typeof(BoxCollider), typeof(UIInput)).GetComponent<UIInput>();
         input.label = Child(input.gameObject, "LabelInput", typeof(UILabel)).GetComponent<UILabel>();
         coupon.GetComponent<GUI_Popup_Coupon>().LabelInput = input.label;
         Button(Child(coupon, "BtnOk"), coupon, "OnClickOK");
 
-        Child(home.TabPanelList[0], "KakaoStory", typeof(BoxCollider), typeof(KakaoStory));
+        Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.HOME], "KakaoStory", typeof(BoxCollider), typeof(KakaoStory));
     }
 
     // The character tab: a slot per player character that shows it and makes it the current one when owned,
@@ -66,7 +66,7 @@ static partial class Scenes
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject slot = Child(home.TabPanelList[3], "Char" + i, typeof(GUI_Btn_PlayerCharSelect), typeof(ItemID));
+            GameObject slot = Child(home.TabPanelList[(int)Lobby_Home.PANEL_TAB.CHARACTER], "Char" + i, typeof(GUI_Btn_PlayerCharSelect), typeof(ItemID));
             GUI_Btn_PlayerCharSelect select = slot.GetComponent<GUI_Btn_PlayerCharSelect>();
             select.CharType = i;
             select.goHave = Child(slot, "goHave");

@@ -33,15 +33,15 @@ static partial class Scenes
         ShopSlots(store, ShopData.SHOPTYPE.Character, 5, null);
 
         // The weapon and armor lists show the row tapped in a detail slot that buys it.
-        home.GridList[1].GetComponent<GUI_ListBox_WeaponGrid>().receiverList = new List<ShopID> { ShopSlot(popups[3], "Detail", null) };
-        home.GridList[2].GetComponent<GUI_ListBox_ArmorGrid>().receiverList = new List<ShopID> { ShopSlot(popups[4], "Detail", null) };
+        home.GridList[(int)Lobby_Home.GRID.SHOP_WEAPON].GetComponent<GUI_ListBox_WeaponGrid>().receiverList = new List<ShopID> { ShopSlot(popups[(int)Lobby_Home.POPUP.STORE_WEAPON], "Detail", null) };
+        home.GridList[(int)Lobby_Home.GRID.SHOP_ARMOR].GetComponent<GUI_ListBox_ArmorGrid>().receiverList = new List<ShopID> { ShopSlot(popups[(int)Lobby_Home.POPUP.STORE_ARMOR], "Detail", null) };
 
         // The featured item's description with its 1, 5 and 10 buttons; the upgrade popups buy the next level.
         GameObject desc = popups[(int)Lobby_Home.POPUP.STORE_DESC];
         Labels(desc, "ItemName:5", "ItemDesc:6", "ItemPrice:8");
         foreach (string n in new[] { "1", "5", "10" })
             Button(Child(desc.GetComponent<GUI_Panel_Store_Item>().BtnBuy, "Buy" + n), desc, "OnClickBuyItem" + n);
-        for (int i = 6; i <= 7; i++)
+        for (int i = (int)Lobby_Home.POPUP.STORE_DESC_WEAPON_UPGRADE; i <= (int)Lobby_Home.POPUP.STORE_DESC_ARMOR_UPGRADE; i++)
         {
             Button(Child(popups[i], "Buy"), popups[i], "OnClickBuyItem");
             ShopID upgrade = popups[i].GetComponent<ShopID>();
@@ -59,10 +59,10 @@ static partial class Scenes
             tab.GetComponent<GUI_Btn_InvenTab>().SelectedSprite = Child(tab, "SelectedSprite");
             tab.GetComponent<GUI_Btn_ChangeScene>().SceneType = 14 + i;
         }
-        GUI_Popup_InvenWeaponDesc weapon = popups[1].GetComponent<GUI_Popup_InvenWeaponDesc>();
-        DescButtons(popups[1], weapon.BtnUse, 1, weapon.BtnUse2, 3, weapon.BtnDescRelease, 6, weapon.BtnUpgrade, 2);
-        GUI_Popup_InvenArmorDesc armor = popups[2].GetComponent<GUI_Popup_InvenArmorDesc>();
-        DescButtons(popups[2], armor.BtnDescUse, 4, armor.BtnDescRelease, 5, armor.BtnUpgrade, 2);
+        GUI_Popup_InvenWeaponDesc weapon = popups[(int)Lobby_Home.POPUP.INVENTORY_WEAPON_DESC].GetComponent<GUI_Popup_InvenWeaponDesc>();
+        DescButtons(popups[(int)Lobby_Home.POPUP.INVENTORY_WEAPON_DESC], weapon.BtnUse, 1, weapon.BtnUse2, 3, weapon.BtnDescRelease, 6, weapon.BtnUpgrade, 2);
+        GUI_Popup_InvenArmorDesc armor = popups[(int)Lobby_Home.POPUP.INVENTORY_ARMOR_DESC].GetComponent<GUI_Popup_InvenArmorDesc>();
+        DescButtons(popups[(int)Lobby_Home.POPUP.INVENTORY_ARMOR_DESC], armor.BtnDescUse, 4, armor.BtnDescRelease, 5, armor.BtnUpgrade, 2);
 
         // The mercenary popup equips into the first slot, a row of the list into the second.
         GameObject mercenary = popups[(int)Lobby_Home.POPUP.MERCENARY_DESC];
@@ -76,7 +76,7 @@ static partial class Scenes
         Button(merc.DisableLevelUpButton, mercenary, "OnClickLevelUp");
         foreach (string n in new[] { "1", "5", "9" })
             Button(Child(merc.PopupLevelUp, "LevelUp" + n), mercenary, "UpgradeItem" + n);
-        GameObject row = home.GridList[3].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab;
+        GameObject row = home.GridList[(int)Lobby_Home.GRID.MERC].GetComponent<GUI_Grid_LobbyMercenary>().ItemPrefab;
         row.GetComponent<InvenItem>().equipPosition = GameInven.EquipPosition.Mercenary2;
         Child(row, "Level", typeof(UILabel), typeof(GUI_Lable_SubCharItem)).GetComponent<GUI_Lable_SubCharItem>().ItemType = 5;
         Button(Child(row, "Use2"), row, "OnClickEquipItem");
